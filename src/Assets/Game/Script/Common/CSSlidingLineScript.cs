@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class CSSlidingLineScript : MonoBehaviour {
+	void OnTriggerEnter(Collider other) {
+		if(other.gameObject.layer == 10 && CSGamePlayModule.m_EnterSlidingLine == false) {
+			GameObject module =  CSModuleSystemInterface.Instance.CurrentModule();
+			CSGamePlayModule gameModule = module.GetComponent<CSGamePlayModule>();
+			if(gameModule != null && gameModule.PlayType == CSGamePlayModule.PLAY_TYPE.SLIDING) {
+				CSHUDScript.EnableFail(true);
+			} else {
+				CSGamePlayModule.m_EnterSlidingLine = true;
+			}
+		}
+	}
+}

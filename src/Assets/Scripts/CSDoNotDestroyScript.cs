@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CSDoNotDestroyScript : MonoBehaviour {
+
+	// Use this for initialization
+    void Start()
+    {
+        DontDestroyOnLoad(this.gameObject);
+	}
+	
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class CSGoToPlayScript : MonoBehaviour
+{
+    void OnClick()
+    {
+        if( CSFadeUIScript.FadeType == CSFadeUIScript.FADE_TYPE.NONE )
+        {
+			CSPanelControllerScript.HideSubPanel();
+			CSFadeUIScript.Instance.SetActiveRecursively( true );
+            CSFadeUIScript.CallFadeIn( FadeInFinish );
+            CSAudioManager.PlaySound(2);
+			CSCallSubPanelScript.m_IsGoToGamePlay = true;
+        }
+    }
+
+    void FadeInFinish()
+    {
+        CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.PLAYMODULES);
+
+        CSFadeUIScript.DestoryFadeInAction( FadeInFinish );
+        CSFadeUIScript.CallFadeOut();      
+        
+		GameObject _go = GameObject.FindGameObjectWithTag( "CharacterSelectMenu" );
+        if ( _go != null ) 
+        {
+            GameObject.Destroy( _go );	
+        }
+		
+        _go = GameObject.FindGameObjectWithTag( "StageMenu" );
+        if ( _go != null ) 
+        {
+            GameObject.Destroy( _go );	
+        }
+    }
+}

@@ -1,0 +1,480 @@
+using UnityEngine;
+
+public class CSGlobalDefineScript : MonoBehaviour {
+
+	public enum LANGUAGE_TYPE
+	{
+		ENGLISH = 0,
+		CHINESE,
+		CHINA,
+		JAPAN,
+	}
+	
+	public enum RANK_TYPE
+	{
+		RANK_SSS = 0,
+		RANK_SS,
+		RANK_S,
+		RANK_A,
+		RANK_B,
+		RANK_C,
+		RANK_D,
+		RANK_MAX,
+	}
+	
+	public enum REFEREE_TYPE
+	{
+		REFEREE_LULUFAN = 0,
+		REFEREE_KIMTAOTI,
+		REFEREE_SEANSEAN,
+		REFEREE_BAKA,
+		REFEREE_YUZONE,
+		REFEREE_MAX,
+	}
+	
+	public enum REFEREE_FACE
+	{
+		FACE_HAPPY = 0,
+		FACE_NORMAL,
+		FACE_NOGOOD,
+		FACE_SICK,
+		FACE_ANGRY,
+	}
+	
+	public enum PANEL_TYPE
+	{
+			NONE = 0,
+			MAINMENU_PANEL,
+			ONSALE_PANEL,
+			SETTING_PANEL, 
+			MISSION_PANEL,
+			SHOP_PANEL,
+			LOGO_PANEL,
+			SYSTEM_PANEL,
+			OTHER_PANEL,
+			PLAYPREPARE_PANEL,
+			HUD,
+			CAPTURE_PANEL,
+			RESULT_PANEL,
+			CREDIT_PANEL,
+			BULLETIN_PANEL,
+			COUPON_PANEL,			
+			STORE_PANEL,
+			BIKINISTORE_PANEL,
+			SWIMRINGSTORE_PANEL,
+			SCENESTORE_PANEL,
+			ITEMSTORE_PANEL,
+			FAIL_PANEL,
+			REFEREE_PANEL,
+			CONNECTSERVER_PANEL,
+			IAP_PANEL,
+			TUTORIAL_PANEL,
+			TUTORIALHINT_PANEL,
+			LOGINREWARD_PANEL,
+			COLLECT_PANEL,
+			FACEBOOK_PANEL,
+			TAKEPICTURETUTORIAL_PANEL,
+			IAPCOIN_PANEL,
+			ITEMOVER_PANEL,
+	}
+	
+	//平台設定
+	public const int PLATFORM_NONE = 0;
+	public const int PLATFORM_IPHONE = 1;
+	public const int PLATFORM_ANDROID = 2;
+	
+	//IAP 設定
+	public const int IAP_NONE = 0;
+	public const int IAP_APPLE = 1;
+	public const int IAP_GOOGLE = 2;
+	public const int IAP_HAMI = 3;
+
+	//遊戲模組
+	public enum GAMEMODULE_TYPE
+	{
+		INITIAL_MODULE = 0,
+		MAINMENU_MODULE,
+		GAMEPLAY_MODULE,
+		SCREENSHOT_MODULE,
+		RESULT_MODULE,
+		FIAL_MODULE,
+		CONNECTSERVER_MODULE,
+		ITEMOVER_MODULE,
+		SELECTTHEME_MODULE,
+		STORE_MODULE,
+		PLAYERSETTING_MODULE,
+	}
+	
+	public enum SCENE_TYPE
+	{
+		SCENE_NONE = 0,
+		SCENE_MAINMENU,
+		SCENE_RESULT,
+		SCENE_SEA,
+		SCENE_TITANIC,
+		SCENE_SKYPARK,
+		SCENE_SPACE,
+		SCENE_CAPTURE,
+		SCENE_TUTORIAL,
+		SCENE_MAX
+	}
+	
+	//sprite effect
+	public enum HTSPRITE_EFFECT
+	{
+		UIBUTTONCLICK = 0,
+		GETCOIN = 1,
+		GETITEM = 2,
+		HITOBSTACLE = 3,
+	}
+	
+	
+	//圖層
+	public enum GAMELAYER_TYPE
+	{
+		UI_LAYER = 8,
+		SYSTEM_LAYER = 9,
+		PLAYERCOLLIDE_LAYER = 10,
+		SCENECOLLIDE_LAYER = 11,
+		ITEMCOIILDE_LAYER = 12,
+		PLAYER_LAYER = 13,
+		SCENE_LAYER = 14,
+		ITEM_LAYER = 15,
+		WATERSLIDECOLLIDE_LAYER = 16,
+		MAGNETCOLLIDE_LAYER = 17,
+		CAMERASHOTBUFFER_LAYER = 18,
+		RADIALBLUR_LAYER = 19,
+	}
+	
+	//特效
+	public enum EFFECT_TYPE
+	{
+		WATERSPARK_SMALL = 0,
+		WATERSPARK_MIDDLE = 1,
+		WATERSPARK_LARGE = 2,
+		HITCROCODILE = 3,
+		HITJELLYFISH = 4,
+		SPEEDLINE = 5,
+		GETCOIN = 6,
+		SPEEDUP = 7,
+		ROCKETSMOKE = 8,
+		BUFF_GLOW = 9,
+		OB_GLOW = 10,
+		CAMERASHOT_IDEA = 11,
+		CAMERASHOT_SEXY = 12,
+		CAMERASHOT_MOE = 13,
+		CAMERASHOT_ART = 14,
+		BALL = 15,
+		BIGICE = 16,
+		BIRD = 17,
+		UFOLIGHT = 18,
+		COIN = 19,
+
+	}
+	
+	//音樂
+	public enum MUSIC
+	{
+		MAIN_THEME = 0,
+		SEAPARK_MUSIC = 1,
+		TITANIC_MUSIC = 2,
+		GALAXY_MUSIC = 3,
+		SKYPARK_MUSIC = 4,
+		CAPTURE_MUSIC = 5,
+		FAIL_MUSIC = 6,
+	}
+	
+	//音效
+	public enum SOUND
+	{
+		BUTTON_CLICK = 0,
+		COIN_SOUND = 1,
+		STARTGAME = 2,
+		CAMERA_SHOT = 3,
+		PANEL_CLOSE = 4,
+		ITEM_USE = 5,
+		ITEM_ROCKET = 6,
+		ITEM_TORTOISESHELL = 7,
+		ITEM_JELLYFISH = 8,
+		ITEM_WATERSOUND = 9,
+		ITEM_OCTOPUS = 10,
+		ANGEL01_PLAY = 11,
+		ANGEL01_SCREAM =12,
+		ANGEL01_SELECT =13,
+		ANGEL01_OUTSIDE =14,
+		ANGEL01_ROCKET =15,
+		ANGEL01_FINISH =16,
+		ANGEL01_GOODITEM =17,
+		ANGEL01_GOODITEM2 =18,
+		ANGEL01_GOODITEM3 =19,
+		ANGEL01_GOODITEM4 =20,
+		ANGEL01_BADITEM = 21,
+		ANGEL01_FEVER = 22,
+		ANGEL02_PLAY = 23,
+		ANGEL02_SCREAM = 24,
+		ANGEL02_SELECT = 25,
+		ANGEL02_OUTSIDE = 26,
+		ANGEL02_ROCKET = 27,
+		ANGEL02_FINISH = 28,
+		ANGEL02_GOODITEM = 29,
+		ANGEL02_GOODITEM2 = 30,
+		ANGEL02_GOODITEM3 = 31,
+		ANGEL02_GOODITEM4 = 32,
+		ANGEL02_BADITEM = 33,
+		ANGEL02_FEVER = 34,
+		ANGEL03_PLAY = 35,
+		ANGEL03_SCREAM = 36,
+		ANGEL03_SELECT = 37,
+		ANGEL03_OUTSIDE = 38,
+		ANGEL03_ROCKET = 39,
+		ANGEL03_FINISH = 40,
+		ANGEL03_GOODITEM = 41,
+		ANGEL03_GOODITEM2 = 42,
+		ANGEL03_GOODITEM3 = 43,
+		ANGEL03_GOODITEM4 = 44,
+		ANGEL03_BADITEM = 45,
+		ANGEL03_FEVER = 46,
+		ITEM_WING = 47,
+		ITEM_BUBBLE = 48,
+		ITEM_MAGNET = 49,
+		COUNT_DOWN = 50,
+		DROP_WATER = 51,
+		START_SLIDING = 52,
+		ADD_COIN = 53,
+		LIKEBAR_FULL = 54,
+		BREAK_COMBO = 55,
+		COUNT_DOWN_3 = 56,
+		COUNT_DOWN_2 = 57,
+		COUNT_DOWN_1 = 58,
+		COUNT_DOWN_GO = 59,
+	}
+	
+	public enum ITEM_TYPE
+	{
+		ITEM_WING = 0,
+		ITEM_BUBBLE = 1,
+		ITEM_MAGNETE = 2,
+		ITEM_MAX = 3,
+	}
+
+	//商品類型
+	public enum ITEMSTORE_TYPE
+	{
+		ITEMSTORE_WING1 = 0,
+		ITEMSTORE_WING12 = 1,
+		ITEMSTORE_WING75 = 2,
+		ITEMSTORE_BUBBLE1 = 3,
+		ITEMSTORE_BUBBLE2 = 4,
+		ITEMSTORE_BUBBLE75 = 5,
+		ITEMSTORE_MAGNETIC1 = 6,
+		ITEMSTORE_MAGNETIC12 = 7,
+		ITEMSTORE_MAGNETIC75 = 8,
+		NEWPLAYER_PACK = 9,
+		ITEMSTORE_MAX = 10
+	}
+	
+	public enum STARRNAK_TYPE
+	{
+		RANK_3STAR = 0,
+		RANK_2STAR = 1,
+		RANK_1STAR = 2,
+		RANK_MAX = 3,
+	}
+	
+	public enum PHOTORANK_TYPE
+	{
+		EXCELLENT = 0,
+		GREAT = 1,
+		GOOD = 2,
+		BAD = 3,
+		MAX = 4
+	}
+	
+	public enum BIKINI_TYPE
+	{
+		BIKINI_01 = 0, //短桃紅花
+		BIKINI_02 = 1, //短蕾絲淡紫
+		BIKINI_03 = 2, //連體艷麗粉紅
+		BIKINI_04 = 3, //連體白面星星
+		BIKINI_05 = 4, //短橘色點點
+		BIKINI_06 = 5, //短乳膠清爽綠
+		BIKINI_07 = 6, //連體繽紛緞藍
+		BIKINI_08 = 7, //短大紅薔薇
+		BIKINI_09 = 8, //連體酩酊橘紅
+		BIKINI_10 = 9, //短乳白粉藍
+		BIKINI_11 = 10, //短多條紋膠
+		BIKINI_12 = 11, //連體摯愛桃紅
+		BIKINI_13 = 12, //短多彩精緻色方框
+		BIKINI_14 = 13, //短迷幻翠綠
+		BIKINI_15 = 14, //連體遊河黃
+		BIKINI_16 = 15, //連體玩字橘
+		BIKINI_17 = 16, //連體酩酊橘紅
+		BIKINI_18 = 17, //短迷幻翠綠
+		BIKINI_19 = 18, //短電眼紫
+		BIKINI_20 = 19, //連體奔放深紅
+		BIKINI_21 = 20, //連體純白女王長袖
+		BIKINI_22 = 21, //短亮眼橘
+		BIKINI_23 = 22, //連體玩字橘
+		BIKINI_24 = 23, //短運動款特殊花紋橙
+		BIKINI_25 = 24, //短酷黑遮陽配件
+		BIKINI_26 = 25, //短清爽黃線條
+		BIKINI_27 = 26, //短藍底帶螢光球
+		BIKINI_28 = 27, //連體孔雀富貴金
+		BIKINI_29 = 28, //短卡通怪獸
+		BIKINI_30 = 29, //連體碧玉清秀綠
+		BIKINI_MAX = 30,
+	}
+	
+	public enum SWIMRING_TYPE
+	{
+		SWIMRING_01 = 0,
+		SWIMRING_02 = 1,
+		SWIMRING_03 = 2,
+		SWIMRING_04 = 3,
+		SWIMRING_05 = 4,
+		SWIMRING_06 = 5,
+		SWIMRING_07 = 6,
+		SWIMRING_08 = 7,
+		SWIMRING_09 = 8,
+		SWIMRING_10 = 9,
+		SWIMRING_11 = 10,
+		SWIMRING_12 = 11,
+		SWIMRING_13 = 12,
+		SWIMRING_14 = 13,
+		SWIMRING_MAX = 14,
+		
+	}
+	
+	public enum ANGEL_TYPE
+	{
+		ANGEL_01 = 0,
+		ANGEL_02 = 1,
+		ANGEL_03 = 2,
+		ANGEL_04 = 3,
+		ANGEL_05 = 4,
+		AMGEL_MAX = 5
+	}
+	
+	public enum ARTPOSE_TYPE
+	{
+		ARTPOSE_01 = 0,
+		ARTPOSE_02 = 1,
+		ARTPOSE_03 = 2,
+		ARTPOSE_04 = 3,
+		ARTPOSE_05 = 4,
+		ARTPOSE_06 = 5,
+		ARTPOSE_07 = 6,
+		ARTPOSE_08 = 7,
+		POSE_MAX = 8
+	}
+
+	public enum CREAVIVEPOSE_TYPE
+	{
+		CREAVIVEPOSE_01 = 0,
+		CREAVIVEPOSE_02 = 1,
+		CREAVIVEPOSE_03 = 2,
+		CREAVIVEPOSE_04 = 3,
+		CREAVIVEPOSE_05 = 4,
+		CREAVIVEPOSE_06 = 5,
+		CREAVIVEPOSE_07 = 6,
+		CREAVIVEPOSE_08 = 7
+	}
+	
+	public enum MOEPOSE_TYPE
+	{
+		MOEPOSE_01 = 0,
+		MOEPOSE_02 = 1,
+		MOEPOSE_03 = 2,
+		MOEPOSE_04 = 3,
+		MOEPOSE_05 = 4,
+		MOEPOSE_06 = 5,
+		MOEPOSE_07 = 6,
+		MOEPOSE_08 = 7
+	}
+	
+	public enum SEXYPOSE_TYPE
+	{
+		SEXYPOSE_01 = 0,
+		SEXYPOSE_02 = 1,
+		SEXYPOSE_03 = 2,
+		SEXYPOSE_04 = 3,
+		SEXYPOSE_05 = 4,
+		SEXYPOSE_06 = 5,
+		SEXYPOSE_07 = 6,
+		SEXYPOSE_08 = 7
+	}	
+	
+	public enum ATTRIBUTE_TYPE
+	{
+		CREATIVE = 0,
+		ART = 1,
+		MOE = 2,
+		SEXY = 3,
+		MAX = 4,
+	}
+
+	public enum REWARD_TYPE
+	{
+		GAME_COIN = 0,
+		CHILDHOOD_COIN = 1,
+		BIKINI = 2,
+		SWIMRING = 3,
+		ITEM = 4,
+	}
+
+	public enum BONUS_TYPE
+	{
+		BONUS_COIN = 0,
+		BONUS_ITEM = 1,
+		BONUS_BIKINI = 2,
+	}
+	
+	public enum ITEMBUY_TYPE
+	{
+		ONLYRENT_TYPE = 0,			//只可以租借    
+		ONLYBUY_TYPE = 1,			//只可以購買
+		BOTH_TYPE = 2,				//都可購買或購買
+		BUYBYCOIN_TYPE = 3,			//使用遊戲幣過關
+		BUYBYCHCOIN_TYPE = 4,		//使用童年幣置換
+		RENTBUYBYCOIN_TYPE = 5,		//使用遊戲幣置換
+		PRESENT_TYPE = 6,			//贈品
+	}
+	
+	public enum MISSION_TYPE
+	{
+		NONE = 0,
+		MISSION_COINS = 1,
+		MISSION_DISTANCE = 2,
+		MISSION_PLAYROUND = 3,
+		MISSION_GRADE = 4,
+	}
+
+	public static int	TRACK_COUNT = 16;
+		
+
+	
+	public static Vector3 m_UIButtonClickEffectSize = new Vector3(200,200,0);
+
+	//客戶端版號
+	public const int CLIENT_VERSION = 1;
+
+	public const string METHOD_LOGIN = "login";
+	public const string METHOD_UPDATE = "update";
+	public const string METHOD_GET = "getUserData";
+
+	public const string METHOD_ANNOUNCE = "getAN";
+	public const string METHOD_FRIENDSCORE = "getFS";
+	public const string METHOD_TRACKRANK = "getTKRank";
+	public const string METHOD_RANK = "getRank";
+	public const string METHOD_COIN = "getCoin";
+	public const string METHOD_GETWEEKMISSION = "getWeekMission";
+
+
+	public const string METHOD_ACCEPTREWARD = "acceptReward";
+	public const string METHOD_IAPVERIFY = "iapVerify";
+
+	
+	public const string FACEBOOK_APPID = "YOUR_FACEBOOK_APP_ID";
+	public const string FACEBOOK_POST_MESSAGE = "Let's play SlidingAngel.";
+	
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class CSRewardOKButtonScript : MonoBehaviour
+{
+    public GameObject m_RewardUIRoot;
+
+    void OnClick()
+    {
+        if (m_RewardUIRoot != null)
+        {
+            m_RewardUIRoot.SendMessage("Hide");
+            CSAudioManager.PlaySound(0);
+        }
+    }
+}

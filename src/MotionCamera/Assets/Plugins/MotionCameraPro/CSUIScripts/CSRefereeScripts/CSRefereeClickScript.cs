@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CSRefereeClickScript : MonoBehaviour
+{
+    void OnClick()
+    {
+        CSPanelControllerScript.HideSubPanel();
+    }
+}

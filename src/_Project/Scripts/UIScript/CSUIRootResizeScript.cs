@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CSUIRootResizeScript : MonoBehaviour 
+{
+    public UIRoot       m_Root = null;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class CSPipeDummyScript : MonoBehaviour {
+	public CSSlidePipeScript m_pipe;
+	
+}
