@@ -143,7 +143,7 @@ public class CSConnectServerControlScript : MonoBehaviour
     public void ChangeModule()
     {
         //如果在淡入淡出的過程中則不能按
-        if (CSFadeUIScript.FadeType == CSFadeUIScript.FADE_TYPE.NONE)
+        if (CSFadeUIScript.FadeType == CSFadeUIScript.FADE_TYPE.FADE_NONE)
         {
 			m_callCount++;
 
@@ -175,13 +175,13 @@ public class CSConnectServerControlScript : MonoBehaviour
         if (m_ModuleType == CSGlobalDefineScript.GAMEMODULE_TYPE.GAMEPLAY_MODULE)
         {
             //根據是否時光交替了，而有不同的模組切換
-            if (CSItemOverControlScript.IsItemOver() == CSItemOverControlScript.ITEM_OVER_TYPE.NONE)
+            if (CSItemOverControlScript.IsItemOver() == CSItemOverControlScript.ITEMOVER_TYPE.ITEMBOTHHAVE)
             {
                 CSModuleSystemInterface.Instance.ChangeModule((int)m_ModuleType);
             }
             else
             {
-                CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.ITEMOVER);
+                CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.ITEMOVER_MODULE);
             }
         }
         else

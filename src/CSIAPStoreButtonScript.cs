@@ -21,7 +21,7 @@ public class CSIAPStoreButtonScript : MonoBehaviour
                 else
                 {
                     CSPanelControllerScript.HideSubPanel();
-                    CSAudioManager.PlaySound(CSGlobalDefineScript.SoundEffectIndex.Button);
+                    CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
                 }
             };
             return;

@@ -4,7 +4,7 @@ public class CSItemOverGoToMainButtonScript : MonoBehaviour
 {
 	void OnClick() 
     {
-        if (CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.FADETYPE_NONE)
+        if (CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.FADE_NONE)
         {
             return;
         }
@@ -12,13 +12,13 @@ public class CSItemOverGoToMainButtonScript : MonoBehaviour
         Time.timeScale = 1;
         CSFadeUIScript.Instance.SetActiveRecursively(true);
         CSFadeUIScript.CallFadeIn(FinishForHome, 1.0f );
-        CSAudioManager.PlaySound(CSGlobalDefineScript.SoundEffectIndex.Bet);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
 	
 	}
 
     private void FinishForHome()
     {
-        CSModuleSystemInterface.Instance.ChangeModule(CSModuleSystem.MODULE_TYPE.SELECT);
+        CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.MAINMENU_MODULE);
         CSMainMenuControlScript.SetOpenStageMenu();
         CSFadeUIScript.DestoryFadeInAction(FinishForHome);
         CSFadeUIScript.CallFadeOut(null, 0.5f);

@@ -9,7 +9,7 @@ public class CSItemOverNotificationButtonScript :MonoBehaviour
 
     void OnClick()
     {
-        if (CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.FADETYPE_NONE)
+        if (CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.FADE_NONE)
         {
             return;
         }

@@ -9,7 +9,7 @@ public class CSItemOverPlayButtonScript : MonoBehaviour
     #region mono function
     void OnClick() 
     {
-        if (CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.FADETYPE_NONE)
+        if (CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.FADE_NONE)
         {
             return;
         }
@@ -31,12 +31,12 @@ public class CSItemOverPlayButtonScript : MonoBehaviour
         Time.timeScale = 1;
         CSFadeUIScript.Instance.SetActiveRecursively(true);
         CSFadeUIScript.CallFadeIn(FadeInFinish, 1.0f );
-        CSAudioManager.PlaySound(CSGlobalDefineScript.SoundEffectIndex.Bet);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
     }
 
     private void FadeInFinish()
     {
-        CSModuleSystemInterface.Instance.ChangeModule(CSModuleSystem.MODULE_TYPE.GAMEPLAY);
+        CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.GAMEPLAY_MODULE);
         CSFadeUIScript.DestoryFadeInAction(FadeInFinish);
         CSFadeUIScript.CallFadeOut(null, 0.5f);
     }

@@ -55,7 +55,7 @@ public class CSItemStoreBuyCountScript : MonoBehaviour
         {
             m_SlidingScript.BuffScript.AddBuff(CSBuffScript.BUFF_TYPE.MAGNET, true);
         }
-        if (m_ItemType == CSGlobalDefineScript.ITEM_TYPE.ITEM_INVINCIBLE) 
+        if (m_ItemType == CSGlobalDefineScript.ITEM_TYPE.ITEM_WING) 
         {
             m_SlidingScript.BuffScript.AddBuff(CSBuffScript.BUFF_TYPE.WING, true);
         }
@@ -63,7 +63,7 @@ public class CSItemStoreBuyCountScript : MonoBehaviour
 
         CSSaveDataScript.m_ItemSaveArray[(int)m_ItemType].m_Count--;
         CSSaveDataScript.SaveItem();
-        CSAudioManager.PlaySound(CSGlobalDefineScript.SoundEffectIndex.Announce);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.ITEM_USE);
 	}
 	
 }

@@ -21,7 +21,7 @@ public class CSThemeBuyButtonScript : MonoBehaviour {
 		
 		CSDataBaseScript.CSSceneData sceneData=CSDataBaseScript.GetInstance().GetSceneData(m_SceneType);
 		
-		if(!CSPanelControllerScript.CheckCoinEnoughToBuySomething(sceneData.m_LevelDataArray[0].m_Price))
+		if(!CSPanelControllerScript.CheckCoinEnoughToBuySomething(sceneData.m_LevelDataArray[0].m_Price, false))
 		{
 			return;
 		}
@@ -33,7 +33,7 @@ public class CSThemeBuyButtonScript : MonoBehaviour {
 		
 		CSSaveDataScript.SaveScene();
 		CSSaveDataScript.SaveCoins();
-		CSMissionScript.Instance.UpdateMission();
+		CSMissionScript.Instance.UpdateMission(false);
 		
 		m_ThemeGroup.SendMessage("Initial",sceneData,SendMessageOptions.DontRequireReceiver);
         CSAudioManager.PlaySound(0);

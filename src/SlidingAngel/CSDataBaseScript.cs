@@ -177,6 +177,7 @@ public class CSDataBaseScript : MonoBehaviour {
 
     public int m_BaseLoveValue = 10;
     public int m_FeverMax = 1000;
+    public string m_ServerUrl = "http://203.0.113.10:8080";
     public Dictionary<int, CSBargain> m_BargainBikinis = new Dictionary<int, CSBargain>();
     public Dictionary<int, CSBargain> m_BargainSwimrings = new Dictionary<int, CSBargain>();
     public Dictionary<int, CSBargain> m_BargainItems = new Dictionary<int, CSBargain>();
@@ -201,15 +202,15 @@ public class CSDataBaseScript : MonoBehaviour {
 
     public void LoadRemoteData()
     {
-        StartCoroutine(LoadEnabledContent("http://203.0.113.10:8080/CSGameServer/css/EnabledAngel.csv", m_enabledAngel));
-        StartCoroutine(LoadEnabledContent("http://203.0.113.10:8080/CSGameServer/css/EnabledBikini.csv", m_enabledBikini));
-        StartCoroutine(LoadEnabledContent("http://203.0.113.10:8080/CSGameServer/css/EnabledSwimring.csv", m_enabledSwimring));
+        StartCoroutine(LoadEnabledContent(m_ServerUrl + "/CSGameServer/css/EnabledAngel.csv", m_enabledAngel));
+        StartCoroutine(LoadEnabledContent(m_ServerUrl + "/CSGameServer/css/EnabledBikini.csv", m_enabledBikini));
+        StartCoroutine(LoadEnabledContent(m_ServerUrl + "/CSGameServer/css/EnabledSwimring.csv", m_enabledSwimring));
 
-        StartCoroutine(LoadBargain("http://203.0.113.10:8080/CSGameServer/css/BargainBikini.csv", m_BargainBikinis, -1));
-        StartCoroutine(LoadBargain("http://203.0.113.10:8080/CSGameServer/css/BargainSwimring.csv", m_BargainSwimrings, -1));
-        StartCoroutine(LoadBargain("http://203.0.113.10:8080/CSGameServer/css/BargainItem.csv", m_BargainItems, 0));
+        StartCoroutine(LoadBargain(m_ServerUrl + "/CSGameServer/css/BargainBikini.csv", m_BargainBikinis, -1));
+        StartCoroutine(LoadBargain(m_ServerUrl + "/CSGameServer/css/BargainSwimring.csv", m_BargainSwimrings, -1));
+        StartCoroutine(LoadBargain(m_ServerUrl + "/CSGameServer/css/BargainItem.csv", m_BargainItems, 0));
 
-        StartCoroutine(LoadDownloadReward("http://203.0.113.10:8080/CSGameServer/css/DownloadReward.csv", m_downloadReward));
+        StartCoroutine(LoadDownloadReward(m_ServerUrl + "/CSGameServer/css/DownloadReward.csv", m_downloadReward));
     }
 
     private IEnumerator LoadDownloadReward(string url, List<CSDownloadReward> list)

@@ -55,7 +55,7 @@ public class CSLevelButtonScript : MonoBehaviour {
 				CSTutorialStepScript.ChangeStep(true);
 			}
 		}else{
-			if(m_CharacterSelectMenu == null || CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.FADEIN_FADEOUT || CSPanelControllerScript.IsMenuFading || CSSaveDataScript.m_ThemeSceneSaveData[(int)m_SceneType].m_IsBuy == false || CSSaveDataScript.m_ThemeSceneSaveData[(int)m_SceneType].m_LevelUnLock[m_Level - 1] == false)
+			if(m_CharacterSelectMenu == null || CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.FADE_NONE || CSPanelControllerScript.IsMenuFading || CSSaveDataScript.m_ThemeSceneSaveData[(int)m_SceneType].m_IsBuy == false || CSSaveDataScript.m_ThemeSceneSaveData[(int)m_SceneType].m_LevelUnLock[m_Level - 1] == false)
 			{
 				// 防止上拉特色报错
 				CSAudioManager.PlaySound((int)CSAudioManager.SOUNDFX_TYPE.FAIL);

@@ -28,7 +28,7 @@ public class CSRefereeButtonScript : MonoBehaviour {
 		m_RefereeName.text = data.m_RefereeNameCHT + ":";
 		m_RefereeDesc.text = data.m_RefereeDescCHT;
 		
-		if(type == CSGlobalDefineScript.REFEREE_TYPE.REFEREE_CANARY){
+		if(type == CSGlobalDefineScript.REFEREE_TYPE.REFEREE_LULUFAN){
 			m_RefereeRing.color = new Color(1,0,17f / 255,1);
 		}else if(type == CSGlobalDefineScript.REFEREE_TYPE.REFEREE_BAKA){
 			m_RefereeRing.color = new Color(87f/255,219f/255,16f/255,1);

@@ -71,12 +71,12 @@ public class CSBikiniStoreSelectScript : MonoBehaviour
             if ( CSSaveDataScript.m_BikiniSaveArray[ (int)_item.m_BikiniType ].m_Count == -1 ) return;
 			if ( _bargainData != null )
 			{
-				if ( CSPanelControllerScript.CheckCoinEnoughToBuySomething( _bargainData.m_RentPrice ) == false ) return;
+				if ( CSPanelControllerScript.CheckCoinEnoughToBuySomething( _bargainData.m_RentPrice, false ) == false ) return;
 				CSSaveDataScript.m_TotalCoins -= _bargainData.m_RentPrice;
 			}
 			else
 			{
-				if ( CSPanelControllerScript.CheckCoinEnoughToBuySomething( bikiniData.m_RentPrice ) == false ) return;
+				if ( CSPanelControllerScript.CheckCoinEnoughToBuySomething( bikiniData.m_RentPrice, false ) == false ) return;
 	            CSSaveDataScript.m_TotalCoins -= bikiniData.m_RentPrice;
 			}
             
@@ -100,7 +100,7 @@ public class CSBikiniStoreSelectScript : MonoBehaviour
 			}
 			
             CSFlurryEventHandler.Instance.SwimSuit_Rent((int)_item.m_BikiniType);
-            CSMissionScript.Instance.UpdateMission();
+            CSMissionScript.Instance.UpdateMission(false);
             // update data to UI 
             _item.gameObject.SendMessage("InitialItem", _item.m_DataIndex, SendMessageOptions.DontRequireReceiver);
             CSAudioManager.PlaySound(0);
@@ -120,7 +120,7 @@ public class CSBikiniStoreSelectScript : MonoBehaviour
         }
         else if( m_ButtonType == BIKINIBUTTON_TYPE.BUY_TYPE )
         {
-            if (bikiniData.m_BuyType == CSGlobalDefineScript.ITEMBUY_TYPE.NONE) return;
+            if (bikiniData.m_BuyType == CSGlobalDefineScript.ITEMBUY_TYPE.ONLYRENT_TYPE) return;
 			if ( CSSaveDataScript.m_BikiniSaveArray[ (int)_item.m_BikiniType ].m_Count == -1 ) return;
             
 			if ( bikiniData.m_BuyType == CSGlobalDefineScript.ITEMBUY_TYPE.BUYBYCOIN_TYPE ||
@@ -128,7 +128,7 @@ public class CSBikiniStoreSelectScript : MonoBehaviour
 			{
 				if ( _bargainData != null )
 				{
-					if ( CSPanelControllerScript.CheckCoinEnoughToBuySomething( _bargainData.m_BuyPrice ) == false ) return;
+					if ( CSPanelControllerScript.CheckCoinEnoughToBuySomething( _bargainData.m_BuyPrice, false ) == false ) return;
 					CSSaveDataScript.m_TotalCoins -= _bargainData.m_BuyPrice;
 					if ( CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.END )
 					{
@@ -137,7 +137,7 @@ public class CSBikiniStoreSelectScript : MonoBehaviour
 				}
 				else
 				{
-					if ( CSPanelControllerScript.CheckCoinEnoughToBuySomething( bikiniData.m_BuyPrice ) == false ) return;
+					if ( CSPanelControllerScript.CheckCoinEnoughToBuySomething( bikiniData.m_BuyPrice, false ) == false ) return;
 		            CSSaveDataScript.m_TotalCoins -= bikiniData.m_BuyPrice;
 					if ( CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.END )
 					{
@@ -174,7 +174,7 @@ public class CSBikiniStoreSelectScript : MonoBehaviour
 			CSSaveDataScript.m_BikiniSaveArray[ (int)_item.m_BikiniType ].m_Count = -1;
             CSSaveDataScript.SaveBikini();
 			CSSaveDataScript.SaveCoins();
-            CSMissionScript.Instance.UpdateMission();
+            CSMissionScript.Instance.UpdateMission(false);
             
             // update data to UI 
             _item.gameObject.SendMessage("InitialItem", _item.m_DataIndex, SendMessageOptions.DontRequireReceiver);

@@ -12,7 +12,7 @@ public class CSCallSubPanelScript : MonoBehaviour
 
     void OnClick()
     {
-		if ( CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.NONE ) return;
+		if ( CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.FADE_NONE ) return;
 		if ( m_IsGoToGamePlay ) return;
         CSPanelControllerScript.ShowSubPanel(m_SubPanelType);
         CSAudioManager.PlaySound(0);

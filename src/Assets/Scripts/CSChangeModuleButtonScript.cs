@@ -10,15 +10,15 @@ public class CSChangeModuleButtonScript : MonoBehaviour
     };
     public CSGlobalDefineScript.GAMEMODULE_TYPE m_ModuleID;
     public BUTTON_TYPE m_ButtonType;
-    protected static CSGlobalDefineScript.GAMEMODULE_TYPE s_NextModuleID = CSGlobalDefineScript.GAMEMODULE_TYPE.STARTMODULE;
+    protected static CSGlobalDefineScript.GAMEMODULE_TYPE s_NextModuleID = CSGlobalDefineScript.GAMEMODULE_TYPE.INITIAL_MODULE;
 
     void OnClick()
     {
-		if ( CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.NONE ) return;
+		if ( CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.FADE_NONE ) return;
 		
         s_NextModuleID = m_ModuleID;
 		
-		if ( CSFadeUIScript.FadeType == CSFadeUIScript.FADE_TYPE.NONE )
+		if ( CSFadeUIScript.FadeType == CSFadeUIScript.FADE_TYPE.FADE_NONE )
         {
             CSFadeUIScript.Instance.SetActiveRecursively( true );
             CSFadeUIScript.CallFadeIn( FadeInFinish );
@@ -31,6 +31,6 @@ public class CSChangeModuleButtonScript : MonoBehaviour
         CSModuleSystemInterface.Instance.ChangeModule((int)s_NextModuleID);
 
         CSFadeUIScript.DestoryFadeInAction( FadeInFinish );
-        CSFadeUIScript.CallFadeOut();
+        CSFadeUIScript.CallFadeOut(null);
     }
 }

@@ -94,7 +94,7 @@ public class CSCollectBikiniScript : MonoBehaviour
     private void SetReward(CSDataBaseScript.CSRewardData data, UISprite icon, UILabel text)
     {
         // ロードした報酬情報を更新する
-        if (data.m_RewardType == CSGlobalDefineScript.REWARD_TYPE.COIN) // 報酬がコインの場合
+        if (data.m_RewardType == CSGlobalDefineScript.REWARD_TYPE.GAME_COIN) // 報酬がコインの場合
         {
             // コインアイコンを設定する
             icon.spriteName = "UICOIN";
@@ -247,7 +247,7 @@ public class CSCollectBikiniScript : MonoBehaviour
             {
                 // 全部銀以上の評価の場合
                 CSGlobalDefineScript.PHOTORANK_TYPE type = CSPhotoAlbumDataScript.GetImageRank(CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01, data.m_BikiniType, i);
-                if (type > CSGlobalDefineScript.PHOTORANK_TYPE.SLIVER)
+                if (type > CSGlobalDefineScript.PHOTORANK_TYPE.GREAT)
                 {
                     check = false;
                     break;

@@ -18,6 +18,6 @@ public class CSCollectBikiniSwichButtonScript : MonoBehaviour
         m_CollectBikiniRootScript.SwitchBikini(m_Next);
         
         // ボタンサウンド再生する
-        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SND_LIST.BUTTON_SOUND_COLLECT);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
     }
 }

@@ -245,6 +245,6 @@ public class CSCollectItemScript : MonoBehaviour
         }
         
         // サウンド再生
-        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SND_LIST.BUTTON_SOUND_COLLECT);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
     }
 }

@@ -36,7 +36,7 @@ public class CSCollectPageButtonScript : MonoBehaviour
 	{
         m_CollectItemRootScript.SwitchPage(m_PageType);
         
-        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SND_LIST.BUTTON_SOUND_COLLECT);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
         
         // 表示位置と表示範囲を初期化する
         m_ItemPanel.transform.localPosition = Vector3.zero;

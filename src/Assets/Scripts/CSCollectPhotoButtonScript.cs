@@ -29,7 +29,7 @@ public class CSCollectPhotoButtonScript : MonoBehaviour
             previewObject.SendMessage("PreviewPhoto", m_FullSizePhotoPath, SendMessageOptions.DontRequireReceiver);
             
             // サウンド再生
-            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SND_LIST.BUTTON_SOUND_COLLECT);
+            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
         }
     }
 }

@@ -14,6 +14,6 @@ public class CSCollectPreviewButtonScript : MonoBehaviour
 	private void OnClick()
 	{
         m_CSCollectPreviewPanelScript.FadeOut();
-        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SND_LIST.BUTTON_SOUND_CAL);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.PANEL_CLOSE);
     }
 }

@@ -4,7 +4,7 @@ public class CSGoToPlayScript : MonoBehaviour
 {
     void OnClick()
     {
-        if( CSFadeUIScript.FadeType == CSFadeUIScript.FADE_TYPE.NONE )
+        if( CSFadeUIScript.FadeType == CSFadeUIScript.FADE_TYPE.FADE_NONE )
         {
 			CSPanelControllerScript.HideSubPanel();
 			CSFadeUIScript.Instance.SetActiveRecursively( true );
@@ -16,10 +16,10 @@ public class CSGoToPlayScript : MonoBehaviour
 
     void FadeInFinish()
     {
-        CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.PLAYMODULES);
+        CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.GAMEPLAY_MODULE);
 
         CSFadeUIScript.DestoryFadeInAction( FadeInFinish );
-        CSFadeUIScript.CallFadeOut();      
+        CSFadeUIScript.CallFadeOut(null);      
         
 		GameObject _go = GameObject.FindGameObjectWithTag( "CharacterSelectMenu" );
         if ( _go != null ) 

@@ -3,9 +3,9 @@ using Holoville.HOTween;
 using Holoville.HOTween.Core;
 using Holoville.HOTween.Plugins;
 
-public class JalsaLiaFunctionScript : MonoBehaviour
+public static class JalsaLiaFunctionScript
 {
-	public static Transform GetChildByEquals( Transform current, string childname )
+	public static Transform GetChildByEquals( this Transform current, string childname )
 	{
 		if ( current == null )
 		{
@@ -189,7 +189,7 @@ public class JalsaLiaFunctionScript : MonoBehaviour
         return null;
     }
 
-    public static void BlendingToOne( UnityEngine.Object obj, string varname, float blendingtime, EaseType type, TweenDelegate.TweenCallback tc = null, float delay = 0.0f )
+    public static void BlendingToOne( this UnityEngine.Object obj, string varname, float blendingtime, EaseType type, TweenDelegate.TweenCallback tc = null, float delay = 0.0f )
     {
         TweenParms tp = new TweenParms();
         tp.AutoKill(true);
@@ -201,7 +201,7 @@ public class JalsaLiaFunctionScript : MonoBehaviour
         HOTween.To(obj, blendingtime, tp);
     }
 
-    public static void BlendingToZero(UnityEngine.Object obj, string varname, float blendingtime, EaseType type, TweenDelegate.TweenCallback tc = null, float delay = 0.0f)
+    public static void BlendingToZero(this UnityEngine.Object obj, string varname, float blendingtime, EaseType type, TweenDelegate.TweenCallback tc = null, float delay = 0.0f)
     {
         TweenParms tp = new TweenParms();
         tp.AutoKill(true);
@@ -213,7 +213,7 @@ public class JalsaLiaFunctionScript : MonoBehaviour
         HOTween.To(obj, blendingtime, tp);
     }
 
-    public static void LocalMoveTo(UnityEngine.Transform obj, Vector3 position, float blendingtime,EaseType type, TweenDelegate.TweenCallback tc = null, float delay = 0.0f )
+    public static void LocalMoveTo(this UnityEngine.Transform obj, Vector3 position, float blendingtime,EaseType type, TweenDelegate.TweenCallback tc = null, float delay = 0.0f )
     {
         TweenParms tp = new TweenParms();
         tp.AutoKill(true);
@@ -226,7 +226,7 @@ public class JalsaLiaFunctionScript : MonoBehaviour
         HOTween.To( obj, blendingtime,tp );
     }
 
-    public static void LocalScaleTo(UnityEngine.Transform obj, Vector3 position, float blendingtime, EaseType type, TweenDelegate.TweenCallback tc = null, float delay = 0.0f, bool noscale = false)
+    public static void LocalScaleTo(this UnityEngine.Transform obj, Vector3 position, float blendingtime, EaseType type, TweenDelegate.TweenCallback tc = null, float delay = 0.0f, bool noscale = false)
     {
         TweenParms tp = new TweenParms();
         tp.AutoKill(true);
@@ -241,7 +241,7 @@ public class JalsaLiaFunctionScript : MonoBehaviour
         HOTween.To(obj, blendingtime, tp);
     }
 
-    public static void ColorTo(UnityEngine.Object obj, Color color, float blendingtime, EaseType type, TweenDelegate.TweenCallback tc = null, float delay = 0.0f, bool noscale = false)
+    public static void ColorTo(this UnityEngine.Object obj, Color color, float blendingtime, EaseType type, TweenDelegate.TweenCallback tc = null, float delay = 0.0f, bool noscale = false)
     {
         TweenParms tp = new TweenParms();
         tp.AutoKill(true);

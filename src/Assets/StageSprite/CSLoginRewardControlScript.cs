@@ -100,7 +100,7 @@ public class CSLoginRewardControlScript : MonoBehaviour
         m_RewardItemScript[CSSaveDataScript.m_RewardIndex].GetReward();
 
         RewardData reward_data = m_Array[CSSaveDataScript.m_RewardGroupIndex].m_DataArray[CSSaveDataScript.m_RewardIndex];
-        if (reward_data.m_Type == CSGlobalDefineScript.REWARD_TYPE.COIN)
+        if (reward_data.m_Type == CSGlobalDefineScript.REWARD_TYPE.GAME_COIN)
         {
             CSSaveDataScript.m_TotalCoins += reward_data.m_Count;
             CSSaveDataScript.SaveCoins();

@@ -13,7 +13,7 @@ public class CSLoginRewardItemScript : MonoBehaviour
 
     public void SetItem(CSGlobalDefineScript.REWARD_TYPE type, int index, int count)
     {
-        if(type == CSGlobalDefineScript.REWARD_TYPE.COIN)
+        if(type == CSGlobalDefineScript.REWARD_TYPE.GAME_COIN)
         {
             m_ItemIcon.spriteName = "UICOIN";
         }

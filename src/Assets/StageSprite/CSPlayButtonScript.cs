@@ -15,7 +15,7 @@ public class CSPlayButtonScript : MonoBehaviour
 
     void OnClick()
     {
-        if (CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.NONE)
+        if (CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.FADE_NONE)
             return;
 
         if (CSPanelControllerScript.IsMenuFading)

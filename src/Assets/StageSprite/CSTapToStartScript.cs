@@ -6,7 +6,7 @@ public class CSTapToStartScript : MonoBehaviour
 
     void OnClick()
     {
-        if (CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.NONE)
+        if (CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.FADE_NONE)
             return;
 
         if (CSPanelControllerScript.IsMenuFading)

@@ -160,7 +160,7 @@ public class CSScreenShotModuleScript : CSModuleBaseScript
     #region FadeIn Complete
     void FadeInFinish()
 	{
-		CSModuleSystemInterface.Instance.ChangeModule(MODULE_TYPE.ResultModule);
+		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.RESULT_MODULE);
         CSFadeUIScript.DestoryFadeInAction(FadeInFinish);
 		CSFadeUIScript.CallFadeOut(null, 0.5f);
 	}

@@ -495,7 +495,7 @@ public class CSSlidingScript : MonoBehaviour
 			Camera.mainCamera.transform.LookAt(transform.position);
 			
 	        // FadeOut
-	        if (CSFadeUIScript.FadeType == CSFadeUIScript.FADE_TYPE.FADE_UI)
+	        if (CSFadeUIScript.FadeType == CSFadeUIScript.FADE_TYPE.FADE_NONE)
 	        {
 	            CSFadeUIScript.Instance.SetActiveRecursively(true);
 	            CSFadeUIScript.CallFadeIn(SlidingWithFinishFadeOver, 1f);

@@ -98,7 +98,7 @@ public class CSResultPanelControlScript : MonoBehaviour {
 
 		GetCoin();
 
-        if (CSSaveDataScript.m_TutorialStep >= CSSaveDataScript.TUTORIALSTEP_TYPE.PAGE_ONE_THANK_YOU_BYE)
+        if (CSSaveDataScript.m_TutorialStep >= CSSaveDataScript.TUTORIALSTEP_TYPE.TUTORIAL_OVER)
         {
             SaveData();
         }

@@ -17,16 +17,16 @@ public class CSCollectBikiniAngelSelectScript : MonoBehaviour
     //天使選擇頭貼
     public UISprite m_AngelSprite;
 
-    private static int m_AngelTypeIndex = (int)CSGlobalDefineScript.ANGEL_TYPE.JENIFER;
+    private static int m_AngelTypeIndex = (int)CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01;
 
     private void OnClick()
     {
         //點選上一個
         if (m_ButtonType == BUTTON_TYPE.BEFORE)
         {
-            if (m_AngelTypeIndex == (int)CSGlobalDefineScript.ANGEL_TYPE.JENIFER)
+            if (m_AngelTypeIndex == (int)CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01)
             {
-                m_AngelTypeIndex = (int)CSGlobalDefineScript.ANGEL_TYPE.CROW;
+                m_AngelTypeIndex = (int)CSGlobalDefineScript.ANGEL_TYPE.ANGEL_05;
             }
             else
             {
@@ -35,9 +35,9 @@ public class CSCollectBikiniAngelSelectScript : MonoBehaviour
         }
         else if (m_ButtonType == BUTTON_TYPE.NEXT)     //點選下一個
         {
-            if (m_AngelTypeIndex == (int)CSGlobalDefineScript.ANGEL_TYPE.CROW)
+            if (m_AngelTypeIndex == (int)CSGlobalDefineScript.ANGEL_TYPE.ANGEL_05)
             {
-                m_AngelTypeIndex = (int)CSGlobalDefineScript.ANGEL_TYPE.JENIFER;
+                m_AngelTypeIndex = (int)CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01;
             }
             else
             {

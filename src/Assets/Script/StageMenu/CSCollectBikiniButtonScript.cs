@@ -56,7 +56,7 @@ public class CSCollectBikiniButtonScript : MonoBehaviour
         else
         {
             //更改圖案
-            if (type == CSGlobalDefineScript.PHOTORANK_TYPE.GOD)
+            if (type == CSGlobalDefineScript.PHOTORANK_TYPE.EXCELLENT)
             {
                 m_ButtonSprite.spriteName = "UIOPbutton01";
             }
@@ -143,7 +143,7 @@ public class CSCollectBikiniButtonScript : MonoBehaviour
         //設定獎勵圖片
         switch (data.m_RewardType)
         {
-            case CSGlobalDefineScript.REWARD_TYPE.COIN:
+            case CSGlobalDefineScript.REWARD_TYPE.GAME_COIN:
                 m_RewardIcon.spriteName = "UICOIN";
                 break;
 
@@ -266,7 +266,7 @@ public class CSCollectBikiniButtonScript : MonoBehaviour
     {
         switch (reward.m_RewardType)
         {
-            case CSGlobalDefineScript.REWARD_TYPE.COIN:
+            case CSGlobalDefineScript.REWARD_TYPE.GAME_COIN:
                 //增加金額
                 CSSaveDataScript.m_TotalCoins += reward.m_RewardCount;
 

@@ -68,7 +68,7 @@ public class CSCollectBikiniPhotoButtonScript : MonoBehaviour
             CSGlobalDefineScript.PHOTORANK_TYPE score = CSPhotoAlbumDataScript.GetImageRank(angel, bikini, index);
 
             //設定評級
-            if (score == CSGlobalDefineScript.PHOTORANK_TYPE.GOD)
+            if (score == CSGlobalDefineScript.PHOTORANK_TYPE.EXCELLENT)
             {
                 m_Rank.spriteName = "UIRank_1";
             }

@@ -119,6 +119,11 @@ public class CSGlobalDefineScript : MonoBehaviour {
 		SCENE_MAX
 	}
 	
+	public enum SCENE_LEVEL_TYPE
+	{
+		MAX = 4,
+	}
+	
 	//sprite effect
 	public enum HTSPRITE_EFFECT
 	{

@@ -22,7 +22,7 @@ public class CSAccessoryButtonScript : MonoBehaviour
 
     void OnClick ()
     {
-        if( CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.NONE_FADE )
+        if( CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.FADE_NONE )
             return;
         if( CSPanelControllerScript.IsMenuFading )
             return;

@@ -90,7 +90,7 @@ public class CSCameraButtonScript : MonoBehaviour
 
         if (m_CurrentIndex >= CSScreenShotDataScript.m_PictureCount)
         {
-            if (CSFadeUIScript.FadeType == CSFadeUIScript.FADETYPE.NOTING)
+            if (CSFadeUIScript.FadeType == CSFadeUIScript.FADE_TYPE.FADE_NONE)
             {
                 CSFadeUIScript.Instance.SetActiveRecursively(true);
                 CSFadeUIScript.CallFadeIn(FadeInFinish, 2f);
@@ -119,7 +119,7 @@ public class CSCameraButtonScript : MonoBehaviour
 
     private void ChangeModuleFinish()
     {
-        CSModuleSystemInterface.Instance.ChangeModule( CSModuleSystemInterface.MODULETYPE.SELECT );
+        CSModuleSystemInterface.Instance.ChangeModule( (int)CSGlobalDefineScript.GAMEMODULE_TYPE.MAINMENU_MODULE );
         CSFadeUIScript.DestoryFadeInAction(ChangeModuleFinish);
         CSFadeUIScript.CallFadeOut(null, 0.5f);
     }

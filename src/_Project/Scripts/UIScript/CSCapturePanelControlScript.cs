@@ -108,7 +108,7 @@ public class CSCapturePanelControlScript : MonoBehaviour
         {
             this.m_AngelScript.PlayMoeShowPose((CSGlobalDefineScript.MOEPOSE_TYPE)poseData.m_Index);
         }
-        else if(poseData.m_AttributeType == CSGlobalDefineScript.ATTRIBUTE_TYPE.CREAVIVE)
+        else if(poseData.m_AttributeType == CSGlobalDefineScript.ATTRIBUTE_TYPE.CREATIVE)
         {
             this.m_AngelScript.PlayCreaviveShowPose( (CSGlobalDefineScript.CREAVIVEPOSE_TYPE)poseData.m_Index );
         }

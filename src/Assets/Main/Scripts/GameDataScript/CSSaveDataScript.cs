@@ -145,36 +145,36 @@ public class CSSaveDataScript : MonoBehaviour {
 		
 		//Init Data when Game start first time
 		////Bikini
-		m_BikiniSaveArray = new CSSaveDataScript.CSBikiniSaveData[(int)CSGlobalDefineScript.BIKINI_TYPE.MAX];
-		for(int i = 0; i < (int)CSGlobalDefineScript.BIKINI_TYPE.MAX; i++) {
+		m_BikiniSaveArray = new CSSaveDataScript.CSBikiniSaveData[(int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_MAX];
+		for(int i = 0; i < (int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_MAX; i++) {
 			m_BikiniSaveArray[i] = new CSSaveDataScript.CSBikiniSaveData();
 			m_BikiniSaveArray[i].m_Count = 0;
 		}
 		
 		////Swimring
-		m_SwimringSaveArray = new CSSaveDataScript.CSSwimringSaveData[(int)CSGlobalDefineScript.SWIMRING_TYPE.MAX];
-		for(int i = 0; i < (int)CSGlobalDefineScript.SWIMRING_TYPE.MAX; i++) {
+		m_SwimringSaveArray = new CSSaveDataScript.CSSwimringSaveData[(int)CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_MAX];
+		for(int i = 0; i < (int)CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_MAX; i++) {
 			m_SwimringSaveArray[i] = new CSSaveDataScript.CSSwimringSaveData();
 			m_SwimringSaveArray[i].m_Count = 0;
 		}
 		
 		////Angel
-		m_AngelSaveArray = new CSSaveDataScript.CSAngelSaveData[(int)CSGlobalDefineScript.ANGEL_TYPE.MAX];
-		for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.MAX; i++) {
+		m_AngelSaveArray = new CSSaveDataScript.CSAngelSaveData[(int)CSGlobalDefineScript.ANGEL_TYPE.AMGEL_MAX];
+		for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.AMGEL_MAX; i++) {
 			m_AngelSaveArray[i] = new CSSaveDataScript.CSAngelSaveData();
 			m_AngelSaveArray[i].m_Count = 0;
 		}
 		
 		////Item
-		m_ItemSaveArray = new CSSaveDataScript.CSItemSaveData[(int)CSGlobalDefineScript.ITEM_TYPE.MAX];
-		for(int i = 0; i < (int)CSGlobalDefineScript.ITEM_TYPE.MAX; i++) {
+		m_ItemSaveArray = new CSSaveDataScript.CSItemSaveData[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_MAX];
+		for(int i = 0; i < (int)CSGlobalDefineScript.ITEM_TYPE.ITEM_MAX; i++) {
 			m_ItemSaveArray[i] = new CSSaveDataScript.CSItemSaveData();
 			m_ItemSaveArray[i].m_Count = 0;
 		}
 		
 		////Theme scene
-		m_ThemeSceneSaveData = new CSSaveDataScript.CSThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.MAX];
-		for(int i = 0; i < (int)CSGlobalDefineScript.SCENE_TYPE.MAX; i++) {
+		m_ThemeSceneSaveData = new CSSaveDataScript.CSThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_MAX];
+		for(int i = 0; i < (int)CSGlobalDefineScript.SCENE_TYPE.SCENE_MAX; i++) {
 			m_ThemeSceneSaveData[i] = new CSSaveDataScript.CSThemeSceneSaveData();
 			m_ThemeSceneSaveData[i].m_IsBuy = false;
 			m_ThemeSceneSaveData[i].m_LevelUnLock = new bool[(int)CSGlobalDefineScript.SCENE_LEVEL_TYPE.MAX];
@@ -195,15 +195,15 @@ public class CSSaveDataScript : MonoBehaviour {
 			}
 		}
 		////Captive and Holiday Beach are open
-		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.CAPTIVE_BEACH].m_IsBuy = true;
-		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.CAPTIVE_BEACH].m_LevelUnLock[0] = true;
-		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.HOLIDAY_BEACH].m_IsBuy = true;
-		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.HOLIDAY_BEACH].m_LevelUnLock[0] = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA].m_IsBuy = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA].m_LevelUnLock[0] = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL].m_IsBuy = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL].m_LevelUnLock[0] = true;
 		
 		////Bikini collect
-		m_CollectBikiniRewardArray = new CSSaveDataScript.CSCollectRewardSaveData[(int)CSGlobalDefineScript.ANGEL_TYPE.MAX,(int)CSGlobalDefineScript.BIKINI_TYPE.MAX];
-		for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.MAX; i++) {
-			for(int j = 0; j < (int)CSGlobalDefineScript.BIKINI_TYPE.MAX; j++) {
+		m_CollectBikiniRewardArray = new CSSaveDataScript.CSCollectRewardSaveData[(int)CSGlobalDefineScript.ANGEL_TYPE.AMGEL_MAX,(int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_MAX];
+		for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.AMGEL_MAX; i++) {
+			for(int j = 0; j < (int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_MAX; j++) {
 				m_CollectBikiniRewardArray[i,j] = new CSSaveDataScript.CSCollectRewardSaveData();
 				m_CollectBikiniRewardArray[i,j].m_GoldRewardGet = false;
 				m_CollectBikiniRewardArray[i,j].m_SilverRewardGet = false;
@@ -336,25 +336,25 @@ public class CSSaveDataScript : MonoBehaviour {
 
 			if(m_TutorialStep == TUTORIALSTEP_TYPE.END)	{
 				if(dataObj.ContainsKey("rk")) {
-					m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.SELF_SHIELD].m_Count = int.Parse(dataObj["rk"].ToString());
+					m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_WING].m_Count = int.Parse(dataObj["rk"].ToString());
 				}
 				if(dataObj.ContainsKey("bu")) {
-					m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.SLIP_SHIELD].m_Count = int.Parse(dataObj["bu"].ToString());
+					m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_BUBBLE].m_Count = int.Parse(dataObj["bu"].ToString());
 				}
 				if(dataObj.ContainsKey("ma")) {
-					m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.MAGENT_SHIELD].m_Count = int.Parse(dataObj["ma"].ToString());
+					m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_MAGNETE].m_Count = int.Parse(dataObj["ma"].ToString());
 				}
 			}
 			else {
-				m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.SELF_SHIELD].m_Count = 0;
-				m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.SLIP_SHIELD].m_Count = 0;
-				m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.MAGENT_SHIELD].m_Count = 0;
+				m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_WING].m_Count = 0;
+				m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_BUBBLE].m_Count = 0;
+				m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_MAGNETE].m_Count = 0;
 			}
-			PlayerPrefs.SetInt(CSGlobalDefineScript.ITEM_TYPE.SELF_SHIELD.ToString(), m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.SELF_SHIELD].m_Count);
-			PlayerPrefs.SetInt(CSGlobalDefineScript.ITEM_TYPE.SLIP_SHIELD.ToString(), m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.SLIP_SHIELD].m_Count);
-			PlayerPrefs.SetInt(CSGlobalDefineScript.ITEM_TYPE.MAGENT_SHIELD.ToString(), m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.MAGENT_SHIELD].m_Count);
+			PlayerPrefs.SetInt(CSGlobalDefineScript.ITEM_TYPE.ITEM_WING.ToString(), m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_WING].m_Count);
+			PlayerPrefs.SetInt(CSGlobalDefineScript.ITEM_TYPE.ITEM_BUBBLE.ToString(), m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_BUBBLE].m_Count);
+			PlayerPrefs.SetInt(CSGlobalDefineScript.ITEM_TYPE.ITEM_MAGNETE.ToString(), m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_MAGNETE].m_Count);
 			
-			for(int i = 0; i < (int)CSGlobalDefineScript.BIKINI_TYPE.MAX; i++) {
+			for(int i = 0; i < (int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_MAX; i++) {
 				CSGlobalDefineScript.BIKINI_TYPE type = (CSGlobalDefineScript.BIKINI_TYPE) i;
 				string bikiniName = string.Format("cl{0:00}", i+1);
 				if(dataObj.ContainsKey(bikiniName)) {
@@ -364,11 +364,11 @@ public class CSSaveDataScript : MonoBehaviour {
 					m_BikiniSaveArray[i].m_Count = 0;
 				}
 				//one bikini is unlimited in this version
-				m_BikiniSaveArray[(int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_1].m_Count = -1;
+				m_BikiniSaveArray[(int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_01].m_Count = -1;
 				PlayerPrefs.SetInt(type.ToString(), m_BikiniSaveArray[i].m_Count);
 			}
 			
-			for(int i = 0; i < (int)CSGlobalDefineScript.SWIMRING_TYPE.MAX; i++) {
+			for(int i = 0; i < (int)CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_MAX; i++) {
 				CSGlobalDefineScript.SWIMRING_TYPE type = (CSGlobalDefineScript.SWIMRING_TYPE) i;
 				string swimringName = string.Format("sr{0:00}", i+1);
 				if(dataObj.ContainsKey(swimringName)) {
@@ -380,10 +380,10 @@ public class CSSaveDataScript : MonoBehaviour {
 			if(dataObj.ContainsKey("en") && dataObj.ContainsKey("fi")) {
 				char[] enableData = dataObj["en"].ToString().ToCharArray();
 				char[] finishData = dataObj["fi"].ToString().ToCharArray();
-				int[] scenetype = {(int)CSGlobalDefineScript.SCENE_TYPE.CAPTIVE_BEACH,
-					(int)CSGlobalDefineScript.SCENE_TYPE.HOTSPRING,
-					(int)CSGlobalDefineScript.SCENE_TYPE.ANGELS_BEACH,
-					(int)CSGlobalDefineScript.SCENE_TYPE.SECRET_BEACH
+				int[] scenetype = {(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA,
+					(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TITANIC,
+					(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SKYPARK,
+					(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SPACE
 				};
 				for(int i = 0; i < 4; i++) {
 					for(int j = 0; j < 4; j++) {
@@ -400,22 +400,22 @@ public class CSSaveDataScript : MonoBehaviour {
 				}
 				
 				//a beach whose first level is unlocked counts as bought
-				if(m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.HOTSPRING].m_LevelUnLock[0]) {
-					m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.HOTSPRING].m_IsBuy = true;
+				if(m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TITANIC].m_LevelUnLock[0]) {
+					m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TITANIC].m_IsBuy = true;
 				}
-				else if(m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.ANGELS_BEACH].m_LevelUnLock[0]) {
-					m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.ANGELS_BEACH].m_IsBuy = true;
+				else if(m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SKYPARK].m_LevelUnLock[0]) {
+					m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SKYPARK].m_IsBuy = true;
 				}
-				else if(m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SECRET_BEACH].m_LevelUnLock[0]) {
-					m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SECRET_BEACH].m_IsBuy = true;
+				else if(m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SPACE].m_LevelUnLock[0]) {
+					m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SPACE].m_IsBuy = true;
 				}
-				m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.CAPTIVE_BEACH].m_IsBuy = true;
-				m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.CAPTIVE_BEACH].m_LevelUnLock[0] = true;
-				m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.HOLIDAY_BEACH].m_IsBuy = true;
-				m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.HOLIDAY_BEACH].m_LevelUnLock[0] = true;
+				m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA].m_IsBuy = true;
+				m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA].m_LevelUnLock[0] = true;
+				m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL].m_IsBuy = true;
+				m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL].m_LevelUnLock[0] = true;
 			}
 			
-			for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.MAX; i++) {
+			for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.AMGEL_MAX; i++) {
 				CSGlobalDefineScript.ANGEL_TYPE type = (CSGlobalDefineScript.ANGEL_TYPE) i;
 				string angelName = string.Format("ro{0:00}", i+1);
 				if(dataObj.ContainsKey(angelName)) {
@@ -532,16 +532,16 @@ public class CSSaveDataScript : MonoBehaviour {
 					}
 
 					if(dataObj.ContainsKey("rk")) {
-						m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.SELF_SHIELD].m_Count = int.Parse(dataObj["rk"].ToString());
-						PlayerPrefs.SetInt(CSGlobalDefineScript.ITEM_TYPE.SELF_SHIELD.ToString(), m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.SELF_SHIELD].m_Count);
+						m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_WING].m_Count = int.Parse(dataObj["rk"].ToString());
+						PlayerPrefs.SetInt(CSGlobalDefineScript.ITEM_TYPE.ITEM_WING.ToString(), m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_WING].m_Count);
 					}
 					if(dataObj.ContainsKey("bu")) {
-						m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.SLIP_SHIELD].m_Count = int.Parse(dataObj["bu"].ToString());
-						PlayerPrefs.SetInt(CSGlobalDefineScript.ITEM_TYPE.SLIP_SHIELD.ToString(), m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.SLIP_SHIELD].m_Count);
+						m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_BUBBLE].m_Count = int.Parse(dataObj["bu"].ToString());
+						PlayerPrefs.SetInt(CSGlobalDefineScript.ITEM_TYPE.ITEM_BUBBLE.ToString(), m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_BUBBLE].m_Count);
 					}
 					if(dataObj.ContainsKey("ma")) {
-						m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.MAGENT_SHIELD].m_Count = int.Parse(dataObj["ma"].ToString());
-						PlayerPrefs.SetInt(CSGlobalDefineScript.ITEM_TYPE.MAGENT_SHIELD.ToString(), m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.MAGENT_SHIELD].m_Count);
+						m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_MAGNETE].m_Count = int.Parse(dataObj["ma"].ToString());
+						PlayerPrefs.SetInt(CSGlobalDefineScript.ITEM_TYPE.ITEM_MAGNETE.ToString(), m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_MAGNETE].m_Count);
 					}
 
 					CSMissionInfo missionInfo = CSMissionScript.Instance.GetWeeklyMissionInfo(true);
@@ -777,23 +777,23 @@ public class CSSaveDataScript : MonoBehaviour {
 	
 	public static void SaveItem() {
 		
-		for(int i = 0; i < (int)CSGlobalDefineScript.ITEM_TYPE.MAX; i++) {
+		for(int i = 0; i < (int)CSGlobalDefineScript.ITEM_TYPE.ITEM_MAX; i++) {
 			CSGlobalDefineScript.ITEM_TYPE type = (CSGlobalDefineScript.ITEM_TYPE) i;
 			PlayerPrefs.SetInt(type.ToString(), m_ItemSaveArray[i].m_Count);
 		}
 		
 		if(CSSocketClient.Instance.Connected()) {
 			Hashtable cmdData = new Hashtable();
-			cmdData.Add("rk", m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.SELF_SHIELD].m_Count);
-			cmdData.Add("bu", m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.SLIP_SHIELD].m_Count);
-			cmdData.Add("ma", m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.MAGENT_SHIELD].m_Count);
+			cmdData.Add("rk", m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_WING].m_Count);
+			cmdData.Add("bu", m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_BUBBLE].m_Count);
+			cmdData.Add("ma", m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_MAGNETE].m_Count);
 			string jsonstr = MiniJSON.jsonEncode(cmdData);
 			CSSocketClient.Instance.SendData("update", jsonstr);
 		}
 	}
 	
 	public static void LoadItem() {
-		for(int i = 0; i < (int)CSGlobalDefineScript.ITEM_TYPE.MAX; i++) {
+		for(int i = 0; i < (int)CSGlobalDefineScript.ITEM_TYPE.ITEM_MAX; i++) {
 			if(m_TutorialStep != TUTORIALSTEP_TYPE.END) {
 				m_ItemSaveArray[i].m_Count = 0;
 			}
@@ -846,14 +846,14 @@ public class CSSaveDataScript : MonoBehaviour {
 	}
 	
 	public static void SaveBikini() {
-		for(int i = 0; i < (int)CSGlobalDefineScript.BIKINI_TYPE.MAX; i++) {
+		for(int i = 0; i < (int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_MAX; i++) {
 			CSGlobalDefineScript.BIKINI_TYPE type = (CSGlobalDefineScript.BIKINI_TYPE) i;
 			PlayerPrefs.SetInt(type.ToString(), m_BikiniSaveArray[i].m_Count);
 		}
 		
 		if(CSSocketClient.Instance.Connected()) {
 			Hashtable cmdData = new Hashtable();
-			for(int i = 0; i < (int)CSGlobalDefineScript.BIKINI_TYPE.MAX; i++) {
+			for(int i = 0; i < (int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_MAX; i++) {
 				CSGlobalDefineScript.BIKINI_TYPE type = (CSGlobalDefineScript.BIKINI_TYPE) i;
 				cmdData.Add(string.Format("cl{0:00}", i+1), m_BikiniSaveArray[i].m_Count);
 			}
@@ -863,7 +863,7 @@ public class CSSaveDataScript : MonoBehaviour {
 	}
 	
 	public static void LoadBikini() {
-		for(int i = 0; i < (int)CSGlobalDefineScript.BIKINI_TYPE.MAX; i++) {
+		for(int i = 0; i < (int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_MAX; i++) {
 			if(m_TutorialStep != TUTORIALSTEP_TYPE.END) {
 				m_BikiniSaveArray[i].m_Count = 0;
 			}
@@ -873,18 +873,18 @@ public class CSSaveDataScript : MonoBehaviour {
 			}
 		}
 		//One bikini is unlimited in this version.
-		m_BikiniSaveArray[(int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_1].m_Count = -1;
+		m_BikiniSaveArray[(int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_01].m_Count = -1;
 	}
 	
 	public static void SaveSwimring() {
-		for(int i = 0; i < (int)CSGlobalDefineScript.SWIMRING_TYPE.MAX; i++) {
+		for(int i = 0; i < (int)CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_MAX; i++) {
 			CSGlobalDefineScript.SWIMRING_TYPE type = (CSGlobalDefineScript.SWIMRING_TYPE) i;
 			PlayerPrefs.SetInt(type.ToString(), m_SwimringSaveArray[i].m_Count);
 		}
 		
 		if(CSSocketClient.Instance.Connected()) {
 			Hashtable cmdData = new Hashtable();
-			for(int i = 0; i < (int)CSGlobalDefineScript.SWIMRING_TYPE.MAX; i++) {
+			for(int i = 0; i < (int)CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_MAX; i++) {
 				CSGlobalDefineScript.SWIMRING_TYPE type = (CSGlobalDefineScript.SWIMRING_TYPE) i;
 				cmdData.Add(string.Format("sr{0:00}", i+1), m_SwimringSaveArray[i].m_Count);
 			}
@@ -894,23 +894,23 @@ public class CSSaveDataScript : MonoBehaviour {
 	}
 	
 	public static void LoadSwimring() {
-		for(int i = 0; i < (int)CSGlobalDefineScript.SWIMRING_TYPE.MAX; i++) {
+		for(int i = 0; i < (int)CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_MAX; i++) {
 			CSGlobalDefineScript.SWIMRING_TYPE type = (CSGlobalDefineScript.SWIMRING_TYPE) i;
 			m_SwimringSaveArray[i].m_Count = PlayerPrefs.GetInt(type.ToString(), 0);
 		}
 		//One swimring is unlimited in this version.
-		m_SwimringSaveArray[(int)CSGlobalDefineScript.SWIMRING_TYPE.UNBREAKABLE].m_Count = -1;
+		m_SwimringSaveArray[(int)CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_01].m_Count = -1;
 	}
 	
 	public static void SaveAngel() {
-		for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.MAX; i++) {
+		for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.AMGEL_MAX; i++) {
 			CSGlobalDefineScript.ANGEL_TYPE type = (CSGlobalDefineScript.ANGEL_TYPE) i;
 			PlayerPrefs.SetInt(type.ToString(), m_AngelSaveArray[i].m_Count);
 		}
 		
 		if(CSSocketClient.Instance.Connected()) {
 			Hashtable cmdData = new Hashtable();
-			for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.MAX; i++) {
+			for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.AMGEL_MAX; i++) {
 				CSGlobalDefineScript.ANGEL_TYPE type = (CSGlobalDefineScript.ANGEL_TYPE) i;
 				cmdData.Add(string.Format("ro{0:00}", i+1), m_AngelSaveArray[i].m_Count);
 			}
@@ -920,16 +920,16 @@ public class CSSaveDataScript : MonoBehaviour {
 	}
 	
 	public static void LoadAngel() {
-		for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.MAX; i++) {
+		for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.AMGEL_MAX; i++) {
 			CSGlobalDefineScript.ANGEL_TYPE type = (CSGlobalDefineScript.ANGEL_TYPE) i;
 			m_AngelSaveArray[i].m_Count = PlayerPrefs.GetInt(type.ToString(), 0);
 		}
 		//One angel is unlimited in this version.
-		m_AngelSaveArray[(int)CSGlobalDefineScript.ANGEL_TYPE.LEVEL_1_ANGEL].m_Count = -1;
+		m_AngelSaveArray[(int)CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01].m_Count = -1;
 	}
 	
 	public static void SaveScene() {
-		for(int i = 0; i < (int)CSGlobalDefineScript.SCENE_TYPE.MAX; i++) {
+		for(int i = 0; i < (int)CSGlobalDefineScript.SCENE_TYPE.SCENE_MAX; i++) {
 			CSGlobalDefineScript.SCENE_TYPE type = (CSGlobalDefineScript.SCENE_TYPE) i;
 			if(m_ThemeSceneSaveData[i].m_IsBuy) {
 				PlayerPrefs.SetInt(type.ToString(), 1);
@@ -960,10 +960,10 @@ public class CSSaveDataScript : MonoBehaviour {
 		
 		if(CSSocketClient.Instance.Connected()) {
 			Hashtable cmdData = new Hashtable();
-			int[] scenetype = {(int)CSGlobalDefineScript.SCENE_TYPE.CAPTIVE_BEACH,
-				(int)CSGlobalDefineScript.SCENE_TYPE.HOTSPRING,
-				(int)CSGlobalDefineScript.SCENE_TYPE.ANGELS_BEACH,
-				(int)CSGlobalDefineScript.SCENE_TYPE.SECRET_BEACH
+			int[] scenetype = {(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA,
+				(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TITANIC,
+				(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SKYPARK,
+				(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SPACE
 			};
 			string enableString = string.Empty;
 			for(int i = 0; i < 4; i++) {
@@ -996,7 +996,7 @@ public class CSSaveDataScript : MonoBehaviour {
 	}
 	
 	public static void LoadScene() {
-		for(int i = 0; i < (int)CSGlobalDefineScript.SCENE_TYPE.MAX; i++) {
+		for(int i = 0; i < (int)CSGlobalDefineScript.SCENE_TYPE.SCENE_MAX; i++) {
 			CSGlobalDefineScript.SCENE_TYPE type = (CSGlobalDefineScript.SCENE_TYPE) i;
 			int _value = PlayerPrefs.GetInt(type.ToString(), 0);
 			if(_value == 1) {
@@ -1027,10 +1027,10 @@ public class CSSaveDataScript : MonoBehaviour {
 				}
 			}
 		}
-		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.CAPTIVE_BEACH].m_IsBuy = true;
-		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.CAPTIVE_BEACH].m_LevelUnLock[0] = true;
-		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.HOLIDAY_BEACH].m_IsBuy = true;
-		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.HOLIDAY_BEACH].m_LevelUnLock[0] = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA].m_IsBuy = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA].m_LevelUnLock[0] = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL].m_IsBuy = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL].m_LevelUnLock[0] = true;
 	}
 	
 	public static void SaveMissionRecord() {
@@ -1051,26 +1051,26 @@ public class CSSaveDataScript : MonoBehaviour {
 	//reset
 	public static void ClearAllData() {
 		//bakini
-		for(int i = 0; i < (int)CSGlobalDefineScript.BIKINI_TYPE.MAX; i++) {
+		for(int i = 0; i < (int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_MAX; i++) {
 			m_BikiniSaveArray[i].m_Count = 0;
 		}
-		m_BikiniSaveArray[(int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_1].m_Count = -1;
+		m_BikiniSaveArray[(int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_01].m_Count = -1;
 		//swimring
-		for(int i = 0; i < (int)CSGlobalDefineScript.SWIMRING_TYPE.MAX; i++) {
+		for(int i = 0; i < (int)CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_MAX; i++) {
 			m_SwimringSaveArray[i].m_Count = 0;
 		}
-		m_SwimringSaveArray[(int)CSGlobalDefineScript.SWIMRING_TYPE.UNBREAKABLE].m_Count = -1;
+		m_SwimringSaveArray[(int)CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_01].m_Count = -1;
 		//angel
-		for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.MAX; i++) {
+		for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.AMGEL_MAX; i++) {
 			m_AngelSaveArray[i].m_Count = 0;
 		}
-		m_AngelSaveArray[(int)CSGlobalDefineScript.ANGEL_TYPE.LEVEL_1_ANGEL].m_Count = -1;
+		m_AngelSaveArray[(int)CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01].m_Count = -1;
 		//item
-		for(int i = 0; i < (int)CSGlobalDefineScript.ITEM_TYPE.MAX; i++) {
+		for(int i = 0; i < (int)CSGlobalDefineScript.ITEM_TYPE.ITEM_MAX; i++) {
 			m_ItemSaveArray[i].m_Count = 0;
 		}
 		//scene
-		for(int i = 0; i < (int)CSGlobalDefineScript.SCENE_TYPE.MAX; i++) {
+		for(int i = 0; i < (int)CSGlobalDefineScript.SCENE_TYPE.SCENE_MAX; i++) {
 			m_ThemeSceneSaveData[i].m_IsBuy = false;
 			for(int j = 0; j < 4; j++) {
 				m_ThemeSceneSaveData[i].m_LevelUnLock[j] = false;
@@ -1084,10 +1084,10 @@ public class CSSaveDataScript : MonoBehaviour {
 		}
 		
 		//Captive and Holiday Beach are open
-		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.CAPTIVE_BEACH].m_IsBuy = true;
-		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.CAPTIVE_BEACH].m_LevelUnLock[0] = true;
-		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.HOLIDAY_BEACH].m_IsBuy = true;
-		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.HOLIDAY_BEACH].m_LevelUnLock[0] = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA].m_IsBuy = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA].m_LevelUnLock[0] = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL].m_IsBuy = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL].m_LevelUnLock[0] = true;
 		
 		//Option Data
 		m_OptionSaveData.m_MusicOn = true;
@@ -1100,8 +1100,8 @@ public class CSSaveDataScript : MonoBehaviour {
 		m_TutorialStep = TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST;
 		m_tutorialCompleted = (int)m_TutorialStep;
 		//Angel/Bikini collect
-		for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.MAX; i++) {
-			for(int j = 0; j < (int)CSGlobalDefineScript.BIKINI_TYPE.MAX; j++) {
+		for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.AMGEL_MAX; i++) {
+			for(int j = 0; j < (int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_MAX; j++) {
 				m_CollectBikiniRewardArray[i,j].m_GoldRewardGet = false;
 				m_CollectBikiniRewardArray[i,j].m_SilverRewardGet = false;
 			}
@@ -1168,8 +1168,8 @@ public class CSSaveDataScript : MonoBehaviour {
 	}
 	
 	public static void SaveCollect() {
-		for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.MAX; i++) {
-			for(int j = 0; j < (int)CSGlobalDefineScript.BIKINI_TYPE.MAX; j++) {
+		for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.AMGEL_MAX; i++) {
+			for(int j = 0; j < (int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_MAX; j++) {
 				CSGlobalDefineScript.ANGEL_TYPE type1 = (CSGlobalDefineScript.ANGEL_TYPE) i;
 				CSGlobalDefineScript.BIKINI_TYPE type2 = (CSGlobalDefineScript.BIKINI_TYPE) j;
 				if(m_CollectBikiniRewardArray[i,j].m_GoldRewardGet) {
@@ -1189,8 +1189,8 @@ public class CSSaveDataScript : MonoBehaviour {
 	}
 	
 	public static void LoadCollect() {
-		for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.MAX; i++) {
-			for(int j = 0; j < (int)CSGlobalDefineScript.BIKINI_TYPE.MAX; j++) {
+		for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.AMGEL_MAX; i++) {
+			for(int j = 0; j < (int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_MAX; j++) {
 				CSGlobalDefineScript.ANGEL_TYPE type1 = (CSGlobalDefineScript.ANGEL_TYPE) i;
 				CSGlobalDefineScript.BIKINI_TYPE type2 = (CSGlobalDefineScript.BIKINI_TYPE) j;
 				int _value = PlayerPrefs.GetInt(type1.ToString()+type2.ToString()+"CollectGoldReward", 0);

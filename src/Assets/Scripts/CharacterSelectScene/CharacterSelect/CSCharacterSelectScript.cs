@@ -122,7 +122,7 @@ public class CSCharacterSelectScript : MonoBehaviour
             EnableNoBuy();
             //設定當前的
             m_CurrentSelect = this;
-            CSAudioManager.PlaySound(CSGlobalDefineScript.SOUND_TYPE.SELECT);
+            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
         }
         // 如果已經買過
         else
@@ -140,15 +140,15 @@ public class CSCharacterSelectScript : MonoBehaviour
 			//待機短劇
 			if (CSSelectScript.m_SelectAngel.m_AngelType == CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01)
 			{
-				CSAudioManager.PlaySound(CSGlobalDefineScript.VOICE_TYPE.S1_GREEN);
+				CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.ANGEL01_SELECT);
 			}
 			else if (CSSelectScript.m_SelectAngel.m_AngelType == CSGlobalDefineScript.ANGEL_TYPE.ANGEL_02)
 			{
-				CSAudioManager.PlaySound(CSGlobalDefineScript.VOICE_TYPE.S2_RED);
+				CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.ANGEL02_SELECT);
 			}
 			else if (CSSelectScript.m_SelectAngel.m_AngelType == CSGlobalDefineScript.ANGEL_TYPE.ANGEL_03)
 			{
-				CSAudioManager.PlaySound(CSGlobalDefineScript.VOICE_TYPE.S3_BLUE);
+				CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.ANGEL03_SELECT);
 			}
         }
     }

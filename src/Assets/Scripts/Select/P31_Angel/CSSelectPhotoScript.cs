@@ -6,7 +6,7 @@ public class CSSelectPhotoScript : MonoBehaviour
 	public UISprite m_PhotoFrame;
 	
 	public CSGlobalDefineScript.ATTRIBUTE_TYPE m_AttributeType = CSGlobalDefineScript.ATTRIBUTE_TYPE.ART;
-	public CSGlobalDefineScript.PHOTORANK_TYPE m_PhotoRank = CSGlobalDefineScript.PHOTORANK_TYPE.SPECIAL;
+	public CSGlobalDefineScript.PHOTORANK_TYPE m_PhotoRank = CSGlobalDefineScript.PHOTORANK_TYPE.EXCELLENT;
 	
 	public UISprite m_RankSprite;
 	public GameObject m_ShinningObject;
@@ -27,7 +27,7 @@ public class CSSelectPhotoScript : MonoBehaviour
 		
 		SaveForCollect();
 		
-		if(CSFadeUIScript.FadeType==CSGlobalDefineScript.FADE_TYPE.END)
+		if(CSFadeUIScript.FadeType==CSFadeUIScript.FADE_TYPE.FADE_NONE)
 			CSFadeUIScript.CallFadeIn(FadeInFinish, 1.0f);
 		
 		if(CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.SELECT_PHOTO)
@@ -51,7 +51,7 @@ public class CSSelectPhotoScript : MonoBehaviour
 	
 	void 	FadeInFinish()
 	{
-		CSModuleSystemInterface.Instance.ChangeModule(CSModuleSystemInterface.MODULE_TYPE.RESULT);
+		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.RESULT_MODULE);
 		CSFadeUIScript.DestoryFadeInAction(FadeInFinish);
 		
 		CSFadeUIScript.CallFadeOut(null, 0.5f);
@@ -69,7 +69,7 @@ public class CSSelectPhotoScript : MonoBehaviour
 		
 		m_ShinningObject.SetActiveRecursively(false);
 			
-		if(rank == CSGlobalDefineScript.PHOTORANK_TYPE.SPECIAL)
+		if(rank == CSGlobalDefineScript.PHOTORANK_TYPE.EXCELLENT)
 		{
 			m_RankSprite.spriteName = "UIRank_1";
 			m_ShinningObject.SetActiveRecursively(true);

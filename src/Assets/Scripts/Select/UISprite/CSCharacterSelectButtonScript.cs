@@ -29,7 +29,7 @@ public class CSCharacterSelectButtonScript : MonoBehaviour
 		{
 			m_Background.spriteName = "UIGOUPBK";
 			Transform trans = m_Background.transform;
-			JalsaLiaFunctionScript.LocalMoveTo(trans, trans.localPosition + new Vector3(15, 0, 0), 0.75f);
+			JalsaLiaFunctionScript.LocalMoveTo(trans, trans.localPosition + new Vector3(15, 0, 0), 0.75f, Holoville.HOTween.EaseType.EaseOutQuart);
 			m_CurrentScript = this;
 		}
 		else
@@ -61,7 +61,7 @@ public class CSCharacterSelectButtonScript : MonoBehaviour
 	
 	void 	OnClick()
 	{
-		if(m_IsFade || CSFadeUIScript.FadeType != CSGlobalDefineScript.FADE_TYPE.END || CSCharacterSelectMenuControlScript.m_CurrentButtonType == m_ButtonType)
+		if(m_IsFade || CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.FADE_NONE || CSCharacterSelectMenuControlScript.m_CurrentButtonType == m_ButtonType)
 			return;
 		
 		//audio
@@ -70,7 +70,7 @@ public class CSCharacterSelectButtonScript : MonoBehaviour
 		if(m_ButtonType == CHARACTERBUTTON_TYPE.PLAY)
 		{
 			CSItemOverControlScript.ITEMOVER_TYPE itemover = CSItemOverControlScript.IsItemOver();
-			if(itemover != CSItemOverControlScript.ITEMOVER_TYPE.NONE)
+			if(itemover != CSItemOverControlScript.ITEMOVER_TYPE.ITEMBOTHHAVE)
 			{
 				GameObject nobj = CSPanelControllerScript.ShowNotification();
 				nobj.SendMessage("Show", CSStringTableManagerScript.GetString(375), SendMessageOptions.DontRequireReceiver);
@@ -128,14 +128,14 @@ public class CSCharacterSelectButtonScript : MonoBehaviour
 			{
 				m_CurrentScript.m_Background.spriteName = "UIFRAME";
 				Transform transcurrent = m_CurrentScript.m_Background.transform;
-				JalsaLiaFunctionScript.LocalMoveTo(transcurrent, transcurrent.localPosition - new Vector3(15, 0, 0), 0.75f);
+				JalsaLiaFunctionScript.LocalMoveTo(transcurrent, transcurrent.localPosition - new Vector3(15, 0, 0), 0.75f, Holoville.HOTween.EaseType.EaseOutQuart);
 			}
 			
 			if(m_Background != null)
 				m_Background.spriteName = "UIGOUPBK";
 			
 			Transform trans = m_Background.transform;
-			JalsaLiaFunctionScript.LocalMoveTo(trans, trans.localPosition + new Vector3(15, 0, 0), 0.75f);
+			JalsaLiaFunctionScript.LocalMoveTo(trans, trans.localPosition + new Vector3(15, 0, 0), 0.75f, Holoville.HOTween.EaseType.EaseOutQuart);
 
 			m_CurrentScript = this;
 			
@@ -165,7 +165,7 @@ public class CSCharacterSelectButtonScript : MonoBehaviour
 	
 	void 	FadeInFinish()
 	{
-		CSModuleSystemInterface.Instance.ChangeModule(CSModuleSystemInterface.MODULE_TYPE.GAMEPLAY);
+		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.GAMEPLAY_MODULE);
 		CSFadeUIScript.DestoryFadeInAction(FadeInFinish);
 				
 		CSFadeUIScript.CallFadeOut(null, 2.0f);	

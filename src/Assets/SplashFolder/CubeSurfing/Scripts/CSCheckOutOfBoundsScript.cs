@@ -71,10 +71,10 @@ public class CSCheckOutOfBoundsScript : MonoBehaviour
 
 	void FinishForRetry ()
 	{
-		CSModuleSystemInterface.Instance.ChangeModule(CSModuleSystemScript.CALLMODULE_TYPE.CALLMODULE_RESULT);
+		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.GAMEPLAY_MODULE);
 
 		CSFadeUIScript.DestoryFadeInAction(FinishForRetry);
-		CSFadeUIScript.CallFadeOut ();
+		CSFadeUIScript.CallFadeOut (null);
 	}
 
 	float CheckDistanceToGround()

@@ -112,7 +112,7 @@ public class CSObstacleScript : MonoBehaviour
 				case OBSTACLE_TYPE.WING:
 				case OBSTACLE_TYPE.BUBBLE:
 				case OBSTACLE_TYPE.ROCKET:
-					skin = CSEffectManagerScript.PlayEffect( CSEffectManagerScript.EFFECT_TYPE.ITEM_BADGE, skin.transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D );
+					skin = CSEffectManagerScript.PlayEffect( (int)CSGlobalDefineScript.EFFECT_TYPE.BUFF_GLOW, skin.transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D );
 					skin.transform.localPosition = new Vector3( 0.0f, 0.3f, 0.0f );
 					skin.transform.localRotation = Quaternion.identity;
 					Holoville.HOTween.HOTween.To( 
@@ -128,7 +128,7 @@ public class CSObstacleScript : MonoBehaviour
 				case OBSTACLE_TYPE.JELLYFISH:
 				case OBSTACLE_TYPE.TORTOISE:
 				case OBSTACLE_TYPE.CROCODILE:
-					skin = CSEffectManagerScript.PlayEffect( CSEffectManagerScript.EFFECT_TYPE.ENEMY_BADGE, skin.transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D );
+					skin = CSEffectManagerScript.PlayEffect( (int)CSGlobalDefineScript.EFFECT_TYPE.OB_GLOW, skin.transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D );
 					skin.transform.localPosition = new Vector3( 0.0f, 0.3f, 0.0f );
 					skin.transform.localRotation = Quaternion.identity;
 					float delay = Random.Range( 0f, 1f );
@@ -206,7 +206,7 @@ public class CSObstacleScript : MonoBehaviour
 			case OBSTACLE_TYPE.ICE:
 				CSMissionScript.Instance.m_hitObstacleCount += 1;
 				CSSaveDataScript.m_GameplayCombo = 0;
-				CSAudioManager.PlaySound( CSGlobalDefineScript.SOUND.EARTHQUAKE );
+				CSAudioManager.PlaySound( (int)CSGlobalDefineScript.SOUND.BREAK_COMBO );
 				CSHUDScript.DisableCombo();
 				break;
 
@@ -246,8 +246,8 @@ public class CSObstacleScript : MonoBehaviour
 		}
 
 		CSHUDScript.AddCoin();
-		CSAudioManager.PlaySound( CSGlobalDefineScript.SOUND.EAT_COIN, transform.position );
-		GameObject effect = CSEffectManagerScript.PlayEffect( CSEffectManagerScript.EFFECT_TYPE.COIN_GET, other.transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D );
+		CSAudioManager.PlaySound( CSGlobalDefineScript.SOUND.COIN_SOUND, transform.position );
+		GameObject effect = CSEffectManagerScript.PlayEffect( (int)CSGlobalDefineScript.EFFECT_TYPE.GETCOIN, other.transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D );
 		Destroy( effect, 1.0f );
 		Holoville.HOTween.HOTween.To( 
 			transform, 
@@ -275,8 +275,8 @@ public class CSObstacleScript : MonoBehaviour
 		}
 
 		CSHUDScript.AddCoin();
-		CSAudioManager.PlaySound( CSGlobalDefineScript.SOUND.EAT_COIN, transform.position );
-		GameObject effect = CSEffectManagerScript.PlayEffect( CSEffectManagerScript.EFFECT_TYPE.COIN_GET, other.transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D );
+		CSAudioManager.PlaySound( CSGlobalDefineScript.SOUND.COIN_SOUND, transform.position );
+		GameObject effect = CSEffectManagerScript.PlayEffect( (int)CSGlobalDefineScript.EFFECT_TYPE.GETCOIN, other.transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D );
 		Destroy( effect, 1.0f );
 		Destroy( transform.gameObject );
 	}
@@ -308,7 +308,7 @@ public class CSObstacleScript : MonoBehaviour
 	void OnOctopus( Collider other )
 	{
 		Destroy( this.gameObject );
-		CSAudioManager.PlaySound( CSGlobalDefineScript.SOUND.ENEMY_OCTOPUS, other.transform.position );
+		CSAudioManager.PlaySound( CSGlobalDefineScript.SOUND.ITEM_OCTOPUS, other.transform.position );
 		PlayAngelSoundWhenHitBadItem();
 		m_buffScript.AddBuff( CSBuffScript.BUFF_TYPE.OCTOPUS, false );
 	}
@@ -316,7 +316,7 @@ public class CSObstacleScript : MonoBehaviour
 	void OnJellyfish( Collider other )
 	{
 		Destroy( this.gameObject );
-		CSAudioManager.PlaySound( CSGlobalDefineScript.SOUND.ENEMY_JELLYFISH, other.transform.position );
+		CSAudioManager.PlaySound( CSGlobalDefineScript.SOUND.ITEM_JELLYFISH, other.transform.position );
 		PlayAngelSoundWhenHitBadItem();
 		m_buffScript.AddBuff( CSBuffScript.BUFF_TYPE.JELLYFISH, false );
 	}
@@ -324,7 +324,7 @@ public class CSObstacleScript : MonoBehaviour
 	void OnTortoise( Collider other )
 	{
 		Destroy( this.gameObject );
-		CSAudioManager.PlaySound( CSGlobalDefineScript.SOUND.ENEMY_BEACH_BUG, other.transform.position );
+		CSAudioManager.PlaySound( CSGlobalDefineScript.SOUND.ITEM_TORTOISESHELL, other.transform.position );
 		PlayAngelSoundWhenHitBadItem();
 		m_buffScript.AddBuff( CSBuffScript.BUFF_TYPE.TORTOISE, false );
 	}
@@ -366,7 +366,7 @@ public class CSObstacleScript : MonoBehaviour
 	void OnCrocodile( Collider other )
 	{
 		Destroy( this.gameObject );
-		CSAudioManager.PlaySound( CSGlobalDefineScript.SOUND.ENEMY_BEACH_BUG, other.transform.position  );
+		CSAudioManager.PlaySound( CSGlobalDefineScript.SOUND.ITEM_TORTOISESHELL, other.transform.position  );
 		PlayAngelSoundWhenHitBadItem();
 		m_buffScript.AddBuff( CSBuffScript.BUFF_TYPE.CROCODILE, false );
 	}
@@ -385,15 +385,15 @@ public class CSObstacleScript : MonoBehaviour
 	{
 		if( CSSelectScript.m_SelectAngel.m_AngelType == CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01 )
 		{
-			CSAudioManager.PlaySound(CSGlobalDefineScript.SOUND.ANGEL01_DISAPPOINT);
+			CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.ANGEL01_BADITEM);
 		}
 		else if( CSSelectScript.m_SelectAngel.m_AngelType == CSGlobalDefineScript.ANGEL_TYPE.ANGEL_02 )
 		{
-			CSAudioManager.PlaySound(CSGlobalDefineScript.SOUND.ANGEL02_DISAPPOINT);
+			CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.ANGEL02_BADITEM);
 		}
 		else if( CSSelectScript.m_SelectAngel.m_AngelType == CSGlobalDefineScript.ANGEL_TYPE.ANGEL_03 )
 		{
-			CSAudioManager.PlaySound(CSGlobalDefineScript.SOUND.ANGEL03_DISAPPOINT);
+			CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.ANGEL03_BADITEM);
 		}
 	}
 }

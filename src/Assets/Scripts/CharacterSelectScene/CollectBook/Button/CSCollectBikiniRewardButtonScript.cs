@@ -19,7 +19,7 @@ public class CSCollectBikiniRewardButtonScript : MonoBehaviour
     void Reward(CSDataBaseScript.CSRewardData reward)
     {
         //金錢
-        if (reward.m_RewardType == CSGlobalDefineScript.REWARD_TYPE.COIN)
+        if (reward.m_RewardType == CSGlobalDefineScript.REWARD_TYPE.GAME_COIN)
         {
             CSSaveDataScript.m_TotalCoins += reward.m_RewardCount;
             CSSaveDataScript.SaveCoins();

@@ -16,7 +16,7 @@ public class CSFailButtonScript : MonoBehaviour
 	
 	private void OnClick()
 	{
-		if(CSFadeUIScript.FadeType == FADESTATUS_TYPE.FADESTATUS_NONE)
+		if(CSFadeUIScript.FadeType == CSFadeUIScript.FADE_TYPE.FADE_NONE)
 		{
 			Time.timeScale = 1.0f;
 			CSFadeUIScript.Instance.SetActiveRecursively(true);
@@ -36,7 +36,7 @@ public class CSFailButtonScript : MonoBehaviour
 			
 				CSFlurryEventHandler.Instance.Stage_End(number + level, "DeadRetry", CSSaveDataScript.m_GameplayMaxCombo, CSSaveDataScript.m_GameplayCoins, CSSaveDataScript.m_GameplayScore);
 				
-				if(CSItemOverControlScript.IsItemOver() == ITEMOVER_TYPE.ITEMOVER_NONE)
+				if(CSItemOverControlScript.IsItemOver() == CSItemOverControlScript.ITEMOVER_TYPE.ITEMBOTHHAVE)
 				{
 					m_ChangeModule = CSGlobalDefineScript.GAMEMODULE_TYPE.GAMEPLAY_MODULE;
 				}
@@ -49,7 +49,7 @@ public class CSFailButtonScript : MonoBehaviour
 			m_FailControlScript.HideAngel3DModel();
 			
 			CSFadeUIScript.CallFadeIn(FinishFadeOut, 1.0f);
-			CSAudioManager.PlaySound(AUDIO_TYPE.EFFECT_SELECT1);
+			CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
 		}
 	}
 	

@@ -26,7 +26,7 @@ public class CSOtherPanelButtonScript : MonoBehaviour
     }
     
     CSAudioManager.PlaySound(CSAudioManager.LIST_GLOBAL.BUTTON_CLICK);
-    GameObject cloud1 = CSEffectManagerScript.PlaySprite(CSGlobalDefineScript.STANDARD_EFFECT.STA_EFFECT_RING,transform,CSEffectManagerScript.CAMERA_TYPE.CAMERA_2D);
+    GameObject cloud1 = CSEffectManagerScript.PlaySprite((int)CSGlobalDefineScript.HTSPRITE_EFFECT.UIBUTTONCLICK,transform,CSEffectManagerScript.CAMERA_TYPE.CAMERA_2D);
     HTSpriteSheet sheet = cloud1.GetComponent<HTSpriteSheet>();
     if(sheet)
     {

@@ -52,7 +52,7 @@ public class CSThemeSelectScript : MonoBehaviour
 
         menuObject.SendMessage("ChangeToSceneGroup", m_SceneType);
 
-        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND_TYPE.CHOOSE);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
     }
 
     void ZoomInFinish()

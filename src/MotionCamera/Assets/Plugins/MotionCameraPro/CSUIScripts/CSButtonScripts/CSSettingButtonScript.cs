@@ -14,7 +14,7 @@ public class CSSettingButtonScript : MonoBehaviour
 
     void OnClick()
     {
-		if (CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.NONE)
+		if (CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.FADE_NONE)
 			return;
 
 		if (CSPanelControllerScript.IsMenuFading)
@@ -41,6 +41,6 @@ public class CSSettingButtonScript : MonoBehaviour
             CSPanelControllerScript.ShowSubPanel(CSGlobalDefineScript.PANEL_TYPE.FACEBOOK_PANEL);
         }
 
-        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND_TYPE.CHOOSE);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
     }
 }

@@ -54,7 +54,7 @@ public class CSSettingScript : MonoBehaviour
 
             if (CSSaveDataScript.m_OptionSaveData.m_MusicOn)
             {
-                CSAudioManager.PlayMusic((int)(CSGlobalDefineScript.MENU_MUSIC_TYPE.MAIN_MENU), false, true);
+                CSAudioManager.PlayMusic((int)(CSGlobalDefineScript.MUSIC.MAIN_THEME), false, true);
             }
         }
         else if (m_ButtonType == BUTTON_TYPE.SOUND)
@@ -66,7 +66,7 @@ public class CSSettingScript : MonoBehaviour
 
         CSSaveDataScript.OptionSave();
 
-        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND_TYPE.CHOOSE);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
     }
 
 

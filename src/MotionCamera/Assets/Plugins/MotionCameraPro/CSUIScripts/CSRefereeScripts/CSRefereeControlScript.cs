@@ -44,7 +44,7 @@ public class CSRefereeControlScript : MonoBehaviour
         m_RefereeName.text = refereeData.m_RefereeNameCHT + ":";
         m_RefereeDesc.text = refereeData.m_RefereeDescCHT;
 
-        if (type == CSGlobalDefineScript.REFEREE_TYPE.REFEREE_AMEI)
+        if (type == CSGlobalDefineScript.REFEREE_TYPE.REFEREE_LULUFAN)
         {
             m_RefereeRing.color = new Color(1, 0, 17/255f, 1);
         }

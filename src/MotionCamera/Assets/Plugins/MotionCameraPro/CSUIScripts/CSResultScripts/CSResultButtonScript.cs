@@ -67,7 +67,7 @@ public class CSResultButtonScript : MonoBehaviour
             }
             
 
-            if (CSFadeUIScript.FadeType == CSFadeUIScript.FADE_TYPE.NONE)
+            if (CSFadeUIScript.FadeType == CSFadeUIScript.FADE_TYPE.FADE_NONE)
             {
 			    if (CheckNeedConnect()) 
 			    {
@@ -79,14 +79,14 @@ public class CSResultButtonScript : MonoBehaviour
                 CSFadeUIScript.Instance.SetActiveRecursively(true);
                 CSFadeUIScript.CallFadeIn(FinishForHome, 1f);
             
-                CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND_TYPE.BACK);
+                CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.PANEL_CLOSE);
             }
         }
         else if (m_ButtonType == RESULTBUTTON_TYPE.RETRY)
         {
             CSPanelControllerScript.HideSubPanel();
 
-            if (CSFadeUIScript.FadeType == CSFadeUIScript.FADE_TYPE.NONE)
+            if (CSFadeUIScript.FadeType == CSFadeUIScript.FADE_TYPE.FADE_NONE)
             {
 			    if (CheckNeedConnect()) 
 			    {
@@ -98,7 +98,7 @@ public class CSResultButtonScript : MonoBehaviour
                 CSFadeUIScript.Instance.SetActiveRecursively(true);
                 CSFadeUIScript.CallFadeIn(FinishForRetry, 1f);
 
-                CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND_TYPE.BACK);
+                CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.PANEL_CLOSE);
             }
         }
         else if (m_ButtonType == RESULTBUTTON_TYPE.SAVE)
@@ -108,7 +108,7 @@ public class CSResultButtonScript : MonoBehaviour
             if (m_IsUpload)
                 return;
 
-            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND_TYPE.CHOOSE);
+            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
 
             if (m_AngelScript == null)
             {
@@ -141,7 +141,7 @@ public class CSResultButtonScript : MonoBehaviour
 
             m_IsUpload = true;
 
-            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND_TYPE.CHOOSE);
+            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
             CSFacebookEventHandler.Instance.PostImageHandler = PostHandler;
             CSFacebookEventHandler.Instance.PostTexture = CSScreenShotDataScript.m_SelectTexture;
 
@@ -175,7 +175,7 @@ public class CSResultButtonScript : MonoBehaviour
             }
         }
 
-        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND_TYPE.CHOOSE);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
     }
 
     void FinishForHome()
@@ -189,13 +189,13 @@ public class CSResultButtonScript : MonoBehaviour
 
     void FinishForRetry()
     {
-        if (CSItemOverControlScript.IsItemOver() == CSItemOverControlScript.ITEMOVER_TYPE.NONE)
+        if (CSItemOverControlScript.IsItemOver() == CSItemOverControlScript.ITEMOVER_TYPE.ITEMBOTHHAVE)
         {
             CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.GAMEPLAY_MODULE);
         }
         else
         {
-            CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.GAMEPLAYOVER_MODULE);
+            CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.ITEMOVER_MODULE);
         }
         CSFadeUIScript.DestoryFadeInAction(FinishForRetry);
         CSFadeUIScript.CallFadeOut(null, 0.5f);
@@ -256,7 +256,7 @@ public class CSResultButtonScript : MonoBehaviour
 		{
 			CSSaveDataScript.m_ReUploadData = true;
 			CSSocketClient.Instance.Close();
-			CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.CONNECT_RESULTOVER);
+			CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.CONNECTSERVER_MODULE);
 			return true;
 		}	
 		return false;

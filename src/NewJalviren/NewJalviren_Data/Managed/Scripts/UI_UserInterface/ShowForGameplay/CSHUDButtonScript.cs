@@ -25,7 +25,7 @@ public class CSHUDButtonScript : MonoBehaviour
 		}
 		else if(gameObject.name.Contains("Home"))
 		{
-			if(CSFadeUIScript.FadeType == FADESTATUS_TYPE.FADESTATUS_NONE)
+			if(CSFadeUIScript.FadeType == CSFadeUIScript.FADE_TYPE.FADE_NONE)
 			{
 				int number = (int)CSSelectScript.m_SelectScene.m_SceneType - 3;
 				int level = CSSelectScript.m_SelectScene.m_SceneLevel;
@@ -38,12 +38,12 @@ public class CSHUDButtonScript : MonoBehaviour
 				
 				CSFadeUIScript.Instance.SetActiveRecursively(true);
 				CSFadeUIScript.CallFadeIn(FinishForHome, 1.0f);
-				CSAudioManager.PlaySound(AUDIO_TYPE.EFFECT_SELECT3);
+				CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.PANEL_CLOSE);
 			}
 		}
 		else if(gameObject.name.Contains("Retry"))
 		{
-			if(CSFadeUIScript.FadeType == FADESTATUS_TYPE.FADESTATUS_NONE)
+			if(CSFadeUIScript.FadeType == CSFadeUIScript.FADE_TYPE.FADE_NONE)
 			{
 				int number = (int)CSSelectScript.m_SelectScene.m_SceneType - 3;
 				int level = CSSelectScript.m_SelectScene.m_SceneLevel;
@@ -56,11 +56,11 @@ public class CSHUDButtonScript : MonoBehaviour
 				
 				CSFadeUIScript.Instance.SetActiveRecursively(true);
 				CSFadeUIScript.CallFadeIn(FinishForRetry, 1.0f);
-				CSAudioManager.PlaySound(AUDIO_TYPE.EFFECT_SELECT3);
+				CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.PANEL_CLOSE);
 			}
 		}
 		
-		CSAudioManager.PlaySound(AUDIO_TYPE.EFFECT_SELECT1);
+		CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
 	}
 	
 	private void FinishForHome()
@@ -73,7 +73,7 @@ public class CSHUDButtonScript : MonoBehaviour
 	
 	private void FinishForRetry()
 	{
-		if(CSItemOverControlScript.IsItemOver() == ITEMOVER_TYPE.ITEMOVER_NONE)
+		if(CSItemOverControlScript.IsItemOver() == CSItemOverControlScript.ITEMOVER_TYPE.ITEMBOTHHAVE)
 		{
 			CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.GAMEPLAY_MODULE);
 		}

@@ -1,0 +1,114 @@
+// The start: stands in for the Unity player. It sets the engine stand-in's settings, loads scene 0,
+// runs frames at 30 per second and reads one command a line from standard input, echoing each:
+//   click <object> | press <object> [down|up] | wait <seconds> | show | key escape | quit
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public static class Play
+{
+	public static int Main(string[] args)
+	{
+		string home = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".slidingangel");
+		var settings = new Dictionary<string, string> {
+			["data"] = FindData(), ["prefs"] = Path.Combine(home, "PlayerPrefs.json"),
+			["persistent"] = home, ["gallery"] = Path.Combine(home, "Gallery") };
+		for (int i = 0; i + 1 < args.Length; i += 2) settings[args[i].TrimStart('-')] = args[i + 1];
+		Directory.CreateDirectory(settings["persistent"]);
+		EngineHost.DataFolder = settings["data"];
+		EngineHost.PlayerPrefsPath = settings["prefs"];
+		EngineHost.PersistentDataPath = settings["persistent"];
+		EngineHost.GalleryPath = settings["gallery"];
+		EngineHost.Reset();
+		Application.LoadLevel(0);
+		EngineHost.RunFrame();
+
+		string line;
+		while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0) continue;
+			Console.WriteLine("> " + line);
+			string[] words = line.Split(' ', 2);
+			string arg = words.Length > 1 ? words[1].Trim() : "";
+			switch (words[0])
+			{
+				case "quit": return 0;
+				case "wait": EngineHost.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
+				case "show": Show(); break;
+				case "key":
+					if (arg != "escape") { Console.WriteLine("unknown key: " + arg); break; }
+					EngineHost.PressKey(KeyCode.Escape); EngineHost.RunFrame(); break;
+				case "click": Send(arg, "OnClick", null); break;
+				case "press":
+					string[] p = arg.Split(' ');
+					if (p.Length == 1 || p[1] == "down") Send(p[0], "OnPress", true);
+					if (p.Length == 1 || p[1] == "up") Send(p[0], "OnPress", false);
+					break;
+				default: Console.WriteLine("unknown command: " + words[0]); break;
+			}
+		}
+		return 0;
+	}
+
+	// src/ of the repository: beside the current folder or above the program.
+	static string FindData()
+	{
+		foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+			for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+				if (Directory.Exists(Path.Combine(d.FullName, "src", "Scenes"))) return Path.Combine(d.FullName, "src");
+		return "src";
+	}
+
+	// An active object: a path from a root ("Root/Panel/Button") or a unique name.
+	public static GameObject Find(string what)
+	{
+		List<GameObject> live = EngineHost.AllObjects().Where(g => g.activeInHierarchy).ToList();
+		if (what.Contains('/'))
+		{
+			string[] parts = what.Split('/', 2);
+			foreach (GameObject root in live.Where(g => g.transform.parent == null && g.name == parts[0]))
+			{
+				Transform t = root.transform.Find(parts[1]);
+				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+			}
+			return null;
+		}
+		List<GameObject> named = live.Where(g => g.name == what).ToList();
+		if (named.Count > 1) Console.WriteLine(what + " is not unique: give its path");
+		return named.Count == 1 ? named[0] : null;
+	}
+
+	static void Send(string what, string message, object value)
+	{
+		GameObject go = Find(what);
+		if (go == null) { Console.WriteLine("no active object " + what); return; }
+		UIButton button = go.GetComponent<UIButton>();
+		if (button != null && !button.isEnabled) { Console.WriteLine(what + " is disabled"); return; }
+		go.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
+		EngineHost.RunFrame();
+	}
+
+	static void Show()
+	{
+		foreach (GameObject root in EngineHost.AllObjects().Where(g => g.transform.parent == null && g.activeInHierarchy).ToList())
+			Show(root.transform, 0);
+	}
+
+	static void Show(Transform t, int depth)
+	{
+		GameObject go = t.gameObject;
+		if (!go.activeInHierarchy) return;
+		var parts = new List<string>();
+		UILabel label = go.GetComponent<UILabel>();
+		UISprite sprite = go.GetComponent<UISprite>();
+		UIButton button = go.GetComponent<UIButton>();
+		if (label != null && label.enabled) parts.Add("label \"" + label.text + "\"");
+		if (sprite != null && sprite.enabled) parts.Add("sprite " + sprite.spriteName);
+		if (button != null) parts.Add(button.isEnabled ? "button" : "button (disabled)");
+		if (parts.Count > 0) { Console.WriteLine(new string(' ', depth * 2) + go.name + ": " + string.Join(", ", parts)); depth++; }
+		foreach (Transform child in t) Show(child, depth);
+	}
+}

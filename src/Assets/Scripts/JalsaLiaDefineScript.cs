@@ -1,0 +1,4 @@
+public class JalsaLiaDefineScript
+{
+	public const float ANGEL_360 = 360.0f;
+}

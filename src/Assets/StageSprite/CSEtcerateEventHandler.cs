@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// Etcetera plug-in calls: web page and mail (behaviour: issue "Facebook")
+/// </summary>
+public class CSEtcerateEventHandler : MonoBehaviour
+{
+	protected static CSEtcerateEventHandler m_Instance;
+
+	public static CSEtcerateEventHandler Instance
+	{
+		get
+		{
+			return m_Instance;
+		}
+	}
+
+	void Awake()
+	{
+		m_Instance = this;
+	}
+
+	public void showWebPage(string url)
+	{
+	}
+
+	public void showMailComposer()
+	{
+	}
+}

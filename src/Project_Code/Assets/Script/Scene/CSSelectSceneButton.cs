@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// 選關按鈕 (behaviour: issue "Menus")
+/// </summary>
+public class CSSelectSceneButton : MonoBehaviour
+{
+	public CSGlobalDefineScript.SCENE_TYPE m_SceneType;
+}
