@@ -1,6 +1,6 @@
 // The start: stands in for the Unity player. It sets the engine stand-in's settings, loads scene 0,
 // runs frames at 30 per second and reads one command a line from standard input, echoing each:
-//   click <object> | press <object> [down|up] | wait <seconds> | show | key escape | quit
+//   click <object or alert button> | press <object> [down|up] | wait <seconds> | show | key escape | quit
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -84,6 +84,7 @@ public static class Play
 	static void Send(string what, string message, object value)
 	{
 		GameObject go = Find(what);
+		if (go == null && message == "OnClick" && EtceteraAndroid.AnswerAlert(what)) { EngineHost.RunFrame(); return; }
 		if (go == null) { Console.WriteLine("no active object " + what); return; }
 		UIButton button = go.GetComponent<UIButton>();
 		if (button != null && !button.isEnabled) { Console.WriteLine(what + " is disabled"); return; }
@@ -95,6 +96,8 @@ public static class Play
 	{
 		foreach (GameObject root in EngineHost.AllObjects().Where(g => g.transform.parent == null && g.activeInHierarchy).ToList())
 			Show(root.transform, 0);
+		if (EtceteraAndroid.PendingAlert != null)
+			Console.WriteLine("alert: " + string.Join(" | ", EtceteraAndroid.PendingAlert.Take(2)) + " [" + EtceteraAndroid.PendingAlert[2] + "] [" + EtceteraAndroid.PendingAlert[3] + "]");
 	}
 
 	static void Show(Transform t, int depth)
