@@ -15,7 +15,12 @@ public static class Play
 		var settings = new Dictionary<string, string> {
 			["data"] = FindData(), ["prefs"] = Path.Combine(home, "PlayerPrefs.json"),
 			["persistent"] = home, ["gallery"] = Path.Combine(home, "Gallery") };
-		for (int i = 0; i + 1 < args.Length; i += 2) settings[args[i].TrimStart('-')] = args[i + 1];
+		for (int i = 0; i + 1 < args.Length; i += 2)
+		{
+			if (args[i] != "--set") { settings[args[i].TrimStart('-')] = args[i + 1]; continue; }
+			string[] kv = args[i + 1].Split('=', 2);   // --set Type.m_Field=<json value>
+			EngineHost.FieldSettings[kv[0]] = kv[1];
+		}
 		Directory.CreateDirectory(settings["persistent"]);
 		EngineHost.DataFolder = settings["data"];
 		EngineHost.PlayerPrefsPath = settings["prefs"];

@@ -19,6 +19,8 @@ namespace UnityEngine
 		public static bool QuitRequested;
 		public static Vector3 Acceleration;
 		public static event Action OnReset;
+		// "Type.m_Field" -> a JSON value given to that field of every such component that scene or prefab data builds
+		public static readonly Dictionary<string, string> FieldSettings = new Dictionary<string, string>();
 
 		public static void RunFrame() => RunFrame(FrameTime);
 		public static void RunFrame(float dt) => Engine.Frame(dt);
