@@ -86,7 +86,7 @@ public static class Play
 		return named.Count == 1 ? named[0] : null;
 	}
 
-	static void Send(string what, string message, object value)
+	public static void Send(string what, string message, object value)
 	{
 		GameObject go = Find(what);
 		if (go == null && message == "OnClick" && EtceteraAndroid.AnswerAlert(what)) { EngineHost.RunFrame(); return; }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -20,9 +21,45 @@ public abstract class GameTest : IDisposable
 		EngineHost.Reset();
 	}
 
+	// The start as play does it: the splash, scene 1 and its first module.
+	protected void StartGame()
+	{
+		Application.LoadLevel(0);
+		EngineHost.Run(5);
+	}
+
+	// Without a server: the connect screen fails, Cancel leads on to the main menu.
+	protected void StartToMainMenu()
+	{
+		StartGame();
+		Click("Cancel");
+		EngineHost.Run(2);
+	}
+
+	// The game server stand-in on free ports of 127.0.0.1, and the scene data pointed at it.
+	protected void StartServer()
+	{
+		GameServer.Server.Start(0, 0, Path.Combine(Temp, "server"));
+		EngineHost.FieldSettings["CSSocketClient.m_Port"] = GameServer.Server.Port.ToString();
+		EngineHost.FieldSettings["CSDataBaseScript.m_ServerUrl"] = "\"http://127.0.0.1:" + GameServer.Server.HttpPort + "\"";
+		m_Server = true;
+	}
+	bool m_Server;
+
+	// What a tap does (play's click): OnClick to the active object of that path or unique name.
+	protected static void Click(string what)
+	{
+		Assert.NotNull(Play.Find(what));
+		Play.Send(what, "OnClick", null);
+	}
+
+	protected static string Label(string what) => Play.Find(what).GetComponent<UILabel>().text;
+
 	public virtual void Dispose()
 	{
 		EngineHost.Reset();
+		EngineHost.FieldSettings.Clear();
+		if (m_Server) GameServer.Server.Stop();
 		try { Directory.Delete(Temp, true); } catch (IOException) { }
 	}
 
