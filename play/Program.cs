@@ -67,7 +67,7 @@ public static class Play
 		return "src";
 	}
 
-	// An active object: a path from a root ("Root/Panel/Button") or a unique name.
+	// An active object: a path from a root ("Root/Panel/Button"), a unique name, or "Name#n" (the n-th of that name).
 	public static GameObject Find(string what)
 	{
 		List<GameObject> live = EngineHost.AllObjects().Where(g => g.activeInHierarchy).ToList();
@@ -81,8 +81,11 @@ public static class Play
 			}
 			return null;
 		}
+		int hash = what.LastIndexOf('#');   // "Name#3": the third active object of that name, in the order they were placed
+		if (hash > 0 && int.TryParse(what.Substring(hash + 1), out int nth))
+			return live.Where(g => g.name == what.Substring(0, hash)).Skip(nth - 1).FirstOrDefault();
 		List<GameObject> named = live.Where(g => g.name == what).ToList();
-		if (named.Count > 1) Console.WriteLine(what + " is not unique: give its path");
+		if (named.Count > 1) Console.WriteLine(what + " is not unique: give its path or Name#n");
 		return named.Count == 1 ? named[0] : null;
 	}
 

@@ -13,7 +13,7 @@ namespace Holoville.HOTween
 
 		public static Tweener To(object target, float duration, TweenParms parms)
 		{
-			if (!s_Hooked) { s_Hooked = true; EngineHost.OnReset += () => s_Tweens.Clear(); }
+			if (!s_Hooked) { s_Hooked = true; EngineHost.OnReset += () => { s_Tweens.Clear(); s_Runner = null; }; }	// a runner made while Reset destroyed the world is out of it
 			if (s_Runner == null)
 			{
 				GameObject go = new GameObject("HOTween");

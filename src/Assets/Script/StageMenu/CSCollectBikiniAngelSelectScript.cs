@@ -19,6 +19,12 @@ public class CSCollectBikiniAngelSelectScript : MonoBehaviour
 
     private static int m_AngelTypeIndex = (int)CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01;
 
+    //畫面開啟時從第一位天使開始
+    private void Start()
+    {
+        m_AngelTypeIndex = (int)CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01;
+    }
+
     private void OnClick()
     {
         //點選上一個
