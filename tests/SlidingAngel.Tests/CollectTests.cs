@@ -13,14 +13,8 @@ public class CollectTests : GameTest
 	void ToMainMenu()
 	{
 		PlayerPrefs.SetInt("Tutorial", 1);
-		System.Net.Sockets.TcpListener closed = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-		closed.Start();
-		EngineHost.FieldSettings["CSSocketClient.m_Port"] = ((System.Net.IPEndPoint)closed.LocalEndpoint).Port.ToString();
-		closed.Stop();	// a port that refuses
-		StartGame();
-		for (int i = 0; i < 100 && Play.Find("Cancel") == null; i++) EngineHost.Run(0.1f);	// the refusal comes from a real socket
-		Click("Cancel");
-		EngineHost.Run(5);
+		StartToMainMenu();
+		EngineHost.Run(3);
 	}
 
 	void OpenBook()

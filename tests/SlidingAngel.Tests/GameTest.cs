@@ -28,10 +28,15 @@ public abstract class GameTest : IDisposable
 		EngineHost.Run(5);
 	}
 
-	// Without a server: the connect screen fails, Cancel leads on to the main menu.
+	// Without a server (a port that refuses): the connect screen fails, Cancel leads on to the main menu.
 	protected void StartToMainMenu()
 	{
+		System.Net.Sockets.TcpListener closed = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		closed.Start();
+		EngineHost.FieldSettings["CSSocketClient.m_Port"] = ((System.Net.IPEndPoint)closed.LocalEndpoint).Port.ToString();
+		closed.Stop();
 		StartGame();
+		for (int i = 0; i < 100 && Play.Find("Cancel") == null; i++) EngineHost.Run(0.1f);	// the refusal comes from a real socket
 		Click("Cancel");
 		EngineHost.Run(2);
 	}
