@@ -78,6 +78,7 @@ namespace UnityEngine
 				foreach (var d in s_Doomed.ToArray())
 					if (d.Value <= Time.time) { s_Doomed.Remove(d); if (Object.Alive(d.Key)) DestroyNow(d.Key); }
 				LoadPendingLevel();
+				PlayerPrefs.Flush();
 			}
 			finally { s_InFrame = false; Input.s_Down.Clear(); }
 		}

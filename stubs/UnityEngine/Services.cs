@@ -93,6 +93,7 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, string[]> s_Prefs;
+		static bool s_Dirty;	// written to the file at the end of the frame (and on Save and Reset)
 
 		static Dictionary<string, string[]> Prefs
 		{
@@ -106,10 +107,11 @@ namespace UnityEngine
 				return s_Prefs;
 			}
 		}
-		internal static void Reset() => s_Prefs = null;
+		internal static void Reset() { Flush(); s_Prefs = null; }
+		internal static void Flush() { if (s_Dirty) Save(); }
 
 		static string Get(string key, string kind) => Prefs.TryGetValue(key, out string[] v) && v[0] == kind ? v[1] : null;
-		static void Set(string key, string kind, string value) { Prefs[key] = new[] { kind, value }; Save(); }
+		static void Set(string key, string kind, string value) { Prefs[key] = new[] { kind, value }; s_Dirty = true; }
 
 		public static int GetInt(string key) => GetInt(key, 0);
 		public static int GetInt(string key, int defaultValue) => Get(key, "i") is string s ? int.Parse(s) : defaultValue;
@@ -121,11 +123,12 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue) => Get(key, "s") ?? defaultValue;
 		public static void SetString(string key, string value) => Set(key, "s", value);
 		public static bool HasKey(string key) => Prefs.ContainsKey(key);
-		public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
+		public static void DeleteKey(string key) { if (Prefs.Remove(key)) s_Dirty = true; }
 
 		public static void Save()
 		{
 			string p = EngineHost.PlayerPrefsPath;
+			s_Dirty = false;
 			if (p == null) return;
 			string dir = Path.GetDirectoryName(Path.GetFullPath(p));
 			Directory.CreateDirectory(dir);
