@@ -834,7 +834,7 @@ public class CSMissionScript : MonoBehaviour
 		}
 		if( cond.m_rank != MISSION_RANK.NONE )
 		{
-			if( (int)cond.m_rank < (int)CSSaveDataScript.m_GameplayRank
+			if( (int)cond.m_rank - 1 < (int)CSSaveDataScript.m_GameplayRank
 			|| !isAfterGameplay )
 			{
 				return false;
@@ -1170,11 +1170,11 @@ public class CSMissionScript : MonoBehaviour
 
 	void GetRewardData(CSMissionInfo missionInfo, MissionData mission)
 	{
-		if( mission.m_reward.m_itemType != MISSION_REWARD_ITEM.NONE )
+		if( mission.m_reward.m_bikiniType != MISSION_REWARD_BIKINI.NONE )
 		{
-			missionInfo.m_rewardClass = MISSION_REWARD.ITEM;
-			missionInfo.m_rewardEnum = (int)mission.m_reward.m_itemType - 1;
-			missionInfo.m_rewardCount = mission.m_reward.m_itemCount;
+			missionInfo.m_rewardClass = MISSION_REWARD.BIKINI;
+			missionInfo.m_rewardEnum = (int)mission.m_reward.m_bikiniType - 1;
+			missionInfo.m_rewardCount = mission.m_reward.m_bikiniCount;
 		}
 		else if( mission.m_reward.m_swimringType != MISSION_REWARD_SWIMRING.NONE )
 		{
@@ -1182,11 +1182,11 @@ public class CSMissionScript : MonoBehaviour
 			missionInfo.m_rewardEnum = (int)mission.m_reward.m_swimringType - 1;
 			missionInfo.m_rewardCount = mission.m_reward.m_swimringCount;
 		}
-		else if( mission.m_reward.m_bikiniType != MISSION_REWARD_BIKINI.NONE )
+		else if( mission.m_reward.m_itemType != MISSION_REWARD_ITEM.NONE )
 		{
-			missionInfo.m_rewardClass = MISSION_REWARD.BIKINI;
-			missionInfo.m_rewardEnum = (int)mission.m_reward.m_bikiniType - 1;
-			missionInfo.m_rewardCount = mission.m_reward.m_bikiniCount;
+			missionInfo.m_rewardClass = MISSION_REWARD.ITEM;
+			missionInfo.m_rewardEnum = (int)mission.m_reward.m_itemType - 1;
+			missionInfo.m_rewardCount = mission.m_reward.m_itemCount;
 		}
 		else if( mission.m_reward.m_childhoodCoins != 0 )
 		{
@@ -1252,7 +1252,7 @@ public class CSMissionScript : MonoBehaviour
 		{
 			string cls = ((MISSION_CLASS)i).ToString();
 			PlayerPrefs.DeleteKey(cls+"MissionIndex");
-			PlayerPrefs.DeleteKey(cls+"MissionStatus");
+			PlayerPrefs.DeleteKey(cls+"MissionPhase");
 			PlayerPrefs.DeleteKey(cls+"MissionFinish");
 			PlayerPrefs.DeleteKey(cls+"MissionStartDay");
 			PlayerPrefs.DeleteKey(cls+"MissionGetCoinCount");
@@ -1480,7 +1480,7 @@ public class CSMissionScript : MonoBehaviour
 				}
 			}
 			PlayerPrefs.DeleteKey(cls+"MissionIndex");
-			PlayerPrefs.DeleteKey(cls+"MissionStatus");
+			PlayerPrefs.DeleteKey(cls+"MissionPhase");
 			PlayerPrefs.DeleteKey(cls+"MissionFinish");
 			PlayerPrefs.DeleteKey(cls+"MissionStartDay");
 			PlayerPrefs.DeleteKey(cls+"MissionGetCoinCount");
