@@ -81,7 +81,7 @@ public class CSMainMenuControlScript : MonoBehaviour
         CSPanelControllerScript.IsMenuFading = true;
         m_CouponNotification.SetActiveRecursively(false);
         CSMissionScript.Instance.UpdateMission(false);
-        m_MissionNotification.SetActiveRecursively(false);
+        UpdateMissionNotification();
         CSFadeMaskButtonScript.Enable(true);
     }
 
