@@ -36,8 +36,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			while (Engine.s_World.Count > 0)   // an OnDestroy may make objects (a tween's runner): those go too
-				foreach (GameObject g in Engine.s_World.ToArray()) if (g.transform.parent == null) Engine.DestroyNow(g);
+			foreach (GameObject g in Engine.s_World.ToArray()) if (g.transform.parent == null) Engine.DestroyNow(g);
 			Engine.s_World.Clear(); Engine.s_Behaviours.Clear(); Engine.s_Coroutines.Clear();
 			Engine.s_PendingStart.Clear(); Engine.s_Doomed.Clear();
 			Time.Reset();

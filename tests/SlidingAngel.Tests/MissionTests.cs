@@ -32,7 +32,7 @@ public class MissionTests : GameTest
 			PlayerPrefs.SetInt(cls + "Mission" + key, 0);
 	}
 
-	// The connect screen answers once the real socket does: run frames until `button` shows, then tap it.
+	// The server's answer comes on a real socket: run frames until `button` shows, then tap it.
 	void StartUntil(string button)
 	{
 		StartGame();
@@ -42,7 +42,13 @@ public class MissionTests : GameTest
 	}
 
 	void StartWithServer() => StartUntil("NotFacebook");
-	void StartToMenu() => StartUntil("Cancel");
+
+	// the main menu's buttons are in (and take taps) a few seconds after Cancel
+	void StartToMenu()
+	{
+		StartToMainMenu();
+		EngineHost.Run(3);
+	}
 
 	static CSTaskContentScript[] Rows() =>
 		CSTaskContentManagerScript.m_Instance.transform.Cast<Transform>().Select(t => t.GetComponent<CSTaskContentScript>()).ToArray();
