@@ -47,6 +47,10 @@ public static class Play
 					if (arg != "escape") { Console.WriteLine("unknown key: " + arg); break; }
 					EngineHost.PressKey(KeyCode.Escape); EngineHost.RunFrame(); break;
 				case "click": Send(arg, "OnClick", null); break;
+				case "drag":
+					string[] d = arg.Split(' ');
+					EngineHost.Drag(new Vector2(float.Parse(d[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(d[1], System.Globalization.CultureInfo.InvariantCulture)));
+					EngineHost.RunFrame(); break;
 				case "press":
 					string[] p = arg.Split(' ');
 					if (p.Length == 1 || p[1] == "down") Send(p[0], "OnPress", true);

@@ -31,6 +31,8 @@ namespace UnityEngine
 
 		// Input.GetKeyDown(key) is true during the next frame only.
 		public static void PressKey(KeyCode key) => Input.s_Pressed.Add(key);
+		// A drag of the pointer by (dx, dy) during the next frame: Input.GetMouseButton(0), Input.GetAxis("Mouse X"/"Mouse Y").
+		public static void Drag(Vector2 delta) => Input.s_DragNext = delta;
 
 		public static IEnumerable<GameObject> AllObjects() => Engine.s_World.Where(g => !g.e_Destroyed).ToList();
 
@@ -40,7 +42,7 @@ namespace UnityEngine
 			Engine.s_World.Clear(); Engine.s_Behaviours.Clear(); Engine.s_Coroutines.Clear();
 			Engine.s_PendingStart.Clear(); Engine.s_Doomed.Clear();
 			Time.Reset();
-			Input.s_Pressed.Clear(); Input.s_Down.Clear(); Acceleration = Vector3.zero;
+			Input.s_Pressed.Clear(); Input.s_Down.Clear(); Input.s_DragNext = null; Acceleration = Vector3.zero;
 			Application.s_PendingLevel = -1; Application.loadedLevel = -1;
 			PlayerPrefs.Reset();
 			Resources.Reset();
@@ -65,6 +67,7 @@ namespace UnityEngine
 			{
 				Time.Advance(dt);
 				Input.s_Down.Clear(); Input.s_Down.UnionWith(Input.s_Pressed); Input.s_Pressed.Clear();
+				Input.s_Drag = Input.s_DragNext; Input.s_DragNext = null;
 
 				RunStarts();
 				Broadcast("FixedUpdate");
@@ -74,13 +77,14 @@ namespace UnityEngine
 					if (!co.e_Done && co.e_Frame != Time.frameCount && Running(co) && co.Ready) co.Step();
 				s_Coroutines.RemoveAll(co => co.e_Done || !Running(co));
 				Broadcast("LateUpdate");
+				Render();
 
 				foreach (var d in s_Doomed.ToArray())
 					if (d.Value <= Time.time) { s_Doomed.Remove(d); if (Object.Alive(d.Key)) DestroyNow(d.Key); }
 				LoadPendingLevel();
 				PlayerPrefs.Flush();
 			}
-			finally { s_InFrame = false; Input.s_Down.Clear(); }
+			finally { s_InFrame = false; Input.s_Down.Clear(); Input.s_Drag = null; }
 		}
 
 		// Coroutines live while their behaviour's object is active (disabling the behaviour does not stop them).
@@ -94,6 +98,20 @@ namespace UnityEngine
 				s_PendingStart.Clear();
 				foreach (MonoBehaviour mb in list)
 					if (mb.e_Running && !mb.e_Started) { mb.e_Started = true; Call(mb, "Start"); }
+			}
+		}
+
+		// Each enabled camera renders, by depth: into its targetTexture (a blank image), then OnPostRender on its object.
+		static void Render()
+		{
+			foreach (Camera cam in s_World.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Camera>()).OrderBy(c => c.depth).ToList())
+			{
+				if (cam.e_Destroyed || !cam.enabled || !cam.gameObject.activeInHierarchy) continue;
+				RenderTexture.active = cam.targetTexture;
+				cam.targetTexture?.Render();
+				foreach (MonoBehaviour mb in cam.GetComponents<MonoBehaviour>())
+					if (mb.e_Running && mb.e_Started && !mb.e_Destroyed) Call(mb, "OnPostRender");
+				RenderTexture.active = null;
 			}
 		}
 

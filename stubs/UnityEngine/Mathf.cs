@@ -17,6 +17,8 @@ namespace UnityEngine
 		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01(float v) => Clamp(v, 0f, 1f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
+		public static float Asin(float f) => (float)Math.Asin(f);
 		public static float Repeat(float t, float length) => t - (float)Math.Floor(t / length) * length;
 		// Lerps the short way round, in degrees.
 		public static float LerpAngle(float a, float b, float t)

@@ -40,6 +40,11 @@ namespace UnityEngine
 		internal static readonly HashSet<KeyCode> s_Pressed = new HashSet<KeyCode>(), s_Down = new HashSet<KeyCode>();
 		public static bool GetKeyDown(KeyCode key) => s_Down.Contains(key);
 		public static Vector3 acceleration => EngineHost.Acceleration;
+		// A drag of the host (EngineHost.Drag): the button held and the pointer's move during that one frame.
+		internal static Vector2? s_DragNext, s_Drag;
+		public static bool GetMouseButton(int button) => button == 0 && s_Drag.HasValue;
+		public static float GetAxis(string axisName) =>
+			!s_Drag.HasValue ? 0f : axisName == "Mouse X" ? s_Drag.Value.x : axisName == "Mouse Y" ? s_Drag.Value.y : 0f;
 	}
 
 	public static class Screen

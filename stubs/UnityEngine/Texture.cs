@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's Texture, Texture2D, RenderTexture, TextureFormat and FilterMode (Unity 4 API):
 // Texture2D keeps real pixels (rows bottom-up, as Unity) and really encodes and decodes PNG.
-// Nothing is drawn, so the screen and every render target read back as black.
+// Nothing is drawn: a camera renders a blank (black) image of its target's size, and the screen reads back as black.
 using System;
 using System.IO;
 
@@ -20,10 +20,21 @@ namespace UnityEngine
 
 	public class RenderTexture : Texture
 	{
+		// What ReadPixels reads: the camera's target while it renders (OnPostRender), else the screen (null).
+		public static RenderTexture active;
+		internal Color[] e_Pixels = new Color[0];
+
 		public RenderTexture(int width, int height, int depth) { m_Width = width; m_Height = height; this.depth = depth; }
 		public new int width { get => m_Width; set => m_Width = value; }
 		public new int height { get => m_Height; set => m_Height = value; }
 		public int depth;
+
+		// A camera renders into it: nothing is drawn, so a blank image of its current size.
+		internal void Render()
+		{
+			if (e_Pixels.Length != m_Width * m_Height) e_Pixels = new Color[m_Width * m_Height];
+			Array.Fill(e_Pixels, Color.black);
+		}
 	}
 
 	public class Texture2D : Texture
@@ -64,13 +75,18 @@ namespace UnityEngine
 		// Pixels live on the CPU side only, so there is nothing to upload.
 		public void Apply() { }
 
-		// Copies the rectangle of the active render target to (destX, destY); nothing is drawn, so it is black.
+		// Copies the rectangle of the active render target (RenderTexture.active, else the black screen) to (destX, destY).
 		public void ReadPixels(Rect source, int destX, int destY)
 		{
+			RenderTexture rt = RenderTexture.active;
 			int w = (int)source.width, h = (int)source.height;
 			for (int j = Math.Max(0, destY); j < Math.Min(m_Height, destY + h); j++)
 				for (int i = Math.Max(0, destX); i < Math.Min(m_Width, destX + w); i++)
-					m_Pixels[j * m_Width + i] = Store(Color.black);
+				{
+					int x = (int)source.x + i - destX, y = (int)source.y + j - destY;
+					bool inside = rt != null && x >= 0 && y >= 0 && x < rt.width && y < rt.height && y * rt.width + x < rt.e_Pixels.Length;
+					m_Pixels[j * m_Width + i] = Store(inside ? rt.e_Pixels[y * rt.width + x] : Color.black);
+				}
 		}
 
 		public byte[] EncodeToPNG()

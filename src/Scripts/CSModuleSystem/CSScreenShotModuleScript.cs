@@ -143,7 +143,8 @@ public class CSScreenShotModuleScript : CSModuleBaseScript
 
 		foreach(Transform t in Camera.mainCamera.transform)
 		{
-			GameObject.Destroy(t.gameObject);
+			if(t.gameObject == m_ScreenShotCameraInstance)	// the main light and fail water stay
+				GameObject.Destroy(t.gameObject);
 		}
 
 		Camera.mainCamera.fieldOfView = 60;

@@ -46,6 +46,10 @@ public class CSSceneManagerScript : MonoBehaviour {
 	}
 
 	public void LoadScene(CSGlobalDefineScript.SCENE_TYPE type, Int32 level) {
+		// 攝影棚就是已載入的終點舞台，場景留著
+		if(type == CSGlobalDefineScript.SCENE_TYPE.SCENE_CAPTURE) {
+			return;
+		}
 		// 先刪除原本的場景
 		GameObject.Destroy(m_LoadScene);
 		m_LoadSceneType = type;
