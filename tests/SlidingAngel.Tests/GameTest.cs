@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -24,6 +25,10 @@ public abstract class GameTest : IDisposable
 	// The start as play does it: the splash, scene 1 and its first module.
 	protected void StartGame()
 	{
+		// a new program: the game's statics a start counts on, at their first values
+		typeof(CSConnectServerControlScript).GetField("m_callCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+		CSMainMenuControlScript.m_directOpenStageMenu = false;
+		typeof(CSFadeUIScript).GetField("m_FadeType", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, CSFadeUIScript.FADE_TYPE.FADE_NONE);
 		Application.LoadLevel(0);
 		EngineHost.Run(5);
 	}
@@ -32,8 +37,10 @@ public abstract class GameTest : IDisposable
 	protected void StartToMainMenu()
 	{
 		StartGame();
+		RunUntil(() => Play.Find("Cancel") != null);
 		Click("Cancel");
 		EngineHost.Run(2);
+		RunUntil(() => CSFadeUIScript.FadeType == CSFadeUIScript.FADE_TYPE.FADE_NONE);
 	}
 
 	// The game server stand-in on free ports of 127.0.0.1, and the scene data pointed at it.
@@ -45,6 +52,13 @@ public abstract class GameTest : IDisposable
 		m_Server = true;
 	}
 	bool m_Server;
+
+	// Frames until done, waiting a little for real sockets/HTTP between them (at most ~30 s of frames).
+	protected static void RunUntil(Func<bool> done)
+	{
+		for (int i = 0; i < 900 && !done(); i++) { EngineHost.RunFrame(); System.Threading.Thread.Sleep(5); }
+		Assert.True(done());
+	}
 
 	// What a tap does (play's click): OnClick to the active object of that path or unique name.
 	protected static void Click(string what)
