@@ -33,14 +33,24 @@ public abstract class GameTest : IDisposable
 		EngineHost.Run(5);
 	}
 
-	// Without a server: the connect screen fails, Cancel leads on to the main menu.
+	// Without a server (a port that refuses): the connect screen fails, Cancel leads on to the main menu.
 	protected void StartToMainMenu()
 	{
+		EngineHost.FieldSettings["CSSocketClient.m_Port"] = RefusingPort().ToString();
 		StartGame();
-		RunUntil(() => Play.Find("Cancel") != null);
+		for (int i = 0; i < 100 && Play.Find("Cancel") == null; i++) EngineHost.Run(0.1f);	// the refusal comes from a real socket
 		Click("Cancel");
 		EngineHost.Run(2);
-		RunUntil(() => CSFadeUIScript.FadeType == CSFadeUIScript.FADE_TYPE.FADE_NONE);
+	}
+
+	// A free port of 127.0.0.1 that nothing listens on: connecting to it is refused.
+	protected static int RefusingPort()
+	{
+		System.Net.Sockets.TcpListener closed = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		closed.Start();
+		int port = ((System.Net.IPEndPoint)closed.LocalEndpoint).Port;
+		closed.Stop();
+		return port;
 	}
 
 	// The game server stand-in on free ports of 127.0.0.1, and the scene data pointed at it.

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -29,6 +27,7 @@ public class StartTests : GameTest
 	[Fact]
 	public void StartWithoutServerReportsTheFailureAndCancelLeadsToTheMainMenu()
 	{
+		EngineHost.FieldSettings["CSSocketClient.m_Port"] = RefusingPort().ToString();
 		StartGame();
 		Assert.Equal(1, Application.loadedLevel);
 		RunUntil(() => Shown("TryAgain"));
@@ -47,10 +46,7 @@ public class StartTests : GameTest
 	[Fact]
 	public void TryAgainAfterAFailureConnectsOnceTheServerIsUp()
 	{
-		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		int port = ((IPEndPoint)free.LocalEndpoint).Port;
-		free.Stop();
+		int port = RefusingPort();
 		EngineHost.FieldSettings["CSSocketClient.m_Port"] = port.ToString();
 		StartGame();
 		RunUntil(() => Shown("TryAgain"));
