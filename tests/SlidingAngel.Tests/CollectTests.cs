@@ -9,10 +9,11 @@ using RANK = CSGlobalDefineScript.PHOTORANK_TYPE;
 // the bikini view with its photos and rewards, and the previews.
 public class CollectTests : GameTest
 {
-	// A returning player (tutorial over) at the main menu, with the buttons in.
+	// A returning player (tutorial over, today's login reward taken) at the main menu, with the buttons in.
 	void ToMainMenu()
 	{
 		PlayerPrefs.SetInt("Tutorial", 1);
+		PlayerPrefs.SetString("LoginRewardDate", System.DateTime.Now.Ticks.ToString());
 		StartToMainMenu();
 		EngineHost.Run(3);
 	}
