@@ -38,7 +38,7 @@ public abstract class GameTest : IDisposable
 	{
 		EngineHost.FieldSettings["CSSocketClient.m_Port"] = RefusingPort().ToString();
 		StartGame();
-		for (int i = 0; i < 100 && Play.Find("Cancel") == null; i++) EngineHost.Run(0.1f);	// the refusal comes from a real socket
+		RunUntil(() => Play.Find("Cancel") != null);	// the refusal comes from a real socket
 		Click("Cancel");
 		EngineHost.Run(2);
 	}

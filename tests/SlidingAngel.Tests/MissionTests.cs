@@ -144,9 +144,8 @@ public class MissionTests : GameTest
 
 		string saved = PlayerPrefs.GetString("CompletedDailyMission");
 		Assert.Equal(new[] { '2', '2', '2' }, new[] { saved[0], saved[11], saved[16] });
-		EngineHost.Run(1);
-		string records = File.ReadAllText(Path.Combine(Temp, "server", "records.json"));
-		Assert.Contains(saved + "\\t", records);
+		string records = Path.Combine(Temp, "server", "records.json");   // written by the server's thread
+		RunUntil(() => { try { return File.ReadAllText(records).Contains(saved + "\\t"); } catch (IOException) { return false; } });
 
 		EngineHost.Reset();
 		StartWithServer();
