@@ -17,6 +17,7 @@ namespace GameServer
 	{
 		public static int Port, HttpPort;
 		public static int Version = 1;              // "ver" in the login reply; the client shows its update message when it is not 1
+		public static DateTime? Date;               // "date" in the login reply (the catalogue's dates are compared with it); null: today
 		static TcpListener s_Game, s_Http;
 		static string s_DataFile, s_CssFolder;
 		static JsonObject s_Records;
@@ -35,6 +36,7 @@ namespace GameServer
 					case "--http": http = int.Parse(args[i + 1]); break;
 					case "--data": data = args[i + 1]; break;
 					case "--ver": Version = int.Parse(args[i + 1]); break;
+					case "--date": Date = DateTime.Parse(args[i + 1]); break;
 				}
 			Start(port, http, data);
 			Console.WriteLine($"GameServer on 127.0.0.1:{Port}, http {HttpPort}, data {Path.GetFullPath(data)}");
@@ -54,10 +56,11 @@ namespace GameServer
 			Accept(s_Http, ServeHttp);
 		}
 
-		// Stops listening and drops every connection (the client sees a broken socket).
+		// Stops listening and drops every connection (the client sees a broken socket); back to version 1 and today's date.
 		public static void Stop()
 		{
 			s_Game?.Stop(); s_Http?.Stop();
+			Version = 1; Date = null;
 			lock (s_Clients) { foreach (TcpClient c in s_Clients) c.Close(); s_Clients.Clear(); }
 		}
 
@@ -74,7 +77,7 @@ namespace GameServer
 						new Thread(() => { try { serve(c); } catch (Exception) { } finally { lock (s_Clients) s_Clients.Remove(c); c.Close(); } }) { IsBackground = true }.Start();
 					}
 				}
-				catch (SocketException) { } catch (ObjectDisposedException) { }
+				catch (SocketException) { } catch (ObjectDisposedException) { } catch (InvalidOperationException) { }
 			}) { IsBackground = true }.Start();
 		}
 
@@ -114,7 +117,7 @@ namespace GameServer
 					JsonObject r = (JsonObject)rec.DeepClone();
 					r.Remove("wk");
 					r["ver"] = Version;
-					r["date"] = DateTime.Today.ToString("yyyy-MM-dd");
+					r["date"] = (Date ?? DateTime.Today).ToString("yyyy-MM-dd");
 					r["cul"] = $"http://127.0.0.1:{HttpPort}/CSGameServer/coupon?uid=";
 					if (r["msn"] == null) r["msn"] = "";
 					return r;

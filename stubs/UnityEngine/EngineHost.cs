@@ -36,7 +36,9 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (GameObject g in Engine.s_World.ToArray()) if (g.transform.parent == null) Engine.DestroyNow(g);
+			// (again while teardown made new objects, e.g. a tween runner started from an OnDestroy)
+			while (Engine.s_World.Exists(g => g.transform.parent == null && !g.e_Destroyed))
+				foreach (GameObject g in Engine.s_World.ToArray()) if (g.transform.parent == null && !g.e_Destroyed) Engine.DestroyNow(g);
 			Engine.s_World.Clear(); Engine.s_Behaviours.Clear(); Engine.s_Coroutines.Clear();
 			Engine.s_PendingStart.Clear(); Engine.s_Doomed.Clear();
 			Time.Reset();

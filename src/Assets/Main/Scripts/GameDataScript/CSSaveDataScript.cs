@@ -403,10 +403,10 @@ public class CSSaveDataScript : MonoBehaviour {
 				if(m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TITANIC].m_LevelUnLock[0]) {
 					m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TITANIC].m_IsBuy = true;
 				}
-				else if(m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SKYPARK].m_LevelUnLock[0]) {
+				if(m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SKYPARK].m_LevelUnLock[0]) {
 					m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SKYPARK].m_IsBuy = true;
 				}
-				else if(m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SPACE].m_LevelUnLock[0]) {
+				if(m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SPACE].m_LevelUnLock[0]) {
 					m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SPACE].m_IsBuy = true;
 				}
 				m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA].m_IsBuy = true;
@@ -475,6 +475,7 @@ public class CSSaveDataScript : MonoBehaviour {
 
 				if(dataObj.ContainsKey("date")) {
 					string strDateTime = dataObj["date"].ToString();
+					m_serverDate = Convert.ToDateTime(strDateTime);
 					CSDataBaseScript.GetInstance().LoadRemoteData();
 				}
 			}
