@@ -35,16 +35,6 @@ public class ServerTests : GameTest
 		RunUntil(() => db.m_BargainItems.Count > 0 && db.m_BargainBikinis.Count > 0 && db.m_BargainSwimrings.Count > 0);
 	}
 
-	// No server: the connect screen fails (the refusal comes in real time), Cancel leads on to the main menu
-	// (3 s: the fade, whose state is static, is over before the test ends).
-	void StartOffline()
-	{
-		StartGame();
-		RunUntil(() => Play.Find("Cancel") != null);
-		Click("Cancel");
-		EngineHost.Run(3);
-	}
-
 	// The start on a fresh device: nothing saved but the same uid (which the stand-in keeps in PlayerPrefs).
 	static void StartFreshDevice(string uid)
 	{
@@ -134,7 +124,7 @@ public class ServerTests : GameTest
 	[Fact]
 	public void Reconnect_FromTheCoinStoreBuyButtonWhenOffline()
 	{
-		StartOffline();
+		StartToMainMenu();
 		Assert.False(CSSocketClient.Instance.Connected());
 		GameObject buy = new GameObject("BuyButton");
 		buy.AddComponent<CSIAPStoreButtonScript>();
@@ -166,7 +156,7 @@ public class ServerTests : GameTest
 	[Fact]
 	public void Reconnect_CancelReportsNotConnected()
 	{
-		StartOffline();
+		StartToMainMenu();
 		GameObject buy = new GameObject("BuyButton");
 		buy.AddComponent<CSIAPStoreButtonScript>();
 		Click("BuyButton");
@@ -229,6 +219,7 @@ public class ServerTests : GameTest
 	[Fact]
 	public void Errors_RefusedConnectionShowsTheConnectScreenBrokenSocketTheNotification()
 	{
+		EngineHost.FieldSettings["CSSocketClient.m_Port"] = RefusingPort().ToString();
 		StartGame();
 		RunUntil(() => Play.Find("FailText") != null);
 		Assert.Equal("Cannot connect to the server.", Label("FailText"));
