@@ -41,7 +41,7 @@ public static class Play
 			switch (words[0])
 			{
 				case "quit": return 0;
-				case "wait": EngineHost.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
+				case "wait": Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
 				case "show": Show(); break;
 				case "key":
 					if (arg != "escape") { Console.WriteLine("unknown key: " + arg); break; }
@@ -56,6 +56,18 @@ public static class Play
 			}
 		}
 		return 0;
+	}
+
+	// Frames at 30 per second of real time, so that the server's replies come while the game runs.
+	static void Wait(float seconds)
+	{
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		for (int frame = 1; frame <= (int)Math.Round(seconds / EngineHost.FrameTime); frame++)
+		{
+			EngineHost.RunFrame();
+			int ahead = (int)(frame * EngineHost.FrameTime * 1000 - clock.ElapsedMilliseconds);
+			if (ahead > 0) System.Threading.Thread.Sleep(ahead);
+		}
 	}
 
 	// src/ of the repository: beside the current folder or above the program.
