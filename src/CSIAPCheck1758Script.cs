@@ -20,7 +20,9 @@ public class CSIAPCheck1758Script : MonoBehaviour
 		m_Instance = this;
 	}
 
+	//1758 storefront purchase: user is the facebook id, account source 1758, server01
 	public void Show(IAP_PRODUCT product)
 	{
+		CSIAP.Purchase1758Product(product, CSFacebookEventHandler.Instance.m_FbID, "1758", "server01");
 	}
 }

@@ -37,17 +37,26 @@ public class CSIAP : MonoBehaviour {
     private static int[]			s_exchange1758 = new int[] { 30, 175, 360, 940, 2020, 5000, 28750, 60000, 156250, 325000 };
 
     public static Dictionary<string, IAP_PRODUCT> s_identifierToType = new Dictionary<string, IAP_PRODUCT>();
+    public int m_IAPType = CSGlobalDefineScript.IAP_GOOGLE;	//IAP_GOOGLE or IAP_HAMI
+    private static int s_IAPType;
     private void Awake()
     {
         for (int i = 0; i < 10; i++)
-            s_identifierToType.Add(s_productIds[i], (IAP_PRODUCT)i);
+            s_identifierToType[s_productIds[i]] = (IAP_PRODUCT)i;
 
-        gameObject.AddComponent<CSIAP_GoogleIAB>();
+        s_IAPType = m_IAPType;
+        if (s_IAPType == CSGlobalDefineScript.IAP_HAMI)
+            gameObject.AddComponent<CSIAP_Hami>();
+        else
+            gameObject.AddComponent<CSIAP_GoogleIAB>();
     }
 
     private void Start()
     {
-        CSIAP_GoogleIAB.RequestProductData(s_productIds);
+        if (s_IAPType == CSGlobalDefineScript.IAP_HAMI)
+            CSIAP_Hami.RequestProductData(s_productIds);
+        else
+            CSIAP_GoogleIAB.RequestProductData(s_productIds);
     }
     private static void GetProduct( IAP_PRODUCT product, out int cc, out int gc )
     {
@@ -118,18 +127,24 @@ public class CSIAP : MonoBehaviour {
 
     public static void PurchaseProduct( IAP_PRODUCT product, int quantity = 1 )
     {
-        CSIAP_GoogleIAB.PurchaseProduct(s_productIds[(int)product], quantity);
+        if (s_IAPType == CSGlobalDefineScript.IAP_HAMI)
+            CSIAP_Hami.PurchaseProduct(s_productIds[(int)product], quantity);
+        else
+            CSIAP_GoogleIAB.PurchaseProduct(s_productIds[(int)product], quantity);
     }
 
     public static void RestoreCompletedTransactions()
     {
-        CSIAP_GoogleIAB.RestoreCompletedTransactions();
+        if (s_IAPType == CSGlobalDefineScript.IAP_HAMI)
+            CSIAP_Hami.RestoreCompletedTransactions();
+        else
+            CSIAP_GoogleIAB.RestoreCompletedTransactions();
     }
 
     public static string GetProductPrice( IAP_PRODUCT product )
     {
         string temp = null;
-        temp = CSIAP_GoogleIAB.GetProductPrice( s_productIds[ ( int ) product ] );
+        temp = s_IAPType == CSGlobalDefineScript.IAP_HAMI ? CSIAP_Hami.GetProductPrice( s_productIds[ ( int ) product ] ) : CSIAP_GoogleIAB.GetProductPrice( s_productIds[ ( int ) product ] );
 		if( string.IsNullOrEmpty(temp) || temp == string.Empty )
 			return "NT$" + s_price[ ( int ) product ];
 		

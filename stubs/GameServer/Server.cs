@@ -74,7 +74,7 @@ namespace GameServer
 						new Thread(() => { try { serve(c); } catch (Exception) { } finally { lock (s_Clients) s_Clients.Remove(c); c.Close(); } }) { IsBackground = true }.Start();
 					}
 				}
-				catch (SocketException) { } catch (ObjectDisposedException) { }
+				catch (SocketException) { } catch (ObjectDisposedException) { } catch (InvalidOperationException) { }	// stopped before accepting
 			}) { IsBackground = true }.Start();
 		}
 

@@ -1,5 +1,5 @@
 // Stand-in for Holoville HOTween 1.x's HOTween class: To(target, duration, TweenParms), Kill(target), IsLinkedTo(target).
-// Tweens run from a hidden runner object's Update, made on demand (EngineHost.Reset destroys it; OnReset clears the list).
+// Tweens run from a hidden runner object's Update, made on demand (EngineHost.Reset destroys it; OnReset clears the list and forgets a runner a destroy handler made during Reset).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,7 +13,7 @@ namespace Holoville.HOTween
 
 		public static Tweener To(object target, float duration, TweenParms parms)
 		{
-			if (!s_Hooked) { s_Hooked = true; EngineHost.OnReset += () => s_Tweens.Clear(); }
+			if (!s_Hooked) { s_Hooked = true; EngineHost.OnReset += () => { s_Tweens.Clear(); s_Runner = null; }; }
 			if (s_Runner == null)
 			{
 				GameObject go = new GameObject("HOTween");

@@ -183,7 +183,8 @@ namespace UnityEngine
 	{
 		public AndroidJavaObject(string className, params object[] args) { }
 		public void Call(string methodName, params object[] args) { }
-		public T GetStatic<T>(string fieldName) => default(T);
+		// A Java object field (UnityPlayer.currentActivity) is a plain object whose calls report nothing back.
+		public T GetStatic<T>(string fieldName) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(fieldName) : default(T);
 		public void Dispose() { }
 	}
 	public class AndroidJavaClass : AndroidJavaObject

@@ -105,7 +105,7 @@ public class CSSwimringStoreSelectScript : MonoBehaviour
                 // 目前如果在折扣中 使用折扣後的價錢
                 if (bargain != null)
                 {
-                    if (!CSPanelControllerScript.CheckCoinEnoughToBuySomething(bargain.m_BuyPrice, false))
+                    if (!CSPanelControllerScript.CheckCoinEnoughToBuySomething(bargain.m_BuyPrice, true))
                         return;
 
                     CSSaveDataScript.m_TotalChildhoodCoins -= bargain.m_BuyPrice;
@@ -116,7 +116,7 @@ public class CSSwimringStoreSelectScript : MonoBehaviour
                 // 否則使用原價
                 else
                 {
-                    if (!CSPanelControllerScript.CheckCoinEnoughToBuySomething(swimringData.m_BuyPrice, false))
+                    if (!CSPanelControllerScript.CheckCoinEnoughToBuySomething(swimringData.m_BuyPrice, true))
                         return;
 
                     CSSaveDataScript.m_TotalChildhoodCoins -= swimringData.m_BuyPrice;

@@ -1,0 +1,301 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using BIKINI = CSGlobalDefineScript.BIKINI_TYPE;
+using RING = CSGlobalDefineScript.SWIMRING_TYPE;
+using PANEL = CSGlobalDefineScript.PANEL_TYPE;
+
+public class StoreTests : GameTest
+{
+	// A returning player (tutorial over) at the main menu, with these coins.
+	// Offline (Cancel on the connect screen), or online with the server stand-in (Not now to Facebook).
+	void StartReturning(int coins, int childhoodCoins, bool online = false)
+	{
+		if (online) StartServer();
+		PlayerPrefs.SetInt("Tutorial", 1);
+		StartGame();
+		string button = online ? "NotFacebook" : "Cancel";
+		// the socket answers in real time: frames with a little wait until the button shows
+		for (var watch = System.Diagnostics.Stopwatch.StartNew(); Play.Find(button) == null && watch.ElapsedMilliseconds < 10000; System.Threading.Thread.Sleep(5)) EngineHost.RunFrame();
+		Click(button);
+		EngineHost.Run(5);
+		CSSaveDataScript.m_TotalCoins = coins;
+		CSSaveDataScript.m_TotalChildhoodCoins = childhoodCoins;
+	}
+
+	void OpenStore(PANEL panel)
+	{
+		CSPanelControllerScript.ShowSubPanel(panel);
+		EngineHost.Run(2);
+	}
+
+	static GameObject Panel(string name) => EngineHost.AllObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name + "(Clone)");
+
+	static CSBikiniStoreItemScript Bikini(BIKINI type) => CSBikiniStoreScript.m_Instance.GetComponentsInChildren<CSBikiniStoreItemScript>().Single(i => i.m_BikiniType == type);
+	static CSSwimringStoreItemScript Ring(RING type) => CSSwimringStoreScript.m_Instance.GetComponentsInChildren<CSSwimringStoreItemScript>().Single(i => i.m_SwimringType == type);
+
+	// A tap on an enabled, active button.
+	static void Tap(Component button)
+	{
+		Assert.True(button.gameObject.activeInHierarchy && button.GetComponent<UIButton>().isEnabled, button.name);
+		button.gameObject.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		EngineHost.RunFrame();
+	}
+
+	static string Notification() => EngineHost.AllObjects().Where(g => g.GetComponent<CSNotificationPanelScript>() != null).Select(g => g.transform.Find("Message").GetComponent<UILabel>().text).LastOrDefault();
+
+	[Fact]
+	public void BikiniStoreListsRentsAndBuysAndSaves()
+	{
+		StartReturning(1000, 1000);
+		OpenStore(PANEL.BIKINISTORE_PANEL);
+
+		// the defaults first (BIKINI_01 owned for good), then the rest; 25-28 hidden while not owned nor enabled
+		BIKINI[] listed = CSBikiniStoreScript.m_Instance.GetComponentsInChildren<CSBikiniStoreItemScript>().Select(i => i.m_BikiniType).ToArray();
+		Assert.Equal(new[] { BIKINI.BIKINI_01, BIKINI.BIKINI_02, BIKINI.BIKINI_03, BIKINI.BIKINI_29, BIKINI.BIKINI_30, BIKINI.BIKINI_04 }, listed.Take(6));
+		Assert.Equal(26, listed.Length);
+		Assert.DoesNotContain(BIKINI.BIKINI_25, listed);
+
+		CSBikiniStoreItemScript item = Bikini(BIKINI.BIKINI_02);
+		Assert.Equal("60", item.m_RentPrice.text);
+		Assert.Equal("600", item.m_BuyPrice.text);
+		Tap(item.m_RentButton);
+		Assert.Equal(940, CSSaveDataScript.m_TotalCoins);
+		Assert.Equal("1", item.m_RentCount.text);
+		Assert.Equal(1, PlayerPrefs.GetInt("BIKINI_02"));
+		Assert.Equal(940, PlayerPrefs.GetInt("Game Coin"));
+
+		Tap(item.m_BuyButton);
+		Assert.Equal(400, CSSaveDataScript.m_TotalChildhoodCoins);
+		Assert.Equal(-1, PlayerPrefs.GetInt("BIKINI_02"));
+		Assert.True(item.m_GetCircle.activeInHierarchy);
+		Assert.False(item.m_BuyButton.gameObject.activeInHierarchy);
+	}
+
+	[Fact]
+	public void SwimringStoreRentsAndBuysAndSaves()
+	{
+		StartReturning(1000, 1000);
+		OpenStore(PANEL.SWIMRINGSTORE_PANEL);
+		Assert.Equal(8, CSSwimringStoreScript.m_Instance.GetComponentsInChildren<CSSwimringStoreItemScript>().Length);
+
+		CSSwimringStoreItemScript item = Ring(RING.SWIMRING_02);
+		Tap(item.m_RentButton);
+		Assert.Equal(940, CSSaveDataScript.m_TotalCoins);
+		Assert.Equal("1", item.m_RentCount.text);
+		Assert.Equal(1, PlayerPrefs.GetInt("SWIMRING_02"));
+
+		Tap(item.m_BuyButton);
+		Assert.Equal(400, CSSaveDataScript.m_TotalChildhoodCoins);
+		Assert.Equal(-1, PlayerPrefs.GetInt("SWIMRING_02"));
+		Assert.True(item.m_GetCircle.activeInHierarchy);
+	}
+
+	[Fact]
+	public void ItemStoreShowsEachItemsCount()
+	{
+		StartReturning(1000, 1000);
+		CSSaveDataScript.m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_WING].m_Count = 3;
+		CSSaveDataScript.m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_MAGNETE].m_Count = 12;
+		OpenStore(PANEL.ITEMSTORE_PANEL);
+		Assert.Equal("3", Label("WingCount"));
+		Assert.Equal("12", Label("MagnetCount"));
+	}
+
+	[Fact]
+	public void TopBarFollowsTheCoinsAndOpensAndClosesPanels()
+	{
+		StartReturning(1234, 56);
+		EngineHost.RunFrame();
+		Assert.Equal("1234", Label("CoinLabel"));
+		Assert.Equal("56", Label("DiamondLabel"));
+
+		// each button opens its panel in place of the one before; Back closes it
+		string before = null;
+		foreach (string[] opens in new[] { new[] { "CoinButton", "IAPCoinStore" }, new[] { "DiamondButton", "IAPStore" }, new[] { "SettingButton", "SettingPanel" } })
+		{
+			Click(opens[0]);
+			EngineHost.Run(1);
+			Assert.NotNull(Panel(opens[1]));
+			if (before != null) Assert.Null(Panel(before));
+			before = opens[1];
+		}
+		Click("BackButton");
+		EngineHost.Run(1);
+		Assert.Null(Panel("SettingPanel"));
+		Assert.Null(CSPanelControllerScript.CurrentPanel);
+	}
+
+	[Fact]
+	public void CoinStoreListsFivePacksAndAnUnpaidPurchaseAddsNothing()
+	{
+		StartReturning(100, 1, true);
+		Click("CoinButton");
+		EngineHost.Run(1);
+
+		CSIAPStoreItemScript[] packs = Panel("IAPCoinStore").GetComponentsInChildren<CSIAPStoreItemScript>();
+		Assert.Equal(new[] { "x5000", "x27500", "x57500", "x150000", "x320000" }, packs.Select(p => p.m_CountLabel.text));
+		Assert.Equal(new[] { "NT$30", "NT$150", "NT$300", "NT$750", "NT$1490" }, packs.Select(p => p.m_PriceLabel.text));
+
+		Tap(packs[0].m_BuyButton);
+		EngineHost.Run(0.5f);
+		Assert.Equal("The purchase failed.", EtceteraAndroid.PendingAlert[0]);
+		Assert.Equal(100, CSSaveDataScript.m_TotalCoins);
+	}
+
+	// Google billing (the scene's default): a paid purchase adds the pack's coins and saves them; Restore credits
+	// only what the plug-in reports (nothing is owned).
+	[Fact]
+	public void GooglePaidPurchaseAddsThePacksCoinsAndSaves()
+	{
+		StartReturning(100, 1, true);
+		GoogleIAB.TestSetPaid(true);
+		OpenStore(PANEL.IAP_PANEL);
+		Tap(Panel("IAPStore").GetComponentsInChildren<CSIAPStoreItemScript>()[1].m_BuyButton);
+		EngineHost.Run(0.5f);
+		Assert.Equal(166, CSSaveDataScript.m_TotalChildhoodCoins);
+		Assert.Equal(166, PlayerPrefs.GetInt("Childhood Coin"));
+		Assert.Equal("Purchase complete. Your coins have been added.", EtceteraAndroid.PendingAlert[0]);
+
+		CSIAP.RestoreCompletedTransactions();
+		EngineHost.Run(0.5f);
+		Assert.Equal(166, CSSaveDataScript.m_TotalChildhoodCoins);
+		Assert.Equal(100, CSSaveDataScript.m_TotalCoins);
+	}
+
+	// CSIAP's scene field chooses Hami billing: cancelled while unpaid, the coins added once paid; Restore finishes with nothing.
+	[Fact]
+	public void HamiBillingAddsCoinsOnlyWhenPaid()
+	{
+		EngineHost.FieldSettings["CSIAP.m_IAPType"] = CSGlobalDefineScript.IAP_HAMI.ToString();
+		StartReturning(100, 1, true);
+		Assert.Contains(EngineHost.AllObjects(), g => g.GetComponent<CSIAP_Hami>() != null);
+		Assert.DoesNotContain(EngineHost.AllObjects(), g => g.GetComponent<CSIAP_GoogleIAB>() != null);
+
+		OpenStore(PANEL.IAPCOIN_PANEL);
+		CSIAPStoreItemScript pack = Panel("IAPCoinStore").GetComponentsInChildren<CSIAPStoreItemScript>()[0];
+		Tap(pack.m_BuyButton);
+		EngineHost.Run(0.5f);
+		Assert.Equal("The purchase was canceled.", EtceteraAndroid.PendingAlert[0]);
+		Assert.Equal(100, CSSaveDataScript.m_TotalCoins);
+
+		HamiIAP.TestSetPaid(true);
+		Tap(pack.m_BuyButton);
+		EngineHost.Run(0.5f);
+		Assert.Equal(5100, CSSaveDataScript.m_TotalCoins);
+		Assert.Equal(5100, PlayerPrefs.GetInt("Game Coin"));
+
+		CSIAP.RestoreCompletedTransactions();
+		EngineHost.Run(0.5f);
+		Assert.Equal(5100, CSSaveDataScript.m_TotalCoins);
+	}
+
+	// The 1758 storefront asks the Android side, which reports nothing back: no coins.
+	[Fact]
+	public void The1758PurchaseAddsNoCoins()
+	{
+		StartReturning(100, 1, true);
+		OpenStore(PANEL.IAPCOIN_PANEL);
+		CSIAPStoreScript.Is1758(true);
+		try
+		{
+			Tap(Panel("IAPCoinStore").GetComponentsInChildren<CSIAPStoreItemScript>()[2].m_BuyButton);
+			EngineHost.Run(0.5f);
+		}
+		finally { CSIAPStoreScript.Is1758(false); }
+		Assert.Equal(100, CSSaveDataScript.m_TotalCoins);
+		Assert.Null(EtceteraAndroid.PendingAlert);
+	}
+
+	// Not enough coins: game coins open the coin store, childhood coins the childhood coin store; nothing is spent.
+	[Fact]
+	public void NotEnoughCoinsOpensTheMatchingCoinStore()
+	{
+		StartReturning(10, 1);
+		OpenStore(PANEL.BIKINISTORE_PANEL);
+		Tap(Bikini(BIKINI.BIKINI_03).m_RentButton);
+		EngineHost.Run(1);
+		Assert.NotNull(Panel("IAPCoinStore"));
+		Assert.Equal("Not enough coins. Get more in the store!", Notification());
+		Assert.Equal(0, CSSaveDataScript.m_BikiniSaveArray[(int)BIKINI.BIKINI_03].m_Count);
+
+		OpenStore(PANEL.BIKINISTORE_PANEL);
+		Tap(Bikini(BIKINI.BIKINI_03).m_BuyButton);
+		EngineHost.Run(1);
+		Assert.NotNull(Panel("IAPStore"));
+		Assert.Equal("Not enough childhood coins. Get more in the store!", Notification());
+
+		OpenStore(PANEL.SWIMRINGSTORE_PANEL);
+		Tap(Ring(RING.SWIMRING_05).m_BuyButton);
+		EngineHost.Run(1);
+		Assert.NotNull(Panel("IAPStore"));
+		Assert.Equal(1, CSSaveDataScript.m_TotalChildhoodCoins);
+		Assert.Equal(0, CSSaveDataScript.m_SwimringSaveArray[(int)RING.SWIMRING_05].m_Count);
+	}
+
+	// The buy type says the coin: RENTBUYBYCOIN and BUYBYCOIN take game coins, BOTH and BUYBYCHCOIN childhood coins.
+	[Fact]
+	public void BuyTypeChoosesGameOrChildhoodCoins()
+	{
+		StartReturning(5000, 5000);
+		OpenStore(PANEL.BIKINISTORE_PANEL);
+		Assert.Equal("UICOIN", Bikini(BIKINI.BIKINI_04).m_BuyCoinIcon.spriteName);
+		Assert.Equal("UICHCoin", Bikini(BIKINI.BIKINI_06).m_BuyCoinIcon.spriteName);
+		Assert.False(Bikini(BIKINI.BIKINI_05).m_RentButton.gameObject.activeInHierarchy);
+
+		Tap(Bikini(BIKINI.BIKINI_04).m_BuyButton);
+		Tap(Bikini(BIKINI.BIKINI_05).m_BuyButton);
+		Assert.Equal(5000 - 800 - 900, CSSaveDataScript.m_TotalCoins);
+		Assert.Equal(5000, CSSaveDataScript.m_TotalChildhoodCoins);
+		Tap(Bikini(BIKINI.BIKINI_06).m_BuyButton);
+		Assert.Equal(4000, CSSaveDataScript.m_TotalChildhoodCoins);
+
+		OpenStore(PANEL.SWIMRINGSTORE_PANEL);
+		Tap(Ring(RING.SWIMRING_04).m_BuyButton);
+		Assert.Equal(3300 - 800, CSSaveDataScript.m_TotalCoins);
+		Tap(Ring(RING.SWIMRING_05).m_BuyButton);
+		Assert.Equal(4000 - 900, CSSaveDataScript.m_TotalChildhoodCoins);
+		Assert.Equal(-1, PlayerPrefs.GetInt("SWIMRING_05"));
+	}
+
+	// Opens the item-over screen as a result's or a fail's Retry does when the chosen bikini (BIKINI_02) has run out.
+	Transform OpenItemOver()
+	{
+		StartReturning(1000, 1000);
+		CSSelectScript.m_SelectBikini.m_BikiniType = BIKINI.BIKINI_02;
+		CSSelectScript.m_SelectSwimring.m_SwimringType = RING.SWIMRING_01;
+		CSSaveDataScript.m_BikiniSaveArray[(int)BIKINI.BIKINI_02].m_Count = 0;
+		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.ITEMOVER_MODULE);
+		EngineHost.Run(1);
+		return Panel("ItemOverPanel").transform;
+	}
+
+	[Fact]
+	public void ItemOverShowsWhatRanOutAndPlaysOnceBothAreThere()
+	{
+		Transform panel = OpenItemOver();
+		Assert.Equal("Bikini 2 has run out.", panel.Find("OverNotification/Message").GetComponent<UILabel>().text);
+		Assert.True(panel.Find("BikiniItem").gameObject.activeSelf);
+		Assert.False(panel.Find("SwimringItem").gameObject.activeSelf);
+		UIButton play = panel.Find("ItemOverPlay").GetComponent<UIButton>();
+		Assert.False(play.isEnabled);
+
+		Tap(panel.Find("BikiniItem").GetComponent<CSBikiniStoreItemScript>().m_RentButton);
+		Assert.Equal(1, CSSaveDataScript.m_BikiniSaveArray[(int)BIKINI.BIKINI_02].m_Count);
+		Assert.True(play.isEnabled);
+		Tap(play);
+		EngineHost.Run(3);
+		Assert.Equal((int)CSGlobalDefineScript.GAMEMODULE_TYPE.GAMEPLAY_MODULE, CSModuleSystemInterface.Instance.CurrentModuleIndex());
+		Assert.Null(Panel("ItemOverPanel"));
+	}
+
+	[Fact]
+	public void ItemOverMainGoesToTheMainMenu()
+	{
+		OpenItemOver();
+		Click("ItemOverMain");
+		EngineHost.Run(3);
+		Assert.Equal((int)CSGlobalDefineScript.GAMEMODULE_TYPE.MAINMENU_MODULE, CSModuleSystemInterface.Instance.CurrentModuleIndex());
+		Assert.Null(Panel("ItemOverPanel"));
+	}
+}
