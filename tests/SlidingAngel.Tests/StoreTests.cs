@@ -7,17 +7,20 @@ using PANEL = CSGlobalDefineScript.PANEL_TYPE;
 
 public class StoreTests : GameTest
 {
-	// A returning player (tutorial over) at the main menu, with these coins.
-	// Offline (Cancel on the connect screen), or online with the server stand-in (Not now to Facebook).
+	// A returning player (tutorial over) at the main menu with these coins: offline, or online with the server
+	// stand-in (Not now to Facebook).
 	void StartReturning(int coins, int childhoodCoins, bool online = false)
 	{
-		if (online) StartServer();
 		PlayerPrefs.SetInt("Tutorial", 1);
-		StartGame();
-		string button = online ? "NotFacebook" : "Cancel";
-		// the socket answers in real time: frames with a little wait until the button shows
-		for (var watch = System.Diagnostics.Stopwatch.StartNew(); Play.Find(button) == null && watch.ElapsedMilliseconds < 10000; System.Threading.Thread.Sleep(5)) EngineHost.RunFrame();
-		Click(button);
+		if (online)
+		{
+			StartServer();
+			StartGame();
+			// the socket answers in real time: frames with a little wait until the button shows
+			for (var watch = System.Diagnostics.Stopwatch.StartNew(); Play.Find("NotFacebook") == null && watch.ElapsedMilliseconds < 10000; System.Threading.Thread.Sleep(5)) EngineHost.RunFrame();
+			Click("NotFacebook");
+		}
+		else StartToMainMenu();
 		EngineHost.Run(5);
 		CSSaveDataScript.m_TotalCoins = coins;
 		CSSaveDataScript.m_TotalChildhoodCoins = childhoodCoins;
