@@ -130,7 +130,7 @@ public class CSResultRankInfoScript : MonoBehaviour {
 					m_PlayerRank = CSSaveDataScript.m_ScoreRank[SceneOrder];
 					m_RankOrder.text = m_PlayerRank.ToString();
 					// 排名問題  limit傳5筆下來  所以第五名以上以六筆顯示
-					if (m_PlayerRank > 6) {
+					if (m_PlayerRank > 6 || m_PlayerRank < 1) {
 						ThisOrder = 5;
 					} else {
 						ThisOrder = m_PlayerRank - 1;

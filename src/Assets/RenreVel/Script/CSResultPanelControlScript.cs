@@ -160,8 +160,9 @@ public class CSResultPanelControlScript : MonoBehaviour {
 	    {
 			m_RankStar3.color = Color.black;
 		}
-	    else if (m_Rank == CSGlobalDefineScript.STARRNAK_TYPE.RANK_1STAR)
+	    else if (m_Rank >= CSGlobalDefineScript.STARRNAK_TYPE.RANK_1STAR)
 	    {
+			if (m_Rank == CSGlobalDefineScript.STARRNAK_TYPE.RANK_MAX) m_RankStar1.color = Color.black;
 			m_RankStar2.color = Color.black;
 			m_RankStar3.color = Color.black;
 		}
@@ -292,6 +293,7 @@ public class CSResultPanelControlScript : MonoBehaviour {
 		CSSaveDataScript.m_GameplayRank = m_Rank;
 		
         CSSaveDataScript.m_TotalTime += CSSaveDataScript.m_GameplayTime;
+		m_Reward.GetComponent<CSResultCoinScript>().StartAddCoin(CSSaveDataScript.m_TotalCoins, m_GetCoin);
 		CSSaveDataScript.m_TotalCoins += m_GetCoin;
 
 

@@ -10,6 +10,22 @@ public class CSNativeUtil
 	/// </summary>
 	public static bool SaveImageToAlbum(Texture2D texture)
 	{
-		return false;
+		//the device's album is the gallery folder
+		if (texture == null || string.IsNullOrEmpty(EngineHost.GalleryPath))
+			return false;
+
+		try
+		{
+			System.IO.Directory.CreateDirectory(EngineHost.GalleryPath);
+			string path = System.IO.Path.Combine(EngineHost.GalleryPath, "SlidingAngel_" + System.DateTime.Now.ToString("yyyyMMdd_HHmmss_fff") + ".png");
+			System.IO.File.WriteAllBytes(path, texture.EncodeToPNG());
+			Debug.Log("photo saved: " + path);
+			return true;
+		}
+		catch (System.Exception e)
+		{
+			Debug.LogError(e.Message);
+			return false;
+		}
 	}
 }
