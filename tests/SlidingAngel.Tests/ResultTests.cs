@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 using ATTR = CSGlobalDefineScript.ATTRIBUTE_TYPE;
@@ -36,7 +35,7 @@ public class ResultTests : GameTest
 	{
 		Player();
 		StartGame();
-		for (int i = 0; i < 300 && Play.Find("NotFacebook") == null; i++) { Thread.Sleep(10); EngineHost.Run(0.1f); }
+		RunUntil(() => Play.Find("NotFacebook") != null);
 		Click("NotFacebook");
 		EngineHost.Run(3);
 	}
@@ -84,6 +83,13 @@ public class ResultTests : GameTest
 		File.WriteAllText(Path.Combine(Temp, "server", "records.json"), records.ToJsonString());
 	}
 
+	// The player's record as the server stand-in wrote it (null while it writes).
+	JsonObject Record()
+	{
+		try { return (JsonObject)JsonNode.Parse(File.ReadAllText(Path.Combine(Temp, "server", "records.json")))[SystemInfo.deviceUniqueIdentifier]; }
+		catch (Exception) { return null; }
+	}
+
 	[Fact]
 	public void TheResultShowsRankCommentCoinsAndPhotoAndSavesCoinsRecordsAndTheFinishedLevel()
 	{
@@ -127,11 +133,11 @@ public class ResultTests : GameTest
 		FacebookAndroid.login();
 		CSFacebookEventHandler.s_IsLoggedIn = true;
 		CSSocketClient.Instance.SendData("getFS", "{}");
-		for (int i = 0; i < 300 && CSFacebookEventHandler.Instance.m_FriendScoreList.Count < 16; i++) { Thread.Sleep(10); EngineHost.RunFrame(); }
+		RunUntil(() => CSFacebookEventHandler.Instance.m_FriendScoreList.Count == 16);
 		try
 		{
 			Finish(3500, 50);
-			for (int i = 0; i < 300 && !Shown("RankRoot/RankPlayer"); i++) { Thread.Sleep(10); EngineHost.RunFrame(); }
+			RunUntil(() => Shown("RankRoot/RankPlayer"));
 			EngineHost.Run(3);
 
 			Assert.Equal("1", Text("RankRoot/Rank1/Order"));
@@ -202,7 +208,7 @@ public class ResultTests : GameTest
 		EngineHost.Run(1);
 		Assert.Equal((int)MODULE.CONNECTSERVER_MODULE, Module);
 		Assert.True(CSSaveDataScript.m_ReUploadData);
-		for (int i = 0; i < 100 && Play.Find("TryAgain") == null; i++) EngineHost.Run(0.1f);
+		RunUntil(() => Play.Find("TryAgain") != null);
 
 		// the server comes back: it knows the player with 700 coins
 		WriteRecords(new JsonObject { [SystemInfo.deviceUniqueIdentifier] = new JsonObject { ["fid"] = "100001", ["gc"] = 700 } });
@@ -210,14 +216,15 @@ public class ResultTests : GameTest
 		try
 		{
 			Click("TryAgain");
-			for (int i = 0; i < 300 && Play.Find("NotFacebook") == null; i++) { Thread.Sleep(10); EngineHost.Run(0.1f); }
-			Assert.False(CSSaveDataScript.m_ReUploadData);
+			RunUntil(() => !CSSaveDataScript.m_ReUploadData);
 			Assert.Equal(1700, CSSaveDataScript.m_TotalCoins);
-			JsonObject record = (JsonObject)JsonNode.Parse(File.ReadAllText(Path.Combine(Temp, "server", "records.json")))[SystemInfo.deviceUniqueIdentifier];
+			RunUntil(() => Record()?["sc01"] != null);
+			JsonObject record = Record();
 			Assert.Equal(1700, (int)record["gc"]);
 			Assert.Equal(3500, (int)record["sc01"]);
 			Assert.StartsWith("1", record["fi"].ToString());
 
+			RunUntil(() => Play.Find("NotFacebook") != null);
 			Click("NotFacebook");
 			EngineHost.Run(3);
 			Assert.Equal((int)MODULE.MAINMENU_MODULE, Module);
