@@ -68,6 +68,7 @@ public class CSStageMenuControlScript2 : MonoBehaviour {
 	
 	private void	ChangeLevel(CSGlobalDefineScript.SCENE_TYPE type)
 	{
+		CSSelectScript.m_SelectScene.m_SceneType=type;
 		if(CSSaveDataScript.m_ThemeSceneSaveData[(int)type].m_IsBuy)
 		{
 			m_ThemeLockRoot.Disable();
@@ -109,8 +110,9 @@ public class CSStageMenuControlScript2 : MonoBehaviour {
 		}
 	}
 	 
-	private void	FadeIn()
+	private void	FadeIn(CSGlobalDefineScript.SCENE_TYPE type)
 	{
+		CSSelectScript.m_SelectScene.m_SceneType=type;
 		JalsaLiaFunctionScript.LocalMoveTo(transform,new Vector3(0.0f,0.0f,30),0.75f,Holoville.HOTween.EaseType.EaseOutQuad,FadeInFinish);
 		if(m_PreMenu!=null)
 		{

@@ -88,9 +88,13 @@ namespace UnityEngine
 		public bool isPlaying => m_Playing != null;
 		public bool IsPlaying(string name) => m_Playing == name;
 		public bool Play() => clip != null && Play(clip.name);
-		public bool Play(string animation) { State(animation, true); m_Playing = animation; return true; }
-		public void Stop() { m_Playing = null; }
-		public void Stop(string name) { if (m_Playing == name) m_Playing = null; }
+		public bool Play(string animation) { State(animation, true); m_Playing = animation; m_Queued = null; return true; }
+		// A placeholder clip ends only when stopped by name: the queued clip plays then.
+		public AnimationState PlayQueued(string animation) { if (m_Playing == null) Play(animation); else m_Queued = animation; return State(animation, true); }
+		public void Stop() { m_Playing = null; m_Queued = null; }
+		public void Stop(string name) { if (m_Playing == name) { m_Playing = null; Next(); } }
+		void Next() { if (m_Queued != null) Play(m_Queued); }
+		string m_Queued;
 	}
 
 	public class AudioClip : Object

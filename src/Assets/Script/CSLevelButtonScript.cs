@@ -40,7 +40,7 @@ public class CSLevelButtonScript : MonoBehaviour {
 	
 	private void OnClick(){
 		m_SceneType = CSSelectScript.m_SelectScene.m_SceneType;
-		m_Level = CSSelectScript.m_SelectScene.m_SceneLevel;
+		CSSelectScript.m_SelectScene.m_SceneLevel = m_Level;
 		
 		if(m_SceneType == CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL){
 			if(CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.SELECT_TUTORIAL_SCENELV1 && m_Level == 1){

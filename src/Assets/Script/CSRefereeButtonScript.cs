@@ -12,6 +12,7 @@ public class CSRefereeButtonScript : MonoBehaviour {
 	public UISprite m_DialogFrame;
 	
 	private void OnClick(){
+		if(CSPanelControllerScript.CurrentPanel != null) CSPanelControllerScript.CurrentPanel.SendMessage("InitialReferee",m_RefereeType,SendMessageOptions.DontRequireReceiver);
 	}
 	
 	private void Initial(CSGlobalDefineScript.REFEREE_TYPE type){
