@@ -36,7 +36,9 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (GameObject g in Engine.s_World.ToArray()) if (g.transform.parent == null) Engine.DestroyNow(g);
+			// objects made by OnDestroy while tearing down (a tween's runner...) go too
+			while (Engine.s_World.Any(g => !g.e_Destroyed && g.transform.parent == null))
+				foreach (GameObject g in Engine.s_World.ToArray()) if (!g.e_Destroyed && g.transform.parent == null) Engine.DestroyNow(g);
 			Engine.s_World.Clear(); Engine.s_Behaviours.Clear(); Engine.s_Coroutines.Clear();
 			Engine.s_PendingStart.Clear(); Engine.s_Doomed.Clear();
 			Time.Reset();

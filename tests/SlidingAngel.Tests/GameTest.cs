@@ -31,7 +31,11 @@ public abstract class GameTest : IDisposable
 	// Without a server: the connect screen fails, Cancel leads on to the main menu.
 	protected void StartToMainMenu()
 	{
+		// a second Cancel in one process opens the theme menu at once (the game's reconnect): each test is a first start
+		typeof(CSConnectServerControlScript).GetField("m_callCount", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0);
 		StartGame();
+		// the refused connection comes back in real time: frames run faster than that once warmed up
+		for (int i = 0; i < 1000 && Play.Find("Cancel") == null; i++) { System.Threading.Thread.Sleep(10); EngineHost.RunFrame(); }
 		Click("Cancel");
 		EngineHost.Run(2);
 	}
