@@ -28,14 +28,15 @@ public abstract class GameTest : IDisposable
 		EngineHost.Run(5);
 	}
 
-	// Without a server: the connect screen fails, Cancel leads on to the main menu.
+	// Without a server (a port that refuses): the connect screen fails, Cancel leads on to the main menu.
 	protected void StartToMainMenu()
 	{
-		// a second Cancel in one process opens the theme menu at once (the game's reconnect): each test is a first start
-		typeof(CSConnectServerControlScript).GetField("m_callCount", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0);
+		System.Net.Sockets.TcpListener closed = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		closed.Start();
+		EngineHost.FieldSettings["CSSocketClient.m_Port"] = ((System.Net.IPEndPoint)closed.LocalEndpoint).Port.ToString();
+		closed.Stop();
 		StartGame();
-		// the refused connection comes back in real time: frames run faster than that once warmed up
-		for (int i = 0; i < 1000 && Play.Find("Cancel") == null; i++) { System.Threading.Thread.Sleep(10); EngineHost.RunFrame(); }
+		for (int i = 0; i < 100 && Play.Find("Cancel") == null; i++) EngineHost.Run(0.1f);	// the refusal comes from a real socket
 		Click("Cancel");
 		EngineHost.Run(2);
 	}
