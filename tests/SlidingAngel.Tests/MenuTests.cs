@@ -338,4 +338,81 @@ public class MenuTests : GameTest
 		Assert.Null(GameObject.FindGameObjectWithTag("StageMenu"));
 		Assert.Null(GameObject.FindGameObjectWithTag("LevelMenu"));
 	}
+
+	[Fact]
+	public void TheAngelWearsTheSelectedBikiniAndRingOrHerOwnAndTheFirstRingWhenTheyAreNotOwned()
+	{
+		ToCharacterSelect();
+		CSSaveDataScript.m_BikiniSaveArray[(int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_07].m_Count = 2;
+		CSSaveDataScript.m_SwimringSaveArray[(int)CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_05].m_Count = -1;
+		CSSelectScript.m_SelectBikini.m_BikiniType = CSGlobalDefineScript.BIKINI_TYPE.BIKINI_07;
+		CSSelectScript.m_SelectSwimring.m_SwimringType = CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_05;
+		Angel.SwitchAngel(CSGlobalDefineScript.ANGEL_TYPE.ANGEL_04);
+		Assert.Equal("BIKINI_07", Angel.Body.renderer.material.mainTexture.name);
+		Assert.Equal("Swimring05(Clone)", Angel.Swimring.name);
+
+		CSSaveDataScript.m_BikiniSaveArray[(int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_07].m_Count = 0;
+		CSSaveDataScript.m_SwimringSaveArray[(int)CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_05].m_Count = 0;
+		Angel.CheckWearOnSelect();
+		EngineHost.RunFrame();
+		Assert.Equal("BIKINI_29", Angel.Body.renderer.material.mainTexture.name);
+		Assert.Equal("Swimring01(Clone)", Angel.Swimring.name);
+		Assert.Single(Angel.transform.Cast<Transform>(), t => t.name.StartsWith("Angel0"));
+		Assert.Single(Angel.transform.Cast<Transform>(), t => t.name.StartsWith("Swimring"));
+		Assert.Equal(CSGlobalDefineScript.BIKINI_TYPE.BIKINI_07, CSSelectScript.m_SelectBikini.m_BikiniType);
+	}
+
+	[Fact]
+	public void PosesAndSoundsFollowTheAngelAndTheLastShowPose()
+	{
+		ToCharacterSelect();
+		CSAngelScript angel = Angel;
+		angel.PlaySexyShowPose(CSGlobalDefineScript.SEXYPOSE_TYPE.SEXYPOSE_03);
+		Assert.Equal("SEXYPOSE_03", AnimationPlaying());
+		Assert.Equal((int)CSGlobalDefineScript.ATTRIBUTE_TYPE.SEXY, angel.PoseIndex);
+		Assert.Equal(2 * (int)CSGlobalDefineScript.ATTRIBUTE_TYPE.MAX, angel.PoseLevelIndex);
+
+		angel.PlaySlidingPose(CSAngelScript.SLIDING_POSE.HIT_CROCODILE, true);
+		angel.PlayQueuedSlidingPose(CSAngelScript.SLIDING_POSE.HIT_CROCODILE_N);
+		Assert.Equal("HIT_CROCODILE", AnimationPlaying());
+		angel.animation.Stop("HIT_CROCODILE");
+		Assert.Equal("HIT_CROCODILE_N", AnimationPlaying());
+
+		CSSelectScript.m_SelectAngel.m_AngelType = CSGlobalDefineScript.ANGEL_TYPE.ANGEL_03;
+		CSAngelScript.PlayAngelSound(CSGlobalDefineScript.SOUND.ANGEL01_SCREAM);
+		Assert.Equal((int)CSGlobalDefineScript.SOUND.ANGEL03_SCREAM, CSAudioManager.m_LastSound);
+		CSSelectScript.m_SelectAngel.m_AngelType = CSGlobalDefineScript.ANGEL_TYPE.ANGEL_05;
+		CSAngelScript.PlayAngelSound(CSGlobalDefineScript.SOUND.ANGEL01_SCREAM);
+		Assert.Equal((int)CSGlobalDefineScript.SOUND.ANGEL01_SCREAM, CSAudioManager.m_LastSound);
+		CSSelectScript.m_SelectAngel.m_AngelType = CSGlobalDefineScript.ANGEL_TYPE.ANGEL_02;
+		CSAngelScript.PlayAngelGoodItemSound();
+		Assert.InRange(CSAudioManager.m_LastSound, (int)CSGlobalDefineScript.SOUND.ANGEL02_GOODITEM, (int)CSGlobalDefineScript.SOUND.ANGEL02_GOODITEM4);
+	}
+
+	[Fact]
+	public void ASceneButtonSelectsItsSceneAndMovesTheSelectionMark()
+	{
+		CSSelectScript.m_SelectScene = new CSSelectScript.CSSelectScene();
+		GameObject list = new GameObject("SceneList");
+		CSSceneItemManagerScript2 manager = list.AddComponent<CSSceneItemManagerScript2>();
+		manager.m_ScenePhotoDataArray = new CSSceneItemManagerScript2.CSSceneData[0];
+		CSSceneItemScript2[] items = new[] { CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA, CSGlobalDefineScript.SCENE_TYPE.SCENE_TITANIC }.Select(type =>
+		{
+			GameObject item = new GameObject(type.ToString());
+			item.transform.parent = list.transform;
+			CSSceneItemScript2 script = item.AddComponent<CSSceneItemScript2>();
+			script.m_SceneType = type;
+			script.m_Background = item.AddComponent<UISprite>();
+			GameObject button = new GameObject("Button");
+			button.transform.parent = item.transform;
+			button.AddComponent<CSSelectSceneButton2>().m_SceneType = type;
+			return script;
+		}).ToArray();
+		EngineHost.RunFrame();
+
+		items[1].transform.Find("Button").gameObject.SendMessage("OnClick");
+		Assert.Equal(CSGlobalDefineScript.SCENE_TYPE.SCENE_TITANIC, CSSelectScript.m_SelectScene.m_SceneType);
+		Assert.Equal(manager.m_SelectColor, items[1].m_Background.color);
+		Assert.Equal(manager.m_UnSelectColor, items[0].m_Background.color);
+	}
 }
