@@ -36,9 +36,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			// objects made by OnDestroy while tearing down (a tween's runner...) go too
-			while (Engine.s_World.Any(g => !g.e_Destroyed && g.transform.parent == null))
-				foreach (GameObject g in Engine.s_World.ToArray()) if (!g.e_Destroyed && g.transform.parent == null) Engine.DestroyNow(g);
+			foreach (GameObject g in Engine.s_World.ToArray()) if (g.transform.parent == null) Engine.DestroyNow(g);
 			Engine.s_World.Clear(); Engine.s_Behaviours.Clear(); Engine.s_Coroutines.Clear();
 			Engine.s_PendingStart.Clear(); Engine.s_Doomed.Clear();
 			Time.Reset();
