@@ -14,8 +14,6 @@ public class MenuTests : GameTest
 		CSSelectScript.m_SelectSwimring = new CSSelectScript.CSSelectSwimring();
 		CSCharacterSelectMenuControlScript.m_CurrentButtonType = CSCharacterSelectButtonScript.CHARACTERBUTTON_TYPE.ANGEL;
 		CSMainMenuControlScript.m_directOpenStageMenu = false;
-		// a second Cancel in one process opens the theme menu at once (the game's reconnect): each test is a first start
-		typeof(CSConnectServerControlScript).GetField("m_callCount", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0);
 		if (tutorialOver)
 			PlayerPrefs.SetInt("Tutorial", 1);
 		StartToMainMenu();
