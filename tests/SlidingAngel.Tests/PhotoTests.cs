@@ -6,6 +6,71 @@ using Xunit;
 // The photo shoot (issue 9): capture panel, camera button, choose-photo screen, album.
 public class PhotoTests : GameTest
 {
+	static CSCapturePanelControlScript Panel => CSPanelControllerScript.GetPanel(CSGlobalDefineScript.PANEL_TYPE.CAPTURE_PANEL).GetComponent<CSCapturePanelControlScript>();
+	static Transform Ring => Play.Find("CapturePanel(Clone)").transform.Find("TimingCircleRoot");
+
+	// As CSCaptureModeScript opens the shoot after the flight: the SCREENSHOT module, then the capture panel's poses.
+	void OpenPhotoShoot(bool showUI = true)
+	{
+		StartToMainMenu();
+		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.SCREENSHOT_MODULE);
+		if (showUI) Panel.ShowUI();
+		EngineHost.Run(0.1f);
+	}
+
+	// Frames until the shrinking ring is just below the excellent size, then the camera button.
+	void ShootExcellent()
+	{
+		for (int i = 0; i < 200 && !(Ring.gameObject.activeInHierarchy && Ring.localScale.x < 0.65f); i++) EngineHost.RunFrame();
+		Click("CameraButton");
+	}
+
+	[Fact]
+	public void TakingAPhotoRatesItByTheRingFillsAFilmAndThreeOpenTheChoice()
+	{
+		OpenPhotoShoot();
+		ShootExcellent();
+		Assert.Equal(CSGlobalDefineScript.PHOTORANK_TYPE.EXCELLENT, CSCapturePanelControlScript.m_PhotoRank);
+		EngineHost.Run(0.5f);
+		Assert.True(Play.Find("Excellent").GetComponent<UILabel>().color.a > 0.5f);		// the rating shows
+		Assert.Equal(0f, Play.Find("Great").GetComponent<UILabel>().color.a);
+		Assert.Equal(10, Play.Find("Sparks").GetComponentsInChildren<UISprite>().Length);	// the bonus 40: 10 sparks
+		Texture2D film = (Texture2D)Play.Find("CapturePanel(Clone)").transform.Find("Films/Film1/FilmPhoto").GetComponent<UITexture>().mainTexture;
+		Assert.Equal(Screen.width / 2, film.width);				// the photo camera's picture
+		Assert.False(Play.Find("CapturePanel(Clone)").transform.Find("Films/Film2/FilmPhoto").gameObject.activeSelf);
+
+		EngineHost.Run(2);
+		ShootExcellent();
+		EngineHost.Run(2);
+		ShootExcellent();
+		Assert.Equal(3, CSScreenShotDataInterface.Instance.TextureList.Count);
+		EngineHost.Run(3);
+		Assert.NotNull(Play.Find("SelectPhoto2(Clone)"));
+		Assert.Same(film, Play.Find("Pick1").GetComponent<UITexture>().mainTexture);
+		Assert.Equal("UIRank_1", Play.Find("Pick1").transform.parent.Find("Rank").GetComponent<UISprite>().spriteName);
+	}
+
+	[Fact]
+	public void TheRingsSizeAtTheClickGivesTheRatingAndItsBonus()
+	{
+		OpenPhotoShoot(showUI: false);
+		var cases = new (float scale, CSGlobalDefineScript.PHOTORANK_TYPE rank, int sparks)[]
+		{
+			(0.6f, CSGlobalDefineScript.PHOTORANK_TYPE.EXCELLENT, 10), (0.55f, CSGlobalDefineScript.PHOTORANK_TYPE.EXCELLENT, 10),
+			(0.65f, CSGlobalDefineScript.PHOTORANK_TYPE.GREAT, 7), (0.5f, CSGlobalDefineScript.PHOTORANK_TYPE.GREAT, 7),
+			(0.8f, CSGlobalDefineScript.PHOTORANK_TYPE.GOOD, 5), (0.35f, CSGlobalDefineScript.PHOTORANK_TYPE.GOOD, 5),
+			(0.85f, CSGlobalDefineScript.PHOTORANK_TYPE.BAD, 0), (0.3f, CSGlobalDefineScript.PHOTORANK_TYPE.BAD, 0),
+		};
+		foreach (var c in cases)
+		{
+			Ring.localScale = Vector3.one * c.scale;
+			Panel.CameraShot();
+			Assert.Equal(c.rank, CSCapturePanelControlScript.m_PhotoRank);
+			Assert.Equal(c.sparks, Play.Find("Sparks").GetComponentsInChildren<UISprite>().Length);
+			EngineHost.Run(3);		// the sparks fade and go back to the pool
+		}
+	}
+
 	[Fact]
 	public void TheAlbumKeepsOnlyABetterRank()
 	{
