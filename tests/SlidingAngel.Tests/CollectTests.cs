@@ -167,6 +167,32 @@ public class CollectTests : GameTest
 		Assert.NotNull(Play.Find("CollectBikiniView(Clone)"));
 	}
 
+	[Fact]
+	public void ASwimRingTurnsInThePreviewAndCloses()
+	{
+		PlayerPrefs.SetInt("SWIMRING_03", 1);
+		ToMainMenu();
+		OpenBook();
+		Click("SwimringTab");
+		EngineHost.Run(1);
+		Click("Item(Clone)#3");
+		EngineHost.Run(1);
+
+		GameObject ring = GameObject.FindGameObjectWithTag("AngelViewCamera").transform.Find("Dummy4/Swimring03(Clone)").gameObject;
+		Assert.True(GameObject.FindGameObjectWithTag("AngelViewCamera").camera.enabled);
+		Assert.Equal(Vector3.one, ring.transform.localScale);
+		Quaternion before = ring.transform.localRotation;
+		EngineHost.Run(1);
+		Assert.NotEqual(before, ring.transform.localRotation);	// it turns
+
+		Click("PreviewClose");
+		EngineHost.Run(1);
+		Assert.Null(Play.Find("CollectPreview(Clone)"));
+		Assert.True(ring == null);
+		Assert.False(GameObject.FindGameObjectWithTag("AngelViewCamera").camera.enabled);
+		Assert.Equal(Camera.mainCamera.transform, GameObject.FindGameObjectWithTag("MainLight").transform.parent);
+	}
+
 	// Silver needs all five great or better, gold all five excellent; a missing photo counts as bad.
 	[Fact]
 	public void RewardThresholds()
