@@ -105,16 +105,23 @@ public class CSAngelScript : MonoBehaviour
 		{
 			Destroy(m_Body);
 		}
-		m_Body = Instantiate(m_AngelBody[(int)type], transform.position, transform.rotation) as GameObject;
-		m_Body.transform.parent = transform;
-		m_Body.transform.localPosition = Vector3.zero;
-		m_Body.transform.localRotation = Quaternion.identity;
+		m_Body = Attach(m_AngelBody[(int)type]);
 
 		Renderer render = m_Body.GetComponentInChildren<Renderer>();
 		if (render != null)
 		{
 			render.material.mainTexture = Resources.Load("Angel/Bikini/" + bikini.ToString(), typeof(Texture2D)) as Texture2D;
 		}
+	}
+
+	//掛在天使身上
+	GameObject Attach(GameObject prefab)
+	{
+		GameObject go = Instantiate(prefab, transform.position, transform.rotation) as GameObject;
+		go.transform.parent = transform;
+		go.transform.localPosition = Vector3.zero;
+		go.transform.localRotation = Quaternion.identity;
+		return go;
 	}
 
 	//換泳圈
@@ -126,10 +133,7 @@ public class CSAngelScript : MonoBehaviour
 		{
 			Destroy(m_CurrentSwimring);
 		}
-		m_CurrentSwimring = Instantiate(m_Swimring[(int)type], transform.position, transform.rotation) as GameObject;
-		m_CurrentSwimring.transform.parent = transform;
-		m_CurrentSwimring.transform.localPosition = Vector3.zero;
-		m_CurrentSwimring.transform.localRotation = Quaternion.identity;
+		m_CurrentSwimring = Attach(m_Swimring[(int)type]);
 		m_CurrentSwimring.SetActiveRecursively(show);
 	}
 

@@ -25,6 +25,6 @@ public class CSSelectSceneButton : MonoBehaviour
 		}
 
 		CSSelectScript.m_SelectScene.m_SceneType = m_SceneType;
-		CSAudioManager.PlaySound(0);
+		CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
 	}
 }
