@@ -287,6 +287,7 @@ public class MenuTests : GameTest
 		Click("BuyAngel03");
 		EngineHost.Run(1);
 		Assert.Equal(30, CSSaveDataScript.m_TotalCoins);
+		Assert.NotNull(Play.Find("IAPCoinStore(Clone)"));	// the coin store opens
 		Assert.Equal(0, CSSaveDataScript.m_AngelSaveArray[(int)CSGlobalDefineScript.ANGEL_TYPE.ANGEL_03].m_Count);
 		CSSaveDataScript.m_TotalCoins = 45;
 		Click("BuyAngel03");

@@ -26,6 +26,23 @@ public class StoreTests : GameTest
 		CSSaveDataScript.m_TotalChildhoodCoins = childhoodCoins;
 	}
 
+	// Character select as a player reaches it (Play, the first theme, Level1), nothing chosen yet.
+	void ToCharacterSelect(int coins, int childhoodCoins)
+	{
+		CSSelectScript.m_SelectAngel = new CSSelectScript.CSSelectAngel();
+		CSSelectScript.m_SelectBikini = new CSSelectScript.CSSelectBikini();
+		CSSelectScript.m_SelectSwimring = new CSSelectScript.CSSelectSwimring();
+		CSCharacterSelectMenuControlScript.m_CurrentButtonType = CSCharacterSelectButtonScript.CHARACTERBUTTON_TYPE.ANGEL;
+		StartReturning(coins, childhoodCoins);
+		foreach (string button in new[] { "PlayButton", "ThemeGroup", "Level1" })
+		{
+			Click(button);
+			EngineHost.Run(1.5f);
+		}
+	}
+
+	static CSAngelScript Angel => GameObject.FindGameObjectWithTag("Angel").GetComponent<CSAngelScript>();
+
 	void OpenStore(PANEL panel)
 	{
 		CSPanelControllerScript.ShowSubPanel(panel);
@@ -75,6 +92,44 @@ public class StoreTests : GameTest
 		Assert.False(item.m_BuyButton.gameObject.activeInHierarchy);
 	}
 
+	// Character select's bikini list (the bikini store players reach): Select dresses the angel, the preview follows.
+	[Fact]
+	public void SelectingABikiniInCharacterSelectDressesTheAngelAndThePreview()
+	{
+		ToCharacterSelect(1000, 0);
+		Click("BikiniTab");
+		EngineHost.Run(1.5f);
+		CSBikiniStoreItemScript item = Bikini(BIKINI.BIKINI_02);
+		Assert.True(Bikini(BIKINI.BIKINI_01).m_SelectIcon.activeSelf);
+		Tap(item.m_RentButton);
+		Tap(item.m_SelectButton);
+		EngineHost.Run(1);
+
+		Assert.Equal(BIKINI.BIKINI_02, CSSelectScript.m_SelectBikini.m_BikiniType);
+		Assert.Equal("BIKINI_02", Angel.Body.renderer.material.mainTexture.name);
+		Assert.Equal("UIBikini02", Play.Find("BikiniPreview").GetComponent<UISprite>().spriteName);
+		Assert.False(Play.Find("BikiniPreview").transform.Find("BikiniTry").gameObject.activeSelf);	// rented: no "try"
+		Assert.True(item.m_SelectIcon.activeSelf);
+		Assert.False(Bikini(BIKINI.BIKINI_01).m_SelectIcon.activeSelf);
+	}
+
+	// Buying an angel gives her bikini: the list is filled again with it owned and selected.
+	[Fact]
+	public void BuyingAnAngelShowsHerBikiniOwnedAndSelectedInTheList()
+	{
+		ToCharacterSelect(0, 25);
+		Click("Angel02");
+		EngineHost.Run(1);
+		Click("BuyAngel02");
+		EngineHost.Run(2);
+
+		CSBikiniStoreItemScript item = Bikini(BIKINI.BIKINI_02);
+		Assert.True(item.m_GetCircle.activeSelf);
+		Assert.False(item.m_BuyButton.gameObject.activeSelf);
+		Assert.True(item.m_SelectIcon.activeSelf);
+		Assert.False(Bikini(BIKINI.BIKINI_01).m_SelectIcon.activeSelf);
+	}
+
 	[Fact]
 	public void SwimringStoreRentsAndBuysAndSaves()
 	{
@@ -94,15 +149,37 @@ public class StoreTests : GameTest
 		Assert.True(item.m_GetCircle.activeInHierarchy);
 	}
 
+	// Character select's swim ring list: Select puts the ring on the angel, the preview follows.
+	[Fact]
+	public void SelectingASwimRingInCharacterSelectPutsItOnTheAngelAndThePreview()
+	{
+		ToCharacterSelect(1000, 0);
+		Click("SwimringTab");
+		EngineHost.Run(1.5f);
+		CSSwimringStoreItemScript item = Ring(RING.SWIMRING_02);
+		Tap(item.m_RentButton);
+		Tap(item.m_SelectButton);
+		EngineHost.Run(1);
+
+		Assert.Equal(RING.SWIMRING_02, CSSelectScript.m_SelectSwimring.m_SwimringType);
+		Assert.Equal("Swimring02(Clone)", Angel.Swimring.name);
+		Assert.True(Angel.Swimring.activeSelf);
+		Assert.Equal("UISwimring02", Play.Find("SwimringPreview").GetComponent<UISprite>().spriteName);
+		Assert.True(item.m_SelectIcon.activeSelf);
+	}
+
 	[Fact]
 	public void ItemStoreShowsEachItemsCount()
 	{
-		StartReturning(1000, 1000);
+		ToCharacterSelect(1000, 1000);
 		CSSaveDataScript.m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_WING].m_Count = 3;
 		CSSaveDataScript.m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_MAGNETE].m_Count = 12;
-		OpenStore(PANEL.ITEMSTORE_PANEL);
+		Click("ItemTab");
+		EngineHost.Run(1.5f);
+		Assert.Equal(1f, Play.Find("ItemCountPanel").GetComponent<UIPanel>().alpha);
 		Assert.Equal("3", Label("WingCount"));
 		Assert.Equal("12", Label("MagnetCount"));
+		Assert.Equal("", Label("BubbleCount"));
 	}
 
 	[Fact]
@@ -143,6 +220,37 @@ public class StoreTests : GameTest
 		Tap(packs[0].m_BuyButton);
 		EngineHost.Run(0.5f);
 		Assert.Equal("The purchase failed.", EtceteraAndroid.PendingAlert[0]);
+		Assert.Equal(100, CSSaveDataScript.m_TotalCoins);
+	}
+
+	// Offline, Buy asks to reconnect first: Cancel closes it and the store, nothing bought; once the server answers
+	// a retry, the purchase goes on to billing (unpaid).
+	[Fact]
+	public void BuyWhenOfflineOpensTheReconnectPanelFirst()
+	{
+		StartReturning(100, 1);
+		Click("CoinButton");
+		EngineHost.Run(1);
+		CSIAPStoreItemScript pack = Panel("IAPCoinStore").GetComponentsInChildren<CSIAPStoreItemScript>()[0];
+		Tap(pack.m_BuyButton);
+		EngineHost.Run(1);
+		Assert.Equal("Cannot connect to the server. Try again?", Label("ReConnectMessage"));
+		Click("ReConnectCancel");
+		EngineHost.Run(1);
+		Assert.Null(Panel("ReConnectServerPanel"));
+		Assert.Null(Panel("IAPCoinStore"));
+		Assert.Null(EtceteraAndroid.PendingAlert);
+
+		Click("CoinButton");
+		EngineHost.Run(1);
+		Tap(Panel("IAPCoinStore").GetComponentsInChildren<CSIAPStoreItemScript>()[0].m_BuyButton);
+		EngineHost.Run(1);
+		StartServer();
+		CSSocketClient.Instance.m_Port = GameServer.Server.Port;
+		Click("ReConnectRetry");
+		RunUntil(() => EtceteraAndroid.PendingAlert != null);
+		Assert.Equal("The purchase failed.", EtceteraAndroid.PendingAlert[0]);
+		Assert.Null(Panel("ReConnectServerPanel"));
 		Assert.Equal(100, CSSaveDataScript.m_TotalCoins);
 	}
 
