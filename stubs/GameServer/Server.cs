@@ -74,7 +74,7 @@ namespace GameServer
 						new Thread(() => { try { serve(c); } catch (Exception) { } finally { lock (s_Clients) s_Clients.Remove(c); c.Close(); } }) { IsBackground = true }.Start();
 					}
 				}
-				catch (SocketException) { } catch (ObjectDisposedException) { }
+				catch (SocketException) { } catch (ObjectDisposedException) { } catch (InvalidOperationException) { }
 			}) { IsBackground = true }.Start();
 		}
 
@@ -100,14 +100,18 @@ namespace GameServer
 			if (method == "login" && req["uid"] != null)
 			{
 				uid = req["uid"].ToString();
-				if (s_Records[uid] == null) { s_Records[uid] = new JsonObject { ["fid"] = (100001 + s_Records.Count).ToString() }; Save(); }
+				if (s_Records[uid] == null) { s_Records[uid] = new JsonObject(); Save(); }
 			}
 			string me = uid;
 			JsonObject rec = uid != null ? (JsonObject)s_Records[uid] : null;
 			if (rec == null) return new JsonObject { ["ret"] = 0 };
+			// the player's Facebook id (getFS, getRank, getTKRank) joins the record when its token is that user's
+			string fid = req["fid"]?.ToString();
+			if (fid != null && req["actk"]?.ToString() == "token-" + fid && rec["fid"]?.ToString() != fid) { rec["fid"] = fid; Save(); }
 			int week = (DateTime.Today - new DateTime(2001, 1, 1)).Days / 7, pre = (week - 1) % 5;
 			bool preOpen = Num(rec, "wk") != week - 1;   // last week's reward not granted yet
-			var others = s_Records.Where(p => p.Key != me).Select(p => (JsonObject)p.Value).ToList();
+			// friends: the other players linked to Facebook (not this Facebook user on another device)
+			var others = s_Records.Where(p => p.Key != me && p.Value["fid"] != null && p.Value["fid"].ToString() != rec["fid"]?.ToString()).Select(p => (JsonObject)p.Value).ToList();
 			switch (method)
 			{
 				case "login":

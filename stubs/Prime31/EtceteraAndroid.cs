@@ -40,4 +40,9 @@ public static class EtceteraAndroid
 	}
 
 	public static void showWebView(string url) { Record("showWebView " + url); }
+
+	public static void showEmailComposer(string toAddress, string subject, string text, bool isHTML)
+	{
+		Record("showEmailComposer " + toAddress + " | " + subject + " | " + text);
+	}
 }

@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,6 +13,18 @@ public abstract class GameTest : IDisposable
 {
 	protected static readonly string Root = FindRoot();
 	protected readonly string Temp = Path.Combine(Path.GetTempPath(), "SlidingAngelTest", Guid.NewGuid().ToString("N"));
+
+	// The game's statics as a new run of the game has them (numbers, flags, strings, unset references): put back at each
+	// EngineHost.Reset, so that no test depends on what ran before it.
+	static GameTest()
+	{
+		List<(FieldInfo, object)> statics = typeof(CSSaveDataScript).Assembly.GetTypes()
+			.Where(t => !t.ContainsGenericParameters)
+			.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			.Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, f.GetValue(null)))
+			.Where(p => p.Item2 == null || p.Item2 is string || p.Item2.GetType().IsValueType).ToList();
+		EngineHost.OnReset += () => { foreach ((FieldInfo field, object value) in statics) field.SetValue(null, value); };
+	}
 
 	protected GameTest()
 	{
@@ -32,6 +47,7 @@ public abstract class GameTest : IDisposable
 	protected void StartToMainMenu()
 	{
 		StartGame();
+		RunUntil(() => Play.Find("Cancel") != null);
 		Click("Cancel");
 		EngineHost.Run(2);
 	}
@@ -45,6 +61,17 @@ public abstract class GameTest : IDisposable
 		m_Server = true;
 	}
 	bool m_Server;
+
+	// Frames until done, waiting a little for real sockets and HTTP.
+	protected static void RunUntil(Func<bool> done)
+	{
+		for (var clock = System.Diagnostics.Stopwatch.StartNew(); clock.ElapsedMilliseconds < 10000 && !done(); )
+		{
+			System.Threading.Thread.Sleep(1);
+			EngineHost.RunFrame();
+		}
+		Assert.True(done());
+	}
 
 	// What a tap does (play's click): OnClick to the active object of that path or unique name.
 	protected static void Click(string what)

@@ -7,6 +7,9 @@ public class CSEtcerateEventHandler : MonoBehaviour
 {
 	protected static CSEtcerateEventHandler m_Instance;
 
+	//mail composer subject
+	public string m_MailSubject = string.Empty;
+
 	public static CSEtcerateEventHandler Instance
 	{
 		get
@@ -22,9 +25,11 @@ public class CSEtcerateEventHandler : MonoBehaviour
 
 	public void showWebPage(string url)
 	{
+		EtceteraAndroid.showWebView(url);
 	}
 
 	public void showMailComposer()
 	{
+		EtceteraAndroid.showEmailComposer(string.Empty, m_MailSubject, string.Empty, false);
 	}
 }
