@@ -71,7 +71,7 @@ public abstract class GameTest : IDisposable
 	{
 		for (var clock = System.Diagnostics.Stopwatch.StartNew(); clock.ElapsedMilliseconds < 10000 && !done(); )
 		{
-			System.Threading.Thread.Sleep(1);
+			System.Threading.Thread.Sleep(3);
 			EngineHost.RunFrame();
 		}
 		Assert.True(done());

@@ -37,7 +37,6 @@ public class CSSelectPhotoScript : MonoBehaviour
 			
 			if(PlayerPrefs.GetInt("FirstTutorialEnd") == 0)
 			{
-				PlayerPrefs.SetInt("FirstTutorialEnd", 1);
 				CSFlurryEventHandler.Instance.Tutorial01_End();
 			}
 		}
