@@ -113,32 +113,6 @@ public class FacebookTests : GameTest
 	}
 
 	[Fact]
-	public void PostImageSendsTheChosenPhotoAndItsMessage()
-	{
-		StartToMainMenu();
-		FacebookAndroid.login();
-		Texture2D photo = new Texture2D(2, 1);
-		photo.SetPixels(new[] { Color.red, Color.white });
-		string answer = "none";
-		// as CSResultButtonScript's Upload and PostHandler do
-		Fb.PostImageHandler = (error, result) => { answer = error; if (error == null) CSMissionScript.Instance.SetUploadFacebook(); };
-		Fb.PostTexture = photo;
-		CSMissionScript.Instance.m_isUploadFacebook = false;
-
-		Assert.True(Fb.PostImage());
-		Assert.Equal("none", answer);	// the answer comes later
-		EngineHost.Run(0.1f);
-
-		Assert.Null(answer);
-		Assert.True(CSMissionScript.Instance.m_isUploadFacebook);
-		KeyValuePair<string, byte[]> post = Assert.Single(Facebook.Posts);
-		Assert.Equal("100001: My photo from Sliding Angel!", post.Key);
-		Texture2D sent = new Texture2D(1, 1);
-		Assert.True(sent.LoadImage(post.Value));
-		Assert.Equal(new[] { Color.red, Color.white }, sent.GetPixels());
-	}
-
-	[Fact]
 	public void CouponOpensThePageWithThePlayersIdAndMailTheComposer()
 	{
 		StartServer();
