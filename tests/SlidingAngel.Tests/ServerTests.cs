@@ -60,7 +60,7 @@ public class ServerTests : GameTest
 		EngineHost.Run(4);
 		Assert.Equal(DateTime.Today, CSSaveDataScript.m_serverDate);
 		Assert.Equal(1, CSSaveDataScript.m_AnnounceCount);
-		Assert.Equal("100001", CSFacebookEventHandler.Instance.m_FbID);
+		Assert.Null(CSFacebookEventHandler.Instance.m_FbID);	// no Facebook link yet: the record has no fid
 		Assert.Equal("Link Facebook to see your friends' scores?", Label("FacebookText"));
 		Click("NotFacebook");
 		EngineHost.Run(3);
