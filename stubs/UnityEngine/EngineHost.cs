@@ -36,7 +36,9 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (GameObject g in Engine.s_World.ToArray()) if (g.transform.parent == null) Engine.DestroyNow(g);
+			// again for what OnDisable/OnDestroy made while tearing down (a tween runner...)
+			for (int pass = 0; pass < 3 && Engine.s_World.Count > 0; pass++)
+				foreach (GameObject g in Engine.s_World.ToArray()) if (g.transform.parent == null) Engine.DestroyNow(g);
 			Engine.s_World.Clear(); Engine.s_Behaviours.Clear(); Engine.s_Coroutines.Clear();
 			Engine.s_PendingStart.Clear(); Engine.s_Doomed.Clear();
 			Time.Reset();

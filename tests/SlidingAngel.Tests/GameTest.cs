@@ -32,6 +32,9 @@ public abstract class GameTest : IDisposable
 	protected void StartToMainMenu()
 	{
 		StartGame();
+		// the refused connection comes back in the socket's own (real) time: wait a little for the fail group
+		var waited = System.Diagnostics.Stopwatch.StartNew();
+		while (Play.Find("Cancel") == null && waited.ElapsedMilliseconds < 10000) { EngineHost.RunFrame(); System.Threading.Thread.Sleep(5); }
 		Click("Cancel");
 		EngineHost.Run(2);
 	}

@@ -71,7 +71,7 @@ public class CSCheckOutOfBoundsScript : MonoBehaviour
 
 	void FinishForRetry ()
 	{
-		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.GAMEPLAY_MODULE);
+		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.RESULT_MODULE);
 
 		CSFadeUIScript.DestoryFadeInAction(FinishForRetry);
 		CSFadeUIScript.CallFadeOut (null);

@@ -214,7 +214,6 @@ public class CSObstacleScript : MonoBehaviour
 			case OBSTACLE_TYPE.WING:
 			case OBSTACLE_TYPE.BUBBLE:
 			case OBSTACLE_TYPE.ROCKET:
-				CSMissionScript.Instance.m_getItemCount += 1;
 				break;
 		}
 
