@@ -36,9 +36,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			// again for what OnDisable/OnDestroy made while tearing down (a tween runner...)
-			for (int pass = 0; pass < 3 && Engine.s_World.Count > 0; pass++)
-				foreach (GameObject g in Engine.s_World.ToArray()) if (g.transform.parent == null) Engine.DestroyNow(g);
+			foreach (GameObject g in Engine.s_World.ToArray()) if (g.transform.parent == null) Engine.DestroyNow(g);
 			Engine.s_World.Clear(); Engine.s_Behaviours.Clear(); Engine.s_Coroutines.Clear();
 			Engine.s_PendingStart.Clear(); Engine.s_Doomed.Clear();
 			Time.Reset();
@@ -80,6 +78,7 @@ namespace UnityEngine
 				foreach (var d in s_Doomed.ToArray())
 					if (d.Value <= Time.time) { s_Doomed.Remove(d); if (Object.Alive(d.Key)) DestroyNow(d.Key); }
 				LoadPendingLevel();
+				PlayerPrefs.Flush();
 			}
 			finally { s_InFrame = false; Input.s_Down.Clear(); }
 		}

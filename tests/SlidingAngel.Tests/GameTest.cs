@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -24,19 +25,32 @@ public abstract class GameTest : IDisposable
 	// The start as play does it: the splash, scene 1 and its first module.
 	protected void StartGame()
 	{
+		// a new program: the game's statics a start counts on, at their first values
+		typeof(CSConnectServerControlScript).GetField("m_callCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+		CSMainMenuControlScript.m_directOpenStageMenu = false;
+		typeof(CSFadeUIScript).GetField("m_FadeType", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, CSFadeUIScript.FADE_TYPE.FADE_NONE);
 		Application.LoadLevel(0);
 		EngineHost.Run(5);
 	}
 
-	// Without a server: the connect screen fails, Cancel leads on to the main menu.
+	// Without a server (a port that refuses): the connect screen fails, Cancel leads on to the main menu.
 	protected void StartToMainMenu()
 	{
+		EngineHost.FieldSettings["CSSocketClient.m_Port"] = RefusingPort().ToString();
 		StartGame();
-		// the refused connection comes back in the socket's own (real) time: wait a little for the fail group
-		var waited = System.Diagnostics.Stopwatch.StartNew();
-		while (Play.Find("Cancel") == null && waited.ElapsedMilliseconds < 10000) { EngineHost.RunFrame(); System.Threading.Thread.Sleep(5); }
+		for (int i = 0; i < 100 && Play.Find("Cancel") == null; i++) EngineHost.Run(0.1f);	// the refusal comes from a real socket
 		Click("Cancel");
 		EngineHost.Run(2);
+	}
+
+	// A free port of 127.0.0.1 that nothing listens on: connecting to it is refused.
+	protected static int RefusingPort()
+	{
+		System.Net.Sockets.TcpListener closed = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		closed.Start();
+		int port = ((System.Net.IPEndPoint)closed.LocalEndpoint).Port;
+		closed.Stop();
+		return port;
 	}
 
 	// The game server stand-in on free ports of 127.0.0.1, and the scene data pointed at it.
@@ -48,6 +62,13 @@ public abstract class GameTest : IDisposable
 		m_Server = true;
 	}
 	bool m_Server;
+
+	// Frames until done, waiting a little for real sockets/HTTP between them (at most ~30 s of frames).
+	protected static void RunUntil(Func<bool> done)
+	{
+		for (int i = 0; i < 900 && !done(); i++) { EngineHost.RunFrame(); System.Threading.Thread.Sleep(5); }
+		Assert.True(done());
+	}
 
 	// What a tap does (play's click): OnClick to the active object of that path or unique name.
 	protected static void Click(string what)
