@@ -1,6 +1,6 @@
 // The start: stands in for the Unity player. It sets the engine stand-in's settings, loads scene 0,
 // runs frames at 30 per second and reads one command a line from standard input, echoing each:
-//   click <object or alert button> | press <object> [down|up] | wait <seconds> | show | key escape | quit
+//   click <object or alert button> | press <object> [down|up] | wait <seconds> | show | key escape | tilt <x> <y> <z> | quit
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -47,6 +47,9 @@ public static class Play
 					if (arg != "escape") { Console.WriteLine("unknown key: " + arg); break; }
 					EngineHost.PressKey(KeyCode.Escape); EngineHost.RunFrame(); break;
 				case "click": Send(arg, "OnClick", null); break;
+				case "tilt":   // what Input.acceleration answers from now on
+					float[] v = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(w => float.Parse(w, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+					EngineHost.Acceleration = new Vector3(v[0], v[1], v[2]); break;
 				case "press":
 					string[] p = arg.Split(' ');
 					if (p.Length == 1 || p[1] == "down") Send(p[0], "OnPress", true);

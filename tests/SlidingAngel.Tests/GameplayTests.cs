@@ -290,6 +290,7 @@ public class GameplayTests : GameTest
 		// in the tutorial a fall goes to the result instead
 		StartRun(CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL, CSSaveDataScript.TUTORIALSTEP_TYPE.TUTORIAL_LV1_RUN);
 		EngineHost.Run(3.5f);
+		Assert.Equal("Hold the arrows to steer!", Label("Hint"));	// the tutorial's hint at z = 5
 		Play.Send("RightButton", "OnPress", true);
 		EngineHost.Run(5f);
 		Assert.Equal(4, Module);
