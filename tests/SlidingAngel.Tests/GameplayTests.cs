@@ -294,9 +294,9 @@ public class GameplayTests : GameTest
 		Play.Send("RightButton", "OnPress", true);
 		EngineHost.Run(5f);
 		Assert.Equal(4, Module);
-		// the result panel is issue "Result"'s: until it exists the fade-in stops at its missing prefab; fade out
-		CSFadeUIScript.CallFadeOut(null);
-		EngineHost.Run(2f);
+		Assert.True(Shown("ResultPanel(Clone)"));
+		Assert.True(Shown("FallWaterPic"));
+		Assert.False(Shown("HUD(Clone)"));
 	}
 
 	[Fact]
