@@ -162,7 +162,10 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public float drag, mass = 1f;
-		public bool isKinematic, freezeRotation, useGravity = true;
+		public bool freezeRotation, useGravity = true;
+		bool m_IsKinematic;
+		// made kinematic, the body stops: its velocity and gathered forces go (PhysX clears them)
+		public bool isKinematic { get => m_IsKinematic; set { m_IsKinematic = value; if (value) { velocity = Vector3.zero; m_Force = m_Torque = Vector3.zero; } } }
 		// forces and torques gathered for the next physics step
 		internal Vector3 m_Force, m_Torque;
 

@@ -277,6 +277,12 @@ public class GameplayTests : GameTest
 		Assert.True(Shown("FailPanel(Clone)"));
 		EngineHost.Run(2f);
 		Assert.True(Shown("FailPanel(Clone)"));
+		// its Retry starts the slide again straight down: the fall's speed is gone
+		Play.Send("RightButton", "OnPress", false);
+		Click("FailRetry");
+		EngineHost.Run(5.5f);
+		Assert.True(Sliding.IsStart);
+		Assert.True(Mathf.Abs(Player.transform.position.x) < 0.3f);
 
 		// retry with a used-up bikini goes to item-over
 		StartRun();

@@ -143,8 +143,7 @@ public class ServerTests : GameTest
 
 		StartServer();
 		CSSocketClient.Instance.m_Port = GameServer.Server.Port;
-		Click("ReConnectRetry");
-		Assert.Equal("Connecting", Label("ConnectingText"));
+		Click("ReConnectRetry");	// its frame may already bring the connection: no "Connecting" check
 		RunUntil(() => Label("ConnectingText") == "Connected!");
 		EngineHost.Run(3);
 		Assert.True(result);
