@@ -204,6 +204,7 @@ public class ResultTests : GameTest
 	{
 		StartServer();
 		Online();
+		CSSaveDataScript.m_BikiniSaveArray[(int)CSSelectScript.m_SelectBikini.m_BikiniType].m_Count = 2;
 		CSSaveDataScript.m_SwimringSaveArray[(int)CSSelectScript.m_SelectSwimring.m_SwimringType].m_Count = 2;
 		Finish(3500, 50);
 		Click("RetryButton");
