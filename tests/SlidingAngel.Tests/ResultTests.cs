@@ -174,10 +174,37 @@ public class ResultTests : GameTest
 	}
 
 	[Fact]
+	public void UploadWhileSignedInPostsThePhotoAndItsMessageShowsSuccessAndFinishesTheUploadMission()
+	{
+		Player();
+		PlayerPrefs.SetString("CompletedDailyMission", new string('1', 25));
+		PlayerPrefs.SetInt("DIALYMissionIndex", 15);	// today's first daily mission: post a photo to Facebook
+		PlayerPrefs.SetInt("DIALYMissionPhase", 1);
+		PlayerPrefs.SetInt("DIALYMissionStartDay", (int)(DateTime.Now.Ticks / TimeSpan.TicksPerDay));
+		StartToMainMenu();
+		Angel();
+		FacebookAndroid.login();
+		Finish(3500, 50);
+		Click("UploadButton");
+		EngineHost.Run(0.2f);
+
+		var post = Assert.Single(Facebook.Posts);
+		Assert.Equal("100001: My photo from Sliding Angel!", post.Key);
+		Texture2D sent = new Texture2D(1, 1);
+		Assert.True(sent.LoadImage(post.Value));
+		Assert.Equal(Color.red, sent.GetPixels()[0]);
+		Assert.Contains("The photo was posted to Facebook.", EngineHost.AllObjects().Where(g => g.name == "Message").Select(g => g.GetComponent<UILabel>().text));
+		Assert.True(Enabled("RetryButton"));
+		Assert.True(CSMissionScript.Instance.GetDailyMissionInfo(0).m_completed);
+		Assert.Contains(FlurryAndroid.Log, l => l.StartsWith("logEvent Photo_Shared"));
+	}
+
+	[Fact]
 	public void RetryPlaysTheLevelAgainOrShowsItemOverAndHomeOpensTheStageMenu()
 	{
 		StartServer();
 		Online();
+		CSSaveDataScript.m_BikiniSaveArray[(int)CSSelectScript.m_SelectBikini.m_BikiniType].m_Count = 2;
 		CSSaveDataScript.m_SwimringSaveArray[(int)CSSelectScript.m_SelectSwimring.m_SwimringType].m_Count = 2;
 		Finish(3500, 50);
 		Click("RetryButton");
