@@ -25,6 +25,69 @@ public class PhotoTests : GameTest
 		Click("CameraButton");
 	}
 
+	// A run of the first sea level (tutorial over) to its finish line, then the flight to the stage.
+	void FinishARun()
+	{
+		StartToMainMenu();
+		CSSaveDataScript.m_TutorialStep = CSSaveDataScript.TUTORIALSTEP_TYPE.END;
+		CSSelectScript.m_SelectScene.m_SceneType = CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA;
+		CSSelectScript.m_SelectScene.m_SceneLevel = 1;
+		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.GAMEPLAY_MODULE);
+		for (int i = 0; i < 1500 && CSPanelControllerScript.GetPanel(CSGlobalDefineScript.PANEL_TYPE.CAPTURE_PANEL) == null; i++) EngineHost.RunFrame();
+	}
+
+	static CSFollowCameraScript FollowCamera => Camera.mainCamera.GetComponent<CSFollowCameraScript>();
+
+	[Fact]
+	public void AfterTheFinishTheAngelFliesToTheStageAndPosesInTheFourFamilies()
+	{
+		FinishARun();
+		Transform angel = GameObject.FindGameObjectWithTag("Angel").transform;
+		Transform stage = CSSceneManagerScript.Instance.GetCapturePoint();
+		Assert.NotNull(stage);								// the end stage stays for the shoot
+		Assert.Equal(stage.position, angel.position);		// placed at the capture point
+		Assert.Equal(CSFollowCameraScript.MODE.CAMERASHOT, FollowCamera.Mode);
+		Assert.Equal((int)CSGlobalDefineScript.GAMEMODULE_TYPE.SCREENSHOT_MODULE, CSModuleSystemInterface.Instance.CurrentModuleIndex());
+		Assert.NotNull(GameObject.FindGameObjectWithTag("MainLight"));
+		EngineHost.Run(1);
+		Assert.Equal(1f, Play.Find("CapturePanel(Clone)").GetComponent<UIPanel>().alpha);
+		Assert.True(Play.Find("CameraButton").GetComponent<UIButton>().isEnabled);
+		Assert.True((Camera.mainCamera.transform.position - CSSceneManagerScript.Instance.GetEndStageCameraStandPoint().position).magnitude < 1f);
+
+		var families = new System.Collections.Generic.List<CSGlobalDefineScript.ATTRIBUTE_TYPE>();
+		for (int i = 0; i < 4; i++)
+		{
+			families.Add(CSCapturePanelControlScript.m_AttributeType);
+			Assert.True(angel.animation.isPlaying);
+			Assert.Equal((int)CSCapturePanelControlScript.m_AttributeType, angel.GetComponent<CSAngelScript>().PoseIndex);
+			EngineHost.Run(4);
+		}
+		Assert.Equal(4, families.Distinct().Count());		// bikini 1: one pose of each family, each once
+	}
+
+	[Fact]
+	public void TheFreeCameraSwitchTogglesTheOrbitCamera()
+	{
+		FinishARun();
+		Transform angel = GameObject.FindGameObjectWithTag("Angel").transform;
+		EngineHost.Run(2);
+		Click("FreeCamera");
+		Assert.False(FollowCamera.LockCamera);
+		Vector3 before = Camera.mainCamera.transform.position;
+		float distance = (before - angel.position).magnitude;
+		EngineHost.Drag(new Vector2(20, 0));
+		EngineHost.RunFrame();
+		Vector3 after = Camera.mainCamera.transform.position;
+		Assert.True((after - before).magnitude > 1f);									// it turned round the angel
+		Assert.Equal(distance, (after - angel.position).magnitude, 3);				// at the same distance
+		Assert.Equal(after, Camera.mainCamera.transform.position);					// no drag, no move
+
+		Click("FreeCamera");
+		Assert.True(FollowCamera.LockCamera);
+		EngineHost.Run(3);
+		Assert.True((Camera.mainCamera.transform.position - CSSceneManagerScript.Instance.GetEndStageCameraStandPoint().position).magnitude < 1f);	// back to its stand point
+	}
+
 	[Fact]
 	public void TakingAPhotoRatesItByTheRingFillsAFilmAndThreeOpenTheChoice()
 	{
@@ -48,6 +111,41 @@ public class PhotoTests : GameTest
 		Assert.NotNull(Play.Find("SelectPhoto2(Clone)"));
 		Assert.Same(film, Play.Find("Pick1").GetComponent<UITexture>().mainTexture);
 		Assert.Equal("UIRank_1", Play.Find("Pick1").transform.parent.Find("Rank").GetComponent<UISprite>().spriteName);
+	}
+
+	[Fact]
+	public void ChoosingAPhotoKeepsItSavesItInTheAlbumAndOpensTheResult()
+	{
+		OpenPhotoShoot();
+		for (int i = 0; i < 3; i++) { ShootExcellent(); EngineHost.Run(2); }
+		EngineHost.Run(2);
+		CSSelectPhotoScript pick = Play.Find("Pick2").GetComponent<CSSelectPhotoScript>();
+		Texture2D photo = (Texture2D)pick.m_Photo.mainTexture;
+
+		Click("Pick2");
+		Assert.Same(photo, CSScreenShotDataScript.m_SelectTexture);
+		Assert.Equal(pick.m_AttributeType, CSSelectScript.m_SelectPhotoAttribute);
+		Assert.Equal(CSGlobalDefineScript.PHOTORANK_TYPE.EXCELLENT, CSSelectScript.m_SelectPhotoRank);
+		EngineHost.Run(1.5f);
+		Assert.Equal((int)CSGlobalDefineScript.GAMEMODULE_TYPE.RESULT_MODULE, CSModuleSystemInterface.Instance.CurrentModuleIndex());
+		Assert.Null(Play.Find("CapturePanel(Clone)"));
+		Assert.NotNull(GameObject.FindGameObjectWithTag("MainLight"));
+
+		// the album: the PNG, its small copy and the list, under the persistent data path
+		string name = "SA_0_0_" + pick.m_PoseIndex;
+		string album = Path.Combine(Temp, "PhotoAlbum");
+		Texture2D saved = new Texture2D(2, 2);
+		Assert.True(saved.LoadImage(File.ReadAllBytes(Path.Combine(album, name + ".png"))));
+		Assert.Equal(photo.width, saved.width);
+		Assert.True(saved.LoadImage(File.ReadAllBytes(Path.Combine(album, name + "_small.png"))));
+		Assert.Equal(photo.width / 4, saved.width);
+		Assert.Contains("0\t0\t" + pick.m_PoseIndex + "\t" + name + "\t0", File.ReadAllLines(Path.Combine(album, "PhotoAlbumData.txt")));
+
+		// a restart loads the album
+		EngineHost.Reset();
+		StartGame();
+		Assert.Equal(CSGlobalDefineScript.PHOTORANK_TYPE.EXCELLENT, CSPhotoAlbumDataScript.GetImageRank(CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01, CSGlobalDefineScript.BIKINI_TYPE.BIKINI_01, pick.m_PoseIndex));
+		Assert.Equal(Path.Combine(album, name + ".png"), CSPhotoAlbumDataScript.GetImagePath(CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01, CSGlobalDefineScript.BIKINI_TYPE.BIKINI_01, pick.m_PoseIndex));
 	}
 
 	[Fact]
