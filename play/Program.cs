@@ -40,7 +40,7 @@ public static class Play
 			string arg = words.Length > 1 ? words[1].Trim() : "";
 			switch (words[0])
 			{
-				case "quit": return 0;
+				case "quit": PlayerPrefs.Save(); return 0;
 				case "wait": Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
 				case "show": Show(); break;
 				case "key":
@@ -62,6 +62,7 @@ public static class Play
 				default: Console.WriteLine("unknown command: " + words[0]); break;
 			}
 		}
+		PlayerPrefs.Save();   // as the player does when the application quits
 		return 0;
 	}
 
