@@ -39,6 +39,25 @@ public class PhotoTests : GameTest
 	static CSFollowCameraScript FollowCamera => Camera.mainCamera.GetComponent<CSFollowCameraScript>();
 
 	[Fact]
+	public void TheTutorialRunShowsHowToTakePicturesThenFliesToTheStageForThePhotoStep()
+	{
+		StartToMainMenu();
+		CSSaveDataScript.m_TutorialStep = CSSaveDataScript.TUTORIALSTEP_TYPE.TUTORIAL_LV1_RUN;
+		CSSelectScript.m_SelectScene.m_SceneType = CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL;
+		CSSelectScript.m_SelectScene.m_SceneLevel = 1;
+		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.GAMEPLAY_MODULE);
+		for (int i = 0; i < 1500 && Play.Find("TakePictureOK") == null; i++) EngineHost.RunFrame();
+		EngineHost.Run(2);
+		Assert.Null(CSPanelControllerScript.GetPanel(CSGlobalDefineScript.PANEL_TYPE.CAPTURE_PANEL));
+
+		Click("TakePictureOK");
+		for (int i = 0; i < 300 && CSPanelControllerScript.GetPanel(CSGlobalDefineScript.PANEL_TYPE.CAPTURE_PANEL) == null; i++) EngineHost.RunFrame();
+		Assert.Null(Play.Find("TakePictureTutorialPanel(Clone)"));
+		Assert.Equal(CSSaveDataScript.TUTORIALSTEP_TYPE.SELECT_PHOTO, CSSaveDataScript.m_TutorialStep);
+		Assert.Equal((int)CSGlobalDefineScript.GAMEMODULE_TYPE.SCREENSHOT_MODULE, CSModuleSystemInterface.Instance.CurrentModuleIndex());
+	}
+
+	[Fact]
 	public void AfterTheFinishTheAngelFliesToTheStageAndPosesInTheFourFamilies()
 	{
 		FinishARun();
@@ -117,6 +136,8 @@ public class PhotoTests : GameTest
 	public void ChoosingAPhotoKeepsItSavesItInTheAlbumAndOpensTheResult()
 	{
 		OpenPhotoShoot();
+		CSSelectScript.m_SelectAngel.m_AngelType = CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01;		// the selection outlives a test
+		CSSelectScript.m_SelectBikini.m_BikiniType = CSGlobalDefineScript.BIKINI_TYPE.BIKINI_01;
 		for (int i = 0; i < 3; i++) { ShootExcellent(); EngineHost.Run(2); }
 		EngineHost.Run(2);
 		CSSelectPhotoScript pick = Play.Find("Pick2").GetComponent<CSSelectPhotoScript>();
