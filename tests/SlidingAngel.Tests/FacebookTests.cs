@@ -56,7 +56,7 @@ public class FacebookTests : GameTest
 		Assert.True(CSFacebookEventHandler.s_IsLoggedIn);
 		Assert.Null(Play.Find("ConnectServerPanel(Clone)"));
 		Assert.Contains("logEvent FB_Linked {Linked_Position=Title_Popout}", FlurryAndroid.Log);
-		Assert.Contains("\"fid\":\"100001\"", File.ReadAllText(Path.Combine(Temp, "server", "records.json")));
+		RunUntil(() => ServerRecord(SystemInfo.deviceUniqueIdentifier)?["fid"]?.ToString() == "100001");
 	}
 
 	[Fact]

@@ -63,6 +63,13 @@ public abstract class GameTest : IDisposable
 	}
 	bool m_Server;
 
+	// The server stand-in's record of that uid (null while its thread writes the file).
+	protected System.Text.Json.Nodes.JsonObject ServerRecord(string uid)
+	{
+		try { return (System.Text.Json.Nodes.JsonObject)System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(Temp, "server", "records.json")))[uid]; }
+		catch (Exception e) when (e is IOException || e is System.Text.Json.JsonException) { return null; }
+	}
+
 	// Frames until done, waiting a little for real sockets/HTTP between them (at most ~30 s of frames).
 	protected static void RunUntil(Func<bool> done)
 	{

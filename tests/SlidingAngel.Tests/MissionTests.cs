@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 using STAR = CSGlobalDefineScript.STARRNAK_TYPE;
@@ -36,7 +35,7 @@ public class MissionTests : GameTest
 	void StartUntil(string button)
 	{
 		StartGame();
-		for (int i = 0; i < 300 && Play.Find(button) == null; i++) { Thread.Sleep(10); EngineHost.Run(0.1f); }
+		RunUntil(() => Play.Find(button) != null);
 		Click(button);
 		EngineHost.Run(5);
 	}
@@ -144,8 +143,7 @@ public class MissionTests : GameTest
 
 		string saved = PlayerPrefs.GetString("CompletedDailyMission");
 		Assert.Equal(new[] { '2', '2', '2' }, new[] { saved[0], saved[11], saved[16] });
-		string records = Path.Combine(Temp, "server", "records.json");   // written by the server's thread
-		RunUntil(() => { try { return File.ReadAllText(records).Contains(saved + "\\t"); } catch (IOException) { return false; } });
+		RunUntil(() => ServerRecord(SystemInfo.deviceUniqueIdentifier)?["msn"]?.ToString().StartsWith(saved + "\t") == true);
 
 		EngineHost.Reset();
 		StartWithServer();
@@ -179,10 +177,10 @@ public class MissionTests : GameTest
 		// last week's reward: the server grants it
 		CSMissionInfo week = Missions.GetWeeklyMissionInfo(true);
 		Rows().First(r => r.m_TaskName.text == "Weekly Mission").m_RewardButton.SendMessage("OnClick");
-		for (int i = 0; i < 100 && Missions.GetWeeklyMissionInfo(true) != null; i++) EngineHost.Run(0.1f);
+		RunUntil(() => Missions.GetWeeklyMissionInfo(true) == null);
 		Assert.Equal("Reward x" + week.m_rewardCount, Popup());
 		Assert.Single(Rows(), r => r.m_TaskName.text == "Weekly Mission");
-		Assert.Contains("\"wk\"", File.ReadAllText(Path.Combine(Temp, "server", "records.json")));
+		RunUntil(() => ServerRecord(SystemInfo.deviceUniqueIdentifier)?["wk"] != null);
 	}
 
 	[Fact]

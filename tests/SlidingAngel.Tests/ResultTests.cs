@@ -83,13 +83,6 @@ public class ResultTests : GameTest
 		File.WriteAllText(Path.Combine(Temp, "server", "records.json"), records.ToJsonString());
 	}
 
-	// The player's record as the server stand-in wrote it (null while it writes).
-	JsonObject Record()
-	{
-		try { return (JsonObject)JsonNode.Parse(File.ReadAllText(Path.Combine(Temp, "server", "records.json")))[SystemInfo.deviceUniqueIdentifier]; }
-		catch (Exception) { return null; }
-	}
-
 	[Fact]
 	public void TheResultShowsRankCommentCoinsAndPhotoAndSavesCoinsRecordsAndTheFinishedLevel()
 	{
@@ -245,8 +238,8 @@ public class ResultTests : GameTest
 			Click("TryAgain");
 			RunUntil(() => !CSSaveDataScript.m_ReUploadData);
 			Assert.Equal(1700, CSSaveDataScript.m_TotalCoins);
-			RunUntil(() => Record()?["sc01"] != null);
-			JsonObject record = Record();
+			RunUntil(() => ServerRecord(SystemInfo.deviceUniqueIdentifier)?["sc01"] != null);
+			JsonObject record = ServerRecord(SystemInfo.deviceUniqueIdentifier);
 			Assert.Equal(1700, (int)record["gc"]);
 			Assert.Equal(3500, (int)record["sc01"]);
 			Assert.StartsWith("1", record["fi"].ToString());

@@ -44,13 +44,6 @@ public class ServerTests : GameTest
 		StartConnected();
 	}
 
-	// The server's record of that uid (null while it is being written).
-	JsonObject Record(string uid)
-	{
-		try { return (JsonObject)JsonNode.Parse(File.ReadAllText(Path.Combine(Temp, "server", "records.json")))[uid]; }
-		catch (Exception e) when (e is IOException || e is System.Text.Json.JsonException) { return null; }
-	}
-
 	[Fact]
 	public void Connect_AppliesLoginAsksWeeklyMissionAndAnnouncementThenMainMenu()
 	{
@@ -93,7 +86,7 @@ public class ServerTests : GameTest
 		CSSaveDataScript.m_dailyMissionStatus = "0101"; CSSaveDataScript.m_tutorialMissionStatus = "11"; CSSaveDataScript.m_challengeMissionStatus = "01";
 		CSSaveDataScript.SaveMissionRecord();
 		JsonObject rec = null;
-		RunUntil(() => (rec = Record(uid))?["msn"]?.ToString() == "0101\t11\t01");
+		RunUntil(() => (rec = ServerRecord(uid))?["msn"]?.ToString() == "0101\t11\t01");
 		Assert.Equal("25 1234 56 3 -1 2 -1 777", string.Join(" ", rec["tu"], rec["gc"], rec["cc"], rec["bu"], rec["cl05"], rec["sr03"], rec["ro02"], rec["sc01"]));
 		Assert.StartsWith("1100", rec["en"].ToString());
 
@@ -208,7 +201,7 @@ public class ServerTests : GameTest
 		foreach (CSGlobalDefineScript.SCENE_TYPE t in new[] { CSGlobalDefineScript.SCENE_TYPE.SCENE_TITANIC, CSGlobalDefineScript.SCENE_TYPE.SCENE_SPACE })
 			CSSaveDataScript.m_ThemeSceneSaveData[(int)t].m_LevelUnLock[0] = true;
 		CSSaveDataScript.SaveScene();
-		RunUntil(() => Record(uid)?["en"] != null);
+		RunUntil(() => ServerRecord(uid)?["en"] != null);
 		StartFreshDevice(uid);
 		Assert.True(CSSaveDataScript.m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TITANIC].m_IsBuy);
 		Assert.False(CSSaveDataScript.m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SKYPARK].m_IsBuy);
