@@ -50,7 +50,7 @@ public class ServerTests : GameTest
 		StartServer();
 		StartConnected();
 		RunUntil(() => CSMissionScript.Instance.WeekMissionRewardType != -1 && CSSaveDataScript.m_AnnounceUrl.EndsWith("gid=1"));
-		EngineHost.Run(4);
+		RunUntil(() => Play.Find("NotFacebook") != null);
 		Assert.Equal(DateTime.Today, CSSaveDataScript.m_serverDate);
 		Assert.Equal(1, CSSaveDataScript.m_AnnounceCount);
 		Assert.Null(CSFacebookEventHandler.Instance.m_FbID);	// no Facebook link yet: the record has no fid
@@ -91,10 +91,9 @@ public class ServerTests : GameTest
 		Assert.StartsWith("1100", rec["en"].ToString());
 
 		StartFreshDevice(uid);
-		EngineHost.Run(4);
+		RunUntil(() => Play.Find("NotFacebook") != null);
 		Click("NotFacebook");
-		EngineHost.Run(3);
-		Assert.Equal("1234", Label("CoinLabel"));
+		RunUntil(() => Play.Find("CoinLabel")?.GetComponent<UILabel>().text == "1234");	// the login reply comes on the socket
 		Assert.Equal("56", Label("DiamondLabel"));
 		Assert.Equal(CSSaveDataScript.TUTORIALSTEP_TYPE.END, CSSaveDataScript.m_TutorialStep);
 		Assert.Equal(3, PlayerPrefs.GetInt("ITEM_BUBBLE"));
@@ -220,7 +219,7 @@ public class ServerTests : GameTest
 
 		StartServer();
 		StartConnected();
-		EngineHost.Run(4);
+		RunUntil(() => Play.Find("NotFacebook") != null);
 		Click("NotFacebook");
 		EngineHost.Run(3);
 		GameServer.Server.Stop();

@@ -16,8 +16,7 @@ public class StoreTests : GameTest
 		{
 			StartServer();
 			StartGame();
-			// the socket answers in real time: frames with a little wait until the button shows
-			for (var watch = System.Diagnostics.Stopwatch.StartNew(); Play.Find("NotFacebook") == null && watch.ElapsedMilliseconds < 10000; System.Threading.Thread.Sleep(5)) EngineHost.RunFrame();
+			RunUntil(() => Play.Find("NotFacebook") != null);	// the socket answers in real time
 			Click("NotFacebook");
 		}
 		else StartToMainMenu();
