@@ -136,7 +136,7 @@ public class CSStageMenuControlScript2 : MonoBehaviour {
 	private void	FadeOutFinish()
 	{
 		CSPanelControllerScript.IsMenuFading=false;
-		CSPanelControllerScript.MenuType=CSPanelControllerScript.MENU_TYPE.MAIN_MENU;
+		CSPanelControllerScript.MenuType=CSPanelControllerScript.MENU_TYPE.THEME_MENU;
 		Destroy(gameObject);
 	}
 	

@@ -315,7 +315,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void BackClosesCharacterSelectThenTheLevelAndThemeMenus()
+	public void BackClosesCharacterSelectThenTheLevelMenuThenTheThemeMenu()
 	{
 		ToCharacterSelect();
 		Click("BackButton");
@@ -327,9 +327,16 @@ public class MenuTests : GameTest
 		Click("BackButton");
 		EngineHost.Run(1.5f);
 		Assert.Null(GameObject.FindGameObjectWithTag("LevelMenu"));
+		Assert.Equal(CSPanelControllerScript.MENU_TYPE.THEME_MENU, CSPanelControllerScript.MenuType);
+
+		Click("BackButton");
+		EngineHost.Run(1.5f);
+		Assert.Null(GameObject.FindGameObjectWithTag("StageMenu"));
 		Assert.Equal(CSPanelControllerScript.MENU_TYPE.MAIN_MENU, CSPanelControllerScript.MenuType);
 
 		// from the level menu itself the menu type is the theme menu's: both go
+		Click("PlayButton");
+		EngineHost.Run(1.5f);
 		Click("ThemeGroup");
 		EngineHost.Run(1.5f);
 		Click("BackButton");
