@@ -167,18 +167,35 @@ public class StoreTests : GameTest
 		Assert.True(item.m_SelectIcon.activeSelf);
 	}
 
+	// Character select's item list, the ten packs in order: Buy spends the pack's childhood coins and adds its count
+	// (the new-player pack to each item), shown and saved; the wing pack moves the tutorial on; too few coins open
+	// the childhood coin store and change nothing.
 	[Fact]
-	public void ItemStoreShowsEachItemsCount()
+	public void ItemStoreBuysPacksWithChildhoodCoinsShowsTheCountsAndSaves()
 	{
-		ToCharacterSelect(1000, 1000);
-		CSSaveDataScript.m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_WING].m_Count = 3;
-		CSSaveDataScript.m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_MAGNETE].m_Count = 12;
+		ToCharacterSelect(1000, 16);
 		Click("ItemTab");
 		EngineHost.Run(1.5f);
 		Assert.Equal(1f, Play.Find("ItemCountPanel").GetComponent<UIPanel>().alpha);
-		Assert.Equal("3", Label("WingCount"));
-		Assert.Equal("12", Label("MagnetCount"));
-		Assert.Equal("", Label("BubbleCount"));
+		CSItemStoreItemScript[] packs = Play.Find("ItemPanel").GetComponentsInChildren<CSItemStoreItemScript>();
+		Assert.Equal(Enumerable.Range(0, 10), packs.Select(p => (int)p.m_ItemType));
+		Assert.Equal("Speed wing x12", packs[1].m_ItemName.text);
+		Assert.Equal("10", packs[1].m_BuyPrice.text);
+
+		Tap(packs[9].transform.Find("BuyButton"));
+		CSSaveDataScript.m_TutorialStep = CSSaveDataScript.TUTORIALSTEP_TYPE.BUY_SPEEDWING;
+		Tap(packs[1].transform.Find("BuyButton"));
+		Assert.Equal(CSSaveDataScript.TUTORIALSTEP_TYPE.PLAY_LV2, CSSaveDataScript.m_TutorialStep);
+		Assert.Equal(new[] { "15", "3", "3" }, new[] { "WingCount", "BubbleCount", "MagnetCount" }.Select(Label));
+		Assert.Equal(15, PlayerPrefs.GetInt("ITEM_WING"));
+		Assert.Equal(3, PlayerPrefs.GetInt("ITEM_MAGNETE"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Childhood Coin"));
+
+		Tap(packs[4].transform.Find("BuyButton"));
+		EngineHost.Run(1);
+		Assert.NotNull(Panel("IAPStore"));
+		Assert.Equal(1, CSSaveDataScript.m_TotalChildhoodCoins);
+		Assert.Equal(3, CSSaveDataScript.m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_BUBBLE].m_Count);
 	}
 
 	[Fact]
