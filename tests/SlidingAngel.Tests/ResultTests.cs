@@ -198,14 +198,13 @@ public class ResultTests : GameTest
 		StartServer();
 		Online();
 		CSSaveDataScript.m_BikiniSaveArray[(int)CSSelectScript.m_SelectBikini.m_BikiniType].m_Count = 2;
-		CSSaveDataScript.m_SwimringSaveArray[(int)CSSelectScript.m_SelectSwimring.m_SwimringType].m_Count = 2;
+		CSSaveDataScript.m_SwimringSaveArray[(int)CSSelectScript.m_SelectSwimring.m_SwimringType].m_Count = 1;	// the run below uses it up
 		Finish(3500, 50);
 		Click("RetryButton");
 		EngineHost.Run(2);
 		Assert.Equal((int)MODULE.GAMEPLAY_MODULE, Module);
 		Assert.Equal(1, CSSelectScript.m_SelectScene.m_SceneLevel);
 
-		CSSaveDataScript.m_SwimringSaveArray[(int)CSSelectScript.m_SelectSwimring.m_SwimringType].m_Count = 0;   // the ring ran out
 		Finish(3500, 50);
 		Click("RetryButton");
 		EngineHost.Run(2);

@@ -368,15 +368,20 @@ public class StoreTests : GameTest
 		Assert.Equal(-1, PlayerPrefs.GetInt("SWIMRING_05"));
 	}
 
-	// Opens the item-over screen as a result's or a fail's Retry does when the chosen bikini (BIKINI_02) has run out.
+	// BIKINI_02 rented once and a run played with it (the owned SWIMRING_01): the run's Retry opens the item-over screen.
 	Transform OpenItemOver()
 	{
-		StartReturning(1000, 1000);
-		CSSelectScript.m_SelectBikini.m_BikiniType = BIKINI.BIKINI_02;
-		CSSelectScript.m_SelectSwimring.m_SwimringType = RING.SWIMRING_01;
-		CSSaveDataScript.m_BikiniSaveArray[(int)BIKINI.BIKINI_02].m_Count = 0;
-		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.ITEMOVER_MODULE);
-		EngineHost.Run(1);
+		ToCharacterSelect(1000, 1000);
+		Click("BikiniTab");
+		EngineHost.Run(1.5f);
+		Tap(Bikini(BIKINI.BIKINI_02).m_RentButton);
+		Tap(Bikini(BIKINI.BIKINI_02).m_SelectButton);
+		Click("StartButton");
+		EngineHost.Run(5);
+		Assert.Equal(0, PlayerPrefs.GetInt("BIKINI_02"));
+		Click("PauseButton");
+		Click("RetryButton");
+		EngineHost.Run(3);
 		return Panel("ItemOverPanel").transform;
 	}
 
@@ -397,6 +402,8 @@ public class StoreTests : GameTest
 		EngineHost.Run(3);
 		Assert.Equal((int)CSGlobalDefineScript.GAMEMODULE_TYPE.GAMEPLAY_MODULE, CSModuleSystemInterface.Instance.CurrentModuleIndex());
 		Assert.Null(Panel("ItemOverPanel"));
+		Assert.Equal(0, CSSaveDataScript.m_BikiniSaveArray[(int)BIKINI.BIKINI_02].m_Count);
+		Assert.Equal(-1, CSSaveDataScript.m_SwimringSaveArray[(int)RING.SWIMRING_01].m_Count);	// owned: never runs out
 	}
 
 	[Fact]

@@ -47,6 +47,18 @@ public class CSGamePlayModule : CSModuleBaseScript
 		m_EnterSlidingLine = false;
 		Time.timeScale = 1.0f;
 
+		//租用的比基尼與泳圈用掉一次 (-1 是買斷的)
+		if (CSSaveDataScript.m_BikiniSaveArray[(int)CSSelectScript.m_SelectBikini.m_BikiniType].m_Count > 0)
+		{
+			CSSaveDataScript.m_BikiniSaveArray[(int)CSSelectScript.m_SelectBikini.m_BikiniType].m_Count--;
+			CSSaveDataScript.SaveBikini();
+		}
+		if (CSSaveDataScript.m_SwimringSaveArray[(int)CSSelectScript.m_SelectSwimring.m_SwimringType].m_Count > 0)
+		{
+			CSSaveDataScript.m_SwimringSaveArray[(int)CSSelectScript.m_SelectSwimring.m_SwimringType].m_Count--;
+			CSSaveDataScript.SaveSwimring();
+		}
+
 		//載入場景與開始、結束舞台
 		CSSceneManagerScript sceneManager = CSSceneManagerScript.Instance;
 		sceneManager.DestroyScene();
