@@ -240,12 +240,12 @@ public class MissionTests : GameTest
 		Click("MissionButton");
 		EngineHost.Run(1);
 		Assert.Equal(CSSaveDataScript.TUTORIALSTEP_TYPE.GET_MISSIONREWARD, CSSaveDataScript.m_TutorialStep);
-		Assert.Equal("Tutorial Mission|Finish the tutorial slide.|UIBikini02|x3|claim", Row(Rows()[0]));
+		Assert.Equal("Tutorial Mission|Finish the tutorial slide.|UIBikini03|x3|claim", Row(Rows()[0]));
 
 		Click("RewardButton");
 		EngineHost.Run(1);
 		Assert.Equal(CSSaveDataScript.TUTORIALSTEP_TYPE.TASK_COLSE, CSSaveDataScript.m_TutorialStep);
-		Assert.Equal(3, CSSaveDataScript.m_BikiniSaveArray[1].m_Count);
+		Assert.Equal(3, CSSaveDataScript.m_BikiniSaveArray[2].m_Count);
 		Assert.Equal("Tutorial Mission|Unlock tutorial level 2.|UICOIN|x200|no", Row(Rows()[0]));
 
 		Click("RewardOK");

@@ -4,6 +4,7 @@ using Xunit;
 using BIKINI = CSGlobalDefineScript.BIKINI_TYPE;
 using RING = CSGlobalDefineScript.SWIMRING_TYPE;
 using PANEL = CSGlobalDefineScript.PANEL_TYPE;
+using STEP = CSSaveDataScript.TUTORIALSTEP_TYPE;
 
 public class StoreTests : GameTest
 {
@@ -196,6 +197,52 @@ public class StoreTests : GameTest
 		Assert.NotNull(Panel("IAPStore"));
 		Assert.Equal(1, CSSaveDataScript.m_TotalChildhoodCoins);
 		Assert.Equal(3, CSSaveDataScript.m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.ITEM_BUBBLE].m_Count);
+	}
+
+	// The tutorial's second half, each step by the view its hint points at: buy and choose level 2, put on the mission's
+	// bikini, buy a speed wing, play, and Home on the result ends the tutorial.
+	[Fact]
+	public void TheTutorialsSecondHalfBuysLevelTwoAndASpeedWingThenPlaysToTheEnd()
+	{
+		PlayerPrefs.SetInt("TutorialStep", (int)STEP.SELECT_TUTORIAL_THEME2);
+		CSSelectScript.m_SelectBikini = new CSSelectScript.CSSelectBikini();
+		CSCharacterSelectMenuControlScript.m_CurrentButtonType = CSCharacterSelectButtonScript.CHARACTERBUTTON_TYPE.ANGEL;
+		StartToMainMenu();
+		EngineHost.Run(5);
+		CSSaveDataScript.m_TotalCoins = 300;
+		CSSaveDataScript.m_TotalChildhoodCoins = 10;
+		CSSaveDataScript.m_BikiniSaveArray[(int)BIKINI.BIKINI_03].m_Count = 3;	// the tutorial mission's reward
+		foreach ((string button, STEP step) in new[] { ("PlayButton", STEP.SELECT_TUTORIAL_THEME2), ("ThemeGroup", STEP.BUY_TUTORIALSCENELV2),
+			("LevelBuy2", STEP.SELECT_TUTORIALSCENELV2), ("Level2", STEP.PRESS_BIKINISTORE2), ("BikiniTab", STEP.SELECT_BIKINIFROMTASK) })
+		{
+			Click(button);
+			EngineHost.Run(1.5f);
+			Assert.Equal(step, CSSaveDataScript.m_TutorialStep);
+		}
+		Assert.Equal(200, CSSaveDataScript.m_TotalCoins);
+		Assert.True(CSSaveDataScript.m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL].m_LevelUnLock[1]);
+		Tap(Bikini(BIKINI.BIKINI_03).m_SelectButton);
+		Click("ItemTab");
+		EngineHost.Run(1.5f);
+		Assert.Equal(STEP.BUY_SPEEDWING, CSSaveDataScript.m_TutorialStep);
+		Tap(Play.Find("ItemPanel").transform.Find("ITEMSTORE_WING1/BuyButton"));
+		Assert.Equal("Tap PLAY to slide!", Label("PLAY_LV2"));
+		EngineHost.Run(1);
+
+		Click("StartButton");
+		Assert.Equal(STEP.TUTORIAL_OVER, CSSaveDataScript.m_TutorialStep);
+		RunUntil(() => Play.Find("CameraButton") != null);
+		for (int i = 0; i < 3; i++)
+		{
+			EngineHost.Run(2);
+			Click("CameraButton");
+		}
+		EngineHost.Run(5);
+		Click("Pick1");
+		EngineHost.Run(8);
+		Assert.Equal("Well done! Tap HOME to finish the tutorial.", Label("TUTORIAL_OVER"));
+		Click("HomeButton");
+		Assert.Equal((int)STEP.END, PlayerPrefs.GetInt("TutorialStep"));
 	}
 
 	[Fact]

@@ -22,6 +22,13 @@ public class CSLevelControlScript : MonoBehaviour {
 		
 		CSSaveDataScript.CSThemeSceneSaveData saveData = CSSaveDataScript.m_ThemeSceneSaveData[(int)type];
 		
+		// 新手教學: 第一關已跑完, 接著買第二關
+		if (CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.TUTORIAL_LV2) {
+			saveData.m_IsFinishFirst[0] = true;
+			CSSaveDataScript.m_TutorialStep = CSSaveDataScript.TUTORIALSTEP_TYPE.BUY_TUTORIALSCENELV2;
+			CSTutorialStepScript.ChangeStep(true);
+		}
+		
 		for (int i = 0; i < data.m_LevelDataArray.Length;++i) {
 			CSLevelButtonScript buttonScript = m_BuyButton[i].transform.parent.GetComponent<CSLevelButtonScript>();
 			buttonScript.m_SceneType = type;

@@ -26,6 +26,11 @@ public class CSSceneBuyButtonScript : MonoBehaviour {
 				}
 				
 				CSSaveDataScript.m_ThemeSceneSaveData[(int)m_Scene.m_SceneType].m_LevelUnLock[index] = true;
+				
+				if(CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.BUY_TUTORIALSCENELV2){
+					CSSaveDataScript.m_TutorialStep = CSSaveDataScript.TUTORIALSTEP_TYPE.SELECT_TUTORIALSCENELV2;
+					CSTutorialStepScript.ChangeStep(true);
+				}
 			}
 		}else{
 			if(CSSaveDataScript.m_ThemeSceneSaveData[(int)m_Theme.m_SceneType].m_IsBuy){
