@@ -113,11 +113,23 @@ public class CollectTests : GameTest
 		Assert.Null(Play.Find("CollectBikiniView(Clone)"));
 	}
 
+	// The fifth pose from the shoot (the last three of bikini 1's five poses photographed, the third chosen), the others from the album.
 	[Fact]
 	public void ClaimingTheSilverRewardAddsItShowsThePopupSavesAndMarksItReceived()
 	{
+		StartToMainMenu();
+		CSSelectScript.m_SelectAngel.m_AngelType = CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01;
+		CSSelectScript.m_SelectBikini.m_BikiniType = CSGlobalDefineScript.BIKINI_TYPE.BIKINI_01;
+		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.SCREENSHOT_MODULE);
+		PhotoTests.Panel.ShowUI();
+		for (int i = 0; i < 600 && PhotoTests.Panel.m_ChangePoseCount < 3; i++) EngineHost.RunFrame();
+		for (int i = 0; i < 3; i++) { PhotoTests.ShootExcellent(); EngineHost.Run(2); }
+		EngineHost.Run(2);
+		Assert.Equal(4, Play.Find("Pick3").GetComponent<CSSelectPhotoScript>().m_PoseIndex);
+		Click("Pick3");	// kept in the album
+		EngineHost.Reset();
 		ToMainMenu();
-		for (int pose = 0; pose < 5; pose++) Shoot(0, 0, pose, pose == 0 ? RANK.EXCELLENT : RANK.GREAT);
+		for (int pose = 0; pose < 4; pose++) Shoot(0, 0, pose, RANK.GREAT);
 		int coins = CSSaveDataScript.m_TotalCoins;
 		OpenBook();
 		OpenBikini(1);

@@ -6,7 +6,7 @@ using Xunit;
 // The photo shoot (issue 9): capture panel, camera button, choose-photo screen, album.
 public class PhotoTests : GameTest
 {
-	static CSCapturePanelControlScript Panel => CSPanelControllerScript.GetPanel(CSGlobalDefineScript.PANEL_TYPE.CAPTURE_PANEL).GetComponent<CSCapturePanelControlScript>();
+	internal static CSCapturePanelControlScript Panel => CSPanelControllerScript.GetPanel(CSGlobalDefineScript.PANEL_TYPE.CAPTURE_PANEL).GetComponent<CSCapturePanelControlScript>();
 	static Transform Ring => Play.Find("CapturePanel(Clone)").transform.Find("TimingCircleRoot");
 
 	// As CSCaptureModeScript opens the shoot after the flight: the SCREENSHOT module, then the capture panel's poses.
@@ -19,7 +19,7 @@ public class PhotoTests : GameTest
 	}
 
 	// Frames until the shrinking ring is just below the excellent size, then the camera button.
-	void ShootExcellent()
+	internal static void ShootExcellent()
 	{
 		for (int i = 0; i < 200 && !(Ring.gameObject.activeInHierarchy && Ring.localScale.x < 0.65f); i++) EngineHost.RunFrame();
 		Click("CameraButton");
@@ -58,7 +58,7 @@ public class PhotoTests : GameTest
 	}
 
 	[Fact]
-	public void AfterTheFinishTheAngelFliesToTheStageAndPosesInTheFourFamilies()
+	public void AfterTheFinishTheAngelFliesToTheStageAndPlaysItsFivePosesInTheFourFamilies()
 	{
 		FinishARun();
 		Transform angel = GameObject.FindGameObjectWithTag("Angel").transform;
@@ -74,14 +74,17 @@ public class PhotoTests : GameTest
 		Assert.True((Camera.mainCamera.transform.position - CSSceneManagerScript.Instance.GetEndStageCameraStandPoint().position).magnitude < 1f);
 
 		var families = new System.Collections.Generic.List<CSGlobalDefineScript.ATTRIBUTE_TYPE>();
-		for (int i = 0; i < 4; i++)
+		var poses = new System.Collections.Generic.List<int>();
+		for (int i = 0; i < 5; i++)
 		{
 			families.Add(CSCapturePanelControlScript.m_AttributeType);
+			poses.Add(CSCapturePanelControlScript.s_PoseIndex);
 			Assert.True(angel.animation.isPlaying);
 			Assert.Equal((int)CSCapturePanelControlScript.m_AttributeType, angel.GetComponent<CSAngelScript>().PoseIndex);
 			EngineHost.Run(4);
 		}
-		Assert.Equal(4, families.Distinct().Count());		// bikini 1: one pose of each family, each once
+		Assert.Equal(4, families.Distinct().Count());		// bikini 1: each family
+		Assert.Equal(new[] { 0, 1, 2, 3, 4 }, poses.OrderBy(p => p));	// and each of its five poses once
 	}
 
 	[Fact]
