@@ -30,7 +30,7 @@ public class CollectTests : GameTest
 		CSPhotoAlbumDataScript.SavePhoto((CSGlobalDefineScript.ANGEL_TYPE)angel, (CSGlobalDefineScript.BIKINI_TYPE)bikini, pose, new Texture2D(160, 100), rank);
 	}
 
-	static List<GameObject> Items() => Play.Find("ItemRoot").transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g.name == "Item(Clone)").ToList();
+	static List<GameObject> Items() => Play.Find("ItemRoot").transform.Cast<Transform>().Select(t => t.gameObject).ToList();
 
 	static bool Locked(GameObject item) => item.transform.Find("Lock").gameObject.activeInHierarchy;
 
@@ -42,7 +42,7 @@ public class CollectTests : GameTest
 	// Opens the bikini view of the n-th bikini (1-based) as a tap on its icon.
 	void OpenBikini(int n)
 	{
-		Click("Item(Clone)#" + n);
+		Click("CollectItem(Clone)#" + n);
 		EngineHost.Run(1);
 	}
 
@@ -66,7 +66,7 @@ public class CollectTests : GameTest
 		Assert.Equal(new[] { 0 }, Enumerable.Range(0, 14).Where(i => !Locked(rings[i])));	// the free ring only
 		Assert.Equal("UISwimring01", rings[0].transform.Find("Icon").GetComponent<UISprite>().spriteName);
 
-		Click("BikiniTab");	// a second page switch copies the first item again
+		Click("BikiniTab");	// a second page switch builds the page anew
 		EngineHost.Run(1);
 		Assert.Equal(30, Items().Count);
 
@@ -187,7 +187,7 @@ public class CollectTests : GameTest
 		OpenBook();
 		Click("SwimringTab");
 		EngineHost.Run(1);
-		Click("Item(Clone)#3");
+		Click("CollectItem(Clone)#3");
 		EngineHost.Run(1);
 
 		GameObject ring = GameObject.FindGameObjectWithTag("AngelViewCamera").transform.Find("Dummy4/Swimring03(Clone)").gameObject;
@@ -286,7 +286,7 @@ public class CollectTests : GameTest
 		EngineHost.Run(1);
 		List<GameObject> rings = Items();
 		Assert.Equal(new[] { 0, 5 }, Enumerable.Range(0, 14).Where(i => !Locked(rings[i])));
-		Click("Item(Clone)#7");
+		Click("CollectItem(Clone)#7");
 		EngineHost.Run(1);
 		Assert.Null(Play.Find("CollectPreview(Clone)"));
 

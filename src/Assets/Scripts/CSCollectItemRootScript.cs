@@ -104,7 +104,6 @@ public class CSCollectItemRootScript : MonoBehaviour
     {
         foreach (Transform child in transform)
         {
-            if (child.gameObject != m_FirstItem)
             Destroy(child.gameObject);
         }
     }
