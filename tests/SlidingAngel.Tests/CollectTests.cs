@@ -30,7 +30,7 @@ public class CollectTests : GameTest
 		CSPhotoAlbumDataScript.SavePhoto((CSGlobalDefineScript.ANGEL_TYPE)angel, (CSGlobalDefineScript.BIKINI_TYPE)bikini, pose, new Texture2D(160, 100), rank);
 	}
 
-	static List<GameObject> Items() => Play.Find("ItemRoot").transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g.name == "Item(Clone)").ToList();
+	static List<GameObject> Items() => Play.Find("ItemRoot").transform.Cast<Transform>().Select(t => t.gameObject).ToList();
 
 	static bool Locked(GameObject item) => item.transform.Find("Lock").gameObject.activeInHierarchy;
 
@@ -42,7 +42,7 @@ public class CollectTests : GameTest
 	// Opens the bikini view of the n-th bikini (1-based) as a tap on its icon.
 	void OpenBikini(int n)
 	{
-		Click("Item(Clone)#" + n);
+		Click("CollectItem(Clone)#" + n);
 		EngineHost.Run(1);
 	}
 
@@ -66,7 +66,7 @@ public class CollectTests : GameTest
 		Assert.Equal(new[] { 0 }, Enumerable.Range(0, 14).Where(i => !Locked(rings[i])));	// the free ring only
 		Assert.Equal("UISwimring01", rings[0].transform.Find("Icon").GetComponent<UISprite>().spriteName);
 
-		Click("BikiniTab");	// a second page switch copies the first item again
+		Click("BikiniTab");	// a second page switch builds the page anew
 		EngineHost.Run(1);
 		Assert.Equal(30, Items().Count);
 
@@ -113,11 +113,23 @@ public class CollectTests : GameTest
 		Assert.Null(Play.Find("CollectBikiniView(Clone)"));
 	}
 
+	// The fifth pose from the shoot (the last three of bikini 1's five poses photographed, the third chosen), the others from the album.
 	[Fact]
 	public void ClaimingTheSilverRewardAddsItShowsThePopupSavesAndMarksItReceived()
 	{
+		StartToMainMenu();
+		CSSelectScript.m_SelectAngel.m_AngelType = CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01;
+		CSSelectScript.m_SelectBikini.m_BikiniType = CSGlobalDefineScript.BIKINI_TYPE.BIKINI_01;
+		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.SCREENSHOT_MODULE);
+		PhotoTests.Panel.ShowUI();
+		for (int i = 0; i < 600 && PhotoTests.Panel.m_ChangePoseCount < 3; i++) EngineHost.RunFrame();
+		for (int i = 0; i < 3; i++) { PhotoTests.ShootExcellent(); EngineHost.Run(2); }
+		EngineHost.Run(2);
+		Assert.Equal(4, Play.Find("Pick3").GetComponent<CSSelectPhotoScript>().m_PoseIndex);
+		Click("Pick3");	// kept in the album
+		EngineHost.Reset();
 		ToMainMenu();
-		for (int pose = 0; pose < 5; pose++) Shoot(0, 0, pose, pose == 0 ? RANK.EXCELLENT : RANK.GREAT);
+		for (int pose = 0; pose < 4; pose++) Shoot(0, 0, pose, RANK.GREAT);
 		int coins = CSSaveDataScript.m_TotalCoins;
 		OpenBook();
 		OpenBikini(1);
@@ -175,7 +187,7 @@ public class CollectTests : GameTest
 		OpenBook();
 		Click("SwimringTab");
 		EngineHost.Run(1);
-		Click("Item(Clone)#3");
+		Click("CollectItem(Clone)#3");
 		EngineHost.Run(1);
 
 		GameObject ring = GameObject.FindGameObjectWithTag("AngelViewCamera").transform.Find("Dummy4/Swimring03(Clone)").gameObject;
@@ -274,7 +286,7 @@ public class CollectTests : GameTest
 		EngineHost.Run(1);
 		List<GameObject> rings = Items();
 		Assert.Equal(new[] { 0, 5 }, Enumerable.Range(0, 14).Where(i => !Locked(rings[i])));
-		Click("Item(Clone)#7");
+		Click("CollectItem(Clone)#7");
 		EngineHost.Run(1);
 		Assert.Null(Play.Find("CollectPreview(Clone)"));
 
