@@ -190,7 +190,7 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
-	public void DoubleScoreDoublesACoinsScoreAndAFullLikeBarStartsFever()
+	public void DoubleScoreDoublesACoinsScoreAndTheCoinsFillTheLikeBar()
 	{
 		StartRun(CSGlobalDefineScript.SCENE_TYPE.SCENE_TITANIC);
 		RunTo(19f);
@@ -199,12 +199,11 @@ public class GameplayTests : GameTest
 		RunTo(21.5f);
 		Assert.Equal(7, CSSaveDataScript.m_GameplayCombo);
 		Assert.Equal(score + 2 * 10 * 7, CSSaveDataScript.m_GameplayScore);
-		Assert.False(CSHUDScript.m_GameplayFever);
 
 		// the jellyfish at z = 29 breaks the combo; the coins after it fill the bar
 		RunTo(38.5f);
 		Assert.Equal(1000, CSSaveDataScript.m_GameplayFever);
-		Assert.True(CSHUDScript.m_GameplayFever);
+		Assert.False(CSHUDScript.m_GameplayFever);		// a full bar is not the photo shoot
 		Assert.Equal(1f, Play.Find("LikeBar").GetComponent<UISprite>().fillAmount);
 	}
 

@@ -25,14 +25,22 @@ public class PhotoTests : GameTest
 		Click("CameraButton");
 	}
 
-	// A run of the first sea level (tutorial over) to its finish line, then the flight to the stage.
-	void FinishARun()
+	// A run of the first sea level (tutorial over) to its finish line, then the flight to the stage;
+	// aside: a tap right then left at the start takes the angel past the coins and the magnet, a low score.
+	void FinishARun(bool aside = false)
 	{
 		StartToMainMenu();
 		CSSaveDataScript.m_TutorialStep = CSSaveDataScript.TUTORIALSTEP_TYPE.END;
 		CSSelectScript.m_SelectScene.m_SceneType = CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA;
 		CSSelectScript.m_SelectScene.m_SceneLevel = 1;
 		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.GAMEPLAY_MODULE);
+		EngineHost.Run(3.1f);
+		foreach (string arrow in aside ? new[] { "RightButton", "LeftButton" } : new string[0])
+		{
+			Play.Send(arrow, "OnPress", true);
+			EngineHost.Run(0.4f);
+			Play.Send(arrow, "OnPress", false);
+		}
 		for (int i = 0; i < 1500 && CSPanelControllerScript.GetPanel(CSGlobalDefineScript.PANEL_TYPE.CAPTURE_PANEL) == null; i++) EngineHost.RunFrame();
 	}
 
@@ -133,11 +141,12 @@ public class PhotoTests : GameTest
 	}
 
 	[Fact]
-	public void ChoosingAPhotoKeepsItSavesItInTheAlbumAndOpensTheResult()
+	public void ChoosingAPhotoKeepsItSavesItInTheAlbumAndTheResultShowsIt()
 	{
-		OpenPhotoShoot();
 		CSSelectScript.m_SelectAngel.m_AngelType = CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01;		// the selection outlives a test
 		CSSelectScript.m_SelectBikini.m_BikiniType = CSGlobalDefineScript.BIKINI_TYPE.BIKINI_01;
+		FinishARun(aside: true);
+		Assert.Equal(30, CSSaveDataScript.m_GameplayScore);		// two coins: the like bar far from full
 		for (int i = 0; i < 3; i++) { ShootExcellent(); EngineHost.Run(2); }
 		EngineHost.Run(2);
 		CSSelectPhotoScript pick = Play.Find("Pick2").GetComponent<CSSelectPhotoScript>();
@@ -151,6 +160,11 @@ public class PhotoTests : GameTest
 		Assert.Equal((int)CSGlobalDefineScript.GAMEMODULE_TYPE.RESULT_MODULE, CSModuleSystemInterface.Instance.CurrentModuleIndex());
 		Assert.Null(Play.Find("CapturePanel(Clone)"));
 		Assert.NotNull(GameObject.FindGameObjectWithTag("MainLight"));
+		Transform result = Play.Find("ResultPanel(Clone)").transform;		// the chosen photo, its rank, Save and Upload
+		Assert.Same(photo, result.Find("Photo").GetComponent<UITexture>().mainTexture);
+		Assert.Equal("UIRank_1", result.Find("Photo/PhotoRank").GetComponent<UISprite>().spriteName);
+		Assert.False(result.Find("FallWaterPic").gameObject.activeSelf);
+		Assert.True(Play.Find("SaveButton").GetComponent<UIButton>().isEnabled && Play.Find("UploadButton").GetComponent<UIButton>().isEnabled);
 
 		// the album: the PNG, its small copy and the list, under the persistent data path
 		string name = "SA_0_0_" + pick.m_PoseIndex;

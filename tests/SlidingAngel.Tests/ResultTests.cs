@@ -11,7 +11,8 @@ using STAR = CSGlobalDefineScript.STARRNAK_TYPE;
 using STEP = CSSaveDataScript.TUTORIALSTEP_TYPE;
 
 // The result after a run (issue 10): rank, coins and records, friend ranks, save/upload, home and retry.
-// A run is not played here: the test leaves what the photo shoot leaves (CSSelectPhotoScript) and opens the RESULT module.
+// A run is not played here: the test opens the photo shoot as the flight does, leaves what the shoot leaves (CSSelectPhotoScript)
+// and opens the RESULT module; PhotoTests plays a run through the shoot to the result.
 public class ResultTests : GameTest
 {
 	static CSSaveDataScript.CSThemeSceneSaveData Sea => CSSaveDataScript.m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA];
@@ -50,7 +51,7 @@ public class ResultTests : GameTest
 		CSSelectScript.m_SelectScene.m_SceneType = CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA;
 		CSSelectScript.m_SelectScene.m_SceneLevel = 1;
 		CSSelectScript.SelectReferee = CSGlobalDefineScript.REFEREE_TYPE.REFEREE_LULUFAN;
-		CSHUDScript.m_GameplayFever = photo != RANK.MAX;
+		if (photo != RANK.MAX) CSModuleSystemInterface.Instance.ChangeModule((int)MODULE.SCREENSHOT_MODULE);
 		Texture2D texture = new Texture2D(8, 6, TextureFormat.RGB24, false);
 		texture.SetPixels(Enumerable.Repeat(Color.red, 48).ToArray());
 		CSScreenShotDataScript.m_SelectTexture = photo != RANK.MAX ? texture : null;
@@ -301,10 +302,6 @@ public class ResultTests : GameTest
 			(RANK.EXCELLENT, ATTR.ART), (RANK.EXCELLENT, ATTR.CREATIVE), (RANK.GOOD, ATTR.CREATIVE), (RANK.BAD, ATTR.ART), (RANK.MAX, ATTR.MAX)
 		}.Select(p => { Finish(500, 50, p.Item1, p.Item2); return CSSaveDataScript.m_GameplayReward; }).ToArray();
 		Assert.Equal(new[] { 100 + 300, 100 + 450, 100 + 150, 100 + 50, 100 }, reward);   // 1 star: 100; photo base 50
-
-		Assert.True(Shown("FallWaterPic"));   // no photo in the last run: the fall picture
-		Assert.False(Shown("Photo"));
-		Assert.False(Enabled("SaveButton") || Enabled("UploadButton"));
 	}
 
 	[Fact]

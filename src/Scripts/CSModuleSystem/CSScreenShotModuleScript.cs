@@ -93,6 +93,7 @@ public class CSScreenShotModuleScript : CSModuleBaseScript
         m_FinishScore = coinRate * m_FinishScoreMultiply.x + timeRate * m_FinishScoreMultiply.y;
         #endregion
 
+        CSHUDScript.m_GameplayFever = true;	//这一局进入了拍照
         if (m_CameraShotUIRoot == null)
         {
             m_CameraShotUIRoot = GameObject.FindGameObjectWithTag("CameraShotUIRoot");

@@ -145,13 +145,9 @@ public class CSHUDScript : MonoBehaviour
 		}
 		CSSaveDataScript.m_GameplayScore += score;
 
-		//喜愛度滿了進入Fever
+		//喜愛度，滿了為止
 		int feverMax = CSDataBaseScript.GetInstance().GetFeverMax();
 		CSSaveDataScript.m_GameplayFever = Mathf.Clamp(CSSaveDataScript.m_GameplayFever + score, 0, feverMax);
-		if (CSSaveDataScript.m_GameplayFever >= feverMax)
-		{
-			m_GameplayFever = true;
-		}
 
 		if (m_This)
 		{
