@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's built-in components and assets that are data here (Unity 4 API): Camera,
-// Renderer, Material, Shader, Animation/AnimationState/AnimationClip, AudioSource/AudioClip, colliders,
+// Renderer, Material, Shader, Animation/AnimationState/AnimationClip, AudioSource/AudioClip, TextAsset, colliders,
 // MeshFilter, Rigidbody, Physics/RaycastHit (a plain physics of axis-aligned boxes), and the plain AndroidJavaClass/AndroidJavaObject.
 using System;
 using System.Collections;
@@ -100,6 +100,11 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public float length;
+	}
+
+	public class TextAsset : Object
+	{
+		public string text { get; internal set; }
 	}
 
 	// Records what plays; no sound.

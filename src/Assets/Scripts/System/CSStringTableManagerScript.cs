@@ -1,7 +1,5 @@
 using UnityEngine;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.Json;
+using System.Collections;
 
 /// <summary>
 /// 字串表: the game's texts, from Resources/StringTable.json, by id or by key
@@ -22,8 +20,7 @@ public class CSStringTableManagerScript
 		CONNECT_FAIL = 406,
 	}
 
-	protected static Dictionary<string, string> m_Table;
-	protected static string m_TableFolder;
+	protected static Hashtable m_Table;
 
 	public static string GetString(int id)
 	{
@@ -40,9 +37,8 @@ public class CSStringTableManagerScript
 	/// </summary>
 	public static string GetString(string key)
 	{
-		string text;
-		if (key != null && Table().TryGetValue(key, out text))
-			return text;
+		if (key != null && Table().ContainsKey(key))
+			return Table()[key].ToString();
 
 		return key;
 	}
@@ -60,19 +56,16 @@ public class CSStringTableManagerScript
 		return true;
 	}
 
-	protected static Dictionary<string, string> Table()
+	protected static Hashtable Table()
 	{
-		//load once per data folder
-		if (m_Table == null || m_TableFolder != EngineHost.DataFolder)
+		//load once
+		if (m_Table == null)
 		{
-			m_TableFolder = EngineHost.DataFolder;
-			m_Table = new Dictionary<string, string>();
-
-			string path = Path.Combine(m_TableFolder ?? string.Empty, "Resources", "StringTable.json");
-			if (File.Exists(path))
-				m_Table = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path));
-			else
-				Debug.LogError("String table not found: " + path);
+			TextAsset asset = Resources.Load("StringTable", typeof(TextAsset)) as TextAsset;
+			if (asset != null)
+				m_Table = MiniJSON.jsonDecode(asset.text) as Hashtable;
+			if (m_Table == null)
+				m_Table = new Hashtable();
 		}
 		return m_Table;
 	}
