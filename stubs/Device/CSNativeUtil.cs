@@ -1,8 +1,7 @@
+// Stand-in for the device's native functions the game calls (CSNativeUtil): saving a photo in the device's album,
+// which is the host's gallery folder (EngineHost.GalleryPath, play's --gallery).
 using UnityEngine;
 
-/// <summary>
-/// device functions (behaviour: issue "Result")
-/// </summary>
 public class CSNativeUtil
 {
 	/// <summary>
