@@ -86,6 +86,13 @@ public abstract class GameTest : IDisposable
 
 	protected static string Label(string what) => Play.Find(what).GetComponent<UILabel>().text;
 
+	// The sound effect playing: the clip on the audio manager's sound source (null: none).
+	protected static string Sound()
+	{
+		AudioSource source = GameObject.Find("CSAudioManager")?.GetComponent<AudioSource>();
+		return source != null && source.isPlaying ? source.clip.name : null;
+	}
+
 	public virtual void Dispose()
 	{
 		EngineHost.Reset();

@@ -20,17 +20,16 @@ public class GameTypesTests : GameTest
 		PlayerPrefs.SetInt("Sound Enable", 0);
 		PlayerPrefs.SetInt("Music Enable", 0);
 		CSSaveDataScript.SettingLoad();
-		CSAudioManager.m_LastSound = -1;
 		CSAudioManager.PlayMusic((int)CSGlobalDefineScript.MUSIC.MAIN_THEME, true, true);
 		CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
-		Assert.Equal(-1, CSAudioManager.m_LastSound);
+		Assert.Null(Sound());
 		Assert.Equal(-1, CSAudioManager.m_LastMusic);
 
 		PlayerPrefs.SetInt("Sound Enable", 1);
 		PlayerPrefs.SetInt("Music Enable", 1);
 		CSSaveDataScript.SettingLoad();
 		CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
-		Assert.Equal((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK, CSAudioManager.m_LastSound);
+		Assert.Equal("BUTTON_CLICK", Sound());
 		Assert.Equal((int)CSGlobalDefineScript.MUSIC.MAIN_THEME, CSAudioManager.m_LastMusic);
 	}
 }

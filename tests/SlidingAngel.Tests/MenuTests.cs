@@ -155,7 +155,7 @@ public class MenuTests : GameTest
 		EngineHost.Run(1.5f);
 		Click("Level2");
 		EngineHost.Run(1.5f);
-		Assert.Equal((int)CSAudioManager.SOUNDFX_TYPE.FAIL, CSAudioManager.m_LastSound);
+		Assert.Equal("PANEL_CLOSE", Sound());	// the refused tap
 		Assert.Null(GameObject.FindGameObjectWithTag("CharacterSelectMenu"));
 
 		Click("Level3");
@@ -379,13 +379,13 @@ public class MenuTests : GameTest
 
 		CSSelectScript.m_SelectAngel.m_AngelType = CSGlobalDefineScript.ANGEL_TYPE.ANGEL_03;
 		CSAngelScript.PlayAngelSound(CSGlobalDefineScript.SOUND.ANGEL01_SCREAM);
-		Assert.Equal((int)CSGlobalDefineScript.SOUND.ANGEL03_SCREAM, CSAudioManager.m_LastSound);
+		Assert.Equal("ANGEL03_SCREAM", Sound());
 		CSSelectScript.m_SelectAngel.m_AngelType = CSGlobalDefineScript.ANGEL_TYPE.ANGEL_05;
 		CSAngelScript.PlayAngelSound(CSGlobalDefineScript.SOUND.ANGEL01_SCREAM);
-		Assert.Equal((int)CSGlobalDefineScript.SOUND.ANGEL01_SCREAM, CSAudioManager.m_LastSound);
+		Assert.Equal("ANGEL01_SCREAM", Sound());
 		CSSelectScript.m_SelectAngel.m_AngelType = CSGlobalDefineScript.ANGEL_TYPE.ANGEL_02;
 		CSAngelScript.PlayAngelGoodItemSound();
-		Assert.InRange(CSAudioManager.m_LastSound, (int)CSGlobalDefineScript.SOUND.ANGEL02_GOODITEM, (int)CSGlobalDefineScript.SOUND.ANGEL02_GOODITEM4);
+		Assert.StartsWith("ANGEL02_GOODITEM", Sound());
 	}
 
 	[Fact]

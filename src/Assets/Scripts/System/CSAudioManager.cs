@@ -35,8 +35,7 @@ public class CSAudioManager
 		FAIL = (int)CSGlobalDefineScript.SOUND.PANEL_CLOSE,		//refused tap
 	}
 
-	//last sound / music played (-1: none; music -1 also when stopped)
-	public static int m_LastSound = -1;
+	//last music played (-1: none, also when stopped)
 	public static int m_LastMusic = -1;
 
 	protected static bool m_SoundOn = true;
@@ -55,7 +54,6 @@ public class CSAudioManager
 		m_SoundSource.Stop();
 		m_SoundSource.clip = Resources.Load("Sound/" + ((CSGlobalDefineScript.SOUND)index).ToString(), typeof(AudioClip)) as AudioClip;
 		m_SoundSource.Play();
-		m_LastSound = index;
 	}
 
 	public static void PlaySound(CSGlobalDefineScript.SOUND sound, Vector3 position)
