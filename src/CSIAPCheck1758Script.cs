@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 1758 store purchase check (behaviour: issue "Stores")
+/// 1758 store purchase check
 /// </summary>
 public class CSIAPCheck1758Script : MonoBehaviour
 {

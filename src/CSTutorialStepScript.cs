@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 新手教學步驟 (behaviour: issue "The start")
+/// 新手教學步驟
 /// 依CSSaveDataScript.m_TutorialStep顯示該步驟的教學指引: 指引為以步驟名稱命名的子物件
 /// </summary>
 public class CSTutorialStepScript : MonoBehaviour

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 天使: model, bikini, swimring and poses (behaviour: issue "Menus")
+/// 天使: model, bikini, swimring and poses
 /// </summary>
 public class CSAngelScript : MonoBehaviour
 {

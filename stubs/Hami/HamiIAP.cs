@@ -31,7 +31,7 @@ public static class HamiIAP
 {
 	static bool s_paid;
 	static int s_transactions;
-	static readonly Dictionary<string, string> s_receipts = new Dictionary<string, string>();	// transaction -> receipt it issued
+	static readonly Dictionary<string, string> s_receipts = new Dictionary<string, string>();	// transaction -> receipt it gave
 
 	static HamiIAP()
 	{
@@ -74,11 +74,11 @@ public static class HamiIAP
 		DeviceCallbacks.Post(() => HamiIAPManager.m_onPurchaseProductCompleted?.Invoke(info));
 	}
 
-	// Succeeded once for a receipt this stand-in issued; Failed otherwise.
+	// Succeeded once for a receipt this stand-in gave; Failed otherwise.
 	public static void RequestTransactionState(string productIdentifier, string transactionIdentifier, string receipt)
 	{
-		string issued;
-		bool valid = transactionIdentifier != null && s_receipts.TryGetValue(transactionIdentifier, out issued) && issued == receipt && s_receipts.Remove(transactionIdentifier);
+		string given;
+		bool valid = transactionIdentifier != null && s_receipts.TryGetValue(transactionIdentifier, out given) && given == receipt && s_receipts.Remove(transactionIdentifier);
 		int state = (int)(valid ? HamiReceiptState.Succeeded : HamiReceiptState.Failed);
 		DeviceCallbacks.Post(() => HamiIAPManager.m_onRequestTransactionStateCompleted?.Invoke(productIdentifier, state));
 	}

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using RANK = CSGlobalDefineScript.PHOTORANK_TYPE;
 
-// The collection book (issue 12): the COLLECT panel from the main menu, its bikini and swim ring pages,
+// The collection book: the COLLECT panel from the main menu, its bikini and swim ring pages,
 // the bikini view with its photos and rewards, and the previews.
 public class CollectTests : GameTest
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// A run down the slide (issue "Gameplay"). Times: the count-down takes 3 s, then the angel slides at about
+// A run down the slide. Times: the count-down takes 3 s, then the angel slides at about
 // 10 m/s from z = 2; on each course coins start at z = 8, the first item is at z = 18, the first obstacle at z = 29,
 // the finish line at z = 100.
 public class GameplayTests : GameTest

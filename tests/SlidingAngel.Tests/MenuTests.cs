@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Theme and level menus, character select and the angel model (issue "Menus").
+// Theme and level menus, character select and the angel model.
 public class MenuTests : GameTest
 {
 	// A new user on the main menu; tutorialOver: the tutorial steps are done (themes for sale, levels enabled).

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The photo shoot (issue 9): capture panel, camera button, choose-photo screen, album.
+// The photo shoot: capture panel, camera button, choose-photo screen, album.
 public class PhotoTests : GameTest
 {
 	static CSCapturePanelControlScript Panel => CSPanelControllerScript.GetPanel(CSGlobalDefineScript.PANEL_TYPE.CAPTURE_PANEL).GetComponent<CSCapturePanelControlScript>();

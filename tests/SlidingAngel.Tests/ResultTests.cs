@@ -10,7 +10,7 @@ using RANK = CSGlobalDefineScript.PHOTORANK_TYPE;
 using STAR = CSGlobalDefineScript.STARRNAK_TYPE;
 using STEP = CSSaveDataScript.TUTORIALSTEP_TYPE;
 
-// The result after a run (issue 10): rank, coins and records, friend ranks, save/upload, home and retry.
+// The result after a run: rank, coins and records, friend ranks, save/upload, home and retry.
 // A run is not played here: the test leaves what the photo shoot leaves (CSSelectPhotoScript) and opens the RESULT module.
 public class ResultTests : GameTest
 {

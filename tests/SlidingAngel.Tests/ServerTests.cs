@@ -6,7 +6,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// The game server (issue 5): connect, sync, reconnect, the remote catalogue, errors.
+// The game server: connect, sync, reconnect, the remote catalogue, errors.
 public class ServerTests : GameTest
 {
 	const string UidKey = "UnityEngine.SystemInfo.deviceUniqueIdentifier";

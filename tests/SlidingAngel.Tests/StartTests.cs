@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue "The start": from the splash to the main menu and its panels, as a player meets them.
+// The start: from the splash to the main menu and its panels, as a player meets them.
 public class StartTests : GameTest
 {
 	// a player who closed the tutorial pages before (step END); rewardToday: the login reward already taken now

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Etcetera plug-in calls: web page and mail (behaviour: issue "Facebook")
+/// Etcetera plug-in calls: web page and mail
 /// </summary>
 public class CSEtcerateEventHandler : MonoBehaviour
 {

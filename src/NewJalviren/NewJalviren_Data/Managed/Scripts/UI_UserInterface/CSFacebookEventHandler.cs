@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Facebook login, friend scores, pictures and photo upload (behaviour: issue "Facebook")
+/// Facebook login, friend scores, pictures and photo upload
 /// </summary>
 public class CSFacebookEventHandler : MonoBehaviour
 {
