@@ -70,11 +70,18 @@ public abstract class GameTest : IDisposable
 		catch (Exception e) when (e is IOException || e is System.Text.Json.JsonException) { return null; }
 	}
 
-	// Frames until done, waiting a little for real sockets/HTTP between them (at most ~30 s of frames).
+	// Frames until done, at play's pace (30 a second of real time) while real sockets and HTTP answer, so that the
+	// game's own time limits (the connect screen gives up after 10 s) are real seconds, as on a device; at most 30 s.
 	protected static void RunUntil(Func<bool> done)
 	{
-		for (int i = 0; i < 900 && !done(); i++) { EngineHost.RunFrame(); System.Threading.Thread.Sleep(5); }
-		Assert.True(done());
+		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+		for (int frame = 1; !done(); frame++)
+		{
+			Assert.True(clock.Elapsed.TotalSeconds < 30, "timed out");
+			EngineHost.RunFrame();
+			int ahead = (int)(frame * EngineHost.FrameTime * 1000 - clock.ElapsedMilliseconds);
+			if (ahead > 0) System.Threading.Thread.Sleep(ahead);
+		}
 	}
 
 	// What a tap does (play's click): OnClick to the active object of that path or unique name.

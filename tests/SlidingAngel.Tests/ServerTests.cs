@@ -1,8 +1,6 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Text.Json.Nodes;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -10,18 +8,6 @@ using Xunit;
 public class ServerTests : GameTest
 {
 	const string UidKey = "UnityEngine.SystemInfo.deviceUniqueIdentifier";
-
-	// Runs frames, giving the real socket and HTTP a moment between them, until done.
-	static void RunUntil(Func<bool> done)
-	{
-		Stopwatch watch = Stopwatch.StartNew();
-		while (!done())
-		{
-			Assert.True(watch.Elapsed.TotalSeconds < 30, "timed out");
-			EngineHost.RunFrame();
-			Thread.Sleep(2);
-		}
-	}
 
 	// The start with the server up, until the login reply is applied and the catalogue is in.
 	static void StartConnected()
