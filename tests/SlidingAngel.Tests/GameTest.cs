@@ -12,6 +12,18 @@ public abstract class GameTest : IDisposable
 	protected static readonly string Root = FindRoot();
 	protected readonly string Temp = Path.Combine(Path.GetTempPath(), "SlidingAngelTest", Guid.NewGuid().ToString("N"));
 
+	// Each Reset is a new program: the game's statics a start counts on go back to their first values (a fade cut
+	// short by the last test's Reset would otherwise keep refusing the next test's module change).
+	static GameTest()
+	{
+		EngineHost.OnReset += () =>
+		{
+			typeof(CSConnectServerControlScript).GetField("m_callCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+			CSMainMenuControlScript.m_directOpenStageMenu = false;
+			typeof(CSFadeUIScript).GetField("m_FadeType", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, CSFadeUIScript.FADE_TYPE.FADE_NONE);
+		};
+	}
+
 	protected GameTest()
 	{
 		Directory.CreateDirectory(Temp);
@@ -25,10 +37,6 @@ public abstract class GameTest : IDisposable
 	// The start as play does it: the splash, scene 1 and its first module.
 	protected void StartGame()
 	{
-		// a new program: the game's statics a start counts on, at their first values
-		typeof(CSConnectServerControlScript).GetField("m_callCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
-		CSMainMenuControlScript.m_directOpenStageMenu = false;
-		typeof(CSFadeUIScript).GetField("m_FadeType", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, CSFadeUIScript.FADE_TYPE.FADE_NONE);
 		Application.LoadLevel(0);
 		EngineHost.Run(5);
 	}
