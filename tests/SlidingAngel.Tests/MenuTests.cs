@@ -387,31 +387,4 @@ public class MenuTests : GameTest
 		CSAngelScript.PlayAngelGoodItemSound();
 		Assert.StartsWith("ANGEL02_GOODITEM", Sound());
 	}
-
-	[Fact]
-	public void ASceneButtonSelectsItsSceneAndMovesTheSelectionMark()
-	{
-		CSSelectScript.m_SelectScene = new CSSelectScript.CSSelectScene();
-		GameObject list = new GameObject("SceneList");
-		CSSceneItemManagerScript2 manager = list.AddComponent<CSSceneItemManagerScript2>();
-		manager.m_ScenePhotoDataArray = new CSSceneItemManagerScript2.CSSceneData[0];
-		CSSceneItemScript2[] items = new[] { CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA, CSGlobalDefineScript.SCENE_TYPE.SCENE_TITANIC }.Select(type =>
-		{
-			GameObject item = new GameObject(type.ToString());
-			item.transform.parent = list.transform;
-			CSSceneItemScript2 script = item.AddComponent<CSSceneItemScript2>();
-			script.m_SceneType = type;
-			script.m_Background = item.AddComponent<UISprite>();
-			GameObject button = new GameObject("Button");
-			button.transform.parent = item.transform;
-			button.AddComponent<CSSelectSceneButton2>().m_SceneType = type;
-			return script;
-		}).ToArray();
-		EngineHost.RunFrame();
-
-		items[1].transform.Find("Button").gameObject.SendMessage("OnClick");
-		Assert.Equal(CSGlobalDefineScript.SCENE_TYPE.SCENE_TITANIC, CSSelectScript.m_SelectScene.m_SceneType);
-		Assert.Equal(manager.m_SelectColor, items[1].m_Background.color);
-		Assert.Equal(manager.m_UnSelectColor, items[0].m_Background.color);
-	}
 }

@@ -4,7 +4,7 @@ using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
-// The game server: connect, sync, reconnect, the remote catalogue, errors.
+// The game server: connect, sync, the remote catalogue, errors.
 public class ServerTests : GameTest
 {
 	const string UidKey = "UnityEngine.SystemInfo.deviceUniqueIdentifier";
@@ -97,53 +97,6 @@ public class ServerTests : GameTest
 		GameServer.Server.Version = 2;
 		StartConnected();
 		Assert.Equal(new[] { "New Version", "A new version of Sliding Angel is available. Please update the game.", "Update", "" }, EtceteraAndroid.PendingAlert);
-	}
-
-	[Fact]
-	public void Reconnect_FromTheCoinStoreBuyButtonWhenOffline()
-	{
-		StartToMainMenu();
-		Assert.False(CSSocketClient.Instance.Connected());
-		GameObject buy = new GameObject("BuyButton");
-		buy.AddComponent<CSIAPStoreButtonScript>();
-		Click("BuyButton");
-		EngineHost.Run(1);
-		Assert.Equal("Cannot connect to the server. Try again?", Label("ReConnectMessage"));
-		CSReConnectServerScript panel = Play.Find("ReConnectServerPanel(Clone)").GetComponent<CSReConnectServerScript>();
-		bool? result = null;
-		panel.m_onFinished += connected => result = connected;
-
-		// no server yet: fails, then asks again
-		Click("ReConnectRetry");
-		RunUntil(() => Label("ConnectingText") == "Connection failed.");
-		EngineHost.Run(2.5f);
-		Assert.NotNull(Play.Find("ReConnectRetry"));
-
-		StartServer();
-		CSSocketClient.Instance.m_Port = GameServer.Server.Port;
-		Click("ReConnectRetry");	// its frame may already bring the connection: no "Connecting" check
-		RunUntil(() => Label("ConnectingText") == "Connected!");
-		EngineHost.Run(3);
-		Assert.True(result);
-		Assert.True(CSSocketClient.Instance.Connected());
-		Assert.Null(Play.Find("ReConnectServerPanel(Clone)"));
-		RunUntil(() => CSSaveDataScript.m_CouponUrl.EndsWith(SystemInfo.deviceUniqueIdentifier));
-	}
-
-	[Fact]
-	public void Reconnect_CancelReportsNotConnected()
-	{
-		StartToMainMenu();
-		GameObject buy = new GameObject("BuyButton");
-		buy.AddComponent<CSIAPStoreButtonScript>();
-		Click("BuyButton");
-		EngineHost.Run(1);
-		bool? result = null;
-		Play.Find("ReConnectServerPanel(Clone)").GetComponent<CSReConnectServerScript>().m_onFinished += connected => result = connected;
-		Click("ReConnectCancel");
-		EngineHost.Run(1);
-		Assert.False(result);
-		Assert.Null(Play.Find("ReConnectServerPanel(Clone)"));
 	}
 
 	[Fact]

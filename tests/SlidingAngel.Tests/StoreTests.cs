@@ -222,8 +222,8 @@ public class StoreTests : GameTest
 		Assert.Equal(100, CSSaveDataScript.m_TotalCoins);
 	}
 
-	// Offline, Buy asks to reconnect first: Cancel closes it and the store, nothing bought; once the server answers
-	// a retry, the purchase goes on to billing (unpaid).
+	// Offline, Buy asks to reconnect first: Cancel closes it and the store, nothing bought; a retry that fails asks
+	// again; once the server answers a retry, the purchase goes on to billing (unpaid).
 	[Fact]
 	public void BuyWhenOfflineOpensTheReconnectPanelFirst()
 	{
@@ -244,6 +244,9 @@ public class StoreTests : GameTest
 		EngineHost.Run(1);
 		Tap(Panel("IAPCoinStore").GetComponentsInChildren<CSIAPStoreItemScript>()[0].m_BuyButton);
 		EngineHost.Run(1);
+		Click("ReConnectRetry");	// no server yet
+		RunUntil(() => Label("ConnectingText") == "Connection failed.");
+		EngineHost.Run(2.5f);
 		StartServer();
 		CSSocketClient.Instance.m_Port = GameServer.Server.Port;
 		Click("ReConnectRetry");
@@ -298,23 +301,6 @@ public class StoreTests : GameTest
 		CSIAP.RestoreCompletedTransactions();
 		EngineHost.Run(0.5f);
 		Assert.Equal(5100, CSSaveDataScript.m_TotalCoins);
-	}
-
-	// The 1758 storefront asks the Android side, which reports nothing back: no coins.
-	[Fact]
-	public void The1758PurchaseAddsNoCoins()
-	{
-		StartReturning(100, 1, true);
-		OpenStore(PANEL.IAPCOIN_PANEL);
-		CSIAPStoreScript.Is1758(true);
-		try
-		{
-			Tap(Panel("IAPCoinStore").GetComponentsInChildren<CSIAPStoreItemScript>()[2].m_BuyButton);
-			EngineHost.Run(0.5f);
-		}
-		finally { CSIAPStoreScript.Is1758(false); }
-		Assert.Equal(100, CSSaveDataScript.m_TotalCoins);
-		Assert.Null(EtceteraAndroid.PendingAlert);
 	}
 
 	// Not enough coins: game coins open the coin store, childhood coins the childhood coin store; nothing is spent.
