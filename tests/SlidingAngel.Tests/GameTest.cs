@@ -12,6 +12,18 @@ public abstract class GameTest : IDisposable
 	protected static readonly string Root = FindRoot();
 	protected readonly string Temp = Path.Combine(Path.GetTempPath(), "SlidingAngelTest", Guid.NewGuid().ToString("N"));
 
+	// Each Reset is a new program: the game's statics a start counts on go back to their first values (a fade cut
+	// short by the last test's Reset would otherwise keep refusing the next test's module change).
+	static GameTest()
+	{
+		EngineHost.OnReset += () =>
+		{
+			typeof(CSConnectServerControlScript).GetField("m_callCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+			CSMainMenuControlScript.m_directOpenStageMenu = false;
+			typeof(CSFadeUIScript).GetField("m_FadeType", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, CSFadeUIScript.FADE_TYPE.FADE_NONE);
+		};
+	}
+
 	protected GameTest()
 	{
 		Directory.CreateDirectory(Temp);
@@ -25,10 +37,6 @@ public abstract class GameTest : IDisposable
 	// The start as play does it: the splash, scene 1 and its first module.
 	protected void StartGame()
 	{
-		// a new program: the game's statics a start counts on, at their first values
-		typeof(CSConnectServerControlScript).GetField("m_callCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
-		CSMainMenuControlScript.m_directOpenStageMenu = false;
-		typeof(CSFadeUIScript).GetField("m_FadeType", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, CSFadeUIScript.FADE_TYPE.FADE_NONE);
 		Application.LoadLevel(0);
 		EngineHost.Run(5);
 	}
@@ -70,11 +78,18 @@ public abstract class GameTest : IDisposable
 		catch (Exception e) when (e is IOException || e is System.Text.Json.JsonException) { return null; }
 	}
 
-	// Frames until done, waiting a little for real sockets/HTTP between them (at most ~30 s of frames).
+	// Frames until done, at play's pace (30 a second of real time) while real sockets and HTTP answer, so that the
+	// game's own time limits (the connect screen gives up after 10 s) are real seconds, as on a device; at most 30 s.
 	protected static void RunUntil(Func<bool> done)
 	{
-		for (int i = 0; i < 900 && !done(); i++) { EngineHost.RunFrame(); System.Threading.Thread.Sleep(5); }
-		Assert.True(done());
+		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+		for (int frame = 1; !done(); frame++)
+		{
+			Assert.True(clock.Elapsed.TotalSeconds < 30, "timed out");
+			EngineHost.RunFrame();
+			int ahead = (int)(frame * EngineHost.FrameTime * 1000 - clock.ElapsedMilliseconds);
+			if (ahead > 0) System.Threading.Thread.Sleep(ahead);
+		}
 	}
 
 	// What a tap does (play's click): OnClick to the active object of that path or unique name.
@@ -85,6 +100,13 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected static string Label(string what) => Play.Find(what).GetComponent<UILabel>().text;
+
+	// The sound effect playing: the clip on the audio manager's sound source (null: none).
+	protected static string Sound()
+	{
+		AudioSource source = GameObject.Find("CSAudioManager")?.GetComponent<AudioSource>();
+		return source != null && source.isPlaying ? source.clip.name : null;
+	}
 
 	public virtual void Dispose()
 	{

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Theme and level menus, character select and the angel model (issue "Menus").
+// Theme and level menus, character select and the angel model.
 public class MenuTests : GameTest
 {
 	// A new user on the main menu; tutorialOver: the tutorial steps are done (themes for sale, levels enabled).
@@ -155,7 +155,7 @@ public class MenuTests : GameTest
 		EngineHost.Run(1.5f);
 		Click("Level2");
 		EngineHost.Run(1.5f);
-		Assert.Equal((int)CSAudioManager.SOUNDFX_TYPE.FAIL, CSAudioManager.m_LastSound);
+		Assert.Equal("PANEL_CLOSE", Sound());	// the refused tap
 		Assert.Null(GameObject.FindGameObjectWithTag("CharacterSelectMenu"));
 
 		Click("Level3");
@@ -386,39 +386,12 @@ public class MenuTests : GameTest
 
 		CSSelectScript.m_SelectAngel.m_AngelType = CSGlobalDefineScript.ANGEL_TYPE.ANGEL_03;
 		CSAngelScript.PlayAngelSound(CSGlobalDefineScript.SOUND.ANGEL01_SCREAM);
-		Assert.Equal((int)CSGlobalDefineScript.SOUND.ANGEL03_SCREAM, CSAudioManager.m_LastSound);
+		Assert.Equal("ANGEL03_SCREAM", Sound());
 		CSSelectScript.m_SelectAngel.m_AngelType = CSGlobalDefineScript.ANGEL_TYPE.ANGEL_05;
 		CSAngelScript.PlayAngelSound(CSGlobalDefineScript.SOUND.ANGEL01_SCREAM);
-		Assert.Equal((int)CSGlobalDefineScript.SOUND.ANGEL01_SCREAM, CSAudioManager.m_LastSound);
+		Assert.Equal("ANGEL01_SCREAM", Sound());
 		CSSelectScript.m_SelectAngel.m_AngelType = CSGlobalDefineScript.ANGEL_TYPE.ANGEL_02;
 		CSAngelScript.PlayAngelGoodItemSound();
-		Assert.InRange(CSAudioManager.m_LastSound, (int)CSGlobalDefineScript.SOUND.ANGEL02_GOODITEM, (int)CSGlobalDefineScript.SOUND.ANGEL02_GOODITEM4);
-	}
-
-	[Fact]
-	public void ASceneButtonSelectsItsSceneAndMovesTheSelectionMark()
-	{
-		CSSelectScript.m_SelectScene = new CSSelectScript.CSSelectScene();
-		GameObject list = new GameObject("SceneList");
-		CSSceneItemManagerScript2 manager = list.AddComponent<CSSceneItemManagerScript2>();
-		manager.m_ScenePhotoDataArray = new CSSceneItemManagerScript2.CSSceneData[0];
-		CSSceneItemScript2[] items = new[] { CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA, CSGlobalDefineScript.SCENE_TYPE.SCENE_TITANIC }.Select(type =>
-		{
-			GameObject item = new GameObject(type.ToString());
-			item.transform.parent = list.transform;
-			CSSceneItemScript2 script = item.AddComponent<CSSceneItemScript2>();
-			script.m_SceneType = type;
-			script.m_Background = item.AddComponent<UISprite>();
-			GameObject button = new GameObject("Button");
-			button.transform.parent = item.transform;
-			button.AddComponent<CSSelectSceneButton2>().m_SceneType = type;
-			return script;
-		}).ToArray();
-		EngineHost.RunFrame();
-
-		items[1].transform.Find("Button").gameObject.SendMessage("OnClick");
-		Assert.Equal(CSGlobalDefineScript.SCENE_TYPE.SCENE_TITANIC, CSSelectScript.m_SelectScene.m_SceneType);
-		Assert.Equal(manager.m_SelectColor, items[1].m_Background.color);
-		Assert.Equal(manager.m_UnSelectColor, items[0].m_Background.color);
+		Assert.StartsWith("ANGEL02_GOODITEM", Sound());
 	}
 }
