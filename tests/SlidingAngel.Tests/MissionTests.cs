@@ -347,4 +347,37 @@ public class MissionTests : GameTest
 		Assert.Equal("-2-1-", open());
 		Assert.Equal("32010", PlayerPrefs.GetString("CompletedChallengeMission"));
 	}
+
+	[Fact]
+	public void AChallengeForCollectedCoinsCompletesOnlyOnceTheyAreCollected()
+	{
+		Player();
+		StartToMenu();
+		Missions.m_challengeMissionList[0].m_finishCondition = new CSMissionScript.MissionFinishCondition { m_getCoinCount = 300 };
+		Missions.CountCoinRecord(299);
+		Missions.UpdateMission(true);
+		Assert.False(Missions.GetChallengeMissionInfo(0).m_completed);
+		Missions.CountCoinRecord(1);
+		Missions.UpdateMission(true);
+		Assert.True(Missions.GetChallengeMissionInfo(0).m_completed);
+	}
+
+	[Fact]
+	public void ADailyMissionForAScoreOrAPurchaseWaitsForIt()
+	{
+		Player();
+		StartToMenu();
+		Missions.m_dailyMissionList[0].m_finishCondition = new CSMissionScript.MissionFinishCondition { m_getScore = 5000 };
+		Missions.m_dailyMissionList[1].m_finishCondition = new CSMissionScript.MissionFinishCondition { m_buyBikiniType = CSMissionScript.MISSION_REWARD_BIKINI.BIKINI_05 };
+		Slot(0, 0);
+		Slot(1, 1);
+		Missions.LoadMissionRecord();
+		Missions.CountScoreRecord(4999);
+		Missions.UpdateMission(true);
+		Assert.False(Missions.GetDailyMissionInfo(0).m_completed);
+		Assert.False(Missions.GetDailyMissionInfo(1).m_completed);
+		Missions.CountScoreRecord(1);
+		Missions.UpdateMission(true);
+		Assert.True(Missions.GetDailyMissionInfo(0).m_completed);
+	}
 }

@@ -720,7 +720,7 @@ public class CSMissionScript : MonoBehaviour
 			int idx = 0;
 			foreach( MissionData data in missionList )
 			{
-				if( (missionStatus[idx] == '1') && CheckMissionFinish(isAfterGameplay, mc, data.m_finishCondition) )
+				if( (missionStatus[idx] == '1') && CheckMissionFinish(isAfterGameplay, mc, data.m_finishCondition, m_missionRecord[cls]) )
 				{
 					missionStatus[idx] = '2';
 				}
@@ -1003,6 +1003,37 @@ public class CSMissionScript : MonoBehaviour
 			if( cond.m_3StarCount > 0 )
 			{
 				if( cond.m_3StarCount > cond2.m_3StarCount )
+				{
+					return false;
+				}
+			}
+			if( cond.m_getScore > 0 )
+			{
+				if( cond.m_getScore > cond2.m_getScore )
+				{
+					return false;
+				}
+			}
+			if( cond.m_buyItemType != MISSION_REWARD_ITEM.NONE )
+			{
+				if( cond.m_buyItemType != cond2.m_buyItemType
+				 || cond.m_buyItemCount > cond2.m_buyItemCount )
+				{
+					return false;
+				}
+			}
+			if( cond.m_buySwimringType != MISSION_REWARD_SWIMRING.NONE )
+			{
+				if( cond.m_buySwimringType != cond2.m_buySwimringType
+				 || cond.m_buySwimringCount > cond2.m_buySwimringCount )
+				{
+					return false;
+				}
+			}
+			if( cond.m_buyBikiniType != MISSION_REWARD_BIKINI.NONE )
+			{
+				if( cond.m_buyBikiniType != cond2.m_buyBikiniType
+				 || cond.m_buyBikiniCount > cond2.m_buyBikiniCount )
 				{
 					return false;
 				}
@@ -1316,7 +1347,7 @@ public class CSMissionScript : MonoBehaviour
 		int i = 0;
 		if( !string.IsNullOrEmpty(dailyMissionStatusStr) )
 		{
-			for(; i<dailyMissionStatusStr.Length; ++i)
+			for(; i<dailyMissionStatusStr.Length && i<m_dailyMissionStatus.Length; ++i)
 			{
 				m_dailyMissionStatus[i] = dailyMissionStatusStr[i];
 			}
@@ -1330,7 +1361,7 @@ public class CSMissionScript : MonoBehaviour
 		i = 0;
 		if( !string.IsNullOrEmpty(dailyMissionStatusStr) )
 		{
-			for(; i<dailyMissionStatusStr.Length; ++i)
+			for(; i<dailyMissionStatusStr.Length && i<m_tutorialMissionStatus.Length; ++i)
 			{
 				m_tutorialMissionStatus[i] = dailyMissionStatusStr[i];
 			}
@@ -1344,7 +1375,7 @@ public class CSMissionScript : MonoBehaviour
 		i = 0;
 		if( !string.IsNullOrEmpty(dailyMissionStatusStr) )
 		{
-			for(; i<dailyMissionStatusStr.Length; ++i)
+			for(; i<dailyMissionStatusStr.Length && i<m_challengeMissionStatus.Length; ++i)
 			{
 				m_challengeMissionStatus[i] = dailyMissionStatusStr[i];
 			}
