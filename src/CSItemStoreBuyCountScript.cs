@@ -31,6 +31,10 @@ public class CSItemStoreBuyCountScript : MonoBehaviour
         {
             m_ItemCount.text = cnt.ToString();
         }
+        else
+        {
+            m_ItemCount.text = string.Empty;
+        }
     }
 	
 	void OnClick()

@@ -51,12 +51,12 @@ public class CSStoreMenuControlScript : MonoBehaviour
 
 	public void ChangeStoreItem(CSStoreButtonScript.STORE_TYPE type)
 	{
-		m_CurrentButton.SendMessage("ButtonMoveToPrepare");
 		if(type == CSStoreButtonScript.STORE_TYPE.ANGEL_BUTTON)
 		{
 			if(m_CurrentStore == m_AngelStore)
 				return;
 
+			m_CurrentButton.SendMessage("ButtonMoveToPrepare");
 			m_CurrentStore.SetActiveRecursively(false);
 			m_CurrentStore = m_AngelStore;
 			m_CurrentButton = m_AngelButton;
@@ -66,6 +66,7 @@ public class CSStoreMenuControlScript : MonoBehaviour
 			if(m_CurrentStore == m_ItemStore)
 				return;
 
+			m_CurrentButton.SendMessage("ButtonMoveToPrepare");
 			m_CurrentStore.SetActiveRecursively(false);
 			m_CurrentStore = m_ItemStore;
 			m_CurrentButton = m_ItemButton;
@@ -75,6 +76,7 @@ public class CSStoreMenuControlScript : MonoBehaviour
 			if(m_CurrentStore == m_BikiniStore)
 				return;
 
+			m_CurrentButton.SendMessage("ButtonMoveToPrepare");
 			m_CurrentStore.SetActiveRecursively(false);
 			m_CurrentStore = m_BikiniStore;
 			m_CurrentButton = m_BikiniButton;
@@ -84,6 +86,7 @@ public class CSStoreMenuControlScript : MonoBehaviour
 			if(m_CurrentStore == m_SwimringStore)
 				return;
 
+			m_CurrentButton.SendMessage("ButtonMoveToPrepare");
 			m_CurrentStore.SetActiveRecursively(false);
 			m_CurrentStore = m_SwimringStore;
 			m_CurrentButton = m_SwimringButton;
@@ -93,6 +96,7 @@ public class CSStoreMenuControlScript : MonoBehaviour
 			if(m_CurrentStore == m_StoneStore)
 				return;
 
+			m_CurrentButton.SendMessage("ButtonMoveToPrepare");
 			m_CurrentStore.SetActiveRecursively(false);
 			m_CurrentStore = m_StoneStore;
 			m_CurrentButton = m_StoneButton;

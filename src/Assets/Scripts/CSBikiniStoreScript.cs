@@ -79,6 +79,7 @@ public class CSBikiniStoreScript : MonoBehaviour
 			
 			foreach ( int index in defaultBikini )
 			{
+				if ( bargainBikini.Contains( index ) ) continue;
 				CSDataBaseScript.CSBikiniData bikiniData = CSDataBaseScript.GetInstance().m_BikiniDataArray[ index ];
 				if ( CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.END && bikiniData.m_BuyType == CSGlobalDefineScript.ITEMBUY_TYPE.PRESENT_TYPE )
 				{

@@ -48,12 +48,13 @@ public class CSSwimringStoreItemScript : MonoBehaviour
 
         m_DataIndex = index;
         CSDataBaseScript.CSSwimringData bikiniData = CSDataBaseScript.GetInstance().m_SwimringDataArray[index];
-        m_SwimringType = bikiniData.m_SwimringType;
+        if (bikiniData != null)
+            m_SwimringType = bikiniData.m_SwimringType;
 
         m_GetCircle.SetActiveRecursively(false);
 
         // 目前是否為折扣中 如果不是 關掉折扣牌子
-        if (!CSDataBaseScript.GetInstance().m_BargainSwimrings.ContainsKey((int)m_SwimringType) || CSSaveDataScript.m_SwimringSaveArray[(int)m_SwimringType].m_Count == -1)
+        if (bikiniData == null || !CSDataBaseScript.GetInstance().m_BargainSwimrings.ContainsKey((int)m_SwimringType) || CSSaveDataScript.m_SwimringSaveArray[(int)m_SwimringType].m_Count == -1)
         {
             m_OnSaleBorder.gameObject.SetActiveRecursively(false);
             m_OnSaleMark.SetActiveRecursively(false);

@@ -70,7 +70,8 @@ public class CSBikiniStoreItemScript : MonoBehaviour
         }
         CSDataBaseScript.CSBikiniData bikini = CSDataBaseScript.GetInstance().m_BikiniDataArray[index];
         m_DataIndex = index;
-        m_BikiniType = bikini.m_BikiniType;
+        if( bikini != null )
+            m_BikiniType = bikini.m_BikiniType;
         m_GetCircle.SetActiveRecursively(false);
         
         if( m_Try )
@@ -82,7 +83,7 @@ public class CSBikiniStoreItemScript : MonoBehaviour
 		
         m_BuyCoinFrame.spriteName = "UICHCoin_Line";
 		
-        if( CSDataBaseScript.GetInstance().m_BargainBikinis.ContainsKey((int)m_BikiniType) == false || CSSaveDataScript.m_BikiniSaveArray[(int)m_BikiniType].m_Count == -1 )
+        if( bikini == null || CSDataBaseScript.GetInstance().m_BargainBikinis.ContainsKey((int)m_BikiniType) == false || CSSaveDataScript.m_BikiniSaveArray[(int)m_BikiniType].m_Count == -1 )
         {
             m_OnSaleBorder.gameObject.SetActiveRecursively(false);
             m_OnSaleMark.SetActiveRecursively(false);
