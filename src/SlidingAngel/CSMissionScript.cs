@@ -2,14 +2,14 @@ using UnityEngine;
 
 [System.Serializable]
 [ExecuteInEditMode]
-public class CSBonus : Object
+public class CSBonus
 {
 	public CSGlobalDefineScript.BONUS_TYPE m_BonusType;
 	public int m_Value;
 }
 
 [System.Serializable]
-public class CSMission : Object
+public class CSMission
 {
 	public CSGlobalDefineScript.MISSION_TYPE m_MissionType;
 	public string m_MissionDesc = "Mission Desc";
@@ -19,7 +19,7 @@ public class CSMission : Object
 }
 
 [System.Serializable]
-public class CSAchievement : Object
+public class CSAchievement
 {
 	public string m_AchievementTitle = "Achievement Title";
 	public string m_AchievementDesc = "Achievement Desc";
