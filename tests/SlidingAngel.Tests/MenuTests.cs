@@ -247,6 +247,21 @@ public class MenuTests : GameTest
 		Assert.False(Angel.Swimring.activeSelf);
 	}
 
+	[Fact]
+	public void CharacterSelectOpenedAgainShowsTheAngelTabAsTheCurrentOne()
+	{
+		ToCharacterSelect();
+		Click("BikiniTab");
+		EngineHost.Run(1.5f);
+		Click("BackButton");
+		EngineHost.Run(1.5f);
+		Click("Level1");
+		EngineHost.Run(1.5f);
+		Click("AngelTab");	// the panel shown: the tap does nothing
+		EngineHost.Run(0.25f);
+		Assert.Equal(1f, Play.Find("AngelPanel").GetComponent<UIPanel>().alpha);
+	}
+
 	static string AnimationPlaying()
 	{
 		Animation a = Angel.animation;
