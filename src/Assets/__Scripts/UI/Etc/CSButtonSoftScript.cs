@@ -15,7 +15,7 @@ public class CSButtonSoftScript : MonoBehaviour
 	
 	private void Start()
 	{
-		m_Button = null;
+		m_Button = GetComponent<UIButton>();
 		m_InitialScale = transform.localScale;
 		SoftStart();
 	}
@@ -38,6 +38,7 @@ public class CSButtonSoftScript : MonoBehaviour
 		{
 			HOTween.Kill( transform );
 			transform.localScale = m_InitialScale;
+			m_IsSoft = false;
 		}
 	}
 	
@@ -51,7 +52,7 @@ public class CSButtonSoftScript : MonoBehaviour
 		parms.AutoKill( true );
 		parms.Prop("localScale", new Vector3( target.x, m_InitialScale.y, 1f ));
 		parms.Ease( EaseType.EaseOutQuad );
-		parms.Loops( -1, LoopType.Incremental);
+		parms.Loops( -1, LoopType.Yoyo);
 		
 		HOTween.To( transform, m_BlendingTime, parms );
 		
