@@ -409,4 +409,26 @@ public class MenuTests : GameTest
 		CSAngelScript.PlayAngelGoodItemSound();
 		Assert.StartsWith("ANGEL02_GOODITEM", Sound());
 	}
+
+	// The shared UI scripts, each on a small object of its own.
+	[Fact]
+	public void ASoftButtonPulsesAroundItsScale()
+	{
+		GameObject go = new GameObject("SoftButton");
+		go.AddComponent<UIButton>();
+		go.AddComponent<CSButtonSoftScript>();
+		EngineHost.Run(3);
+		Assert.InRange(go.transform.localScale.x, 1f, 1.021f);
+	}
+
+	[Fact]
+	public void ATextBreakLabelBreaksItsTextOnceAfterEveryCountCharacters()
+	{
+		GameObject go = new GameObject("Label");
+		UILabel label = go.AddComponent<UILabel>();
+		label.text = "abcdef";
+		go.AddComponent<CSTextBreakScript>().m_BreakCount = 2;
+		EngineHost.Run(0.2f);
+		Assert.Equal("abc\nde\nf", label.text);
+	}
 }

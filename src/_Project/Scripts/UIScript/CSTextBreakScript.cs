@@ -5,6 +5,7 @@ public class CSTextBreakScript : MonoBehaviour
     public int  m_BreakCount = 0;
 
     protected UILabel           m_Lebel = null;
+    protected string            m_BrokenText = null;
 
 	void Start () 
     {
@@ -13,7 +14,8 @@ public class CSTextBreakScript : MonoBehaviour
 	
 	void Update () 
     {
-        Refresh();
+        if (this.m_Lebel.text != this.m_BrokenText)
+            Refresh();
 	}
 
 
@@ -24,7 +26,7 @@ public class CSTextBreakScript : MonoBehaviour
         string sTemp = string.Empty;
         for (int i = 0; i < len; ++i )
         {
-            if ( i != 0 && i % this.m_BreakCount == 0 )
+            if ( i != 0 && this.m_BreakCount > 0 && i % this.m_BreakCount == 0 )
             {
                 sTemp += chs[i] + "\n";
             }
@@ -35,5 +37,6 @@ public class CSTextBreakScript : MonoBehaviour
         }
 
         this.m_Lebel.text = sTemp;
+        this.m_BrokenText = sTemp;
     }
 }
