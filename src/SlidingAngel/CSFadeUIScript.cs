@@ -64,7 +64,7 @@ public class CSFadeUIScript : MonoBehaviour {
         ta.style = UITweener.Style.Once;
         ta.ignoreTimeScale = true;
         ta.delay = 0;
-        ta.duration = 1;
+        ta.duration = time;
         ta.steeperCurves = true;
         ta.eventReceiver = base.gameObject;
         ta.callWhenFinished = "FadeOutFinish";
