@@ -26,7 +26,10 @@ public class CSSwimringItemManagerScript : MonoBehaviour
 			{
 				CSDataBaseScript.CSSwimringData data = CSDataBaseScript.GetInstance().GetSwimringData(m_SwimringDataArray[i].m_SwimringType);
 				if(data == null)
+				{
+					Destroy(go);
 					continue;
+				}
 				swimringItem.m_SwimringPhoto.spriteName = data.m_SwimringIconName;
 				swimringItem.m_SwimringType = data.m_SwimringType;
 				swimringItem.SetAttributeIndex(CSGlobalDefineScript.ATTRIBUTE_TYPE.MOE, data.m_SwimringMoeValue);

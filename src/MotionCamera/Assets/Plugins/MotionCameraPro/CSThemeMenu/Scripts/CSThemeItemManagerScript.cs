@@ -29,7 +29,10 @@ public class CSThemeItemManagerScript : MonoBehaviour
                 CSDataBaseScript.GetInstance().GetSceneData(m_ScenePhotoDataArray[i].m_SceneType);
 
                 if (sceneData == null)
+                {
+                    Destroy(tempObject);
                     continue;
+                }
 
                 if (CSSaveDataScript.m_Language == CSGlobalDefineScript.LANGUAGE_TYPE.ENGLISH)
                 {

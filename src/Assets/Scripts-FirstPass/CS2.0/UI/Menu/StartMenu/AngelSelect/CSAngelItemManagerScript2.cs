@@ -25,7 +25,7 @@ public class CSAngelItemManagerScript2 : MonoBehaviour {
 	    	{
 	      		//get angel data
 	      		CSDataBaseScript.CSAngelData angelData = CSDataBaseScript.GetInstance().GetAngelData(m_AngelDataArray[i].m_AngelType);
-	      		if (angelData == null) continue;
+	      		if (angelData == null) { Destroy(go); continue; }
 	      		script1.m_AngelPhoto.spriteName = angelData.m_AngelIconName;
 	     	 	//setting name
 	     	 	if(angelData.m_AngelType == CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01)

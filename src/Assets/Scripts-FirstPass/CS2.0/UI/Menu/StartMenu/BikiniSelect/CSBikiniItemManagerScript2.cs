@@ -29,7 +29,7 @@ public class CSBikiniItemManagerScript2 : MonoBehaviour
       {
         //get bikini data
         CSDataBaseScript.CSBikiniData bikiniData = CSDataBaseScript.GetInstance().GetBikiniData(m_BikiniDataArray[i].m_BikiniType);
-        if (bikiniData == null) continue;
+        if (bikiniData == null) { Destroy(go); continue; }
         script.m_BikiniPhoto.spriteName   = bikiniData.m_BikiniIconName;
         script.m_BikiniType               = bikiniData.m_BikiniType;
         script.SetAttributeIndex(CSGlobalDefineScript.ATTRIBUTE_TYPE.MOE,       bikiniData.m_BikiniMoeValue);
