@@ -41,7 +41,7 @@ public class CSSparkScript : MonoBehaviour
 			if(m_InstanceList.Count <= 0)
 				break;
 
-			int randomindex = Random.Range(0, m_InstanceList.Count-1);
+			int randomindex = Random.Range(0, m_InstanceList.Count);
 			GameObject obj = m_InstanceList[randomindex];
 			obj.SetActiveRecursively(true);
 			
