@@ -52,6 +52,8 @@ public class CSStageMenuControlScript : MonoBehaviour
 
 	void OnDestroy()
 	{
+		if(m_AccessoryButtonPanelControlScript == null)
+			return;
 		m_AccessoryButtonPanelControlScript.FadeOutBack();
 		m_AccessoryButtonPanelControlScript.FadeOutCoin();
 		m_AccessoryButtonPanelControlScript.FadeOutDiamond();
