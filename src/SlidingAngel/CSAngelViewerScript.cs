@@ -12,9 +12,9 @@ public class CSAngelViewerScript: MonoBehaviour
 	}
 	public void ChangeLook()
 	{
-		foreach(Transform child in transform)
+		for(int i = transform.childCount - 1; i >= 0; i--)
 		{
-			DestroyImmediate(child.gameObject);
+			DestroyImmediate(transform.GetChild(i).gameObject);
 		}
 		
 		if(m_angel)
