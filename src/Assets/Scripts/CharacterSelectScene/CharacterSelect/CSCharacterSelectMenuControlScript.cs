@@ -326,7 +326,7 @@ public class CSCharacterSelectMenuControlScript : MonoBehaviour
                 m_Next.transform.localPosition = new Vector3(m_Next.transform.localPosition.x,
                                                              2325.0f, m_Next.transform.localPosition.z);
 
-                m_Next.clipRange = new Vector4(0, -2265.0f, m_Next.clipRange.z, m_Next.clipRange.w);
+                m_Next.clipRange = new Vector4(0, -2325.0f, m_Next.clipRange.z, m_Next.clipRange.w);
             }
             //淡入下一個
             JalsaLiaFunctionScript.BlendingToOne(m_Next, "alpha", 0.5f, EaseType.EaseOutSine, PanelFadeInFinish);
