@@ -422,13 +422,13 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void ATextBreakLabelBreaksItsTextOnceAfterEveryCountCharacters()
+	public void ATextBreakLabelBreaksItsTextOnceIntoLinesOfTheCount()
 	{
 		GameObject go = new GameObject("Label");
 		UILabel label = go.AddComponent<UILabel>();
 		label.text = "abcdef";
 		go.AddComponent<CSTextBreakScript>().m_BreakCount = 2;
 		EngineHost.Run(0.2f);
-		Assert.Equal("abc\nde\nf", label.text);
+		Assert.Equal("ab\ncd\nef", label.text);
 	}
 }

@@ -28,7 +28,7 @@ public class CSTextBreakScript : MonoBehaviour
         {
             if ( i != 0 && this.m_BreakCount > 0 && i % this.m_BreakCount == 0 )
             {
-                sTemp += chs[i] + "\n";
+                sTemp += "\n" + chs[i];
             }
             else
             {
