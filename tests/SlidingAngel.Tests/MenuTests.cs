@@ -247,6 +247,21 @@ public class MenuTests : GameTest
 		Assert.False(Angel.Swimring.activeSelf);
 	}
 
+	[Fact]
+	public void CharacterSelectOpenedAgainShowsTheAngelTabAsTheCurrentOne()
+	{
+		ToCharacterSelect();
+		Click("BikiniTab");
+		EngineHost.Run(1.5f);
+		Click("BackButton");
+		EngineHost.Run(1.5f);
+		Click("Level1");
+		EngineHost.Run(1.5f);
+		Click("AngelTab");	// the panel shown: the tap does nothing
+		EngineHost.Run(0.25f);
+		Assert.Equal(1f, Play.Find("AngelPanel").GetComponent<UIPanel>().alpha);
+	}
+
 	static string AnimationPlaying()
 	{
 		Animation a = Angel.animation;
@@ -393,5 +408,27 @@ public class MenuTests : GameTest
 		CSSelectScript.m_SelectAngel.m_AngelType = CSGlobalDefineScript.ANGEL_TYPE.ANGEL_02;
 		CSAngelScript.PlayAngelGoodItemSound();
 		Assert.StartsWith("ANGEL02_GOODITEM", Sound());
+	}
+
+	// The shared UI scripts, each on a small object of its own.
+	[Fact]
+	public void ASoftButtonPulsesAroundItsScale()
+	{
+		GameObject go = new GameObject("SoftButton");
+		go.AddComponent<UIButton>();
+		go.AddComponent<CSButtonSoftScript>();
+		EngineHost.Run(3);
+		Assert.InRange(go.transform.localScale.x, 1f, 1.021f);
+	}
+
+	[Fact]
+	public void ATextBreakLabelBreaksItsTextOnceIntoLinesOfTheCount()
+	{
+		GameObject go = new GameObject("Label");
+		UILabel label = go.AddComponent<UILabel>();
+		label.text = "abcdef";
+		go.AddComponent<CSTextBreakScript>().m_BreakCount = 2;
+		EngineHost.Run(0.2f);
+		Assert.Equal("ab\ncd\nef", label.text);
 	}
 }
