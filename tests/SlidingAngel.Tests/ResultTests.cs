@@ -116,6 +116,20 @@ public class ResultTests : GameTest
 	}
 
 	[Fact]
+	public void WithNoPhotoWidgetTheResultStillRanksPaysAndSaves()
+	{
+		EngineHost.FieldSettings["CSResultPanelControlScript.m_SelectPhoto"] = "null";
+		Offline();
+		int coins = CSSaveDataScript.m_TotalCoins;
+		Finish(3500, 50);
+
+		Assert.True(Shown("FallWaterPic"));
+		Assert.Equal("1000", Text("Reward/RewardCoin"));
+		Assert.Equal(coins + 1000, PlayerPrefs.GetInt("Game Coin"));
+		Assert.Equal(3500, PlayerPrefs.GetInt("SCENE_SEAScore0"));
+	}
+
+	[Fact]
 	public void WithTheServerAndASignedInPlayerTheRowsShowTheFriendsAndThePlayersRankOnTheTrack()
 	{
 		WriteRecords(new JsonObject {
@@ -191,6 +205,21 @@ public class ResultTests : GameTest
 		Assert.True(Enabled("RetryButton"));
 		Assert.True(CSMissionScript.Instance.GetDailyMissionInfo(0).m_completed);
 		Assert.Contains(FlurryAndroid.Log, l => l.StartsWith("logEvent Photo_Shared"));
+	}
+
+	[Fact]
+	public void AnUploadThatCannotStartShowsTheErrorNotSuccess()
+	{
+		Offline();
+		Angel();
+		FacebookAndroid.login();
+		Finish(3500, 50);
+		CSScreenShotDataScript.m_SelectTexture = null;
+		Click("UploadButton");
+		EngineHost.Run(0.2f);
+
+		Assert.Empty(Facebook.Posts);
+		Assert.Equal(new[] { "Something went wrong with the photo. Please try again." }, EngineHost.AllObjects().Where(g => g.name == "Message").Select(g => g.GetComponent<UILabel>().text));
 	}
 
 	[Fact]

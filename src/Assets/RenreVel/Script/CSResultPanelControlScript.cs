@@ -79,14 +79,15 @@ public class CSResultPanelControlScript : MonoBehaviour {
           }
           else
           {
-                m_SelectPhoto.gameObject.SetActiveRecursively(false);
+                m_FallWaterPic.gameObject.SetActiveRecursively(true);
                 m_PhotoRank.gameObject.SetActiveRecursively(false);
                 m_PhotoRankShinning.SetActiveRecursively(false);
           }
         }
         else
         {
-            m_SelectPhoto.gameObject.SetActiveRecursively(false);
+            if (m_SelectPhoto)
+                m_SelectPhoto.gameObject.SetActiveRecursively(false);
             m_FallWaterPic.gameObject.SetActiveRecursively(true);
             m_PhotoRank.gameObject.SetActiveRecursively(false);
             m_PhotoRankShinning.SetActiveRecursively(false);

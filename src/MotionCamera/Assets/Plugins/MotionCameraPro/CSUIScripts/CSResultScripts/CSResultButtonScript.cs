@@ -163,7 +163,7 @@ public class CSResultButtonScript : MonoBehaviour
                 }
                 else
                 {
-                    PostHandler(null, null);
+                    PostHandler("PostImage failed", null);
                 }
 
             }
@@ -227,7 +227,7 @@ public class CSResultButtonScript : MonoBehaviour
         UIButton saveButton = GetComponent<UIButton>();
         if (saveButton != null)
         {
-            saveButton.isEnabled = false;
+            saveButton.isEnabled = error != null;
         }
 
         if(m_Retry != null)
