@@ -88,6 +88,22 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
+	public void TheCameraBehindTheAngelRisesOverGroundBetweenThem()
+	{
+		StartRun();
+		EngineHost.Run(4f);
+		GameObject rock = new GameObject("Rock");
+		rock.layer = 16;
+		BoxCollider box = rock.AddComponent<BoxCollider>();
+		box.isTrigger = true;
+		box.size = new Vector3(4f, 2f, 0.4f);
+		rock.transform.position = Player.transform.position - new Vector3(0f, 0f, 0.5f);
+		Camera.mainCamera.transform.position = Player.transform.position - new Vector3(0f, 1f, 1f);
+		EngineHost.RunFrame();
+		Assert.True(Camera.mainCamera.transform.position.y >= Player.transform.position.y - 0.01f);
+	}
+
+	[Fact]
 	public void CoinsRaiseCoinsComboAndScoreAndTheMagnetPullsThemIn()
 	{
 		StartRun();

@@ -160,7 +160,7 @@ public class CSFollowCameraScript : MonoBehaviour
 			Vector3 temp = transform.position;
 			
 			RaycastHit hit;
-			if (Physics.Raycast(m_Target.position, (m_Target.position - temp).normalized, out hit, ((m_Target.position - temp).magnitude), 65536))
+			if (Physics.Raycast(m_Target.position, (temp - m_Target.position).normalized, out hit, ((m_Target.position - temp).magnitude), 65536))
 			{
 				if (currentHeight < hit.point.y)
 					currentHeight = hit.point.y;
