@@ -19,7 +19,7 @@ public class CSBrowserImage : MonoBehaviour
 		m_Texture = new Texture2D (128,128);
 		StartCoroutine(LoadImageCo());
 		m_Timer = Time.time;
-		gameObject.SetActiveRecursively(false);
+		transform.localPosition = new Vector3(800, -300, 0);
 		
 		
 	}
@@ -42,6 +42,9 @@ public class CSBrowserImage : MonoBehaviour
 		if(www.error != null)
 		{
 			Debug.LogError("WWW result [ERROR]: " + www.error);		
+			yield return new WaitForSeconds(10);
+			m_Index = (m_Index + 1) % m_BrowerImageURLArray.Length;
+			UnVisibleFinish();
 		}
 		else
 		{

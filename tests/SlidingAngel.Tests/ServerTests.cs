@@ -129,6 +129,20 @@ public class ServerTests : GameTest
 	}
 
 	[Fact]
+	public void RemoteImage_TheBannerLoadsItsImageAndSlidesIn()
+	{
+		string png = Path.Combine(Temp, "banner.png");
+		File.WriteAllBytes(png, new Texture2D(6, 4).EncodeToPNG());
+		GameObject banner = new GameObject("Banner");
+		banner.AddComponent<UITexture>().material = new Material((Shader)null);
+		banner.AddComponent<CSBrowserImage>().m_BrowerImageURLArray = new[] { new Uri(png).AbsoluteUri };
+		RunUntil(() => Time.time > 3f);	// the download, then the 2 s slide in
+		Assert.True(banner.activeSelf);
+		Assert.Equal(6, banner.GetComponent<UITexture>().mainTexture.width);
+		Assert.Equal(400f, banner.transform.localPosition.x);
+	}
+
+	[Fact]
 	public void Login_MarksEveryBoughtTheme()
 	{
 		StartServer();
