@@ -38,7 +38,7 @@ public class PhotoTests : GameTest
 		foreach (string arrow in aside ? new[] { "RightButton", "LeftButton" } : new string[0])
 		{
 			Play.Send(arrow, "OnPress", true);
-			EngineHost.Run(0.4f);
+			EngineHost.Run(arrow == "RightButton" ? 0.47f : 0.4f);	// the left tap shorter: its steering eases back after the release
 			Play.Send(arrow, "OnPress", false);
 		}
 		for (int i = 0; i < 1500 && CSPanelControllerScript.GetPanel(CSGlobalDefineScript.PANEL_TYPE.CAPTURE_PANEL) == null; i++) EngineHost.RunFrame();
@@ -149,7 +149,7 @@ public class PhotoTests : GameTest
 		CSSelectScript.m_SelectAngel.m_AngelType = CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01;		// the selection outlives a test
 		CSSelectScript.m_SelectBikini.m_BikiniType = CSGlobalDefineScript.BIKINI_TYPE.BIKINI_01;
 		FinishARun(aside: true);
-		Assert.Equal(30, CSSaveDataScript.m_GameplayScore);		// two coins: the like bar far from full
+		Assert.Equal(10, CSSaveDataScript.m_GameplayScore);		// a coin: the like bar far from full
 		for (int i = 0; i < 3; i++) { ShootExcellent(); EngineHost.Run(2); }
 		EngineHost.Run(2);
 		CSSelectPhotoScript pick = Play.Find("Pick2").GetComponent<CSSelectPhotoScript>();

@@ -303,11 +303,11 @@ public class CSSlidingScript : MonoBehaviour
 	        {
 	            if (m_horizontal < 0f)
 	            {
-	                m_horizontal = Mathf.Clamp(m_horizontal + Time.deltaTime * 3, 0f, 1f);
+	                m_horizontal = Mathf.Clamp(m_horizontal + Time.deltaTime * 3, -1f, 0f);
 	            }
 	            else if (m_horizontal > 0f)
 	            {
-	                m_horizontal = Mathf.Clamp(m_horizontal - Time.deltaTime * 3, -1f, 0f);
+	                m_horizontal = Mathf.Clamp(m_horizontal - Time.deltaTime * 3, 0f, 1f);
 	            }
 	        }
         }
@@ -381,6 +381,7 @@ public class CSSlidingScript : MonoBehaviour
                 m_AngelScript.Swimring.transform.localRotation = Quaternion.identity;
 
                 GameObject temp = Instantiate(m_AngelScript.Swimring, m_Angel.position, m_Angel.rotation) as GameObject;
+                temp.SetActiveRecursively(true);
                 Rigidbody rigidBody = temp.AddComponent<Rigidbody>();
                 Vector3 direction = transform.forward + transform.up * 0.5f;
                 rigidBody.AddForce(direction.normalized * 400f);

@@ -145,6 +145,11 @@ public class CSBuffScript : MonoBehaviour
                 }
                 
                 m_buffs[type].Reset(type);
+                if (fromItem)
+                {
+                    m_buffs[type].m_time = 8.0f;
+                    m_buffs[type].m_user = true;
+                }
                 return true;
             }
         }

@@ -60,8 +60,14 @@ public class CSPostProcessScript : MonoBehaviour {
 	}
 
 	public static void StopRadialBlur() {
+		if(m_This == null) {
+			return;
+		}
+
 		m_This.m_IsRadialBlur = false;
-		m_This.m_MainBufferScreenQuad.material.shader = m_UnlitTexture;
+		if(m_This.m_MainBufferScreenQuad != null) {
+			m_This.m_MainBufferScreenQuad.material.shader = m_UnlitTexture;
+		}
 
 		HOTween.Kill(m_This);
 	}

@@ -67,8 +67,11 @@ public class CSHUDComboScript : MonoBehaviour
 	{		
 		if(m_ComboCountList.Count > 0)
 		{
+			m_ComboCountList.RemoveAt(0);	// the count just shown
+		}
+		if(m_ComboCountList.Count > 0)
+		{
 			PlayEffect();
-			m_ComboCountList.RemoveAt(0);
 		}
 		else
 		{
