@@ -122,11 +122,11 @@ public class CollectTests : GameTest
 		CSSelectScript.m_SelectBikini.m_BikiniType = CSGlobalDefineScript.BIKINI_TYPE.BIKINI_01;
 		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.SCREENSHOT_MODULE);
 		PhotoTests.Panel.ShowUI();
-		for (int i = 0; i < 600 && PhotoTests.Panel.m_ChangePoseCount < 3; i++) EngineHost.RunFrame();
+		for (int i = 0; i < 900 && (PhotoTests.Panel.m_ChangePoseCount == 0 || CSCapturePanelControlScript.s_PoseIndex != 4); i++) EngineHost.RunFrame();
 		for (int i = 0; i < 3; i++) { PhotoTests.ShootExcellent(); EngineHost.Run(2); }
 		EngineHost.Run(2);
-		Assert.Equal(4, Play.Find("Pick3").GetComponent<CSSelectPhotoScript>().m_PoseIndex);
-		Click("Pick3");	// kept in the album
+		Assert.Equal(4, Play.Find("Pick1").GetComponent<CSSelectPhotoScript>().m_PoseIndex);
+		Click("Pick1");	// kept in the album
 		EngineHost.Reset();
 		ToMainMenu();
 		for (int pose = 0; pose < 4; pose++) Shoot(0, 0, pose, RANK.GREAT);

@@ -136,6 +136,7 @@ public class CSPhotoAlbumDataScript : MonoBehaviour
 			smallTexture.SetPixels(smallColors);
 			smallTexture.Apply();
 			File.WriteAllBytes(filePath + "_small.png", smallTexture.EncodeToPNG());
+			Destroy(smallTexture);
 			
 			m_photoAlbumData[(int)angel, (int)bikini, poseIndex].m_photoName = fileName;
 			m_photoAlbumData[(int)angel, (int)bikini, poseIndex].m_photoRank = rank;

@@ -56,7 +56,7 @@ public class CSCapturePanelControlScript : MonoBehaviour
             while (this.m_PoseOrderTemp.Count > 0)
             {
                 int lastIdx = this.m_PoseOrderTemp.Count - 1;
-                int randomIdx = Random.Range(0, lastIdx);
+                int randomIdx = Random.Range(0, lastIdx + 1);
                 this.m_PoseOrderList.Add(this.m_PoseOrderTemp[randomIdx]);
                 this.m_PoseOrderTemp.RemoveAt(randomIdx);
             }

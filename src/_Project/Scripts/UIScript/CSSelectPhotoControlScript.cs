@@ -16,7 +16,7 @@ public class CSSelectPhotoControlScript : MonoBehaviour
         {
     using (AndroidJavaClass cls = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 	{
-	AndroidJavaObject activity = cls.GetStatic<AndroidJavaObject>("currentActivity");
+	using (AndroidJavaObject activity = cls.GetStatic<AndroidJavaObject>("currentActivity"))
 	
 	if (activity != null)
 	{
@@ -30,7 +30,7 @@ public class CSSelectPhotoControlScript : MonoBehaviour
         {
     	using (AndroidJavaClass cls = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 	    {
-		AndroidJavaObject activity = cls.GetStatic<AndroidJavaObject>("currentActivity");
+		using (AndroidJavaObject activity = cls.GetStatic<AndroidJavaObject>("currentActivity"))
 	
 		if (activity != null)
 		{
