@@ -61,7 +61,7 @@ public class CSResultRecordScript : MonoBehaviour {
 		{
 			if(m_TargetTime <= m_RecordTime)
 			{
-                if (!m_NewRecordSprite.gameObject.active)
+                if (m_NewRecordSprite && !m_NewRecordSprite.gameObject.active)
                 {
                     ShowRecord(m_NewRecordSprite);
                 }
@@ -72,7 +72,7 @@ public class CSResultRecordScript : MonoBehaviour {
 		{
 			if(m_CurrentValue >= m_RecordValue)
 			{
-                if (!m_NewRecordSprite.gameObject.active)
+                if (m_NewRecordSprite && !m_NewRecordSprite.gameObject.active)
                 {
                     ShowRecord(m_NewRecordSprite);
                 }

@@ -174,8 +174,6 @@ public class CSResultButtonScript : MonoBehaviour
                 CSPanelControllerScript.ShowSubPanel(CSGlobalDefineScript.PANEL_TYPE.FACEBOOK_PANEL);
             }
         }
-
-        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
     }
 
     void FinishForHome()
