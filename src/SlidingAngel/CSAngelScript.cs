@@ -245,7 +245,7 @@ public class CSAngelScript : MonoBehaviour
 		animation.PlayQueued(pose.ToString());
 	}
 
-	//展示動作: PoseIndex 是屬性，PoseLevelIndex 是同屬性裡的第幾個
+	//展示動作: PoseIndex 是屬性，PoseLevelIndex 是同屬性裡的第幾個乘上屬性數 (兩個相加是動作編號)
 	protected void PlayShowPose(CSGlobalDefineScript.ATTRIBUTE_TYPE attribute, int index, string clip)
 	{
 		m_PoseIndex = (int)attribute;

@@ -253,6 +253,7 @@ public class CSDataBaseScript : MonoBehaviour {
                 }
             }
         }
+        www.Dispose();
     }
 
     private IEnumerator LoadEnabledContent(string url, List<int> list)
@@ -288,6 +289,7 @@ public class CSDataBaseScript : MonoBehaviour {
                 }
             }
         }
+        www.Dispose();
     }
 
 
@@ -330,6 +332,7 @@ public class CSDataBaseScript : MonoBehaviour {
                 }
             }
         }
+        www.Dispose();
     }
 
 
@@ -410,6 +413,8 @@ public class CSDataBaseScript : MonoBehaviour {
             foreach (CSDataBaseScript.CSSceneData Data in m_SceneDataArray)
             {
                 if (Data == null)
+                    continue;
+                if (Data.m_SceneType == CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL)
                     continue;
                 foreach (CSDataBaseScript.CSSceneLevelData RefereeData in Data.m_LevelDataArray)
                 {

@@ -50,6 +50,9 @@ namespace UnityEngine
 			}
 		}
 
+		// Frees what was downloaded.
+		public void Dispose() { m_Bytes = null; }
+
 		public void LoadImageIntoTexture(Texture2D tex)
 		{
 			if (!tex.LoadImage(bytes)) Debug.LogError("WWW: the downloaded data is not an image");

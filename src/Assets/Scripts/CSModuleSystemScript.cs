@@ -36,6 +36,8 @@ public class CSModuleSystemScript : MonoBehaviour {
             CSModuleBaseScript module = m_ModuleInstanceArray[i].GetComponent<CSModuleBaseScript>();
             module.Destroy();
         }
+
+        CSModuleBaseScript.m_OnDestroyDelegate -= RemoveModule;
     }
 
     void Awake()
@@ -79,6 +81,9 @@ public class CSModuleSystemScript : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
+        if (m_CurrentModule == null)
+            return;
+
         CSModuleBaseScript curmodule = m_CurrentModule.GetComponent<CSModuleBaseScript>();
         curmodule.DoRun();
        
