@@ -163,7 +163,7 @@ public class CSResultButtonScript : MonoBehaviour
                 }
                 else
                 {
-                    PostHandler(null, null);
+                    PostHandler("PostImage failed", null);
                 }
 
             }
@@ -174,8 +174,6 @@ public class CSResultButtonScript : MonoBehaviour
                 CSPanelControllerScript.ShowSubPanel(CSGlobalDefineScript.PANEL_TYPE.FACEBOOK_PANEL);
             }
         }
-
-        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
     }
 
     void FinishForHome()
@@ -227,7 +225,7 @@ public class CSResultButtonScript : MonoBehaviour
         UIButton saveButton = GetComponent<UIButton>();
         if (saveButton != null)
         {
-            saveButton.isEnabled = false;
+            saveButton.isEnabled = error != null;
         }
 
         if(m_Retry != null)
