@@ -27,7 +27,7 @@ public class CSAttributeIndexScript2 : MonoBehaviour
 	    go.transform.parent = this.transform;
 		go.transform.localPosition = new Vector3(30,0,0);
 		go.transform.localScale = new Vector3(1,1,1);
-	    UISprite foreground = JalsaLiaFunctionScript.GetChildByEquals(go.transform,"Foreground").GetComponent<UISprite>();
+	    UISprite foreground = CSFunctionScript.GetChildByEquals(go.transform,"Foreground").GetComponent<UISprite>();
 	    if(foreground != null)
 	    {
 	      foreground.spriteName = SpriteName;

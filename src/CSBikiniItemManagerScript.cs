@@ -108,7 +108,7 @@ public class CSBikiniItemManagerScript : MonoBehaviour
           script.m_SelectText.SetActiveRecursively(true);
           UISprite sprite = script.m_SelectText.GetComponent<UISprite>();
 	      script.m_SelectText.transform.localScale = new Vector3(sprite.GetAtlasSprite().inner.width,sprite.GetAtlasSprite().inner.height,1);
-          JalsaLiaFunctionScript.ScaleUpToNormal(script.m_SelectText.transform,1,10,Holoville.HOTween.EaseType.EaseOutBounce,null);
+          CSFunctionScript.ScaleUpToNormal(script.m_SelectText.transform,1,10,Holoville.HOTween.EaseType.EaseOutBounce,null);
         }
       }
     }

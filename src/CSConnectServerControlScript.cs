@@ -64,7 +64,7 @@ public class CSConnectServerControlScript : MonoBehaviour
                     if (string.IsNullOrEmpty(AccessToken))
                     {
                         CSFacebookEventHandler.Instance.m_Fblink_type = 0;
-                        JalsaLiaFunctionScript.BlendingToZero(m_ConnectPanel, "alpha", 0.5f, EaseType.EaseOutSine, ConnectFadeOutFinish);
+                        CSFunctionScript.BlendingToZero(m_ConnectPanel, "alpha", 0.5f, EaseType.EaseOutSine, ConnectFadeOutFinish);
                     }
                     else
                     {
@@ -118,7 +118,7 @@ public class CSConnectServerControlScript : MonoBehaviour
         m_ConnectPanel.gameObject.SetActiveRecursively(false);
         m_FacebookPanel.gameObject.SetActiveRecursively(true);
         
-        JalsaLiaFunctionScript.BlendingToOne(m_FacebookPanel, "alpha", 0.5f, EaseType.EaseOutSine, null);
+        CSFunctionScript.BlendingToOne(m_FacebookPanel, "alpha", 0.5f, EaseType.EaseOutSine, null);
     }
 
     public void ConnectServer()

@@ -14,7 +14,7 @@ public class CSIAPStoreControlScript : MonoBehaviour
     private void FadeIn()
     {
         this.transform.localPosition = new Vector3(-1500, 0, 0);
-        JalsaLiaFunctionScript.LocalMoveTo(this.transform,
+        CSFunctionScript.LocalMoveTo(this.transform,
                                            Vector3.zero,
                                            0.75f,
                                            EaseType.EaseInOutQuad,
@@ -29,7 +29,7 @@ public class CSIAPStoreControlScript : MonoBehaviour
 
     private void FadeOut()
     {
-        JalsaLiaFunctionScript.LocalMoveTo(this.transform,
+        CSFunctionScript.LocalMoveTo(this.transform,
                                            new Vector3(-1500, 0, 0),
                                            0.5f,
                                            EaseType.EaseInBack,

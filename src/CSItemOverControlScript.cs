@@ -121,7 +121,7 @@ public class CSItemOverControlScript : MonoBehaviour {
     {
 
         Initial();
-        JalsaLiaFunctionScript.LocalScaleTo(this.transform,
+        CSFunctionScript.LocalScaleTo(this.transform,
                                            Vector3.one,
                                            0.75f,
                                            Holoville.HOTween.EaseType.EaseOutQuad);
@@ -130,7 +130,7 @@ public class CSItemOverControlScript : MonoBehaviour {
 
     private void FadeOut()
     {
-        JalsaLiaFunctionScript.LocalScaleTo(this.transform,
+        CSFunctionScript.LocalScaleTo(this.transform,
                                             Vector3.zero,
                                            0.5f,
                                            Holoville.HOTween.EaseType.EaseInBack,

@@ -31,14 +31,14 @@ public class CSItemOverNotificationPanelScript : MonoBehaviour
         if (m_MyPanel != null)
         {
             m_MyPanel.alpha = 0.0f;
-            JalsaLiaFunctionScript.BlendingToOne(m_MyPanel, 
+            CSFunctionScript.BlendingToOne(m_MyPanel, 
                                                  "alpha",
                                                  0.5f,
                                                  Holoville.HOTween.EaseType.EaseOutSine);  
         }
        
         this.transform.localScale = Vector3.one *0.5f;
-        JalsaLiaFunctionScript.LocalScaleTo(this.transform,
+        CSFunctionScript.LocalScaleTo(this.transform,
                                             Vector3.one,
                                             0.5f, 
                                             Holoville.HOTween.EaseType.EaseOutBounce,
@@ -49,13 +49,13 @@ public class CSItemOverNotificationPanelScript : MonoBehaviour
     {
         if (m_MyPanel != null)
         {
-            JalsaLiaFunctionScript.BlendingToZero(m_MyPanel, 
+            CSFunctionScript.BlendingToZero(m_MyPanel, 
                                                   "alpha",
                                                   0.5f,
                                                   Holoville.HOTween.EaseType.EaseOutSine);
         }
 
-        JalsaLiaFunctionScript.LocalScaleTo(this.transform,
+        CSFunctionScript.LocalScaleTo(this.transform,
                                             Vector3.one * 0.5f,
                                             0.5f,
                                             Holoville.HOTween.EaseType.EaseInBack,
@@ -66,7 +66,7 @@ public class CSItemOverNotificationPanelScript : MonoBehaviour
     {
         if (m_MyPanel != null)
         {
-            JalsaLiaFunctionScript.BlendingToZero(m_MyPanel, 
+            CSFunctionScript.BlendingToZero(m_MyPanel, 
                                                   "alpha",
                                                   0.5f,
                                                   Holoville.HOTween.EaseType.EaseOutSine,
@@ -74,7 +74,7 @@ public class CSItemOverNotificationPanelScript : MonoBehaviour
                                                   3.0f);
         }
 
-        JalsaLiaFunctionScript.LocalScaleTo(this.transform,
+        CSFunctionScript.LocalScaleTo(this.transform,
                                             Vector3.one * 0.5f,
                                             0.5f,
                                             Holoville.HOTween.EaseType.EaseInBack,

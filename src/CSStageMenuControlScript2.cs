@@ -54,13 +54,13 @@ public class CSStageMenuControlScript2 : MonoBehaviour {
 	
 	private void	ButtonBlending(GameObject button,Vector3 position,Color color)
 	{
-		JalsaLiaFunctionScript.LocalMoveTo(button.transform,position,0.75f,Holoville.HOTween.EaseType.EaseOutQuad);
+		CSFunctionScript.LocalMoveTo(button.transform,position,0.75f,Holoville.HOTween.EaseType.EaseOutQuad);
 		foreach(Transform child in button.transform)
 		{
 			if(child.name.Equals("Background"))
 			{
 				UISprite sprite=child.GetComponent<UISprite>();
-				JalsaLiaFunctionScript.ColorTo(sprite,color,0.75f,Holoville.HOTween.EaseType.EaseOutQuad);
+				CSFunctionScript.ColorTo(sprite,color,0.75f,Holoville.HOTween.EaseType.EaseOutQuad);
 				break;
 			}
 		}
@@ -113,7 +113,7 @@ public class CSStageMenuControlScript2 : MonoBehaviour {
 	private void	FadeIn(CSGlobalDefineScript.SCENE_TYPE type)
 	{
 		CSSelectScript.m_SelectScene.m_SceneType=type;
-		JalsaLiaFunctionScript.LocalMoveTo(transform,new Vector3(0.0f,0.0f,30),0.75f,Holoville.HOTween.EaseType.EaseOutQuad,FadeInFinish);
+		CSFunctionScript.LocalMoveTo(transform,new Vector3(0.0f,0.0f,30),0.75f,Holoville.HOTween.EaseType.EaseOutQuad,FadeInFinish);
 		if(m_PreMenu!=null)
 		{
 			m_PreMenu.SendMessage("FadeOut");
@@ -124,7 +124,7 @@ public class CSStageMenuControlScript2 : MonoBehaviour {
 	
 	private void	FadeOut()
 	{
-		JalsaLiaFunctionScript.LocalMoveTo(transform,new Vector3(-1500,0,30),0.75f,Holoville.HOTween.EaseType.EaseInQuad,FadeOutFinish);
+		CSFunctionScript.LocalMoveTo(transform,new Vector3(-1500,0,30),0.75f,Holoville.HOTween.EaseType.EaseInQuad,FadeOutFinish);
 		if(m_PreMenu!=null)
 		{
 			m_PreMenu.SendMessage("FadeIn");
@@ -148,11 +148,11 @@ public class CSStageMenuControlScript2 : MonoBehaviour {
 	
 	private void	FadeOutFromSelect()
 	{
-		JalsaLiaFunctionScript.LocalMoveTo(transform,new Vector3(0,-1500,30),1.0f,Holoville.HOTween.EaseType.EaseInQuad);
+		CSFunctionScript.LocalMoveTo(transform,new Vector3(0,-1500,30),1.0f,Holoville.HOTween.EaseType.EaseInQuad);
 	}
 	
 	private void	FadeInFromSelect()
 	{
-		JalsaLiaFunctionScript.LocalMoveTo(transform,new Vector3(0,0,30),1.0f,Holoville.HOTween.EaseType.EaseInQuad);
+		CSFunctionScript.LocalMoveTo(transform,new Vector3(0,0,30),1.0f,Holoville.HOTween.EaseType.EaseInQuad);
 	}
 }

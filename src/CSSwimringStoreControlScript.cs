@@ -19,12 +19,12 @@ public class CSSwimringStoreControlScript : MonoBehaviour {
     private void FadeIn()
     {
         transform.localPosition = new Vector3(-1500.0f, 0.0f, 0);
-        JalsaLiaFunctionScript.LocalMoveTo(transform, new Vector3(0, 0, 0), 0.75f, Holoville.HOTween.EaseType.EaseInOutQuad);
+        CSFunctionScript.LocalMoveTo(transform, new Vector3(0, 0, 0), 0.75f, Holoville.HOTween.EaseType.EaseInOutQuad);
     }
 
     private void FadeOut()
     {
-        JalsaLiaFunctionScript.LocalMoveTo(transform, new Vector3(-1500.0f, 0.0f, 0), 0.5f, Holoville.HOTween.EaseType.EaseInBack,FadeOutFinish);
+        CSFunctionScript.LocalMoveTo(transform, new Vector3(-1500.0f, 0.0f, 0), 0.5f, Holoville.HOTween.EaseType.EaseInBack,FadeOutFinish);
     }
 
     private void FadeOutFinish()

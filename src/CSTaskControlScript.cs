@@ -19,12 +19,12 @@ public class CSTaskControlScript : MonoBehaviour {
 	private void FadeIn()
 	{
 		transform.localPosition = new Vector3(-1500, 0, 0);
-		JalsaLiaFunctionScript.LocalMoveTo(transform, Vector3.zero, 0.75f, EaseType.EaseInOutQuad, null, 0f);
+		CSFunctionScript.LocalMoveTo(transform, Vector3.zero, 0.75f, EaseType.EaseInOutQuad, null, 0f);
 	}
 		
 	private void FadeOut()
 	{
-		JalsaLiaFunctionScript.LocalMoveTo(transform, new Vector3(-1500, 0, 0), 0.5f, EaseType.EaseInBack, FadeOutFinish, 0f);
+		CSFunctionScript.LocalMoveTo(transform, new Vector3(-1500, 0, 0), 0.5f, EaseType.EaseInBack, FadeOutFinish, 0f);
 	}
 	
 	private void FadeOutFinish()

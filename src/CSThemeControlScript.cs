@@ -49,7 +49,7 @@ public class CSThemeControlScript : MonoBehaviour {
 	
 	public void	FadeIn()
 	{
-		JalsaLiaFunctionScript.LocalMoveTo(transform,new Vector3(0.0f,0.0f,30),0.75f,Holoville.HOTween.EaseType.EaseOutQuad,FadeInFinish);
+		CSFunctionScript.LocalMoveTo(transform,new Vector3(0.0f,0.0f,30),0.75f,Holoville.HOTween.EaseType.EaseOutQuad,FadeInFinish);
 		if(m_PreMenu!=null)
 		{
 			m_PreMenu.SendMessage("FadeOut");
@@ -62,7 +62,7 @@ public class CSThemeControlScript : MonoBehaviour {
 	
 	public void	FadeOut()
 	{
-		JalsaLiaFunctionScript.LocalMoveTo(transform,new Vector3(-1500,0,30),0.75f,Holoville.HOTween.EaseType.EaseInQuad,FadeOutFinish);
+		CSFunctionScript.LocalMoveTo(transform,new Vector3(-1500,0,30),0.75f,Holoville.HOTween.EaseType.EaseInQuad,FadeOutFinish);
 		if(m_PreMenu!=null)
 		{
 			m_PreMenu.SendMessage("FadeIn");
@@ -91,7 +91,7 @@ public class CSThemeControlScript : MonoBehaviour {
 	
 	private void	FadeOutFromSelect()
 	{
-		JalsaLiaFunctionScript.LocalMoveTo(transform,new Vector3(0,-1500,30),1.0f,Holoville.HOTween.EaseType.EaseInQuad);
+		CSFunctionScript.LocalMoveTo(transform,new Vector3(0,-1500,30),1.0f,Holoville.HOTween.EaseType.EaseInQuad);
 	
 	
 		GameObject temp=GameObject.FindGameObjectWithTag("LevelMenu");
@@ -103,7 +103,7 @@ public class CSThemeControlScript : MonoBehaviour {
 	
 	private void	FadeInFromSelect()
 	{
-		JalsaLiaFunctionScript.LocalMoveTo(transform,new Vector3(0,0,30),1.0f,Holoville.HOTween.EaseType.EaseInQuad);
+		CSFunctionScript.LocalMoveTo(transform,new Vector3(0,0,30),1.0f,Holoville.HOTween.EaseType.EaseInQuad);
 		
 		GameObject temp=GameObject.FindGameObjectWithTag("LevelMenu");
 		if(temp!=null)

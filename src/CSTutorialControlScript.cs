@@ -84,7 +84,7 @@ public class CSTutorialControlScript : MonoBehaviour
 	private void FadeIn()
 	{
 		transform.localScale = Vector3.zero;
-		JalsaLiaFunctionScript.LocalScaleTo(transform, Vector3.one, 0.75f, EaseType.EaseOutBounce, FadeInFinish, 0f, true);
+		CSFunctionScript.LocalScaleTo(transform, Vector3.one, 0.75f, EaseType.EaseOutBounce, FadeInFinish, 0f, true);
 	}
 	
 	private void FadeInFinish()
@@ -98,7 +98,7 @@ public class CSTutorialControlScript : MonoBehaviour
 	
 	private void FadeOut()
 	{
-		JalsaLiaFunctionScript.LocalScaleTo(transform, Vector3.zero, 0.75f, EaseType.EaseInBack, FadeOutFinish, 0f, true);
+		CSFunctionScript.LocalScaleTo(transform, Vector3.zero, 0.75f, EaseType.EaseInBack, FadeOutFinish, 0f, true);
 	}
 	
 	private void FadeOutFinish()

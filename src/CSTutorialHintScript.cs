@@ -74,7 +74,7 @@ public class CSTutorialHintScript : MonoBehaviour {
 	private void FadeIn()
 	{
 		transform.localScale = Vector3.zero;
-		JalsaLiaFunctionScript.LocalScaleTo(transform, Vector3.one, 0.2f, EaseType.Linear, FadeInFinish, 0f, true);
+		CSFunctionScript.LocalScaleTo(transform, Vector3.one, 0.2f, EaseType.Linear, FadeInFinish, 0f, true);
 	}
 	
 	private void FadeInFinish()
@@ -136,7 +136,7 @@ public class CSTutorialHintScript : MonoBehaviour {
 		m_canUpdate = false;
 		foreach(UIAnchor item in m_anchors)
 			item.gameObject.SetActiveRecursively(false);
-		JalsaLiaFunctionScript.LocalScaleTo(transform, Vector3.zero, 0.3f, EaseType.EaseInBack, FadeOutFinish, 0f, true);
+		CSFunctionScript.LocalScaleTo(transform, Vector3.zero, 0.3f, EaseType.EaseInBack, FadeOutFinish, 0f, true);
 	}
 	
 	private void FadeOutFinish()

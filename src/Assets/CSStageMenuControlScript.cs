@@ -62,7 +62,7 @@ public class CSStageMenuControlScript : MonoBehaviour
 
 	void FadeIn()
 	{
-		JalsaLiaFunctionScript.LocalMoveTo(transform, new Vector3(0f, 0f, 30f), 0.75f, EaseType.EaseOutQuad, FadeInFinish,0f);
+		CSFunctionScript.LocalMoveTo(transform, new Vector3(0f, 0f, 30f), 0.75f, EaseType.EaseOutQuad, FadeInFinish,0f);
 		if(m_PreMenu != null){
 			m_PreMenu.SendMessage("FadeOut");
 		}
@@ -71,7 +71,7 @@ public class CSStageMenuControlScript : MonoBehaviour
 
 	void FadeOut()
 	{
-		JalsaLiaFunctionScript.LocalMoveTo(transform, new Vector3(-1500f,0f, 30f), 0.75f, EaseType.EaseInQuad, FadeOutFinish,0f);
+		CSFunctionScript.LocalMoveTo(transform, new Vector3(-1500f,0f, 30f), 0.75f, EaseType.EaseInQuad, FadeOutFinish,0f);
 		if(m_PreMenu != null){
 			m_PreMenu.SendMessage("FadeIn");
 		}
@@ -110,12 +110,12 @@ public class CSStageMenuControlScript : MonoBehaviour
 
 	void FadeOutFromSelect()
 	{
-		JalsaLiaFunctionScript.LocalMoveTo(transform, new Vector3(0f, -1500f, 30f), 1f, EaseType.EaseInQuad, null, 0f);
+		CSFunctionScript.LocalMoveTo(transform, new Vector3(0f, -1500f, 30f), 1f, EaseType.EaseInQuad, null, 0f);
 	}
 
 	void FadeInFromSelect()
 	{
-		JalsaLiaFunctionScript.LocalMoveTo(transform, new Vector3(0f, 0f, 30f), 1f, EaseType.EaseInQuad, null, 0f);
+		CSFunctionScript.LocalMoveTo(transform, new Vector3(0f, 0f, 30f), 1f, EaseType.EaseInQuad, null, 0f);
 	}
 
 }

@@ -36,7 +36,7 @@ public class CSStoreButtonScript : MonoBehaviour
 
 		Vector3 toPos = m_PreparePosition + addVector3;
 
-		JalsaLiaFunctionScript.LocalMoveTo(transform, toPos, 1f, EaseType.EaseOutQuad, null, 0f);
+		CSFunctionScript.LocalMoveTo(transform, toPos, 1f, EaseType.EaseOutQuad, null, 0f);
 
 	}
 
@@ -44,7 +44,7 @@ public class CSStoreButtonScript : MonoBehaviour
 	void ButtonMoveToFocus()
 	{
 		Vector3 toPos = new Vector3(-250, 320, 0);
-		JalsaLiaFunctionScript.LocalMoveTo(transform, toPos, 1f, EaseType.EaseOutQuad, null, 0f);
+		CSFunctionScript.LocalMoveTo(transform, toPos, 1f, EaseType.EaseOutQuad, null, 0f);
 
 	}
 

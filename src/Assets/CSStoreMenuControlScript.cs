@@ -109,7 +109,7 @@ public class CSStoreMenuControlScript : MonoBehaviour
 
 	void FadeIn()
 	{
-		JalsaLiaFunctionScript.LocalMoveTo(transform, new Vector3(0f, 0f, 30f), 0.75f, EaseType.EaseOutQuad, FadeInFinish, 0f);
+		CSFunctionScript.LocalMoveTo(transform, new Vector3(0f, 0f, 30f), 0.75f, EaseType.EaseOutQuad, FadeInFinish, 0f);
 		if(m_PreMenu != null){
 			m_PreMenu.SendMessage("FadeOutForStore");
 		}
@@ -118,7 +118,7 @@ public class CSStoreMenuControlScript : MonoBehaviour
 
 	void FadeOut()
 	{
-		JalsaLiaFunctionScript.LocalMoveTo(transform, new Vector3(0f,1500f, 30f), 0.75f, EaseType.EaseInQuad, FadeOutFinish, 0f);
+		CSFunctionScript.LocalMoveTo(transform, new Vector3(0f,1500f, 30f), 0.75f, EaseType.EaseInQuad, FadeOutFinish, 0f);
 		if(m_PreMenu != null){
 			m_PreMenu.SendMessage("FadeIn");
 		}

@@ -85,7 +85,7 @@ public class CSSwimringItemManagerScript : MonoBehaviour
 				UISprite sprite = swimring.m_SelectText.GetComponent<UISprite>();
 				swimring.m_SelectText.transform.localScale = new Vector3(sprite.GetAtlasSprite().inner.width, 
 					sprite.GetAtlasSprite().inner.height, 1f);
-				JalsaLiaFunctionScript.ScaleUpToNormal(swimring.m_SelectText.transform, 1f, 10.0f, EaseType.EaseOutBounce, null);
+				CSFunctionScript.ScaleUpToNormal(swimring.m_SelectText.transform, 1f, 10.0f, EaseType.EaseOutBounce, null);
 			}
 		}
 	}

@@ -44,19 +44,19 @@ public class CSRefereeButtonScript : MonoBehaviour {
 		// 圖示特效
 		HOTween.Kill(m_RefereeHead);
 		m_RefereeHead.color = new Color(1,1,1,0);
-		JalsaLiaFunctionScript.ColorTo(m_RefereeHead,Color.white,0.75f,EaseType.EaseOutSine);
+		CSFunctionScript.ColorTo(m_RefereeHead,Color.white,0.75f,EaseType.EaseOutSine);
 		
 		HOTween.Kill(m_RefereeRingFrame);
 		m_RefereeRingFrame.color = new Color(1,1,1,0);
-		JalsaLiaFunctionScript.ColorTo(m_RefereeRingFrame,Color.white,0.75f,EaseType.EaseOutSine);
+		CSFunctionScript.ColorTo(m_RefereeRingFrame,Color.white,0.75f,EaseType.EaseOutSine);
 		
 		HOTween.Kill(m_RefereeRing);
 		m_RefereeRing.color = new Color(m_RefereeRing.color.r,m_RefereeRing.color.g,m_RefereeRing.color.b,0);
-		JalsaLiaFunctionScript.ColorTo(m_RefereeRing,new Color(m_RefereeRing.color.r,m_RefereeRing.color.g,m_RefereeRing.color.b,1),0.75f,EaseType.EaseOutSine);
+		CSFunctionScript.ColorTo(m_RefereeRing,new Color(m_RefereeRing.color.r,m_RefereeRing.color.g,m_RefereeRing.color.b,1),0.75f,EaseType.EaseOutSine);
 		
 		HOTween.Kill(m_DialogFrame);
 		m_DialogFrame.color = new Color(1,1,1,0);
-		JalsaLiaFunctionScript.ColorTo(m_DialogFrame,new Color(1,1,1,1),0.75f,EaseType.EaseOutSine);	
+		CSFunctionScript.ColorTo(m_DialogFrame,new Color(1,1,1,1),0.75f,EaseType.EaseOutSine);	
 		
 		m_RefereeName.gameObject.SetActiveRecursively(true);
 		m_RefereeDesc.gameObject.SetActiveRecursively(true);
@@ -65,16 +65,16 @@ public class CSRefereeButtonScript : MonoBehaviour {
 	private void Disable(){
 		
 		HOTween.Kill(m_RefereeHead);
-		JalsaLiaFunctionScript.ColorTo(m_RefereeHead,new Color(1,1,1,0),0.75f,EaseType.EaseOutSine,new Holoville.HOTween.Core.TweenDelegate.TweenCallback(FadeOutFinish),0,false);
+		CSFunctionScript.ColorTo(m_RefereeHead,new Color(1,1,1,0),0.75f,EaseType.EaseOutSine,new Holoville.HOTween.Core.TweenDelegate.TweenCallback(FadeOutFinish),0,false);
 		
 		HOTween.Kill(m_RefereeRing);
-		JalsaLiaFunctionScript.ColorTo(m_RefereeRing,new Color(m_RefereeRing.color.r,m_RefereeRing.color.g,m_RefereeRing.color.b,0),0.75f,EaseType.EaseOutSine,null,0,false);
+		CSFunctionScript.ColorTo(m_RefereeRing,new Color(m_RefereeRing.color.r,m_RefereeRing.color.g,m_RefereeRing.color.b,0),0.75f,EaseType.EaseOutSine,null,0,false);
 		
 		HOTween.Kill(m_RefereeRingFrame);
-		JalsaLiaFunctionScript.ColorTo(m_RefereeRingFrame,new Color(1,1,1,0),0.75f,EaseType.EaseOutSine,null,0,false);
+		CSFunctionScript.ColorTo(m_RefereeRingFrame,new Color(1,1,1,0),0.75f,EaseType.EaseOutSine,null,0,false);
 		
 		HOTween.Kill(m_DialogFrame);
-		JalsaLiaFunctionScript.ColorTo(m_DialogFrame,new Color(1,1,1,0),0.75f,EaseType.EaseOutSine,null,0,false);
+		CSFunctionScript.ColorTo(m_DialogFrame,new Color(1,1,1,0),0.75f,EaseType.EaseOutSine,null,0,false);
 		
 		m_RefereeName.gameObject.SetActiveRecursively(false);
 		m_RefereeDesc.gameObject.SetActiveRecursively(false);

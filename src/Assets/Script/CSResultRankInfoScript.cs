@@ -197,7 +197,7 @@ public class CSResultRankInfoScript : MonoBehaviour {
 
         this.transform.localPosition = new Vector3(transform.localPosition.x, endy, -1);
 
-        JalsaLiaFunctionScript.LocalMoveTo(transform, new Vector3(0, transform.localPosition.y, -1), 0.75f, EaseType.EaseOutSine, null, order * 0.3f);
+        CSFunctionScript.LocalMoveTo(transform, new Vector3(0, transform.localPosition.y, -1), 0.75f, EaseType.EaseOutSine, null, order * 0.3f);
     }
     #endregion
 

@@ -12,9 +12,9 @@ public class CSResultRankRootScript : MonoBehaviour {
 		for(int i=0;i<m_RankOrder.Length;i++){
 			if(i>=playerrank-1){
 				if(i == m_RankOrder.Length - 1){
-					JalsaLiaFunctionScript.LocalMoveTo(m_RankOrder[i].transform,new Vector3(500,m_RankOrder[i].transform.localPosition.y,-1),0.5f,EaseType.EaseOutSine,new TweenDelegate.TweenCallback(ReOrder2),0);
+					CSFunctionScript.LocalMoveTo(m_RankOrder[i].transform,new Vector3(500,m_RankOrder[i].transform.localPosition.y,-1),0.5f,EaseType.EaseOutSine,new TweenDelegate.TweenCallback(ReOrder2),0);
 				}else{
-					JalsaLiaFunctionScript.LocalMoveTo(m_RankOrder[i].transform,new Vector3(m_RankOrder[i].transform.localPosition.x,m_RankOrder[i].transform.localPosition.y-80,-1),0.5f,EaseType.EaseOutSine,null,0.5f);
+					CSFunctionScript.LocalMoveTo(m_RankOrder[i].transform,new Vector3(m_RankOrder[i].transform.localPosition.x,m_RankOrder[i].transform.localPosition.y-80,-1),0.5f,EaseType.EaseOutSine,null,0.5f);
 				}
 			}
 		}
@@ -22,6 +22,6 @@ public class CSResultRankRootScript : MonoBehaviour {
 	
 	private void ReOrder2(){
 		int index = m_RankOrder.Length-1;
-		JalsaLiaFunctionScript.LocalMoveTo(m_RankOrder[index].transform,new Vector3(0,280 - 80 * m_PlayerRank,-1),0.5f,EaseType.EaseOutSine,null,0);
+		CSFunctionScript.LocalMoveTo(m_RankOrder[index].transform,new Vector3(0,280 - 80 * m_PlayerRank,-1),0.5f,EaseType.EaseOutSine,null,0);
 	}
 }

@@ -30,10 +30,10 @@ public class CSCollectControlScript : MonoBehaviour
         transform.localPosition = new Vector3(-1500, 0, 0); // カメラから見えない位置まで移動する
 
         // コントローラー画面をフェードイン処理する
-        JalsaLiaFunctionScript.LocalMoveTo(transform,
-                                           Vector3.zero, 0.75f,
-                                           EaseType.EaseInOutQuad,
-                                           FadeInFinish, 0);
+        CSFunctionScript.LocalMoveTo(transform,
+                                     Vector3.zero, 0.75f,
+                                     EaseType.EaseInOutQuad,
+                                     FadeInFinish, 0);
         
         m_CollectItemRootScript.SwitchPage(CSCollectPageButtonScript.PAGE_TYPE.BIKINI);
         
@@ -55,10 +55,10 @@ public class CSCollectControlScript : MonoBehaviour
     private void FadeOut()
     {
         // コントローラー画面をフェードアウト処理する
-        JalsaLiaFunctionScript.LocalMoveTo(transform,
-                                           new Vector3(-1500, 0, 0), 0.5f,
-                                           EaseType.EaseInBack,
-                                           FadeOutFinish, 0);
+        CSFunctionScript.LocalMoveTo(transform,
+                                     new Vector3(-1500, 0, 0), 0.5f,
+                                     EaseType.EaseInBack,
+                                     FadeOutFinish, 0);
 
 		CSFadeMaskButtonScript.Enable(true);
     }

@@ -162,8 +162,8 @@ public class CSCollectItemScript : MonoBehaviour
 
         // フェードイン処理する
         sprite.alpha = 0;
-        JalsaLiaFunctionScript.BlendingToOne(sprite, "alpha", m_FadeInTime,
-                                             EaseType.EaseOutSine, null, index * m_FadeInInterval);
+        CSFunctionScript.BlendingToOne(sprite, "alpha", m_FadeInTime,
+                                       EaseType.EaseOutSine, null, index * m_FadeInInterval);
     }
     
     /// <summary>

@@ -74,11 +74,11 @@ public class CSCollectPreviewPanelScript : MonoBehaviour
                                         m_BG.transform.localScale.y);
         
         // ウインドウオブジェクトの大きさをアップさせるアニメーション
-        JalsaLiaFunctionScript.LocalScaleTo(transform,
-                                            Vector3.one, 0.35f,
-                                            EaseType.EaseOutSine,
-                                            PreviewFinish, 0,
-                                            false);
+        CSFunctionScript.LocalScaleTo(transform,
+                                      Vector3.one, 0.35f,
+                                      EaseType.EaseOutSine,
+                                      PreviewFinish, 0,
+                                      false);
     }
     
     /// <summary>
@@ -100,11 +100,11 @@ public class CSCollectPreviewPanelScript : MonoBehaviour
         m_Texture.gameObject.SetActiveRecursively(false);
         
         // 背景オブジェクト大きさをアップさせるアニメーション
-        JalsaLiaFunctionScript.LocalScaleTo(transform,
-                                            Vector3.one, 0.35f,
-                                            EaseType.EaseOutSine,
-                                            null, 0,
-                                            false);
+        CSFunctionScript.LocalScaleTo(transform,
+                                      Vector3.one, 0.35f,
+                                      EaseType.EaseOutSine,
+                                      null, 0,
+                                      false);
         
         // フレームの見える範囲（クリッピング）を設定する
         // 初期は背景画像の大きさ
@@ -138,7 +138,7 @@ public class CSCollectPreviewPanelScript : MonoBehaviour
         mainLight.transform.localRotation = Quaternion.identity;
         
         // 浮き輪カメラ中にポイントを設定する
-        Transform point = JalsaLiaFunctionScript.GetChildByEquals(m_AngelView.transform, "Dummy4");
+        Transform point = CSFunctionScript.GetChildByEquals(m_AngelView.transform, "Dummy4");
         
         // 浮き輪オブジェクトの位置を設定する
         m_Swimring.transform.parent = point;
@@ -146,11 +146,11 @@ public class CSCollectPreviewPanelScript : MonoBehaviour
         m_Swimring.transform.localScale = Vector3.zero;
         
         // 浮き輪オブジェクト表示アニメーションを実行する
-        JalsaLiaFunctionScript.LocalScaleTo(m_Swimring.transform, 
-                                            Vector3.one, 0.35f,
-                                            EaseType.EaseOutSine,
-                                            null, 0,
-                                            false);
+        CSFunctionScript.LocalScaleTo(m_Swimring.transform, 
+                                      Vector3.one, 0.35f,
+                                      EaseType.EaseOutSine,
+                                      null, 0,
+                                      false);
     }
     
     /// <summary>
@@ -170,20 +170,20 @@ public class CSCollectPreviewPanelScript : MonoBehaviour
         m_Button.isEnabled = false;
         
         // 背景オブジェクト縮小アニメーションを実行する
-        JalsaLiaFunctionScript.LocalScaleTo(transform,
-                                            Vector3.zero, 0.25f,
-                                            EaseType.EaseInBack,
-                                            FadeOutFinish, 0,
-                                            false);
+        CSFunctionScript.LocalScaleTo(transform,
+                                      Vector3.zero, 0.25f,
+                                      EaseType.EaseInBack,
+                                      FadeOutFinish, 0,
+                                      false);
 
         if (m_Swimring != null)
         {
             // 浮き輪オブジェクト縮小アニメーションを実行する
-            JalsaLiaFunctionScript.LocalScaleTo(m_Swimring.transform,
-                                                Vector3.zero, 0.25f,
-                                                EaseType.EaseInBack,
-                                                null, 0,
-                                                false);
+            CSFunctionScript.LocalScaleTo(m_Swimring.transform,
+                                          Vector3.zero, 0.25f,
+                                          EaseType.EaseInBack,
+                                          null, 0,
+                                          false);
         }
     }
     

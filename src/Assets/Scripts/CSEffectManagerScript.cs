@@ -114,12 +114,12 @@ public class CSEffectManagerScript : MonoBehaviour {
     {
         if( type == CAMERA_TYPE.CAMERA_3D )
         {
-            JalsaLiaFunctionScript.SetLayerRecursively(effect.transform, m_3DLayer);
+            CSFunctionScript.SetLayerRecursively(effect.transform, m_3DLayer);
             return Camera3D;
         }
         else if( type == CAMERA_TYPE.CAMERA_2D )
         {
-            JalsaLiaFunctionScript.SetLayerRecursively(effect.transform, m_2DLayer);
+            CSFunctionScript.SetLayerRecursively(effect.transform, m_2DLayer);
             return Camera2D;
         }
         return null;

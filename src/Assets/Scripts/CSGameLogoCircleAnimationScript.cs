@@ -29,7 +29,7 @@ public class CSGameLogoCircleAnimationScript : MonoBehaviour
 	void PlayAnimation( float bt, float dt )
 	{
 		transform.localScale = m_SourceScale;
-        JalsaLiaFunctionScript.LocalScaleTo( transform, m_Scale, bt, EaseType.EaseOutSine, Finish, dt );
+        CSFunctionScript.LocalScaleTo( transform, m_Scale, bt, EaseType.EaseOutSine, Finish, dt );
 		UISprite _sprite = this.GetComponent<UISprite>();
 		_sprite.color = m_SourceColor;
 		TweenParms _tp = new TweenParms();

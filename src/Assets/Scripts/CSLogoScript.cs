@@ -12,15 +12,15 @@ public class CSLogoScript : MonoBehaviour
 	    if (m_isSplash)
         {
             m_ChildhoodLogo.alpha = 0;
-	        JalsaLiaFunctionScript.BlendingToOne( m_ChildhoodLogo,"alpha", 0.75f, EaseType.Linear, null, 0 );		
+	        CSFunctionScript.BlendingToOne( m_ChildhoodLogo,"alpha", 0.75f, EaseType.Linear, null, 0 );		
         }
         else
         {
             m_JalvirenLogo.alpha = 0;
             if (LocalizedString.Language == LocalizedString.LANGUAGE.CHINESE_CHT)
             {
-	            JalsaLiaFunctionScript.BlendingToZero(m_ChildhoodLogo, "alpha", 0.75f, EaseType.Linear, null, 1.75f);
-                JalsaLiaFunctionScript.BlendingToOne(m_JalvirenLogo, "alpha", 0.75f, EaseType.Linear, null, 1.75f);
+	            CSFunctionScript.BlendingToZero(m_ChildhoodLogo, "alpha", 0.75f, EaseType.Linear, null, 1.75f);
+                CSFunctionScript.BlendingToOne(m_JalvirenLogo, "alpha", 0.75f, EaseType.Linear, null, 1.75f);
             }
         }
 	}

@@ -11,22 +11,22 @@ public class CSNotificationPanelScript : MonoBehaviour
         if ( m_MyPanel != null )
 		{
 			m_MyPanel.alpha = 0;
-            JalsaLiaFunctionScript.BlendingToOne( m_MyPanel, "alpha", 0.5f, EaseType.EaseOutSine, null, 0 );
+            CSFunctionScript.BlendingToOne( m_MyPanel, "alpha", 0.5f, EaseType.EaseOutSine, null, 0 );
 		}
 
 		transform.localScale = Vector3.one * 0.5f;
 		m_Message.text = message;
-        JalsaLiaFunctionScript.LocalScaleTo( transform, Vector3.one, 0.5f, EaseType.EaseOutBounce, Hide );
+        CSFunctionScript.LocalScaleTo( transform, Vector3.one, 0.5f, EaseType.EaseOutBounce, Hide );
 	}
 
 	private void Hide()
 	{
         if ( m_MyPanel != null )
 		{
-            JalsaLiaFunctionScript.BlendingToZero( m_MyPanel, "alpha", 0.5f, EaseType.EaseOutSine, null, 1 );
+            CSFunctionScript.BlendingToZero( m_MyPanel, "alpha", 0.5f, EaseType.EaseOutSine, null, 1 );
 		}
 
-		JalsaLiaFunctionScript.LocalScaleTo( transform, Vector3.one * 0.5f, 0.5f, EaseType.EaseInBack, Finish, 1 );
+		CSFunctionScript.LocalScaleTo( transform, Vector3.one * 0.5f, 0.5f, EaseType.EaseInBack, Finish, 1 );
 	}
 
 	private void Finish()

@@ -23,9 +23,9 @@ public class CSRewardNotificationScript : MonoBehaviour
         }
         m_RewardDesc.text = tempString + " x" + ((int)param[1]).ToString();
         m_Root.localScale = Vector3.one * 0.5f;
-        JalsaLiaFunctionScript.LocalScaleTo(m_Root, Vector3.one, 0.75f, EaseType.EaseOutBounce, null);
+        CSFunctionScript.LocalScaleTo(m_Root, Vector3.one, 0.75f, EaseType.EaseOutBounce, null);
         m_MyPanel.alpha = 0;
-        JalsaLiaFunctionScript.BlendingToOne(m_MyPanel, "alpha", 0.75f, EaseType.EaseOutQuart, null);
+        CSFunctionScript.BlendingToOne(m_MyPanel, "alpha", 0.75f, EaseType.EaseOutQuart, null);
     }
 
     void Show(string name)
@@ -34,15 +34,15 @@ public class CSRewardNotificationScript : MonoBehaviour
         m_RewardIcon.transform.localScale = new Vector3(m_RewardIcon.GetAtlasSprite().inner.width, m_RewardIcon.GetAtlasSprite().inner.height, 0);
         m_RewardDesc.text = m_RewardText;
         m_Root.localScale = Vector3.one * 0.5f;
-        JalsaLiaFunctionScript.LocalScaleTo(m_Root, Vector3.one, 0.5f, EaseType.EaseOutBounce, null);
+        CSFunctionScript.LocalScaleTo(m_Root, Vector3.one, 0.5f, EaseType.EaseOutBounce, null);
         m_MyPanel.alpha = 0;
-        JalsaLiaFunctionScript.BlendingToOne(m_MyPanel, "alpha", 0.5f, EaseType.EaseOutQuart, null);
+        CSFunctionScript.BlendingToOne(m_MyPanel, "alpha", 0.5f, EaseType.EaseOutQuart, null);
     }
 
     void Hide()
     {
-        JalsaLiaFunctionScript.LocalScaleTo(m_Root, Vector3.one * 0.5f, 0.5f, EaseType.EaseInBack, null);
-        JalsaLiaFunctionScript.BlendingToZero(m_MyPanel, "alpha", 0.5f, EaseType.EaseOutQuart, Finish);
+        CSFunctionScript.LocalScaleTo(m_Root, Vector3.one * 0.5f, 0.5f, EaseType.EaseInBack, null);
+        CSFunctionScript.BlendingToZero(m_MyPanel, "alpha", 0.5f, EaseType.EaseOutQuart, Finish);
     }
 
     void Finish()

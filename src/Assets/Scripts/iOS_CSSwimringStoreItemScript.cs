@@ -206,7 +206,7 @@ public class CSSwimringStoreItemScript : MonoBehaviour
             {
                 m_SelectIcon.gameObject.SetActiveRecursively(true);
                 m_SelectIcon.transform.localScale = Vector3.one * 0.3f;
-                JalsaLiaFunctionScript.LocalScaleTo(m_SelectIcon.transform, Vector3.one, 0.5f, EaseType.EaseOutBounce, null);
+                CSFunctionScript.LocalScaleTo(m_SelectIcon.transform, Vector3.one, 0.5f, EaseType.EaseOutBounce, null);
             }
         }
         else
@@ -216,7 +216,7 @@ public class CSSwimringStoreItemScript : MonoBehaviour
                 Holoville.HOTween.HOTween.Kill(m_Try);
                 m_Try.gameObject.SetActiveRecursively(false);
             }
-            JalsaLiaFunctionScript.LocalScaleTo(m_SelectIcon.transform, Vector3.one * 0.3f, 0.5f, EaseType.EaseOutQuad, SelectFadeOutFinish);
+            CSFunctionScript.LocalScaleTo(m_SelectIcon.transform, Vector3.one * 0.3f, 0.5f, EaseType.EaseOutQuad, SelectFadeOutFinish);
         }
     }
     void SelectFadeOutFinish()

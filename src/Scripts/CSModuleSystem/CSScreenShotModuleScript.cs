@@ -100,7 +100,7 @@ public class CSScreenShotModuleScript : CSModuleBaseScript
         }
 
         m_CameraShotUIRoot.SetActiveRecursively(true);
-        Transform cameraTransform = JalsaLiaFunctionScript.GetChildByEquals(m_CameraShotUIRoot.transform, "Camera");
+        Transform cameraTransform = CSFunctionScript.GetChildByEquals(m_CameraShotUIRoot.transform, "Camera");
         CSCameraShotScript cameraShot = cameraTransform.GetComponent<CSCameraShotScript>();
         cameraShot.Reset();
         CSPanelControllerScript.ShowCapture();
@@ -115,7 +115,7 @@ public class CSScreenShotModuleScript : CSModuleBaseScript
         }
         m_SceneManagerScript.LoadScene(CSGlobalDefineScript.SCENE_TYPE.SCENE_CAPTURE, 1);
 
-		m_CapturePoint = JalsaLiaFunctionScript.GetChildByEquals(m_SceneMaanger.transform, "CapturePoint");
+		m_CapturePoint = CSFunctionScript.GetChildByEquals(m_SceneMaanger.transform, "CapturePoint");
 
 		Camera.mainCamera.fieldOfView = 30;
 

@@ -50,7 +50,7 @@ public class CSCaptureHandleScript : MonoBehaviour
 			m_X += Input.GetAxis("Mouse X") * m_XSpeed * 0.02f;
 			m_Y -= Input.GetAxis("Mouse Y") * m_YSpeed * 0.02f;
 		}
-		m_Y = JalsaLiaFunctionScript.ClampAngle(m_Y, m_YMinLimit, m_YMaxLimit);
+		m_Y = CSFunctionScript.ClampAngle(m_Y, m_YMinLimit, m_YMaxLimit);
 
 		Quaternion rotation = Quaternion.Euler(m_Y, m_X, 0);
 		transform.rotation = rotation;

@@ -328,8 +328,8 @@ public class CSResultControlScript : MonoBehaviour {
 		star.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
 		star.transform.parent.localScale = Vector3.one * 10.0f;
 		
-		JalsaLiaFunctionScript.LocalScaleTo(star.transform.parent, endScale, .75f, EaseType.EaseOutBounce, null, delay);
-		JalsaLiaFunctionScript.ColorTo(star, Color.white, .75f, EaseType.EaseOutQuad, null, delay);
+		CSFunctionScript.LocalScaleTo(star.transform.parent, endScale, .75f, EaseType.EaseOutBounce, null, delay);
+		CSFunctionScript.ColorTo(star, Color.white, .75f, EaseType.EaseOutQuad, null, delay);
     }
 
     protected void UpdateRankJudge()

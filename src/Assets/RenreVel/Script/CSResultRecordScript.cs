@@ -66,7 +66,7 @@ public class CSResultRecordScript : MonoBehaviour {
                     ShowRecord(m_NewRecordSprite);
                 }
 			}
-			m_ValueLabel.text = JalsaLiaFunctionScript.TimeFtoS(m_CurrentTime);
+			m_ValueLabel.text = CSFunctionScript.TimeFtoS(m_CurrentTime);
 		}
 		else if(m_RecordType == RECORD_TYPE.COMBO || m_RecordType == RECORD_TYPE.SCORE)
 		{
@@ -110,8 +110,8 @@ public class CSResultRecordScript : MonoBehaviour {
 		sprite.gameObject.SetActiveRecursively(true);
 		sprite.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
         sprite.transform.localScale = m_NewRecordSize * 10.0f;
-        JalsaLiaFunctionScript.LocalScaleTo(sprite.transform, m_NewRecordSize, .5f, EaseType.EaseInQuad, NewRecordFinish);
-        JalsaLiaFunctionScript.ColorTo(sprite, Color.white, .5f, EaseType.EaseOutQuad);
+        CSFunctionScript.LocalScaleTo(sprite.transform, m_NewRecordSize, .5f, EaseType.EaseInQuad, NewRecordFinish);
+        CSFunctionScript.ColorTo(sprite, Color.white, .5f, EaseType.EaseOutQuad);
     }
 
     void NewRecordFinish()

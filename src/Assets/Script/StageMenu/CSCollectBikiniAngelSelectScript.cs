@@ -55,7 +55,7 @@ public class CSCollectBikiniAngelSelectScript : MonoBehaviour
         HOTween.Kill(m_AngelSprite);
         
         //淡出特效
-        JalsaLiaFunctionScript.ColorTo(m_AngelSprite, new Color(1.0f, 1.0f, 1.0f, 0.0f), 0.5f, EaseType.EaseOutQuart, FadeOutFinish, 0.0f);
+        CSFunctionScript.ColorTo(m_AngelSprite, new Color(1.0f, 1.0f, 1.0f, 0.0f), 0.5f, EaseType.EaseOutQuart, FadeOutFinish, 0.0f);
     }
 
     //淡出特效結束，切換小圖與相簿
@@ -71,6 +71,6 @@ public class CSCollectBikiniAngelSelectScript : MonoBehaviour
         //執行淡入淡出特效
         HOTween.Kill(m_AngelSprite);
 
-        JalsaLiaFunctionScript.ColorTo(m_AngelSprite, Color.white, 0.5f, EaseType.EaseOutQuart);
+        CSFunctionScript.ColorTo(m_AngelSprite, Color.white, 0.5f, EaseType.EaseOutQuart);
     }
 }

@@ -67,9 +67,9 @@ public class CSCollectBikiniControlScript : MonoBehaviour
 
         m_Panel2.alpha = 0.0f;
 
-        JalsaLiaFunctionScript.BlendingToOne(m_Panel1, "alpha", 0.75f, EaseType.EaseOutSine);
+        CSFunctionScript.BlendingToOne(m_Panel1, "alpha", 0.75f, EaseType.EaseOutSine);
 
-        JalsaLiaFunctionScript.BlendingToOne(m_Panel2, "alpha", 0.75f, EaseType.EaseOutSine);
+        CSFunctionScript.BlendingToOne(m_Panel2, "alpha", 0.75f, EaseType.EaseOutSine);
     }
 
     private void FadeOut()
@@ -80,9 +80,9 @@ public class CSCollectBikiniControlScript : MonoBehaviour
 
         HOTween.Kill(m_Panel2);
 
-        JalsaLiaFunctionScript.BlendingToZero(m_Panel1, "alpha", 0.75f, EaseType.EaseOutSine, FadeOutFinish);
+        CSFunctionScript.BlendingToZero(m_Panel1, "alpha", 0.75f, EaseType.EaseOutSine, FadeOutFinish);
 
-        JalsaLiaFunctionScript.BlendingToZero(m_Panel2, "alpha", 0.75f, EaseType.EaseOutSine);
+        CSFunctionScript.BlendingToZero(m_Panel2, "alpha", 0.75f, EaseType.EaseOutSine);
 
         //淡出所有的載入的照片
         for (int i = 0; i < m_PhotoButtonArray.Length; ++i)

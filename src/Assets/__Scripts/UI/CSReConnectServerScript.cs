@@ -41,7 +41,7 @@ public class CSReConnectServerScript : MonoBehaviour
 		m_connectState = CONNECT_STATE.NONE;
 		
 		transform.localScale = Vector3.zero;
-		JalsaLiaFunctionScript.LocalScaleTo( transform, Vector3.one, 0.2f, Holoville.HOTween.EaseType.Linear, FadeInFinish, 0f, true );
+		CSFunctionScript.LocalScaleTo( transform, Vector3.one, 0.2f, Holoville.HOTween.EaseType.Linear, FadeInFinish, 0f, true );
 	}
 	
 	private void OnEnable()
@@ -99,7 +99,7 @@ public class CSReConnectServerScript : MonoBehaviour
 	private void FadeOut()
 	{
 		m_connectState = CONNECT_STATE.NONE;
-		JalsaLiaFunctionScript.LocalScaleTo( transform, Vector3.zero, 0.3f, Holoville.HOTween.EaseType.EaseInBack, FadeOutFinish, 0f, true );
+		CSFunctionScript.LocalScaleTo( transform, Vector3.zero, 0.3f, Holoville.HOTween.EaseType.EaseInBack, FadeOutFinish, 0f, true );
 	}
 	
 	private void FadeInFinish()

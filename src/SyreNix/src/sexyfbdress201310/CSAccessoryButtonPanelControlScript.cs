@@ -49,59 +49,59 @@ public class CSAccessoryButtonPanelControlScript : MonoBehaviour
     public void FadeInOption()
     {
         if(m_OptionButton)
-            JalsaLiaFunctionScript.LocalMoveTo(m_OptionButton.transform, new Vector3(m_OptionButton.transform.localPosition.x, m_LBFadeInYPosition, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
+            CSFunctionScript.LocalMoveTo(m_OptionButton.transform, new Vector3(m_OptionButton.transform.localPosition.x, m_LBFadeInYPosition, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
         if(m_MailButton)
-            JalsaLiaFunctionScript.LocalMoveTo(m_MailButton.transform, new Vector3(m_MailButton.transform.localPosition.x, m_LBFadeInYPosition, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
+            CSFunctionScript.LocalMoveTo(m_MailButton.transform, new Vector3(m_MailButton.transform.localPosition.x, m_LBFadeInYPosition, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
     }
     
     public void FadeOutOption()
     {
         if(m_OptionButton)
-            JalsaLiaFunctionScript.LocalMoveTo(m_OptionButton.transform, new Vector3(m_OptionButton.transform.localPosition.x, -200.0f, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
+            CSFunctionScript.LocalMoveTo(m_OptionButton.transform, new Vector3(m_OptionButton.transform.localPosition.x, -200.0f, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
         if(m_MailButton)
-            JalsaLiaFunctionScript.LocalMoveTo(m_MailButton.transform, new Vector3(m_MailButton.transform.localPosition.x,-200.0f, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
+            CSFunctionScript.LocalMoveTo(m_MailButton.transform, new Vector3(m_MailButton.transform.localPosition.x,-200.0f, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
     }
     
     public void FadeInBack()
     {
 		if( m_BackButton == null )
 			return;
-        JalsaLiaFunctionScript.LocalMoveTo(m_BackButton.transform, new Vector3(m_BackButton.transform.localPosition.x, m_LTFadeInYPosition, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
+        CSFunctionScript.LocalMoveTo(m_BackButton.transform, new Vector3(m_BackButton.transform.localPosition.x, m_LTFadeInYPosition, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
     }
     
     public void FadeOutBack()
     {
 		if( m_BackButton == null )
 			return;
-        JalsaLiaFunctionScript.LocalMoveTo(m_BackButton.transform, new Vector3(m_BackButton.transform.localPosition.x, 200f, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
+        CSFunctionScript.LocalMoveTo(m_BackButton.transform, new Vector3(m_BackButton.transform.localPosition.x, 200f, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
     }
     
     public void FadeInDiamond()
     {
 		if( m_Diamond == null )
 			return;
-        JalsaLiaFunctionScript.LocalMoveTo(m_Diamond.transform, new Vector3(m_Diamond.transform.localPosition.x, m_RTFadeInYPosition, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
+        CSFunctionScript.LocalMoveTo(m_Diamond.transform, new Vector3(m_Diamond.transform.localPosition.x, m_RTFadeInYPosition, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
     }
     
     public void FadeOutDiamond()
     {
 		if( m_Diamond == null )
 			return;
-        JalsaLiaFunctionScript.LocalMoveTo(m_Diamond.transform, new Vector3(m_Diamond.transform.localPosition.x, 200f, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
+        CSFunctionScript.LocalMoveTo(m_Diamond.transform, new Vector3(m_Diamond.transform.localPosition.x, 200f, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
     }
     
     public void FadeInCoin()
     {
 		if( m_Coin == null )
 			return;
-        JalsaLiaFunctionScript.LocalMoveTo(m_Coin.transform, new Vector3(m_Coin.transform.localPosition.x, m_RTFadeInYPosition, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
+        CSFunctionScript.LocalMoveTo(m_Coin.transform, new Vector3(m_Coin.transform.localPosition.x, m_RTFadeInYPosition, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
     }
     
     public void FadeOutCoin()
     {
 		if( m_Coin == null )
 			return;
-        JalsaLiaFunctionScript.LocalMoveTo(m_Coin.transform, new Vector3(m_Coin.transform.localPosition.x, 200f, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
+        CSFunctionScript.LocalMoveTo(m_Coin.transform, new Vector3(m_Coin.transform.localPosition.x, 200f, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
     }
     
     public void FadeInMission()
@@ -113,14 +113,14 @@ public class CSAccessoryButtonPanelControlScript : MonoBehaviour
             UIButton button = m_Mission.GetComponent<UIButton>();
             button.isEnabled = true;
         }
-        JalsaLiaFunctionScript.LocalMoveTo(m_Mission.transform, new Vector3(m_Mission.transform.localPosition.x, m_LBFadeInYPosition, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
+        CSFunctionScript.LocalMoveTo(m_Mission.transform, new Vector3(m_Mission.transform.localPosition.x, m_LBFadeInYPosition, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
     }
     
     public void FadeOutMission()
     {
 		if( m_Mission == null )
 			return;
-        JalsaLiaFunctionScript.LocalMoveTo(m_Mission.transform, new Vector3(m_Mission.transform.localPosition.x, -200f, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
+        CSFunctionScript.LocalMoveTo(m_Mission.transform, new Vector3(m_Mission.transform.localPosition.x, -200f, 0.0f), 0.75f, EaseType.EaseOutQuad, null, 0.0f);
     }
 
     public void UpdateMissionNotification()

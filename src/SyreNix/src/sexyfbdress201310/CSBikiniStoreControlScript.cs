@@ -14,12 +14,12 @@ public class CSBikiniStoreControlScript : MonoBehaviour
     void FadeIn()
     {
         this.transform.localPosition = new Vector3(-1500.0f, 0.0f, 0.0f);
-        JalsaLiaFunctionScript.LocalMoveTo(this.transform, Vector3.zero, 0.75f, EaseType.EaseInOutQuad, null, 0.0f);
+        CSFunctionScript.LocalMoveTo(this.transform, Vector3.zero, 0.75f, EaseType.EaseInOutQuad, null, 0.0f);
     }
     
     void FadeOut()
     {
-        JalsaLiaFunctionScript.LocalMoveTo(this.transform, new Vector3(-1500.0f, 0.0f, 0.0f), 0.5f, EaseType.EaseInBack, new Holoville.HOTween.Core.TweenDelegate.TweenCallback(FadeOutFinish), 0.0f);
+        CSFunctionScript.LocalMoveTo(this.transform, new Vector3(-1500.0f, 0.0f, 0.0f), 0.5f, EaseType.EaseInBack, new Holoville.HOTween.Core.TweenDelegate.TweenCallback(FadeOutFinish), 0.0f);
     }
     
     void FadeOutFinish()

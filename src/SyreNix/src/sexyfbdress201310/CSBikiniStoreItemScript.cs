@@ -292,7 +292,7 @@ public class CSBikiniStoreItemScript : MonoBehaviour
             {
                 m_SelectIcon.gameObject.SetActiveRecursively(true);
                 m_SelectIcon.transform.localScale = Vector3.one * 0.3f;
-                JalsaLiaFunctionScript.LocalScaleTo(m_SelectIcon.transform, Vector3.one, 0.5f, EaseType.EaseOutBounce);
+                CSFunctionScript.LocalScaleTo(m_SelectIcon.transform, Vector3.one, 0.5f, EaseType.EaseOutBounce);
             }
         }
         else
@@ -302,7 +302,7 @@ public class CSBikiniStoreItemScript : MonoBehaviour
                 HOTween.Kill(m_Try);
                 m_Try.gameObject.SetActiveRecursively(false);
             }
-            JalsaLiaFunctionScript.LocalScaleTo(m_SelectIcon.transform, Vector3.one * 0.3f, 0.5f, EaseType.EaseOutQuad, new Holoville.HOTween.Core.TweenDelegate.TweenCallback(SelectFadeOutFinish), 0.0f);
+            CSFunctionScript.LocalScaleTo(m_SelectIcon.transform, Vector3.one * 0.3f, 0.5f, EaseType.EaseOutQuad, new Holoville.HOTween.Core.TweenDelegate.TweenCallback(SelectFadeOutFinish), 0.0f);
         }
     }
     

@@ -114,7 +114,7 @@ public class CSCameraButtonScript : MonoBehaviour
 
     private void FadeIn()
     {
-        JalsaLiaFunctionScript.LocalMoveTo(this.transform, new Vector3(-100, 0, 0), 0.75f, EaseType.EaseOutSine, null, 0);
+        CSFunctionScript.LocalMoveTo(this.transform, new Vector3(-100, 0, 0), 0.75f, EaseType.EaseOutSine, null, 0);
     }
 
     private void ChangeModuleFinish()

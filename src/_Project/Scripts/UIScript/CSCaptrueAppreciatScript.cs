@@ -13,19 +13,19 @@ public class CSCaptrueAppreciatScript : MonoBehaviour
     {
         this.m_AppreciatPosition = this.m_Appreciat.transform.localPosition;
 
-        JalsaLiaFunctionScript.FontColorTo(this.m_Appreciat, new Color(m_Appreciat.color.r, m_Appreciat.color.g, m_Appreciat.color.b, 0), new Color(m_Appreciat.effectColor.r, m_Appreciat.effectColor.g, m_Appreciat.effectColor.b, 0), 0, EaseType.EaseOutQuad, null, 0.0f);
+        CSFunctionScript.FontColorTo(this.m_Appreciat, new Color(m_Appreciat.color.r, m_Appreciat.color.g, m_Appreciat.color.b, 0), new Color(m_Appreciat.effectColor.r, m_Appreciat.effectColor.g, m_Appreciat.effectColor.b, 0), 0, EaseType.EaseOutQuad, null, 0.0f);
     }
 
     public void FadeIn( int _plus )
     {
         this.m_Appreciat.transform.localPosition = this.m_AppreciatPosition;
 
-        JalsaLiaFunctionScript.FontColorTo(this.m_Appreciat, new Color(m_Appreciat.color.r, m_Appreciat.color.g, m_Appreciat.color.b, 1), new Color(m_Appreciat.effectColor.r, m_Appreciat.effectColor.g, m_Appreciat.effectColor.b, 1), 0.75f, EaseType.EaseOutQuad, new TweenDelegate.TweenCallback(FadeInFinish), 0.0f);
-        JalsaLiaFunctionScript.LocalMoveTo(this.m_Appreciat.transform, this.m_AppreciatPosition + new Vector3(0, 50, 0), 2.5f, EaseType.EaseOutQuad, null, 0.0f);
+        CSFunctionScript.FontColorTo(this.m_Appreciat, new Color(m_Appreciat.color.r, m_Appreciat.color.g, m_Appreciat.color.b, 1), new Color(m_Appreciat.effectColor.r, m_Appreciat.effectColor.g, m_Appreciat.effectColor.b, 1), 0.75f, EaseType.EaseOutQuad, new TweenDelegate.TweenCallback(FadeInFinish), 0.0f);
+        CSFunctionScript.LocalMoveTo(this.m_Appreciat.transform, this.m_AppreciatPosition + new Vector3(0, 50, 0), 2.5f, EaseType.EaseOutQuad, null, 0.0f);
     }
 
     private void FadeInFinish()
     {
-        JalsaLiaFunctionScript.FontColorTo(this.m_Appreciat, new Color(m_Appreciat.color.r, m_Appreciat.color.g, m_Appreciat.color.b, 0), new Color(m_Appreciat.effectColor.r, m_Appreciat.effectColor.g, m_Appreciat.effectColor.b, 0), 0.75f, EaseType.EaseOutQuad, null, 1.0f);
+        CSFunctionScript.FontColorTo(this.m_Appreciat, new Color(m_Appreciat.color.r, m_Appreciat.color.g, m_Appreciat.color.b, 0), new Color(m_Appreciat.effectColor.r, m_Appreciat.effectColor.g, m_Appreciat.effectColor.b, 0), 0.75f, EaseType.EaseOutQuad, null, 1.0f);
     }
 }

@@ -146,17 +146,17 @@ public class CSCapturePanelControlScript : MonoBehaviour
 
     public void ShowUI()
     {
-        JalsaLiaFunctionScript.BlendingToOne(this.m_MyPanel, "alpha", 0.75f, EaseType.EaseOutSine, UIFadeInOver, 0);
+        CSFunctionScript.BlendingToOne(this.m_MyPanel, "alpha", 0.75f, EaseType.EaseOutSine, UIFadeInOver, 0);
     }
 
     public void HideUI()
     {
-        JalsaLiaFunctionScript.BlendingToZero(this.m_MyPanel, "alpha", 0.5f, EaseType.EaseOutSine,null, 0);
+        CSFunctionScript.BlendingToZero(this.m_MyPanel, "alpha", 0.5f, EaseType.EaseOutSine,null, 0);
     }
 
     public void HideAndDestroy()
     {
-        JalsaLiaFunctionScript.BlendingToZero(this.m_MyPanel, "alpha", 0.5f, EaseType.EaseOutSine, FadeOutFinish, 0);
+        CSFunctionScript.BlendingToZero(this.m_MyPanel, "alpha", 0.5f, EaseType.EaseOutSine, FadeOutFinish, 0);
     }
 
     private void FadeOutFinish()
@@ -183,7 +183,7 @@ public class CSCapturePanelControlScript : MonoBehaviour
     {
         this.m_TimingCircleRoot.SetActiveRecursively(true);
         this.m_TimingCircleRoot.transform.localScale = Vector3.one * 1.5f;
-        JalsaLiaFunctionScript.LocalScaleTo(m_TimingCircleRoot.transform, new Vector3(0.3f, 0.3f, 0f), 2.0f, EaseType.EaseOutSine, LoveTimingFinish, 0.0f);
+        CSFunctionScript.LocalScaleTo(m_TimingCircleRoot.transform, new Vector3(0.3f, 0.3f, 0f), 2.0f, EaseType.EaseOutSine, LoveTimingFinish, 0.0f);
     }
 
     private void ChangeToNextPose()

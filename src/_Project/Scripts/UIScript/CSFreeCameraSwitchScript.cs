@@ -16,14 +16,14 @@ public class CSFreeCameraSwitchScript : MonoBehaviour
         if (script.LockCamera)
         {
             m_Slider.sliderValue = 0;
-            JalsaLiaFunctionScript.BlendingToOne(this.m_Slider, "sliderValue", 0.25f, EaseType.EaseOutSine, null, 0);
+            CSFunctionScript.BlendingToOne(this.m_Slider, "sliderValue", 0.25f, EaseType.EaseOutSine, null, 0);
             script.LockCamera = false;
         }
         else
         {
             script.LockCamera = true;
             m_Slider.sliderValue = 1;
-            JalsaLiaFunctionScript.BlendingToZero(this.m_Slider, "sliderValue", 0.25f, EaseType.EaseOutSine, null, 0);
+            CSFunctionScript.BlendingToZero(this.m_Slider, "sliderValue", 0.25f, EaseType.EaseOutSine, null, 0);
         }
     }
 }

@@ -12,7 +12,7 @@ public class CSRankStarScript : MonoBehaviour
         Holoville.HOTween.HOTween.Kill(_sprite);
 
         _sprite.color = new Color( 1, 1, 1, 0 );
-        JalsaLiaFunctionScript.ColorTo(_sprite, Color.white, 0.75f, Holoville.HOTween.EaseType.EaseOutSine, null, 0);
+        CSFunctionScript.ColorTo(_sprite, Color.white, 0.75f, Holoville.HOTween.EaseType.EaseOutSine, null, 0);
     }
 
     private void Initial( CSGlobalDefineScript.STARRNAK_TYPE _rank )
@@ -21,7 +21,7 @@ public class CSRankStarScript : MonoBehaviour
 
         Holoville.HOTween.HOTween.Kill(this.transform);
         this.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-        JalsaLiaFunctionScript.LocalScaleTo( this.transform, Vector3.one, 0.75f, Holoville.HOTween.EaseType.EaseOutBounce, null, 0.0f );
+        CSFunctionScript.LocalScaleTo( this.transform, Vector3.one, 0.75f, Holoville.HOTween.EaseType.EaseOutBounce, null, 0.0f );
 
 		switch ( _rank )
 		{

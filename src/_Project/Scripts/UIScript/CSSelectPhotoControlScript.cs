@@ -43,7 +43,7 @@ public class CSSelectPhotoControlScript : MonoBehaviour
         for (int i = 0; i < m_PhotoRootArray.Length; i++)
         {
             m_PhotoRootArray[i].alpha = 0;
-            JalsaLiaFunctionScript.BlendingToOne(m_PhotoRootArray[i], "alpha", 1.5f, EaseType.EaseOutSine, null, 0.5f * i);
+            CSFunctionScript.BlendingToOne(m_PhotoRootArray[i], "alpha", 1.5f, EaseType.EaseOutSine, null, 0.5f * i);
         }
         
         if (CSDataBaseScript.GetInstance() != null)

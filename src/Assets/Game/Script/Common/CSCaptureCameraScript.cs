@@ -61,7 +61,7 @@ public class CSCaptureCameraScript : MonoBehaviour {
 				CSScreenShotDataInterface.Instance.StoreTexture(texture);
 				GameObject capturePanel = CSPanelControllerScript.GetPanel(CSGlobalDefineScript.PANEL_TYPE.CAPTURE_PANEL);
 				if(capturePanel) {
-					Transform cameraButton = JalsaLiaFunctionScript.GetChildByContains(capturePanel.transform, "CameraButton");
+					Transform cameraButton = CSFunctionScript.GetChildByContains(capturePanel.transform, "CameraButton");
 					if(cameraButton) {
 						cameraButton.gameObject.SendMessage("Capture", texture);
 					}

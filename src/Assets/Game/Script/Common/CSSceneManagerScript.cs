@@ -121,10 +121,10 @@ public class CSSceneManagerScript : MonoBehaviour {
 		m_LoadStartStage.transform.parent = transform;
 
 		// 利用LinkPoint修正場景
-		Transform loadSceneLinkPoint = JalsaLiaFunctionScript.GetChildByEquals(m_LoadScene.transform, "LinkPoint");
+		Transform loadSceneLinkPoint = CSFunctionScript.GetChildByEquals(m_LoadScene.transform, "LinkPoint");
 		m_LoadStartStage.transform.localRotation = loadSceneLinkPoint.localRotation;
 
-		Transform loadStartStageLinkPoint = JalsaLiaFunctionScript.GetChildByEquals(m_LoadStartStage.transform, "LinkPoint");
+		Transform loadStartStageLinkPoint = CSFunctionScript.GetChildByEquals(m_LoadStartStage.transform, "LinkPoint");
 		if(loadSceneLinkPoint == null || loadStartStageLinkPoint == null) {
 			return;
 		}
@@ -147,7 +147,7 @@ public class CSSceneManagerScript : MonoBehaviour {
 		m_LoadEndStage.transform.parent = transform;
 
 		Transform endPoint = CSSlidePipeScript.GetEndPoint();
-		Transform linkPoint = JalsaLiaFunctionScript.GetChildByEquals(m_LoadEndStage.transform, "LinkPoint");
+		Transform linkPoint = CSFunctionScript.GetChildByEquals(m_LoadEndStage.transform, "LinkPoint");
 		if(endPoint == null || linkPoint == null) {
 			return;
 		}
@@ -185,7 +185,7 @@ public class CSSceneManagerScript : MonoBehaviour {
 		if(m_LoadScene == null) {
 			return null;
 		}
-		return JalsaLiaFunctionScript.GetChildByContains(m_LoadScene.transform, "StartPoint");
+		return CSFunctionScript.GetChildByContains(m_LoadScene.transform, "StartPoint");
 	}
 
 	// 傳回準備點
@@ -193,7 +193,7 @@ public class CSSceneManagerScript : MonoBehaviour {
 		if(m_LoadStartStage == null) {
 			return null;
 		}
-		return JalsaLiaFunctionScript.GetChildByContains(m_LoadStartStage.transform, "ReadyPoint");
+		return CSFunctionScript.GetChildByContains(m_LoadStartStage.transform, "ReadyPoint");
 	}
 	
 	// 傳回截圖點
@@ -201,7 +201,7 @@ public class CSSceneManagerScript : MonoBehaviour {
 		if(m_LoadEndStage == null) {
 			return null;
 		}
-		return JalsaLiaFunctionScript.GetChildByContains(m_LoadEndStage.transform, "CapturePoint");
+		return CSFunctionScript.GetChildByContains(m_LoadEndStage.transform, "CapturePoint");
 	}
 
 	// 開頭舞台用來與舞台聯接的點，曲軌與起始點會以這個點來對應
@@ -209,7 +209,7 @@ public class CSSceneManagerScript : MonoBehaviour {
 		if(m_LoadStartStage == null) {
 			return null;
 		}
-		return JalsaLiaFunctionScript.GetChildByContains(m_LoadStartStage.transform, "LinkPoint");
+		return CSFunctionScript.GetChildByContains(m_LoadStartStage.transform, "LinkPoint");
 	}
 
 	// 傳回準備移動的物件
@@ -217,9 +217,9 @@ public class CSSceneManagerScript : MonoBehaviour {
 		if(m_LoadScene == null) {
 			return null;
 		}
-		Transform tracker = JalsaLiaFunctionScript.GetChildByContains(m_LoadScene.transform, "Sphere");
+		Transform tracker = CSFunctionScript.GetChildByContains(m_LoadScene.transform, "Sphere");
 		if(tracker == null) {
-			tracker = JalsaLiaFunctionScript.GetChildByContains(m_LoadScene.transform, "Tracker");
+			tracker = CSFunctionScript.GetChildByContains(m_LoadScene.transform, "Tracker");
 		}
 		return tracker;
 	}
@@ -231,7 +231,7 @@ public class CSSceneManagerScript : MonoBehaviour {
 		}
 
 		//建立名稱由dummyname傳入
-		Transform dummy = JalsaLiaFunctionScript.GetChildByContains(m_LoadScene.transform, dummyname);
+		Transform dummy = CSFunctionScript.GetChildByContains(m_LoadScene.transform, dummyname);
 		return dummy;
 	}
 
@@ -269,11 +269,11 @@ public class CSSceneManagerScript : MonoBehaviour {
 	public void SetReadyCamera(CSSceneManagerScript.READY_CAMERA type) {
 		Transform trans = null;
 		if(type == CSSceneManagerScript.READY_CAMERA.CAMERA_01) {
-			trans = JalsaLiaFunctionScript.GetChildByEquals(m_LoadStartStage.transform, "Camera1");
+			trans = CSFunctionScript.GetChildByEquals(m_LoadStartStage.transform, "Camera1");
 		} else if(type == CSSceneManagerScript.READY_CAMERA.CAMERA_02) {
-			trans = JalsaLiaFunctionScript.GetChildByEquals(m_LoadStartStage.transform, "Camera2");
+			trans = CSFunctionScript.GetChildByEquals(m_LoadStartStage.transform, "Camera2");
 		} else if(type == CSSceneManagerScript.READY_CAMERA.CAMERA_03) {
-			trans = JalsaLiaFunctionScript.GetChildByEquals(m_LoadStartStage.transform, "Camera3");
+			trans = CSFunctionScript.GetChildByEquals(m_LoadStartStage.transform, "Camera3");
 		}
 		Camera.mainCamera.transform.position = trans.position;
 		Camera.mainCamera.transform.rotation = trans.rotation;
@@ -318,10 +318,10 @@ public class CSSceneManagerScript : MonoBehaviour {
 
 	// 終點關卡用來與舞台聯接的點，曲軌與終點會以這個點來對應
 	public Transform GetEndStageLinkPoint() {
-		return JalsaLiaFunctionScript.GetChildByContains(m_LoadEndStage.transform, "LinkPoint");
+		return CSFunctionScript.GetChildByContains(m_LoadEndStage.transform, "LinkPoint");
 	}
 
 	public Transform GetEndStageCameraStandPoint() {
-		return JalsaLiaFunctionScript.GetChildByContains(m_LoadEndStage.transform, "CameraStandPoint");
+		return CSFunctionScript.GetChildByContains(m_LoadEndStage.transform, "CameraStandPoint");
 	}
 }

@@ -139,7 +139,7 @@ public class CSCharacterSelectMenuControlScript : MonoBehaviour
     void FadeIn()
     {
         //移動到原點
-        JalsaLiaFunctionScript.LocalMoveTo(transform, new Vector3(0.0f, 0.0f, 30.0f), 0.75f, EaseType.EaseOutQuad, FadeInFinish);
+        CSFunctionScript.LocalMoveTo(transform, new Vector3(0.0f, 0.0f, 30.0f), 0.75f, EaseType.EaseOutQuad, FadeInFinish);
 
         //讓前方淡出
         if (m_PreMenu != null)
@@ -155,7 +155,7 @@ public class CSCharacterSelectMenuControlScript : MonoBehaviour
     void FadeOut()
     {
         //移動到遠方
-        JalsaLiaFunctionScript.LocalMoveTo(transform, new Vector3(0.0f, 1500.0f, 30.0f), 0.75f, EaseType.EaseInQuad, FadeOutFinish);
+        CSFunctionScript.LocalMoveTo(transform, new Vector3(0.0f, 1500.0f, 30.0f), 0.75f, EaseType.EaseInQuad, FadeOutFinish);
 
         //讓前方淡入
         if (m_PreMenu != null)
@@ -191,7 +191,7 @@ public class CSCharacterSelectMenuControlScript : MonoBehaviour
 	void FadeOutForHomeButton()
 	{
 		//移動到遠方
-		JalsaLiaFunctionScript.LocalMoveTo(transform, new Vector3(0.0f, 1500.0f, 30.0f), 0.75f, EaseType.EaseInQuad, FadeOutFinishForHomeButton);
+		CSFunctionScript.LocalMoveTo(transform, new Vector3(0.0f, 1500.0f, 30.0f), 0.75f, EaseType.EaseInQuad, FadeOutFinishForHomeButton);
 		//讓前方刪除
 		Destroy(m_PreMenu);
 		CSPanelControllerScript.IsMenuFading = true;
@@ -225,7 +225,7 @@ public class CSCharacterSelectMenuControlScript : MonoBehaviour
 
         //移過去
         Vector3 target = pos + offset;
-        JalsaLiaFunctionScript.LocalMoveTo(obj.transform, target, 0.75f, EaseType.EaseOutQuart);
+        CSFunctionScript.LocalMoveTo(obj.transform, target, 0.75f, EaseType.EaseOutQuart);
     }
 
     //顯示天使3D模型
@@ -245,11 +245,11 @@ public class CSCharacterSelectMenuControlScript : MonoBehaviour
         Transform target = null;
         if (bikini)	//泳衣
         {
-            target = JalsaLiaFunctionScript.GetChildByEquals(m_AngelView.transform, "Dummy");
+            target = CSFunctionScript.GetChildByEquals(m_AngelView.transform, "Dummy");
         }
         else		//泳圈
         {
-            target = JalsaLiaFunctionScript.GetChildByEquals(m_AngelView.transform, "Dummy2");
+            target = CSFunctionScript.GetChildByEquals(m_AngelView.transform, "Dummy2");
         }
 
         //依照角色的不同，把外觀先切好
@@ -294,9 +294,9 @@ public class CSCharacterSelectMenuControlScript : MonoBehaviour
         m_AngelScript.ReadyToFly();
         m_AngelScript.PlayRunPose();
         //往前跑出畫面
-        JalsaLiaFunctionScript.LocalMoveTo(m_AngelScript.transform.parent,
-                                           m_AngelScript.transform.parent.localPosition + m_AngelScript.transform.parent.forward * 5.0f,
-                                           2.0f, EaseType.EaseOutSine, HideAngel3DModel);
+        CSFunctionScript.LocalMoveTo(m_AngelScript.transform.parent,
+                                     m_AngelScript.transform.parent.localPosition + m_AngelScript.transform.parent.forward * 5.0f,
+                                     2.0f, EaseType.EaseOutSine, HideAngel3DModel);
     }
 
     //panel淡出完成
@@ -329,11 +329,11 @@ public class CSCharacterSelectMenuControlScript : MonoBehaviour
                 m_Next.clipRange = new Vector4(0, -2325.0f, m_Next.clipRange.z, m_Next.clipRange.w);
             }
             //淡入下一個
-            JalsaLiaFunctionScript.BlendingToOne(m_Next, "alpha", 0.5f, EaseType.EaseOutSine, PanelFadeInFinish);
+            CSFunctionScript.BlendingToOne(m_Next, "alpha", 0.5f, EaseType.EaseOutSine, PanelFadeInFinish);
 
             if (m_Next == m_ItemPanel)
             {
-                JalsaLiaFunctionScript.BlendingToOne(m_ItemCountPanel, "alpha", 0.5f, EaseType.EaseOutSine);
+                CSFunctionScript.BlendingToOne(m_ItemCountPanel, "alpha", 0.5f, EaseType.EaseOutSine);
             }
 
             m_Current = m_Next;
@@ -394,10 +394,10 @@ public class CSCharacterSelectMenuControlScript : MonoBehaviour
         if (m_Current != null)
         {
             CSFadeMaskButtonScript.Enable(true);
-            JalsaLiaFunctionScript.BlendingToZero(m_Current, "alpha", 0.5f, EaseType.EaseOutSine, PanelFadeOutFinish);
+            CSFunctionScript.BlendingToZero(m_Current, "alpha", 0.5f, EaseType.EaseOutSine, PanelFadeOutFinish);
             if (m_Current == m_ItemPanel)
             {
-                JalsaLiaFunctionScript.BlendingToZero(m_ItemCountPanel, "alpha", 0.5f, EaseType.EaseOutSine);
+                CSFunctionScript.BlendingToZero(m_ItemCountPanel, "alpha", 0.5f, EaseType.EaseOutSine);
             }
         }    
     }

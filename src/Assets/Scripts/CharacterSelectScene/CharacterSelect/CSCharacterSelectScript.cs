@@ -157,10 +157,10 @@ public class CSCharacterSelectScript : MonoBehaviour
     void EnableSelect()
     {
         m_AngelPic.depth = 2;
-        JalsaLiaFunctionScript.ColorTo(m_AngelPic, Color.white, 0.75f, Holoville.HOTween.EaseType.EaseOutQuad);
-        JalsaLiaFunctionScript.ColorTo(m_Background, m_outlineColor, 0.75f, Holoville.HOTween.EaseType.EaseOutQuad);
+        CSFunctionScript.ColorTo(m_AngelPic, Color.white, 0.75f, Holoville.HOTween.EaseType.EaseOutQuad);
+        CSFunctionScript.ColorTo(m_Background, m_outlineColor, 0.75f, Holoville.HOTween.EaseType.EaseOutQuad);
         m_BuyButton.SetActiveRecursively(false);
-        JalsaLiaFunctionScript.ColorTo(m_AngelName, Color.white, 0.5f, Holoville.HOTween.EaseType.EaseOutQuad);
+        CSFunctionScript.ColorTo(m_AngelName, Color.white, 0.5f, Holoville.HOTween.EaseType.EaseOutQuad);
 
         if (m_DialogRoot)
         {
@@ -182,10 +182,10 @@ public class CSCharacterSelectScript : MonoBehaviour
         else
         {
             m_AngelPic.depth = 1;
-            JalsaLiaFunctionScript.ColorTo(m_AngelPic, Color.gray, 0.75f, Holoville.HOTween.EaseType.EaseOutQuad);
-            JalsaLiaFunctionScript.ColorTo(m_Background, Color.white, 0.75f, Holoville.HOTween.EaseType.EaseOutQuad);
+            CSFunctionScript.ColorTo(m_AngelPic, Color.gray, 0.75f, Holoville.HOTween.EaseType.EaseOutQuad);
+            CSFunctionScript.ColorTo(m_Background, Color.white, 0.75f, Holoville.HOTween.EaseType.EaseOutQuad);
             m_BuyButton.SetActiveRecursively(false);
-            JalsaLiaFunctionScript.ColorTo(m_AngelName, new Color(1, 1, 1, 0), 0.5f, Holoville.HOTween.EaseType.EaseOutQuad);
+            CSFunctionScript.ColorTo(m_AngelName, new Color(1, 1, 1, 0), 0.5f, Holoville.HOTween.EaseType.EaseOutQuad);
             if (m_DialogRoot)
             {
                 m_DialogRoot.SetActiveRecursively(false);
@@ -200,24 +200,24 @@ public class CSCharacterSelectScript : MonoBehaviour
     void EnableNoBuy()
     {
         m_AngelPic.depth = 2;
-        JalsaLiaFunctionScript.ColorTo(m_AngelPic, Color.black, 0.75f, Holoville.HOTween.EaseType.EaseOutQuad);
-        JalsaLiaFunctionScript.ColorTo(m_Background, Color.white, 0.75f, Holoville.HOTween.EaseType.EaseOutQuad);
+        CSFunctionScript.ColorTo(m_AngelPic, Color.black, 0.75f, Holoville.HOTween.EaseType.EaseOutQuad);
+        CSFunctionScript.ColorTo(m_Background, Color.white, 0.75f, Holoville.HOTween.EaseType.EaseOutQuad);
 
         if (!m_IsDisabled)
         {
             m_BuyButton.SetActiveRecursively(true);
             m_BuyButton.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-            JalsaLiaFunctionScript.LocalScaleTo(m_BuyButton.transform, Vector3.one, 0.25f, Holoville.HOTween.EaseType.EaseOutQuad);
+            CSFunctionScript.LocalScaleTo(m_BuyButton.transform, Vector3.one, 0.25f, Holoville.HOTween.EaseType.EaseOutQuad);
         }
 
-        JalsaLiaFunctionScript.ColorTo(m_AngelName, new Color(1, 1, 1, 0), 0.5f, Holoville.HOTween.EaseType.EaseOutQuad);
+        CSFunctionScript.ColorTo(m_AngelName, new Color(1, 1, 1, 0), 0.5f, Holoville.HOTween.EaseType.EaseOutQuad);
 
         // 開啟對話
         if (m_DialogRoot)
         {
             m_DialogRoot.SetActiveRecursively(true);
             m_DialogRoot.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-            JalsaLiaFunctionScript.LocalScaleTo(m_DialogRoot.transform, Vector3.one, 0.75f, Holoville.HOTween.EaseType.EaseOutBounce);
+            CSFunctionScript.LocalScaleTo(m_DialogRoot.transform, Vector3.one, 0.75f, Holoville.HOTween.EaseType.EaseOutBounce);
         }
     }
 
@@ -225,10 +225,10 @@ public class CSCharacterSelectScript : MonoBehaviour
     void DisableNoBuy()
     {
         m_AngelPic.depth = 1;
-        JalsaLiaFunctionScript.ColorTo(m_AngelPic, Color.black, 0.75f, Holoville.HOTween.EaseType.EaseOutQuad);
-        JalsaLiaFunctionScript.ColorTo(m_Background, Color.white, 0.75f, Holoville.HOTween.EaseType.EaseOutQuad);
+        CSFunctionScript.ColorTo(m_AngelPic, Color.black, 0.75f, Holoville.HOTween.EaseType.EaseOutQuad);
+        CSFunctionScript.ColorTo(m_Background, Color.white, 0.75f, Holoville.HOTween.EaseType.EaseOutQuad);
         m_BuyButton.SetActiveRecursively(false);
-        JalsaLiaFunctionScript.ColorTo(m_AngelName, new Color(1, 1, 1, 0), 0.5f, Holoville.HOTween.EaseType.EaseOutQuad);
+        CSFunctionScript.ColorTo(m_AngelName, new Color(1, 1, 1, 0), 0.5f, Holoville.HOTween.EaseType.EaseOutQuad);
 
         // 關閉對話
         if (m_DialogRoot)

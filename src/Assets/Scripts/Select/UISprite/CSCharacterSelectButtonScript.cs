@@ -29,7 +29,7 @@ public class CSCharacterSelectButtonScript : MonoBehaviour
 		{
 			m_Background.spriteName = "UIGOUPBK";
 			Transform trans = m_Background.transform;
-			JalsaLiaFunctionScript.LocalMoveTo(trans, trans.localPosition + new Vector3(15, 0, 0), 0.75f, Holoville.HOTween.EaseType.EaseOutQuart);
+			CSFunctionScript.LocalMoveTo(trans, trans.localPosition + new Vector3(15, 0, 0), 0.75f, Holoville.HOTween.EaseType.EaseOutQuart);
 			m_CurrentScript = this;
 		}
 		else
@@ -128,14 +128,14 @@ public class CSCharacterSelectButtonScript : MonoBehaviour
 			{
 				m_CurrentScript.m_Background.spriteName = "UIFRAME";
 				Transform transcurrent = m_CurrentScript.m_Background.transform;
-				JalsaLiaFunctionScript.LocalMoveTo(transcurrent, transcurrent.localPosition - new Vector3(15, 0, 0), 0.75f, Holoville.HOTween.EaseType.EaseOutQuart);
+				CSFunctionScript.LocalMoveTo(transcurrent, transcurrent.localPosition - new Vector3(15, 0, 0), 0.75f, Holoville.HOTween.EaseType.EaseOutQuart);
 			}
 			
 			if(m_Background != null)
 				m_Background.spriteName = "UIGOUPBK";
 			
 			Transform trans = m_Background.transform;
-			JalsaLiaFunctionScript.LocalMoveTo(trans, trans.localPosition + new Vector3(15, 0, 0), 0.75f, Holoville.HOTween.EaseType.EaseOutQuart);
+			CSFunctionScript.LocalMoveTo(trans, trans.localPosition + new Vector3(15, 0, 0), 0.75f, Holoville.HOTween.EaseType.EaseOutQuart);
 
 			m_CurrentScript = this;
 			

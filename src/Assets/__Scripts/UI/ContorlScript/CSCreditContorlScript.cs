@@ -27,7 +27,7 @@ public class CSCreditContorlScript : MonoBehaviour
 	{
 		transform.localPosition = new Vector3( -1500f, 0f, 0f );
 		
-		JalsaLiaFunctionScript.LocalMoveTo( transform, Vector3.zero, 0.75f, Holoville.HOTween.EaseType.EaseInOutQuad, FadeInFinish );
+		CSFunctionScript.LocalMoveTo( transform, Vector3.zero, 0.75f, Holoville.HOTween.EaseType.EaseInOutQuad, FadeInFinish );
 		CSFadeMaskButtonScript.Enable( true );
 	}
 	
@@ -38,7 +38,7 @@ public class CSCreditContorlScript : MonoBehaviour
 	
 	private void FadeOut()
 	{
-		JalsaLiaFunctionScript.LocalMoveTo( transform, new Vector3( -1500f, 0f, 0f), 0.5f, Holoville.HOTween.EaseType.EaseInBack, FadeOutFinish );
+		CSFunctionScript.LocalMoveTo( transform, new Vector3( -1500f, 0f, 0f), 0.5f, Holoville.HOTween.EaseType.EaseInBack, FadeOutFinish );
 		CSFadeMaskButtonScript.Enable( true );
 	}
 	

@@ -29,6 +29,6 @@ public class CSColorShiningScript : MonoBehaviour
 		else
 			m_NextColor = m_Color;
 		
-		JalsaLiaFunctionScript.ColorTo( m_Sprite, color, 0.2f, EaseType.EaseOutSine, ColorChangeFinish );
+		CSFunctionScript.ColorTo( m_Sprite, color, 0.2f, EaseType.EaseOutSine, ColorChangeFinish );
 	}
 }

@@ -40,18 +40,18 @@ public class CSNumberChangeScript : MonoBehaviour
 	{
 		if( isadd )
 		{
-			JalsaLiaFunctionScript.FontColorTo( m_Lable, m_AddColor, m_Lable.effectColor, 0.2f, EaseType.EaseOutQuart );
+			CSFunctionScript.FontColorTo( m_Lable, m_AddColor, m_Lable.effectColor, 0.2f, EaseType.EaseOutQuart );
 		}
 		else
 		{
-			JalsaLiaFunctionScript.FontColorTo( m_Lable, m_ReduceColor, m_Lable.effectColor, 0.2f, EaseType.EaseOutQuart );
+			CSFunctionScript.FontColorTo( m_Lable, m_ReduceColor, m_Lable.effectColor, 0.2f, EaseType.EaseOutQuart );
 		}
-		JalsaLiaFunctionScript.LocalScaleTo( transform, m_OriginalScale*1.2f, 0.2f, EaseType.EaseOutQuart, Finish );
+		CSFunctionScript.LocalScaleTo( transform, m_OriginalScale*1.2f, 0.2f, EaseType.EaseOutQuart, Finish );
 	}
 	
 	private void Finish()
 	{
-		JalsaLiaFunctionScript.FontColorTo( m_Lable, m_OriginalColor, m_Lable.effectColor, 0.2f, EaseType.EaseOutQuart );
-		JalsaLiaFunctionScript.LocalScaleTo( transform, m_OriginalScale, 0.2f, EaseType.EaseOutQuart );
+		CSFunctionScript.FontColorTo( m_Lable, m_OriginalColor, m_Lable.effectColor, 0.2f, EaseType.EaseOutQuart );
+		CSFunctionScript.LocalScaleTo( transform, m_OriginalScale, 0.2f, EaseType.EaseOutQuart );
 	}
 }

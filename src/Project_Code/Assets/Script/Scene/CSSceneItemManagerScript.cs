@@ -98,7 +98,7 @@ public class CSSceneItemManagerScript : MonoBehaviour
 					
 					UISprite sprite = script.m_SelectText.GetComponent<UISprite>();
 					script.m_SelectText.transform.localScale = new Vector3(sprite.GetAtlasSprite().inner.width, sprite.GetAtlasSprite().inner.height, 1);
-					JalsaLiaFunctionScript.ScaleUpToNormal(script.m_SelectText.transform, 1, 10, EaseType.EaseOutBounce, null);
+					CSFunctionScript.ScaleUpToNormal(script.m_SelectText.transform, 1, 10, EaseType.EaseOutBounce, null);
 					
 					break;
 				}							

@@ -27,7 +27,7 @@ public class CSSceneItemScript2 : MonoBehaviour
 			for(int i = 0; i < m_SceneSelectButton.Length; i++)
 				m_SceneSelectButton[i].m_SceneType = m_SceneType;
 			
-			m_SceneBestTime.text = "Best Time\n" + JalsaLiaFunctionScript.TimeFtoS(CSSaveDataScript.GetSceneBestTime(m_SceneType));
+			m_SceneBestTime.text = "Best Time\n" + CSFunctionScript.TimeFtoS(CSSaveDataScript.GetSceneBestTime(m_SceneType));
 		}
 	}
 	
@@ -35,9 +35,9 @@ public class CSSceneItemScript2 : MonoBehaviour
 	{
 		for(int i = 0; i < m_SceneSelectButton.Length; i++)
 		{
-			Transform target = JalsaLiaFunctionScript.GetChildByEquals(m_SceneSelectButton[i].transform, "Background");
+			Transform target = CSFunctionScript.GetChildByEquals(m_SceneSelectButton[i].transform, "Background");
 			UISprite back = target.GetComponent<UISprite>();
-			target = JalsaLiaFunctionScript.GetChildByEquals(m_SceneSelectButton[i].transform, "ButtonBackground");
+			target = CSFunctionScript.GetChildByEquals(m_SceneSelectButton[i].transform, "ButtonBackground");
 			UISprite backButtonBack = target.GetComponent<UISprite>();
 			
 			if(i < level)

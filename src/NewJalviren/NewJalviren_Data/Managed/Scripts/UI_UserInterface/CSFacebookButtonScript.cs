@@ -61,7 +61,7 @@ public class CSFacebookButtonScript : MonoBehaviour
 			case CSFacebookEventHandler.FB_METHOD.FB_LOGIN2:
 			{
 				Debug.Log("Facebook Login Completed");
-				JalsaLiaFunctionScript.LocalMoveTo(transform.parent, new Vector3(-1500.0f, 0.0f, 0.0f), 0.5f, EaseType.EaseInBack);
+				CSFunctionScript.LocalMoveTo(transform.parent, new Vector3(-1500.0f, 0.0f, 0.0f), 0.5f, EaseType.EaseInBack);
 				break;
 			}
 			case CSFacebookEventHandler.FB_METHOD.FB_GETFRIENDSCORE:

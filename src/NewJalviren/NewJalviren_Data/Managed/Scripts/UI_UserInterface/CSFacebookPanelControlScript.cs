@@ -11,12 +11,12 @@ public class CSFacebookPanelControlScript : MonoBehaviour
 	private void FadeIn()
 	{
 		transform.localPosition = new Vector3(-1500.0f, 0.0f, 0.0f);
-		JalsaLiaFunctionScript.LocalMoveTo(transform, Vector3.zero, 0.75f, EaseType.EaseInOutQuad);
+		CSFunctionScript.LocalMoveTo(transform, Vector3.zero, 0.75f, EaseType.EaseInOutQuad);
 	}
 	
 	private void FadeOut()
 	{
-		JalsaLiaFunctionScript.LocalMoveTo(transform, new Vector3(-1500.0f, 0.0f, 0.0f), 0.5f, EaseType.EaseInBack, FadeOutFinish);
+		CSFunctionScript.LocalMoveTo(transform, new Vector3(-1500.0f, 0.0f, 0.0f), 0.5f, EaseType.EaseInBack, FadeOutFinish);
 	}
 	
 	private void FadeOutFinish()

@@ -21,7 +21,7 @@ public class CSFailControlScript : MonoBehaviour
 		Time.timeScale = 1.0f;
 		m_BG.color = new Color(0.0f, 0.0f, 0.0f, 1.0f);
  		m_Panel.transform.localPosition = new Vector3(0.0f, 500.0f, 0.0f);
-		JalsaLiaFunctionScript.LocalMoveTo(m_Panel.transform, Vector3.zero, 2.0f, EaseType.EaseOutBounce);
+		CSFunctionScript.LocalMoveTo(m_Panel.transform, Vector3.zero, 2.0f, EaseType.EaseOutBounce);
 		
 		m_AngelView = GameObject.FindGameObjectWithTag("AngelViewCamera");
 		GameObject tmpAngel = GameObject.FindGameObjectWithTag("Angel");
@@ -46,7 +46,7 @@ public class CSFailControlScript : MonoBehaviour
 		tmpLight.transform.localPosition = Vector3.zero;
 		tmpLight.transform.localRotation = Quaternion.identity;
 		
-		Transform tmpDummy3 = JalsaLiaFunctionScript.GetChildByEquals(m_AngelView.transform, "Dummy3");
+		Transform tmpDummy3 = CSFunctionScript.GetChildByEquals(m_AngelView.transform, "Dummy3");
 		m_AngelScript.gameObject.SetActiveRecursively(true);
 		m_AngelScript.transform.parent.localPosition = tmpDummy3.position;
 		m_AngelScript.transform.parent.localRotation = tmpDummy3.rotation;

@@ -65,38 +65,38 @@ public class CSGameLogoBGControlScript : MonoBehaviour
 	private void FadeIn()
 	{		
 		m_GameLogo.color = new Color(m_GameLogo.color.r, m_GameLogo.color.g, m_GameLogo.color.b, 0.0f);
-		JalsaLiaFunctionScript.ColorTo(m_GameLogo, Color.white, 3.0f, EaseType.EaseOutSine);
+		CSFunctionScript.ColorTo(m_GameLogo, Color.white, 3.0f, EaseType.EaseOutSine);
 		m_JalvirenLogo.color = new Color(m_JalvirenLogo.color.r, m_JalvirenLogo.color.g, m_JalvirenLogo.color.b, 0.0f);
-		JalsaLiaFunctionScript.ColorTo(m_JalvirenLogo, Color.white, 3.0f, EaseType.EaseOutSine);
+		CSFunctionScript.ColorTo(m_JalvirenLogo, Color.white, 3.0f, EaseType.EaseOutSine);
 		m_TopBar.color = new Color(m_TopBar.color.r, m_TopBar.color.g, m_TopBar.color.b, 0.0f);
-		JalsaLiaFunctionScript.ColorTo(m_TopBar, Color.white, 1.5f, EaseType.EaseOutSine);
+		CSFunctionScript.ColorTo(m_TopBar, Color.white, 1.5f, EaseType.EaseOutSine);
 		m_BottomBar.color = new Color(m_BottomBar.color.r, m_BottomBar.color.g, m_BottomBar.color.b, 0.0f);
-		JalsaLiaFunctionScript.ColorTo(m_BottomBar, Color.white, 1.5f, EaseType.EaseOutSine);
+		CSFunctionScript.ColorTo(m_BottomBar, Color.white, 1.5f, EaseType.EaseOutSine);
 		
 		foreach(UIFilledSprite tmpWave in m_FillWaveLine)
 		{
 			tmpWave.fillAmount = 0.0f;
-			JalsaLiaFunctionScript.BlendingToOne(tmpWave, "fillAmount", 3.0f, EaseType.EaseOutSine);
+			CSFunctionScript.BlendingToOne(tmpWave, "fillAmount", 3.0f, EaseType.EaseOutSine);
 		}
 	}
 	
 	private void FadeOut()
 	{
 		HOTween.Kill(m_GameLogo);
-		JalsaLiaFunctionScript.ColorTo(m_GameLogo, new Color(m_GameLogo.color.r, m_GameLogo.color.g, m_GameLogo.color.b, 0.0f), 1.0f, EaseType.EaseOutSine, FadeOutFinish);
+		CSFunctionScript.ColorTo(m_GameLogo, new Color(m_GameLogo.color.r, m_GameLogo.color.g, m_GameLogo.color.b, 0.0f), 1.0f, EaseType.EaseOutSine, FadeOutFinish);
 		HOTween.Kill(m_JalvirenLogo);
-		JalsaLiaFunctionScript.ColorTo(m_JalvirenLogo, new Color(m_JalvirenLogo.color.r, m_JalvirenLogo.color.g, m_JalvirenLogo.color.b, 0.0f), 1.0f, EaseType.EaseOutSine, FadeOutFinish);
+		CSFunctionScript.ColorTo(m_JalvirenLogo, new Color(m_JalvirenLogo.color.r, m_JalvirenLogo.color.g, m_JalvirenLogo.color.b, 0.0f), 1.0f, EaseType.EaseOutSine, FadeOutFinish);
 		HOTween.Kill(m_TopBar);
-		JalsaLiaFunctionScript.ColorTo(m_TopBar, new Color(m_TopBar.color.r, m_TopBar.color.g, m_TopBar.color.b, 0.0f), 1.0f, EaseType.EaseOutSine);
+		CSFunctionScript.ColorTo(m_TopBar, new Color(m_TopBar.color.r, m_TopBar.color.g, m_TopBar.color.b, 0.0f), 1.0f, EaseType.EaseOutSine);
 		HOTween.Kill(m_BottomBar);
-		JalsaLiaFunctionScript.ColorTo(m_BottomBar, new Color(m_BottomBar.color.r, m_BottomBar.color.g, m_BottomBar.color.b, 0.0f), 1.0f, EaseType.EaseOutSine);
+		CSFunctionScript.ColorTo(m_BottomBar, new Color(m_BottomBar.color.r, m_BottomBar.color.g, m_BottomBar.color.b, 0.0f), 1.0f, EaseType.EaseOutSine);
 		HOTween.Kill(m_Circle);
-		JalsaLiaFunctionScript.ColorTo(m_Circle, new Color(m_Circle.color.r, m_Circle.color.g, m_Circle.color.b, 0.0f), 1.0f, EaseType.EaseOutSine);
+		CSFunctionScript.ColorTo(m_Circle, new Color(m_Circle.color.r, m_Circle.color.g, m_Circle.color.b, 0.0f), 1.0f, EaseType.EaseOutSine);
 
 		foreach(UIFilledSprite tmpWave in m_FillWaveLine)
 		{
 			HOTween.Kill(tmpWave);
-			JalsaLiaFunctionScript.BlendingToZero(tmpWave, "fillAmount", 1.0f, EaseType.EaseOutSine);
+			CSFunctionScript.BlendingToZero(tmpWave, "fillAmount", 1.0f, EaseType.EaseOutSine);
 		}
 	}
 	

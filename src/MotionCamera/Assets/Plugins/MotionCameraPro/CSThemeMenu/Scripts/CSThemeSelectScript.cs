@@ -27,7 +27,7 @@ public class CSThemeSelectScript : MonoBehaviour
         m_Scale = m_ScenePhoto.transform.localScale;
         m_Position = m_ScenePhoto.transform.localPosition;
 
-        m_LevelRoot = JalsaLiaFunctionScript.GetParentByEquals(transform, "Anchor").gameObject;
+        m_LevelRoot = CSFunctionScript.GetParentByEquals(transform, "Anchor").gameObject;
     }
 
     // Update is called once per frame
@@ -105,21 +105,21 @@ public class CSThemeSelectScript : MonoBehaviour
                 m_LevelItemArray[i].transform.localPosition = new Vector3(420, -150, -10);
             }
 
-            Transform tempTransform = JalsaLiaFunctionScript.GetChildByEquals(m_LevelItemArray[i].transform, "Scene");
+            Transform tempTransform = CSFunctionScript.GetChildByEquals(m_LevelItemArray[i].transform, "Scene");
             UISprite tempSprite = tempTransform.GetComponent<UISprite>();
             tempSprite.spriteName = sceneString;
 
-            tempTransform = JalsaLiaFunctionScript.GetChildByEquals(m_LevelItemArray[i].transform, "LevelNumber");
+            tempTransform = CSFunctionScript.GetChildByEquals(m_LevelItemArray[i].transform, "LevelNumber");
             tempSprite = tempTransform.GetComponent<UISprite>();
             tempSprite.spriteName = "UILEVELINDEX" + (i + 1);
             tempTransform.localScale = new Vector3(tempSprite.GetAtlasSprite().inner.width, tempSprite.GetAtlasSprite().inner.height, 1);
 
-            tempTransform = JalsaLiaFunctionScript.GetChildByEquals(m_LevelItemArray[i].transform, "RankLevel");
+            tempTransform = CSFunctionScript.GetChildByEquals(m_LevelItemArray[i].transform, "RankLevel");
             UILabel rankLabel = tempTransform.GetComponent<UILabel>();
 
-            tempTransform = JalsaLiaFunctionScript.GetChildByEquals(m_LevelItemArray[i].transform, "LockIcon");
+            tempTransform = CSFunctionScript.GetChildByEquals(m_LevelItemArray[i].transform, "LockIcon");
 
-            JalsaLiaFunctionScript.LocalScaleTo(m_LevelItemArray[i].transform, Vector3.one,
+            CSFunctionScript.LocalScaleTo(m_LevelItemArray[i].transform, Vector3.one,
             0.5f, Holoville.HOTween.EaseType.EaseOutBounce, null, (i * 0.25f));
         }
     }

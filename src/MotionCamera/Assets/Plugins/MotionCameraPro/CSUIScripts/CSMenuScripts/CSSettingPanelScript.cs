@@ -31,7 +31,7 @@ public class CSSettingPanelScript : MonoBehaviour
     void FadeIn()
     {
         transform.localPosition = new Vector3(-1500, 0, 0);
-        JalsaLiaFunctionScript.LocalMoveTo(transform, Vector3.zero,
+        CSFunctionScript.LocalMoveTo(transform, Vector3.zero,
         0.75f, Holoville.HOTween.EaseType.EaseInOutQuad, FadeInFinish);
 
         CSFadeMaskButtonScript.Enable(true);
@@ -44,7 +44,7 @@ public class CSSettingPanelScript : MonoBehaviour
 
     void FadeOut()
     {
-        JalsaLiaFunctionScript.LocalMoveTo(transform,
+        CSFunctionScript.LocalMoveTo(transform,
         new Vector3(-1500, 0, 0), 0.5f, Holoville.HOTween.EaseType.EaseInBack, FadeOutFinish);
 
         CSFadeMaskButtonScript.Enable(true);

@@ -12,22 +12,22 @@ public class CSRefereeControlScript : MonoBehaviour
     public void FadeIn()
     {
         m_RefereeHead.color = new Color(1, 1, 1, 0f);
-        JalsaLiaFunctionScript.ColorTo(m_RefereeHead,
+        CSFunctionScript.ColorTo(m_RefereeHead,
         Color.white, 0.75f, Holoville.HOTween.EaseType.EaseOutQuad);
 
         m_RefereeDesc.transform.parent.localScale = new Vector3(1, 0, 0);
-        JalsaLiaFunctionScript.LocalScaleTo(m_RefereeDesc.transform.parent, Vector3.one,
+        CSFunctionScript.LocalScaleTo(m_RefereeDesc.transform.parent, Vector3.one,
         0.75f, Holoville.HOTween.EaseType.EaseOutBounce);
     }
 
     public void FadeOut()
     {
         Holoville.HOTween.HOTween.Kill(m_RefereeHead);
-        JalsaLiaFunctionScript.ColorTo(m_RefereeHead,
+        CSFunctionScript.ColorTo(m_RefereeHead,
         new Color(1, 1, 1, 0), 0.5f, Holoville.HOTween.EaseType.EaseOutQuad, FadeOutFinish);
 
         Holoville.HOTween.HOTween.Kill(m_RefereeDesc.transform.parent);
-        JalsaLiaFunctionScript.LocalScaleTo(m_RefereeDesc.transform.parent, new Vector3(1, 0, 0),
+        CSFunctionScript.LocalScaleTo(m_RefereeDesc.transform.parent, new Vector3(1, 0, 0),
         0.5f, Holoville.HOTween.EaseType.EaseOutBounce);
     }
 

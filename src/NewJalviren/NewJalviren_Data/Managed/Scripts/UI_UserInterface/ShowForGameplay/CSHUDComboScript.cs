@@ -59,8 +59,8 @@ public class CSHUDComboScript : MonoBehaviour
 		m_ComboCountEffect.transform.localScale = m_EffectScale * 3.0f;
 		m_ComboCountEffect.color = new Color(m_ComboCountEffect.color.r, m_ComboCountEffect.color.g, m_ComboCountEffect.color.b, m_BlendingTime);
 		m_ComboCountEffect.effectColor = new Color(m_ComboCountEffect.effectColor.r, m_ComboCountEffect.effectColor.g, m_ComboCountEffect.effectColor.b, 0.25f);
-		JalsaLiaFunctionScript.LocalScaleTo(m_ComboCountEffect.transform, m_EffectScale, m_BlendingTime, EaseType.EaseOutQuart, EffectFinish);
-		JalsaLiaFunctionScript.FontColorTo(m_ComboCountEffect, new Color(m_ComboCountEffect.color.r, m_ComboCountEffect.color.g, m_ComboCountEffect.color.b, 1.0f), new Color(m_ComboCountEffect.effectColor.r, m_ComboCountEffect.effectColor.g, m_ComboCountEffect.effectColor.b, 1.0f), m_BlendingTime, EaseType.EaseOutSine);
+		CSFunctionScript.LocalScaleTo(m_ComboCountEffect.transform, m_EffectScale, m_BlendingTime, EaseType.EaseOutQuart, EffectFinish);
+		CSFunctionScript.FontColorTo(m_ComboCountEffect, new Color(m_ComboCountEffect.color.r, m_ComboCountEffect.color.g, m_ComboCountEffect.color.b, 1.0f), new Color(m_ComboCountEffect.effectColor.r, m_ComboCountEffect.effectColor.g, m_ComboCountEffect.effectColor.b, 1.0f), m_BlendingTime, EaseType.EaseOutSine);
 	}
 	
 	private void EffectFinish()
@@ -85,7 +85,7 @@ public class CSHUDComboScript : MonoBehaviour
 		HOTween.Kill(transform); // for magnet effect but no combo state
 		
 		m_StartPosition = new Vector3(-150.0f, 150.0f, 0.0f);
-		JalsaLiaFunctionScript.LocalMoveTo(transform, m_StartPosition, 0.5f, EaseType.EaseOutQuart);
+		CSFunctionScript.LocalMoveTo(transform, m_StartPosition, 0.5f, EaseType.EaseOutQuart);
 		
 		m_ComboCountList.Add(CSSaveDataScript.m_GameplayCombo); // if is not combo state , also added one time , before playeffect call
 		m_ComboCount.text = CSSaveDataScript.m_GameplayCombo.ToString(); // but target text update now 
@@ -100,6 +100,6 @@ public class CSHUDComboScript : MonoBehaviour
 	{
 		m_ComboCountList.Clear();
 		HOTween.Kill(transform);
-		JalsaLiaFunctionScript.LocalMoveTo(transform, new Vector3(850.0f, 100.0f, 0.0f), 0.5f, EaseType.EaseOutBack);
+		CSFunctionScript.LocalMoveTo(transform, new Vector3(850.0f, 100.0f, 0.0f), 0.5f, EaseType.EaseOutBack);
 	}
 }

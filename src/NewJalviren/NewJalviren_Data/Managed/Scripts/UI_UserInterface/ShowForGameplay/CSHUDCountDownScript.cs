@@ -17,16 +17,16 @@ public class CSHUDCountDownScript : MonoBehaviour
 	{
 		gameObject.SetActiveRecursively(true);
 		m_Sprite.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
-		JalsaLiaFunctionScript.ColorTo(m_Sprite, Color.white, 0.5f, EaseType.EaseOutQuad, GoToFadeOut);	
+		CSFunctionScript.ColorTo(m_Sprite, Color.white, 0.5f, EaseType.EaseOutQuad, GoToFadeOut);	
 		
 		transform.localScale = Vector3.zero;
-		JalsaLiaFunctionScript.LocalScaleTo(transform, m_ScaleSize, 0.5f, EaseType.EaseOutQuad);
+		CSFunctionScript.LocalScaleTo(transform, m_ScaleSize, 0.5f, EaseType.EaseOutQuad);
 	}
 	
 	private void GoToFadeOut()
 	{
-		JalsaLiaFunctionScript.ColorTo(m_Sprite, new Color(1.0f, 1.0f, 1.0f, 0.0f), 0.4f, EaseType.EaseOutQuart, CountDownFinish, 0.1f);	
-		JalsaLiaFunctionScript.LocalScaleTo(transform, m_ScaleSize * 2.0f, 0.4f, EaseType.EaseOutQuart);
+		CSFunctionScript.ColorTo(m_Sprite, new Color(1.0f, 1.0f, 1.0f, 0.0f), 0.4f, EaseType.EaseOutQuart, CountDownFinish, 0.1f);	
+		CSFunctionScript.LocalScaleTo(transform, m_ScaleSize * 2.0f, 0.4f, EaseType.EaseOutQuart);
 	}
 	
 	private void CountDownFinish()

@@ -95,7 +95,7 @@ public class CSHUDItemUseScript : MonoBehaviour
 				m_Cooldown.color = Color.black;
 				m_Cooldown.alpha = 0.5f;
 				m_Cooldown.fillAmount = 1.0f;
-				JalsaLiaFunctionScript.BlendingToZero(m_Cooldown, "fillAmount", 8.0f, EaseType.Linear, ColdDownFinish);
+				CSFunctionScript.BlendingToZero(m_Cooldown, "fillAmount", 8.0f, EaseType.Linear, ColdDownFinish);
 				m_IsColdDown = true;
 				m_Button.isEnabled = false;
 			}
@@ -116,7 +116,7 @@ public class CSHUDItemUseScript : MonoBehaviour
 		m_Button.isEnabled = true;
 		m_Cooldown.color = Color.white;
 		m_Cooldown.fillAmount = 1.0f;
-		JalsaLiaFunctionScript.ColorTo(m_Cooldown, new Color(1.0f, 1.0f, 1.0f, 0.0f), 0.2f, EaseType.EaseOutSine);
+		CSFunctionScript.ColorTo(m_Cooldown, new Color(1.0f, 1.0f, 1.0f, 0.0f), 0.2f, EaseType.EaseOutSine);
 	}
 	
 	private void DisableButton()

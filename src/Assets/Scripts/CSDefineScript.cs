@@ -1,4 +1,4 @@
-public class JalsaLiaDefineScript
+public class CSDefineScript
 {
 	public const float ANGEL_360 = 360.0f;
 }

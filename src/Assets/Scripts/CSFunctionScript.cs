@@ -3,7 +3,7 @@ using Holoville.HOTween;
 using Holoville.HOTween.Core;
 using Holoville.HOTween.Plugins;
 
-public static class JalsaLiaFunctionScript
+public static class CSFunctionScript
 {
 	public static Transform GetChildByEquals( this Transform current, string childname )
 	{
@@ -272,10 +272,10 @@ public static class JalsaLiaFunctionScript
 
     public static float ClampAngle(float angle, float min = -360.0f, float max = 360.0f)
     {
-        if (angle < -JalsaLiaDefineScript.ANGEL_360)
-            angle += JalsaLiaDefineScript.ANGEL_360;
-        if (angle > JalsaLiaDefineScript.ANGEL_360)
-            angle -= JalsaLiaDefineScript.ANGEL_360;
+        if (angle < -CSDefineScript.ANGEL_360)
+            angle += CSDefineScript.ANGEL_360;
+        if (angle > CSDefineScript.ANGEL_360)
+            angle -= CSDefineScript.ANGEL_360;
         return Mathf.Clamp(angle, min, max);
     }
 	
