@@ -134,7 +134,7 @@ public class CSBikiniStoreScript : MonoBehaviour
 		}
 		
 		BoxCollider _bc = GetComponent<BoxCollider>();
-		if ( (UnityEngine.Object)_bc )
+		if ( _bc )
 		{
 			_bc.size = new Vector3( Mathf.Abs( m_Offset.x ) * _offset * 2 + 700, Mathf.Abs( m_Offset.y ) * _offset * 2 + 600, 0 );
 		}
@@ -144,7 +144,7 @@ public class CSBikiniStoreScript : MonoBehaviour
 	public void Initial()
 	{
 		Transform _first = transform.GetChild( 0 );
-		foreach ( Transform child in (Transform)transform )
+		foreach ( Transform child in transform )
 		{
 			if ( child == transform ) continue;
 			if ( child == _first ) continue;
@@ -155,7 +155,7 @@ public class CSBikiniStoreScript : MonoBehaviour
 	
     public void CloseBikiniSelect( CSGlobalDefineScript.BIKINI_TYPE type ) 
 	{
-		foreach ( Transform child in (Transform)transform )
+		foreach ( Transform child in transform )
 		{
 			if ( child == null ) continue;
 			
@@ -170,7 +170,7 @@ public class CSBikiniStoreScript : MonoBehaviour
 	
     public void ShowBikiniSelect( CSGlobalDefineScript.BIKINI_TYPE type ) 
 	{
-		foreach ( Transform child in (Transform)transform )
+		foreach ( Transform child in transform )
 		{
 			if ( child == null ) continue;
 			
@@ -185,7 +185,7 @@ public class CSBikiniStoreScript : MonoBehaviour
 	
 	void Reset()
 	{
-		foreach ( Transform child in (Transform)transform )
+		foreach ( Transform child in transform )
 		{
 			CSBikiniItemScript2 _item = child.GetComponent<CSBikiniItemScript2>();
 			if ( _item && _item.m_BuyButton )

@@ -116,7 +116,7 @@ public class CSSwimringStoreScript : MonoBehaviour
 
         BoxCollider bc = GetComponent<BoxCollider>();
         if (bc)
-            bc.size = new Vector3(Mathf.Abs(m_Offset.x) * (float)offset * 2f + 700, Mathf.Abs(m_Offset.y) * (float)offset * 2f + 600, 0f);
+            bc.size = new Vector3(Mathf.Abs(m_Offset.x) * offset * 2f + 700, Mathf.Abs(m_Offset.y) * offset * 2f + 600, 0f);
 
         yield return null;
     }
