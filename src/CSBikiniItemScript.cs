@@ -10,7 +10,7 @@ public class CSBikiniItemScript : MonoBehaviour
 
   void Awake()
   {
-    m_AttributeValue = new int[4];
+    m_AttributeValue = new int[(int)CSGlobalDefineScript.ATTRIBUTE_TYPE.MAX];
   }
  
   public void SetAttributeIndex(CSGlobalDefineScript.ATTRIBUTE_TYPE type, int number)

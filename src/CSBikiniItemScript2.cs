@@ -16,7 +16,7 @@ public class CSBikiniItemScript2 : MonoBehaviour
   {
     if(m_AttributeValue == null)
     {
-      m_AttributeValue = new int[4];
+      m_AttributeValue = new int[(int)CSGlobalDefineScript.ATTRIBUTE_TYPE.MAX];
     }
   }
  
@@ -28,7 +28,7 @@ public class CSBikiniItemScript2 : MonoBehaviour
     }
     if(m_AttributeValue == null)
     {
-      m_AttributeValue = new int[4];
+      m_AttributeValue = new int[(int)CSGlobalDefineScript.ATTRIBUTE_TYPE.MAX];
     }
     m_AttributeValue[(int)type] = (int)val;
 	CSAttributeIndexScript2 script = m_AttributeGroup[(int)type].GetComponent<CSAttributeIndexScript2>();

@@ -9,7 +9,7 @@ public class CSBikiniSelectManagerScript : MonoBehaviour
   void Start ()
   {
     int count = 0;
-    for(int i=0; i < 30; i++)
+    for(int i=0; i < (int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_MAX; i++)
     {
       GameObject go = Instantiate (m_BikiniSelectItem,Vector3.zero,Quaternion.identity) as GameObject;
       go.transform.parent = this.transform;

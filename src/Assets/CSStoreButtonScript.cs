@@ -23,7 +23,7 @@ public class CSStoreButtonScript : MonoBehaviour
 		if(m_StoreMenuControlScript == null)
 			return;
 		m_StoreMenuControlScript.ChangeStoreItem(m_Type);
-		CSAudioManager.PlaySound(0);
+		CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
 	}
 
 	void ButtonMoveToPrepare()

@@ -11,7 +11,7 @@ public class CSSwimringItemScript : MonoBehaviour
 
 	void Awake()
 	{
-		m_AttributeValue = new int[4];
+		m_AttributeValue = new int[(int)CSGlobalDefineScript.ATTRIBUTE_TYPE.MAX];
 	}
 
 

@@ -15,7 +15,7 @@ public class CSSwimringItemScript2 : MonoBehaviour
 
 	void Awake()
 	{
-		m_AttributeValue = new int[4];
+		m_AttributeValue = new int[(int)CSGlobalDefineScript.ATTRIBUTE_TYPE.MAX];
 	}
 
 

@@ -7,7 +7,7 @@ public class CSSwimringSelectManagerScript : MonoBehaviour
 
 	void Start()
 	{
-		int count = 14;
+		int count = (int)CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_MAX;
 		for(int i=0; i<count; i++)
 		{
 			GameObject go = Instantiate(m_SwimringSelectItem, Vector3.zero, Quaternion.identity) as GameObject;

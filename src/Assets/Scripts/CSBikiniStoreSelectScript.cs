@@ -43,7 +43,7 @@ public class CSBikiniStoreSelectScript : MonoBehaviour
 			CSSelectScript.m_SelectBikini.m_BikiniType = _item.m_BikiniType;
 			_angel.SwitchAngel( CSSelectScript.m_SelectAngel.m_AngelType );
             CSSelectScript.m_SelectBikini.m_BikiniType = _item.m_BikiniType;
-			CSAudioManager.PlaySound( 0 );
+			CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
 			
 			GameObject _menu = GameObject.FindGameObjectWithTag( "CharacterSelectMenu" );
 			if ( _menu != null )
@@ -103,7 +103,7 @@ public class CSBikiniStoreSelectScript : MonoBehaviour
             CSMissionScript.Instance.UpdateMission(false);
             // update data to UI 
             _item.gameObject.SendMessage("InitialItem", _item.m_DataIndex, SendMessageOptions.DontRequireReceiver);
-            CSAudioManager.PlaySound(0);
+            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
 
 			GameObject _menu = GameObject.FindGameObjectWithTag( "CharacterSelectMenu" );
             if ( _menu != null )
@@ -185,7 +185,7 @@ public class CSBikiniStoreSelectScript : MonoBehaviour
                 CSCharacterSelectMenuControlScript _menuctrl = _menu.GetComponent<CSCharacterSelectMenuControlScript>();
                 _menuctrl.ChangeBikiniPreView( _item.m_BikiniType );
             }
-            CSAudioManager.PlaySound(0);
+            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
         }
     }
 }

@@ -15,6 +15,6 @@ public class CSCallSubPanelScript : MonoBehaviour
 		if ( CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.FADE_NONE ) return;
 		if ( m_IsGoToGamePlay ) return;
         CSPanelControllerScript.ShowSubPanel(m_SubPanelType);
-        CSAudioManager.PlaySound(0);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
     }
 }

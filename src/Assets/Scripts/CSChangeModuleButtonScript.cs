@@ -23,7 +23,7 @@ public class CSChangeModuleButtonScript : MonoBehaviour
             CSFadeUIScript.Instance.SetActiveRecursively( true );
             CSFadeUIScript.CallFadeIn( FadeInFinish );
         }
-        CSAudioManager.PlaySound(0);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
     }
 
     void FadeInFinish()

@@ -36,7 +36,7 @@ public class CSCollectItemRootScript : MonoBehaviour
     /// </summary>
     private void SwitchBikini()
     {
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < (int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_MAX; i++)
         {
             // アイテムプレハブをインスタンス化する
             GameObject itemObject = Instantiate(m_FirstItem,
@@ -69,7 +69,7 @@ public class CSCollectItemRootScript : MonoBehaviour
     /// </summary>
     private void SwitchSwimring()
     {
-        for (int i = 0; i < 14; i++)
+        for (int i = 0; i < (int)CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_MAX; i++)
         {
             // アイテムプレハブをインスタンス化する
             GameObject itemObject = Instantiate(m_FirstItem,

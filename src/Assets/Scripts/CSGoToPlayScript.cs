@@ -9,7 +9,7 @@ public class CSGoToPlayScript : MonoBehaviour
 			CSPanelControllerScript.HideSubPanel();
 			CSFadeUIScript.Instance.SetActiveRecursively( true );
             CSFadeUIScript.CallFadeIn( FadeInFinish );
-            CSAudioManager.PlaySound(2);
+            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.STARTGAME);
 			CSCallSubPanelScript.m_IsGoToGamePlay = true;
         }
     }

@@ -24,7 +24,7 @@ public class CSPanelCloseButtonScript : MonoBehaviour
 			CSPanelControllerScript.HideSubPanel();
 		}
 		
-        CSAudioManager.PlaySound(4);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.PANEL_CLOSE);
 
         if ( m_Type == PANEL_TYPE.TASK )
         {

@@ -9,7 +9,7 @@ public class CSRewardOKButtonScript : MonoBehaviour
         if (m_RewardUIRoot != null)
         {
             m_RewardUIRoot.SendMessage("Hide");
-            CSAudioManager.PlaySound(0);
+            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
         }
     }
 }

@@ -55,7 +55,7 @@ public class CSSwimringStoreSelectScript : MonoBehaviour
 
             CSSelectScript.m_SelectSwimring.m_SwimringType = swimringStoreItemScript.m_SwimringType;
 
-            CSAudioManager.PlaySound(0);
+            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
 
             GameObject tempMainMenu = GameObject.FindGameObjectWithTag("CharacterSelectMenu");
             if (tempMainMenu != null)
@@ -140,7 +140,7 @@ public class CSSwimringStoreSelectScript : MonoBehaviour
                 CSCharacterSelectMenuControlScript tempStoreMainMenu = tempMainMenu.GetComponent<CSCharacterSelectMenuControlScript>();
                 tempStoreMainMenu.ChangeSwimringiPreView(swimringStoreItemScript.m_SwimringType);
             }
-            CSAudioManager.PlaySound(0);
+            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
         }
         else if (m_ButtonType == SWIMRINGBUTTON_TYPE.RENT_TYPE)
         {
@@ -187,7 +187,7 @@ public class CSSwimringStoreSelectScript : MonoBehaviour
                 CSCharacterSelectMenuControlScript tempStoreMainMenu = tempMainMenu.GetComponent<CSCharacterSelectMenuControlScript>();
                 tempStoreMainMenu.ChangeSwimringiPreView(swimringStoreItemScript.m_SwimringType);
             }
-            CSAudioManager.PlaySound(0);
+            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
         }
     }
 }

@@ -22,7 +22,7 @@ public class CSSystemControlScript : MonoBehaviour {
             int index = CSModuleSystemInterface.Instance.CurrentModuleIndex();
             switch (index)
             {
-                case 2:
+                case (int)CSGlobalDefineScript.GAMEMODULE_TYPE.GAMEPLAY_MODULE:
                     {
                         if (CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.END)
                         {
