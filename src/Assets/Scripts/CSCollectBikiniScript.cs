@@ -114,8 +114,8 @@ public class CSCollectBikiniScript : MonoBehaviour
         else if (data.m_RewardType == CSGlobalDefineScript.REWARD_TYPE.SWIMRING)     // 報酬が浮き輪の場合
         {
             // 浮き輪アイコンを設定する
-            CSDataBaseScript.CSSwimringData data2 = CSDataBaseScript.GetInstance().GetSwimringData(data.m_RewardSwimringType);
-            icon.spriteName = data2.m_SwimringIconName;
+            CSDataBaseScript.CSSwimringData swimringData = CSDataBaseScript.GetInstance().GetSwimringData(data.m_RewardSwimringType);
+            icon.spriteName = swimringData.m_SwimringIconName;
         }
         else if (data.m_RewardType == CSGlobalDefineScript.REWARD_TYPE.ITEM)       // 報酬がアイテムの場合
         {

@@ -47,20 +47,20 @@ public class CSSwimringStoreItemScript : MonoBehaviour
         m_BuyCoinFrame.spriteName = "UICHCoin_Line";
 
         m_DataIndex = index;
-        CSDataBaseScript.CSSwimringData bikiniData = CSDataBaseScript.GetInstance().m_SwimringDataArray[index];
-        if (bikiniData != null)
-            m_SwimringType = bikiniData.m_SwimringType;
+        CSDataBaseScript.CSSwimringData swimringData = CSDataBaseScript.GetInstance().m_SwimringDataArray[index];
+        if (swimringData != null)
+            m_SwimringType = swimringData.m_SwimringType;
 
         m_GetCircle.SetActiveRecursively(false);
 
         // 目前是否為折扣中 如果不是 關掉折扣牌子
-        if (bikiniData == null || !CSDataBaseScript.GetInstance().m_BargainSwimrings.ContainsKey((int)m_SwimringType) || CSSaveDataScript.m_SwimringSaveArray[(int)m_SwimringType].m_Count == -1)
+        if (swimringData == null || !CSDataBaseScript.GetInstance().m_BargainSwimrings.ContainsKey((int)m_SwimringType) || CSSaveDataScript.m_SwimringSaveArray[(int)m_SwimringType].m_Count == -1)
         {
             m_OnSaleBorder.gameObject.SetActiveRecursively(false);
             m_OnSaleMark.SetActiveRecursively(false);
         }
 
-        if (bikiniData == null)
+        if (swimringData == null)
         {
             m_SwimringPhoto.color = new Color(0.25f, 0.25f, 0.25f, 1);
 
@@ -76,9 +76,9 @@ public class CSSwimringStoreItemScript : MonoBehaviour
         }
         else
         {
-            m_SwimringPhoto.spriteName = bikiniData.m_SwimringIconName;
-            m_SwimringName.text = bikiniData.m_SwimringNameCHT;
-            m_SwimringDesc.text = bikiniData.m_SwimringDescCHT;
+            m_SwimringPhoto.spriteName = swimringData.m_SwimringIconName;
+            m_SwimringName.text = swimringData.m_SwimringNameCHT;
+            m_SwimringDesc.text = swimringData.m_SwimringDescCHT;
             if (m_SwimringType == CSSelectScript.m_SelectSwimring.m_SwimringType)
             {
                 if (m_SelectIcon != null)
@@ -91,7 +91,7 @@ public class CSSwimringStoreItemScript : MonoBehaviour
             }
 
             // 目前物件為贈送物件時
-            if (bikiniData.m_BuyType == CSGlobalDefineScript.ITEMBUY_TYPE.PRESENT_TYPE)
+            if (swimringData.m_BuyType == CSGlobalDefineScript.ITEMBUY_TYPE.PRESENT_TYPE)
             {
                 m_RentButton.gameObject.SetActiveRecursively(false);
                 m_BuyButton.gameObject.SetActiveRecursively(false);
@@ -101,7 +101,7 @@ public class CSSwimringStoreItemScript : MonoBehaviour
                 else
                     m_GetCircle.SetActiveRecursively(false);
             }
-            else if (bikiniData.m_BuyType == CSGlobalDefineScript.ITEMBUY_TYPE.BOTH_TYPE)     //目前物件為租借or購買時
+            else if (swimringData.m_BuyType == CSGlobalDefineScript.ITEMBUY_TYPE.BOTH_TYPE)     //目前物件為租借or購買時
             {
                 if (CSSaveDataScript.m_SwimringSaveArray[(int)m_SwimringType].m_Count == -1)
                 {
@@ -121,8 +121,8 @@ public class CSSwimringStoreItemScript : MonoBehaviour
                     }
                     else
                     {
-                        m_RentPrice.text = bikiniData.m_RentPrice.ToString();
-                        m_BuyPrice.text = bikiniData.m_BuyPrice.ToString();
+                        m_RentPrice.text = swimringData.m_RentPrice.ToString();
+                        m_BuyPrice.text = swimringData.m_BuyPrice.ToString();
                     }
 
                     m_RentButton.gameObject.SetActiveRecursively(true);
@@ -132,7 +132,7 @@ public class CSSwimringStoreItemScript : MonoBehaviour
                     m_RentCount.text = CSSaveDataScript.m_SwimringSaveArray[(int)m_SwimringType].m_Count.ToString();
                 }
             }
-            else if (bikiniData.m_BuyType == CSGlobalDefineScript.ITEMBUY_TYPE.BUYBYCOIN_TYPE)    // 購買時
+            else if (swimringData.m_BuyType == CSGlobalDefineScript.ITEMBUY_TYPE.BUYBYCOIN_TYPE)    // 購買時
             {
                 m_RentGroup.SetActiveRecursively(false);
                 m_RentButton.gameObject.SetActiveRecursively(false);
@@ -158,10 +158,10 @@ public class CSSwimringStoreItemScript : MonoBehaviour
                         m_BuyPrice.text = bargain.m_BuyPrice.ToString();
                     }
                     else
-                        m_BuyPrice.text = bikiniData.m_BuyPrice.ToString();
+                        m_BuyPrice.text = swimringData.m_BuyPrice.ToString();
                 }
             }
-            else if (bikiniData.m_BuyType == CSGlobalDefineScript.ITEMBUY_TYPE.BUYBYCHCOIN_TYPE) // 用兒時金幣購買
+            else if (swimringData.m_BuyType == CSGlobalDefineScript.ITEMBUY_TYPE.BUYBYCHCOIN_TYPE) // 用兒時金幣購買
             {
                 m_RentGroup.SetActiveRecursively(false);
                 m_RentButton.gameObject.SetActiveRecursively(false);
@@ -182,7 +182,7 @@ public class CSSwimringStoreItemScript : MonoBehaviour
                         m_BuyPrice.text = bargain.m_BuyPrice.ToString();
                     }
                     else
-                        m_BuyPrice.text = bikiniData.m_BuyPrice.ToString();
+                        m_BuyPrice.text = swimringData.m_BuyPrice.ToString();
                 }
             }
         }

@@ -48,7 +48,7 @@ public class CSSwimringStoreScript : MonoBehaviour
         Transform first = transform.GetChild(0);
         Vector3 firstpos = first.localPosition;
 
-        List<int> bargainBikini = new List<int>();
+        List<int> bargainSwimring = new List<int>();
 
         int offset = 0;
         //折扣中の泳圏を全リストアップ
@@ -66,17 +66,17 @@ public class CSSwimringStoreScript : MonoBehaviour
                 if (!IsSwimringEnabled((CSGlobalDefineScript.SWIMRING_TYPE)bargain.Key))
                     continue;
 
-                bargainBikini.Add(index);
+                bargainSwimring.Add(index);
 
                 if (offset == 0)
                     first.gameObject.SendMessage("InitialItem", index);
                 else
                 {
-                    GameObject bikiniitem = Instantiate(m_SwimringItem, Vector3.zero, Quaternion.identity) as GameObject;
-                    bikiniitem.SendMessage("InitialItem", index);
-                    bikiniitem.transform.parent = transform;
-                    bikiniitem.transform.localPosition = firstpos + m_Offset * offset;
-                    bikiniitem.transform.localScale = Vector3.one;
+                    GameObject swimringitem = Instantiate(m_SwimringItem, Vector3.zero, Quaternion.identity) as GameObject;
+                    swimringitem.SendMessage("InitialItem", index);
+                    swimringitem.transform.parent = transform;
+                    swimringitem.transform.localPosition = firstpos + m_Offset * offset;
+                    swimringitem.transform.localScale = Vector3.one;
                 }
                 ++offset;
                 yield return null;
@@ -87,15 +87,15 @@ public class CSSwimringStoreScript : MonoBehaviour
 
         for (int i = 0; i < count; ++i)
         {
-            CSDataBaseScript.CSSwimringData bikiniData = CSDataBaseScript.GetInstance().m_SwimringDataArray[i];
+            CSDataBaseScript.CSSwimringData swimringData = CSDataBaseScript.GetInstance().m_SwimringDataArray[i];
 
             if (CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.END)
             {
 
-                if (bargainBikini.Contains(i))
+                if (bargainSwimring.Contains(i))
                     continue;
 
-                if (!IsSwimringEnabled(bikiniData.m_SwimringType))
+                if (!IsSwimringEnabled(swimringData.m_SwimringType))
                     continue;
             }
 
@@ -104,11 +104,11 @@ public class CSSwimringStoreScript : MonoBehaviour
                 first.gameObject.SendMessage("InitialItem", i);
             else
             {
-                GameObject bikiniitem = Instantiate(m_SwimringItem, Vector3.zero, Quaternion.identity) as GameObject;
-                bikiniitem.SendMessage("InitialItem", i);
-                bikiniitem.transform.parent = transform;
-                bikiniitem.transform.localPosition = firstpos + m_Offset * offset;
-                bikiniitem.transform.localScale = Vector3.one;
+                GameObject swimringitem = Instantiate(m_SwimringItem, Vector3.zero, Quaternion.identity) as GameObject;
+                swimringitem.SendMessage("InitialItem", i);
+                swimringitem.transform.parent = transform;
+                swimringitem.transform.localPosition = firstpos + m_Offset * offset;
+                swimringitem.transform.localScale = Vector3.one;
             }
             ++offset;
             yield return null;
@@ -131,10 +131,10 @@ public class CSSwimringStoreScript : MonoBehaviour
             if (item == null)
                 continue;
 
-            CSSwimringStoreItemScript bikiniStoreItemScript = item.GetComponent<CSSwimringStoreItemScript>();
-            if (bikiniStoreItemScript && bikiniStoreItemScript.m_SwimringType == type)
+            CSSwimringStoreItemScript swimringStoreItemScript = item.GetComponent<CSSwimringStoreItemScript>();
+            if (swimringStoreItemScript && swimringStoreItemScript.m_SwimringType == type)
             {
-                bikiniStoreItemScript.Select(false);
+                swimringStoreItemScript.Select(false);
                 break;
             }
         }
@@ -147,10 +147,10 @@ public class CSSwimringStoreScript : MonoBehaviour
             if (item == null)
                 continue;
 
-            CSSwimringStoreItemScript bikiniStoreItemScript = item.GetComponent<CSSwimringStoreItemScript>();
-            if (bikiniStoreItemScript && bikiniStoreItemScript.m_SwimringType == type)
+            CSSwimringStoreItemScript swimringStoreItemScript = item.GetComponent<CSSwimringStoreItemScript>();
+            if (swimringStoreItemScript && swimringStoreItemScript.m_SwimringType == type)
             {
-                bikiniStoreItemScript.Select(true);
+                swimringStoreItemScript.Select(true);
                 break;
             }
         }

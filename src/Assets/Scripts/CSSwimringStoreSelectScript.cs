@@ -44,12 +44,12 @@ public class CSSwimringStoreSelectScript : MonoBehaviour
             if (angelScript == null)
                 return;
 
-            CSSwimringStoreScript bikiniStoreScript = CSSwimringStoreScript.m_Instance;
-            if (bikiniStoreScript == null)
+            CSSwimringStoreScript swimringStoreScript = CSSwimringStoreScript.m_Instance;
+            if (swimringStoreScript == null)
                 return;
 
-            bikiniStoreScript.CloseSwimringSelect(CSSelectScript.m_SelectSwimring.m_SwimringType);
-            bikiniStoreScript.ShowSwimringSelect(swimringStoreItemScript.m_SwimringType);
+            swimringStoreScript.CloseSwimringSelect(CSSelectScript.m_SelectSwimring.m_SwimringType);
+            swimringStoreScript.ShowSwimringSelect(swimringStoreItemScript.m_SwimringType);
 
             angelScript.SwitchSwimring(swimringStoreItemScript.m_SwimringType,true);
 
