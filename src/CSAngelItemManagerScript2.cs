@@ -20,35 +20,35 @@ public class CSAngelItemManagerScript2 : MonoBehaviour {
 		for(int i=0; i<count; i++)
 	    {
 	      	GameObject go = Instantiate (m_AngelItem,Vector3.zero,Quaternion.identity) as GameObject;
-	   	 	CSAngelItemScript2 script1 = go.GetComponent<CSAngelItemScript2>();
-	   	 	if(script1)
+	   	 	CSAngelItemScript2 script = go.GetComponent<CSAngelItemScript2>();
+	   	 	if(script)
 	    	{
 	      		//get angel data
 	      		CSDataBaseScript.CSAngelData angelData = CSDataBaseScript.GetInstance().GetAngelData(m_AngelDataArray[i].m_AngelType);
 	      		if (angelData == null) { Destroy(go); continue; }
-	      		script1.m_AngelPhoto.spriteName = angelData.m_AngelIconName;
+	      		script.m_AngelPhoto.spriteName = angelData.m_AngelIconName;
 	     	 	//setting name
 	     	 	if(angelData.m_AngelType == CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01)
 	     	 	{
-	     	 		script1.m_AngelName.spriteName = "CLOUDYNAME";
+	     	 		script.m_AngelName.spriteName = "CLOUDYNAME";
 	     	 	}
 	     	 	else if(angelData.m_AngelType == CSGlobalDefineScript.ANGEL_TYPE.ANGEL_02)
 	     	 	{
-	     	 		script1.m_AngelName.spriteName = "SUNNYNAME";
+	     	 		script.m_AngelName.spriteName = "SUNNYNAME";
 	     	 	}
 	     	 	else if(angelData.m_AngelType == CSGlobalDefineScript.ANGEL_TYPE.ANGEL_03)
 	     	 	{
-	     	 		script1.m_AngelName.spriteName = "HEATNAME";
+	     	 		script.m_AngelName.spriteName = "HEATNAME";
 	     	 	}
-	      		script1.m_AngelType = angelData.m_AngelType;
+	      		script.m_AngelType = angelData.m_AngelType;
 	     		//setting color
-	     		if(CSSelectScript.m_SelectAngel.m_AngelType == script1.m_AngelType)
+	     		if(CSSelectScript.m_SelectAngel.m_AngelType == script.m_AngelType)
 	     		{
-	       			script1.m_AngelName.color = m_SelectColor;
+	       			script.m_AngelName.color = m_SelectColor;
 	     		}
 	     		else
 	     		{
-	       			script1.m_AngelName.color = m_UnSelectColor;
+	       			script.m_AngelName.color = m_UnSelectColor;
 	     		}
 			}
     
@@ -56,17 +56,17 @@ public class CSAngelItemManagerScript2 : MonoBehaviour {
     		 go.transform.localPosition = m_Offset * i;
     		 go.transform.localScale = new Vector3(1,1,1);
 
-			if(script1)
+			if(script)
 			{
-				script1.m_AngelPhoto.transform.localScale = new Vector3(script1.m_AngelPhoto.GetAtlasSprite().inner.width,script1.m_AngelPhoto.GetAtlasSprite().inner.height,1);
+				script.m_AngelPhoto.transform.localScale = new Vector3(script.m_AngelPhoto.GetAtlasSprite().inner.width,script.m_AngelPhoto.GetAtlasSprite().inner.height,1);
 			}
 		}//for
 		
-		BoxCollider collider1 = GetComponent<BoxCollider>();
-    			if(collider1)
+		BoxCollider collider = GetComponent<BoxCollider>();
+    			if(collider)
     			{
-    				collider1.center = new Vector3(Mathf.Abs(175),0,0);
-      				collider1.size = new Vector3(Mathf.Abs(m_Offset.x)*count*2+400,Mathf.Abs(m_Offset.y)*count*2+600,0);
+    				collider.center = new Vector3(Mathf.Abs(175),0,0);
+      				collider.size = new Vector3(Mathf.Abs(m_Offset.x)*count*2+400,Mathf.Abs(m_Offset.y)*count*2+600,0);
 				}
 	}
 
