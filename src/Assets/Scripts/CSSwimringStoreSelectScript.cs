@@ -44,18 +44,18 @@ public class CSSwimringStoreSelectScript : MonoBehaviour
             if (angelScript == null)
                 return;
 
-            CSSwimringStoreScript bikiniStoreScript = CSSwimringStoreScript.m_Instance;
-            if (bikiniStoreScript == null)
+            CSSwimringStoreScript swimringStoreScript = CSSwimringStoreScript.m_Instance;
+            if (swimringStoreScript == null)
                 return;
 
-            bikiniStoreScript.CloseSwimringSelect(CSSelectScript.m_SelectSwimring.m_SwimringType);
-            bikiniStoreScript.ShowSwimringSelect(swimringStoreItemScript.m_SwimringType);
+            swimringStoreScript.CloseSwimringSelect(CSSelectScript.m_SelectSwimring.m_SwimringType);
+            swimringStoreScript.ShowSwimringSelect(swimringStoreItemScript.m_SwimringType);
 
             angelScript.SwitchSwimring(swimringStoreItemScript.m_SwimringType,true);
 
             CSSelectScript.m_SelectSwimring.m_SwimringType = swimringStoreItemScript.m_SwimringType;
 
-            CSAudioManager.PlaySound(0);
+            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
 
             GameObject tempMainMenu = GameObject.FindGameObjectWithTag("CharacterSelectMenu");
             if (tempMainMenu != null)
@@ -140,7 +140,7 @@ public class CSSwimringStoreSelectScript : MonoBehaviour
                 CSCharacterSelectMenuControlScript tempStoreMainMenu = tempMainMenu.GetComponent<CSCharacterSelectMenuControlScript>();
                 tempStoreMainMenu.ChangeSwimringiPreView(swimringStoreItemScript.m_SwimringType);
             }
-            CSAudioManager.PlaySound(0);
+            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
         }
         else if (m_ButtonType == SWIMRINGBUTTON_TYPE.RENT_TYPE)
         {
@@ -187,7 +187,7 @@ public class CSSwimringStoreSelectScript : MonoBehaviour
                 CSCharacterSelectMenuControlScript tempStoreMainMenu = tempMainMenu.GetComponent<CSCharacterSelectMenuControlScript>();
                 tempStoreMainMenu.ChangeSwimringiPreView(swimringStoreItemScript.m_SwimringType);
             }
-            CSAudioManager.PlaySound(0);
+            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
         }
     }
 }
