@@ -15,7 +15,7 @@ public class CSMainMenuControlScript : MonoBehaviour
 
     void Start()
     {
-        if((int)CSSaveDataScript.m_TutorialStep == 0 || CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_SECOND)
+        if(CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST || CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_SECOND)
 		{
             UIButton button = m_CollectButton.GetComponent<UIButton>();
 	        button.isEnabled = false;
@@ -146,7 +146,7 @@ public class CSMainMenuControlScript : MonoBehaviour
         m_AccessoryButtonPanelControlScript.FadeInOption();
 
 
-        if((int)CSSaveDataScript.m_TutorialStep == 0 || CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_SECOND)
+        if(CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST || CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_SECOND)
 		{
             CSTutorialStepScript.ChangeStep(true);
             CSFlurryEventHandler.Instance.Tutorial01_Start();
@@ -192,7 +192,7 @@ public class CSMainMenuControlScript : MonoBehaviour
         // Option Button
         m_AccessoryButtonPanelControlScript.FadeInOption();
 
-        if((int)CSSaveDataScript.m_TutorialStep == 0 || CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_SECOND)
+        if(CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST || CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_SECOND)
 		{
             CSTutorialStepScript.ChangeStep(true);
             CSFlurryEventHandler.Instance.Tutorial01_Start();

@@ -45,7 +45,7 @@ public class CSPlayButtonScript : MonoBehaviour
         m_StageMenuInstance.SendMessage("FadeIn");
         CSAudioManager.PlaySound(0);
 
-        if ((int)CSSaveDataScript.m_TutorialStep == 0)
+        if (CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST)
         {
             CSSaveDataScript.m_TutorialStep = CSSaveDataScript.TUTORIALSTEP_TYPE.SELECT_TUTORIAL_THEME;
             CSTutorialStepScript.ChangeStep(true);

@@ -4,7 +4,7 @@ public class CSFinishLineScript : MonoBehaviour
 {
     private void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.layer != 10)
+        if (other.gameObject.layer != (int)CSGlobalDefineScript.GAMELAYER_TYPE.PLAYERCOLLIDE_LAYER)
         {
             return;
         }

@@ -160,7 +160,7 @@ public class CSFollowCameraScript : MonoBehaviour
 			Vector3 temp = transform.position;
 			
 			RaycastHit hit;
-			if (Physics.Raycast(m_Target.position, (temp - m_Target.position).normalized, out hit, ((m_Target.position - temp).magnitude), 65536))
+			if (Physics.Raycast(m_Target.position, (temp - m_Target.position).normalized, out hit, ((m_Target.position - temp).magnitude), 1 << (int)CSGlobalDefineScript.GAMELAYER_TYPE.WATERSLIDECOLLIDE_LAYER))
 			{
 				if (currentHeight < hit.point.y)
 					currentHeight = hit.point.y;

@@ -323,7 +323,7 @@ public class CSSlidingScript : MonoBehaviour
 	{
 		if (m_waterSpark == null)
 		{
-			m_waterSpark = CSEffectManagerScript.PlayEffect(0, transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D);
+			m_waterSpark = CSEffectManagerScript.PlayEffect((int)CSGlobalDefineScript.EFFECT_TYPE.WATERSPARK_SMALL, transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D);
             m_waterSpark.transform.localRotation = Quaternion.Euler(0f, 180f, 180f);
 		}
 		
@@ -465,10 +465,10 @@ public class CSSlidingScript : MonoBehaviour
 		m_FinishSpeed = GetSpeed() * 2f;
 		
 		
-		m_WaterSpark = CSEffectManagerScript.PlayEffect(2, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D);
+		m_WaterSpark = CSEffectManagerScript.PlayEffect((int)CSGlobalDefineScript.EFFECT_TYPE.WATERSPARK_LARGE, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D);
 		m_WaterSpark.transform.position = m_FinishPoint;
 		
-		m_SpeedLine = CSEffectManagerScript.PlayEffect(5, Camera.mainCamera.transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D);
+		m_SpeedLine = CSEffectManagerScript.PlayEffect((int)CSGlobalDefineScript.EFFECT_TYPE.SPEEDLINE, Camera.mainCamera.transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D);
 		m_SpeedLine.transform.localPosition = new Vector3(0f, 0f, -20f);
 		m_SpeedLine.transform.localRotation = Quaternion.identity;
 		
@@ -533,7 +533,7 @@ public class CSSlidingScript : MonoBehaviour
             m_CaptureModeScript.StartFlyToStage();
         }
 
-        CSAudioManager.PlayMusic(5, true, true);
+        CSAudioManager.PlayMusic((int)CSGlobalDefineScript.MUSIC.CAPTURE_MUSIC, true, true);
 	}
 	
 	/// <summary>

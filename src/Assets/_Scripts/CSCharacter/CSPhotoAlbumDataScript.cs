@@ -16,7 +16,7 @@ public class CSPhotoData
 
 public class CSPhotoAlbumDataScript : MonoBehaviour
 {
-	private CSPhotoData[,,] m_photoAlbumData = new CSPhotoData[5, 30, 5];
+	private CSPhotoData[,,] m_photoAlbumData = new CSPhotoData[(int)CSGlobalDefineScript.ANGEL_TYPE.AMGEL_MAX, (int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_MAX, 5];
 	private string m_photoAlbumPath;
 
 	private static CSPhotoAlbumDataScript s_instance;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CSSlidingLineScript : MonoBehaviour {
 	void OnTriggerEnter(Collider other) {
-		if(other.gameObject.layer == 10 && CSGamePlayModule.m_EnterSlidingLine == false) {
+		if(other.gameObject.layer == (int)CSGlobalDefineScript.GAMELAYER_TYPE.PLAYERCOLLIDE_LAYER && CSGamePlayModule.m_EnterSlidingLine == false) {
 			GameObject module =  CSModuleSystemInterface.Instance.CurrentModule();
 			CSGamePlayModule gameModule = module.GetComponent<CSGamePlayModule>();
 			if(gameModule != null && gameModule.PlayType == CSGamePlayModule.PLAY_TYPE.SLIDING) {

@@ -261,7 +261,7 @@ public class CSSaveDataScript : MonoBehaviour {
 	static void OnConnected(){
 		Hashtable cmdData = new Hashtable();
 		cmdData.Add("uid", SystemInfo.deviceUniqueIdentifier);
-		cmdData.Add("ver", 1);
+		cmdData.Add("ver", CSGlobalDefineScript.CLIENT_VERSION);
 		cmdData.Add("os", (int)CSSocketClient.CSSocketOS.ANDROID);
 		CSSocketClient.Instance.SendData("login", MiniJSON.jsonEncode(cmdData));
 		
@@ -280,7 +280,7 @@ public class CSSaveDataScript : MonoBehaviour {
 		}
 		
 		if(methodName.Equals("login")) {
-			if(dataObj.ContainsKey("tu") && (int)m_TutorialStep == 0) { //if we get data from server
+			if(dataObj.ContainsKey("tu") && m_TutorialStep == TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST) { //if we get data from server
 				int step = int.Parse(dataObj["tu"].ToString());
 				if( step != 0) {
 					m_tutorialCompleted = step;
@@ -303,7 +303,7 @@ public class CSSaveDataScript : MonoBehaviour {
 			if(dataObj.ContainsKey("gc")) {
 				m_TotalCoins = int.Parse(dataObj["gc"].ToString());
 			}
-			if((int)m_TutorialStep == 0) {
+			if(m_TutorialStep == TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST) {
 				m_TotalChildhoodCoins = 10;
 				m_TotalCoins = 500;
 				CSMissionScript.Instance.ResetTutorialMission();
@@ -323,7 +323,7 @@ public class CSSaveDataScript : MonoBehaviour {
 			if(dataObj.ContainsKey("ver")) {
 				//Check version
 				int ver = int.Parse(dataObj["ver"].ToString());
-				if(ver != 1) {
+				if(ver != CSGlobalDefineScript.CLIENT_VERSION) {
 					MessageBox.Show(CSStringTableManagerScript.GetString(384),
 					                CSStringTableManagerScript.GetString(385),
 					                CSStringTableManagerScript.GetString(382));
@@ -836,7 +836,7 @@ public class CSSaveDataScript : MonoBehaviour {
 	public static void LoadCoins() {
 		m_TotalChildhoodCoins = PlayerPrefs.GetInt("Childhood Coin", 10);
 		m_TotalCoins = PlayerPrefs.GetInt("Game Coin", 500);
-		if((int)m_TutorialStep == 0) {
+		if(m_TutorialStep == TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST) {
 			m_TotalChildhoodCoins = 10;
 			m_TotalCoins = 500;
 		}
@@ -1126,7 +1126,7 @@ public class CSSaveDataScript : MonoBehaviour {
 	}
 	
 	public static void LoadTutorial() {
-		int _tutorial = PlayerPrefs.GetInt("Tutorial", (int)0);
+		int _tutorial = PlayerPrefs.GetInt("Tutorial", 0);
 		if(_tutorial == 1) {
 			m_IsTutorialOver = true;
 		}

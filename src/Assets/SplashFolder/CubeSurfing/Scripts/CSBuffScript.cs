@@ -213,12 +213,12 @@ public class CSBuffScript : MonoBehaviour
         switch (type)
         {
         case BUFF_TYPE.BUBBLE:
-            CSAudioManager.PlaySound(48);
+            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.ITEM_BUBBLE);
             CSAngelScript.PlayAngelGoodItemSound();
             ShowBuffEffect(type, CSGlobalDefineScript.EFFECT_TYPE.BALL, new Vector3(0, 0.5f, 0), Quaternion.Euler(0, 0, 0), new Vector3(0.7f, 0.6f, 0.7f));
             break;
         case BUFF_TYPE.MAGNET:
-            CSAudioManager.PlaySound(49);
+            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.ITEM_MAGNET);
             CSAngelScript.PlayAngelGoodItemSound();
             if (m_magnetModel)
             {
@@ -235,7 +235,7 @@ public class CSBuffScript : MonoBehaviour
             }
             break;
         case BUFF_TYPE.WING:
-            CSAudioManager.PlaySound(47);
+            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.ITEM_WING);
             CSAngelScript.PlayAngelGoodItemSound();
             ShowSpeedLine(type);
             ShowBuffEffect(type, CSGlobalDefineScript.EFFECT_TYPE.SPEEDUP, new Vector3(0, 0.5f, 0.7f), Quaternion.Euler(0, 180, 0), new Vector3(1, 1, 1));
@@ -267,7 +267,7 @@ public class CSBuffScript : MonoBehaviour
             CSHUDScript.SprayInk();
             break;
         case BUFF_TYPE.ROCKET:
-            CSAudioManager.PlaySound(6);
+            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.ITEM_ROCKET);
             CSAngelScript.PlayAngelGoodItemSound();
             if (m_rocketModel)
             {
@@ -277,7 +277,7 @@ public class CSBuffScript : MonoBehaviour
                 obj.transform.parent        = m_angelScript.Body.transform.GetChildByEquals("Bip001 Footsteps");
                 obj.transform.localPosition = new Vector3(0, -0.2f, -0.1f);
 
-                GameObject effectObj = CSEffectManagerScript.PlayEffect(8, obj.transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D);
+                GameObject effectObj = CSEffectManagerScript.PlayEffect((int)CSGlobalDefineScript.EFFECT_TYPE.ROCKETSMOKE, obj.transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D);
                 effectObj.transform.localPosition = Vector3.zero;
                 effectObj.transform.localRotation = Quaternion.Euler(90.0f, 0, 0);
 				m_slidingScript.HideSwimRing();
@@ -592,7 +592,7 @@ public class CSBuffScript : MonoBehaviour
         GameObject mainObj = GameObject.FindGameObjectWithTag("MainCamera");
         if (mainObj)
         {
-            GameObject obj = CSEffectManagerScript.PlayEffect(5, mainObj.transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D);
+            GameObject obj = CSEffectManagerScript.PlayEffect((int)CSGlobalDefineScript.EFFECT_TYPE.SPEEDLINE, mainObj.transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D);
             obj.transform.localPosition = new Vector3(0, 0, -20);
             obj.transform.localRotation = Quaternion.identity;
 

@@ -93,7 +93,7 @@ public class CSCheckOutOfBoundsScript : MonoBehaviour
 
 		foreach (Vector3 source in sourceArray)
 		{
-			if (Physics.Raycast(source, direction, out hitInfo, Mathf.Infinity, 1 << 16))
+			if (Physics.Raycast(source, direction, out hitInfo, Mathf.Infinity, 1 << (int)CSGlobalDefineScript.GAMELAYER_TYPE.WATERSLIDECOLLIDE_LAYER))
 			{
 				if (hitInfo.distance < 2.0f)
 					return hitInfo.distance;
