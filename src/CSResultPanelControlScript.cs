@@ -199,8 +199,8 @@ public class CSResultPanelControlScript : MonoBehaviour {
 	protected void GetCoin()
 	{
 		m_GetCoin = 0;
-		CSDataBaseScript.CSSceneData m_SceneData = CSDataBaseScript.GetInstance().GetSceneData(CSSelectScript.m_SelectScene.m_SceneType);
-		if(m_SceneData == null)
+		CSDataBaseScript.CSSceneData sceneData = CSDataBaseScript.GetInstance().GetSceneData(CSSelectScript.m_SelectScene.m_SceneType);
+		if(sceneData == null)
 		{
 			return;	
 		}
@@ -208,19 +208,19 @@ public class CSResultPanelControlScript : MonoBehaviour {
 		// Level 基本現金
 		if(m_Rank == CSGlobalDefineScript.STARRNAK_TYPE.RANK_3STAR)
 		{
-			m_GetCoin = m_SceneData.m_LevelDataArray[CSSelectScript.m_SelectScene.m_SceneLevel - 1].m_LevelRewardBaseValue * 8;
+			m_GetCoin = sceneData.m_LevelDataArray[CSSelectScript.m_SelectScene.m_SceneLevel - 1].m_LevelRewardBaseValue * 8;
 		}
 		else if(m_Rank == CSGlobalDefineScript.STARRNAK_TYPE.RANK_2STAR)
 		{
-			m_GetCoin = m_SceneData.m_LevelDataArray[CSSelectScript.m_SelectScene.m_SceneLevel - 1].m_LevelRewardBaseValue * 3;
+			m_GetCoin = sceneData.m_LevelDataArray[CSSelectScript.m_SelectScene.m_SceneLevel - 1].m_LevelRewardBaseValue * 3;
 		}
 		else if(m_Rank == CSGlobalDefineScript.STARRNAK_TYPE.RANK_1STAR)
 		{
-			m_GetCoin = m_SceneData.m_LevelDataArray[CSSelectScript.m_SelectScene.m_SceneLevel - 1].m_LevelRewardBaseValue;
+			m_GetCoin = sceneData.m_LevelDataArray[CSSelectScript.m_SelectScene.m_SceneLevel - 1].m_LevelRewardBaseValue;
 		}
 
 		// PHOTO 基本現金
-		int tempPhotoCoin = m_SceneData.m_LevelDataArray[CSSelectScript.m_SelectScene.m_SceneLevel - 1].m_PhotoBonusBaseValue;
+		int tempPhotoCoin = sceneData.m_LevelDataArray[CSSelectScript.m_SelectScene.m_SceneLevel - 1].m_PhotoBonusBaseValue;
 		// 得到照片屬性吻合加成
 		if(m_RefereeData.m_Prefer == CSSelectScript.m_SelectPhotoAttribute)
 		{
@@ -256,38 +256,38 @@ public class CSResultPanelControlScript : MonoBehaviour {
 	protected void SaveData()
 	{
 		//關卡存檔
-		CSSaveDataScript.CSThemeSceneSaveData m_ThemeSceneSaveData = CSSaveDataScript.m_ThemeSceneSaveData[(int)CSSelectScript.m_SelectScene.m_SceneType];
+		CSSaveDataScript.CSThemeSceneSaveData sceneSaveData = CSSaveDataScript.m_ThemeSceneSaveData[(int)CSSelectScript.m_SelectScene.m_SceneType];
         int currentLevel = CSSelectScript.m_SelectScene.m_SceneLevel - 1;
 
 
-		m_ThemeSceneSaveData.m_IsFinishFirst[currentLevel] = true;
+		sceneSaveData.m_IsFinishFirst[currentLevel] = true;
 
-		if(m_ThemeSceneSaveData.m_BestTime[currentLevel] <= 0 || m_ThemeSceneSaveData.m_BestTime[currentLevel] > CSSaveDataScript.m_GameplayTime)
+		if(sceneSaveData.m_BestTime[currentLevel] <= 0 || sceneSaveData.m_BestTime[currentLevel] > CSSaveDataScript.m_GameplayTime)
 		{
-			m_ThemeSceneSaveData.m_BestTime[currentLevel] = CSSaveDataScript.m_GameplayTime;
+			sceneSaveData.m_BestTime[currentLevel] = CSSaveDataScript.m_GameplayTime;
 		}
 
 
-		if(m_ThemeSceneSaveData.m_BestCombo[currentLevel] < CSSaveDataScript.m_GameplayMaxCombo)
+		if(sceneSaveData.m_BestCombo[currentLevel] < CSSaveDataScript.m_GameplayMaxCombo)
 		{
-			m_ThemeSceneSaveData.m_BestCombo[currentLevel] = CSSaveDataScript.m_GameplayMaxCombo;
+			sceneSaveData.m_BestCombo[currentLevel] = CSSaveDataScript.m_GameplayMaxCombo;
 		}
 
-		if(m_ThemeSceneSaveData.m_BestScore[currentLevel] < CSSaveDataScript.m_GameplayScore)
+		if(sceneSaveData.m_BestScore[currentLevel] < CSSaveDataScript.m_GameplayScore)
 		{
-			m_ThemeSceneSaveData.m_BestScore[currentLevel] = CSSaveDataScript.m_GameplayScore;
+			sceneSaveData.m_BestScore[currentLevel] = CSSaveDataScript.m_GameplayScore;
 		}
 
 
-        if (m_ThemeSceneSaveData.m_BestCoin[currentLevel] < m_GetCoin)
+        if (sceneSaveData.m_BestCoin[currentLevel] < m_GetCoin)
         {
-            m_ThemeSceneSaveData.m_BestCoin[currentLevel] = m_GetCoin;
+            sceneSaveData.m_BestCoin[currentLevel] = m_GetCoin;
         }
 
 
-        if (m_ThemeSceneSaveData.m_BestRank[currentLevel] > m_Rank)
+        if (sceneSaveData.m_BestRank[currentLevel] > m_Rank)
         {
-            m_ThemeSceneSaveData.m_BestRank[currentLevel] = m_Rank;
+            sceneSaveData.m_BestRank[currentLevel] = m_Rank;
         }
 
 		CSSaveDataScript.m_GameplayReward = m_GetCoin;

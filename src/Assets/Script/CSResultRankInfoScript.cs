@@ -92,19 +92,19 @@ public class CSResultRankInfoScript : MonoBehaviour {
 
 			if(CSSaveDataScript.m_TutorialStep != CSSaveDataScript.TUTORIALSTEP_TYPE.END){
 				// 普通游戏 排名是自己
-				int thismokenumber  = CSSaveDataScript.m_GameplayScore;
+				int playerScore = CSSaveDataScript.m_GameplayScore;
 
 				CSHUDScoreScript score = m_Score.GetComponent<CSHUDScoreScript>();
 				if(score != null){
-					score.SetScore(thismokenumber,0);
+					score.SetScore(playerScore,0);
 				}
 				if(CSFacebookEventHandler.s_IsLoggedIn && CSSocketClient.Instance.Connected()){
 					m_RankOrder.text = string.Empty;
 
-					Texture2D texture2 = CSFacebookEventHandler.Instance.m_ProfileImages[CSFacebookEventHandler.Instance.m_FbID];
+					Texture2D profileImage = CSFacebookEventHandler.Instance.m_ProfileImages[CSFacebookEventHandler.Instance.m_FbID];
 
 					NGUITools.SetActive(m_PlayerPhoto.gameObject,false);
-					m_PlayerPhoto.material.SetTexture("_MainTex", texture2);
+					m_PlayerPhoto.material.SetTexture("_MainTex", profileImage);
 					m_PlayerPhoto.MarkAsChanged ();
 					NGUITools.SetActive(m_PlayerPhoto.gameObject,true);
 				}else{

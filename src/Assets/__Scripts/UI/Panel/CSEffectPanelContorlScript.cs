@@ -14,8 +14,8 @@ public class CSEffectPanelContorlScript : MonoBehaviour
 	protected List<UISprite> m_CoinPool1 = new List<UISprite>();
 	protected List<UISprite> m_CoinPool2 = new List<UISprite>();
 	
-	protected List<UISprite> m_StartPool1 = new List<UISprite>();
-	protected List<UISprite> m_StartPool2 = new List<UISprite>();
+	protected List<UISprite> m_StarPool1 = new List<UISprite>();
+	protected List<UISprite> m_StarPool2 = new List<UISprite>();
 	
 	private void Start()
 	{
@@ -42,10 +42,10 @@ public class CSEffectPanelContorlScript : MonoBehaviour
 		}
 		
 		
-		m_StartPool1.Clear();
-		m_StartPool2.Clear();
+		m_StarPool1.Clear();
+		m_StarPool2.Clear();
 		
-		m_StartPool1.Add( m_Star );
+		m_StarPool1.Add( m_Star );
 		for( int index = 0; index < m_StarBackupCount; ++index )
 		{
 			GameObject obj = Instantiate( m_Star.gameObject, Vector3.zero, Quaternion.identity ) as GameObject;
@@ -54,14 +54,14 @@ public class CSEffectPanelContorlScript : MonoBehaviour
 				obj.transform.parent = m_Star.transform.parent;
 				obj.transform.localPosition = m_Star.transform.localPosition;
 				obj.transform.localScale = m_Star.transform.localScale;
-				UISprite coin = obj.GetComponent<UISprite>();
-				m_StartPool1.Add( coin );
+				UISprite star = obj.GetComponent<UISprite>();
+				m_StarPool1.Add( star );
 			}
 		}
 		
-		foreach( UISprite coin in m_StartPool1 )
+		foreach( UISprite star in m_StarPool1 )
 		{
-			coin.gameObject.SetActiveRecursively( false );
+			star.gameObject.SetActiveRecursively( false );
 		}
 	}
 	
