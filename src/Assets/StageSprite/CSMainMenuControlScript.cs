@@ -254,8 +254,8 @@ public class CSMainMenuControlScript : MonoBehaviour
             }
             else
             {
-                long bin = long.Parse(CSSaveDataScript.m_RewardDate);
-                System.DateTime reward_date = new System.DateTime(bin);
+                long ticks = long.Parse(CSSaveDataScript.m_RewardDate);
+                System.DateTime reward_date = new System.DateTime(ticks);
 
                 if ((System.DateTime.Now - reward_date).Days >= 1)
                 {

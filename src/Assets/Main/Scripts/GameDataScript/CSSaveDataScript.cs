@@ -938,7 +938,7 @@ public class CSSaveDataScript : MonoBehaviour {
 			else {
 				PlayerPrefs.SetInt(type.ToString(), 0);
 			}
-			for(int j = 0; j < 4; j++) {
+			for(int j = 0; j < (int)CSGlobalDefineScript.SCENE_LEVEL_TYPE.MAX; j++) {
 				PlayerPrefs.SetInt(type.ToString()+"Rank"+j.ToString(), (int)m_ThemeSceneSaveData[i].m_BestRank[j]);
 				PlayerPrefs.SetInt(type.ToString()+"Score"+j.ToString(), m_ThemeSceneSaveData[i].m_BestScore[j]);
 				PlayerPrefs.SetFloat(type.ToString()+"Time"+j.ToString(), m_ThemeSceneSaveData[i].m_BestTime[j]);
@@ -1006,7 +1006,7 @@ public class CSSaveDataScript : MonoBehaviour {
 			else {
 				m_ThemeSceneSaveData[i].m_IsBuy = false;
 			}
-			for(int j = 0; j < 4; j++) {
+			for(int j = 0; j < (int)CSGlobalDefineScript.SCENE_LEVEL_TYPE.MAX; j++) {
 				m_ThemeSceneSaveData[i].m_BestRank[j] = (CSGlobalDefineScript.STARRNAK_TYPE)PlayerPrefs.GetInt(type.ToString()+"Rank"+j.ToString(), (int)CSGlobalDefineScript.STARRNAK_TYPE.RANK_MAX);
 				m_ThemeSceneSaveData[i].m_BestScore[j] = PlayerPrefs.GetInt(type.ToString()+"Score"+j.ToString(), 0);
 				m_ThemeSceneSaveData[i].m_BestTime[j] = PlayerPrefs.GetFloat(type.ToString()+"Time"+j.ToString(), 0.0f);
@@ -1073,7 +1073,7 @@ public class CSSaveDataScript : MonoBehaviour {
 		//scene
 		for(int i = 0; i < (int)CSGlobalDefineScript.SCENE_TYPE.SCENE_MAX; i++) {
 			m_ThemeSceneSaveData[i].m_IsBuy = false;
-			for(int j = 0; j < 4; j++) {
+			for(int j = 0; j < (int)CSGlobalDefineScript.SCENE_LEVEL_TYPE.MAX; j++) {
 				m_ThemeSceneSaveData[i].m_LevelUnLock[j] = false;
 				m_ThemeSceneSaveData[i].m_BestRank[j] = CSGlobalDefineScript.STARRNAK_TYPE.RANK_MAX;
 				m_ThemeSceneSaveData[i].m_BestScore[j] = 0;
