@@ -261,7 +261,7 @@ public class CSSaveDataScript : MonoBehaviour {
 	static void OnConnected(){
 		Hashtable cmdData = new Hashtable();
 		cmdData.Add("uid", SystemInfo.deviceUniqueIdentifier);
-		cmdData.Add("ver", 1);
+		cmdData.Add("ver", CSGlobalDefineScript.CLIENT_VERSION);
 		cmdData.Add("os", (int)CSSocketClient.CSSocketOS.ANDROID);
 		CSSocketClient.Instance.SendData("login", MiniJSON.jsonEncode(cmdData));
 		
@@ -280,7 +280,7 @@ public class CSSaveDataScript : MonoBehaviour {
 		}
 		
 		if(methodName.Equals("login")) {
-			if(dataObj.ContainsKey("tu") && (int)m_TutorialStep == 0) { //if we get data from server
+			if(dataObj.ContainsKey("tu") && m_TutorialStep == TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST) { //if we get data from server
 				int step = int.Parse(dataObj["tu"].ToString());
 				if( step != 0) {
 					m_tutorialCompleted = step;
@@ -303,7 +303,7 @@ public class CSSaveDataScript : MonoBehaviour {
 			if(dataObj.ContainsKey("gc")) {
 				m_TotalCoins = int.Parse(dataObj["gc"].ToString());
 			}
-			if((int)m_TutorialStep == 0) {
+			if(m_TutorialStep == TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST) {
 				m_TotalChildhoodCoins = 10;
 				m_TotalCoins = 500;
 				CSMissionScript.Instance.ResetTutorialMission();
@@ -323,7 +323,7 @@ public class CSSaveDataScript : MonoBehaviour {
 			if(dataObj.ContainsKey("ver")) {
 				//Check version
 				int ver = int.Parse(dataObj["ver"].ToString());
-				if(ver != 1) {
+				if(ver != CSGlobalDefineScript.CLIENT_VERSION) {
 					MessageBox.Show(CSStringTableManagerScript.GetString(384),
 					                CSStringTableManagerScript.GetString(385),
 					                CSStringTableManagerScript.GetString(382));
@@ -836,7 +836,7 @@ public class CSSaveDataScript : MonoBehaviour {
 	public static void LoadCoins() {
 		m_TotalChildhoodCoins = PlayerPrefs.GetInt("Childhood Coin", 10);
 		m_TotalCoins = PlayerPrefs.GetInt("Game Coin", 500);
-		if((int)m_TutorialStep == 0) {
+		if(m_TutorialStep == TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST) {
 			m_TotalChildhoodCoins = 10;
 			m_TotalCoins = 500;
 		}
@@ -938,7 +938,7 @@ public class CSSaveDataScript : MonoBehaviour {
 			else {
 				PlayerPrefs.SetInt(type.ToString(), 0);
 			}
-			for(int j = 0; j < 4; j++) {
+			for(int j = 0; j < (int)CSGlobalDefineScript.SCENE_LEVEL_TYPE.MAX; j++) {
 				PlayerPrefs.SetInt(type.ToString()+"Rank"+j.ToString(), (int)m_ThemeSceneSaveData[i].m_BestRank[j]);
 				PlayerPrefs.SetInt(type.ToString()+"Score"+j.ToString(), m_ThemeSceneSaveData[i].m_BestScore[j]);
 				PlayerPrefs.SetFloat(type.ToString()+"Time"+j.ToString(), m_ThemeSceneSaveData[i].m_BestTime[j]);
@@ -1006,7 +1006,7 @@ public class CSSaveDataScript : MonoBehaviour {
 			else {
 				m_ThemeSceneSaveData[i].m_IsBuy = false;
 			}
-			for(int j = 0; j < 4; j++) {
+			for(int j = 0; j < (int)CSGlobalDefineScript.SCENE_LEVEL_TYPE.MAX; j++) {
 				m_ThemeSceneSaveData[i].m_BestRank[j] = (CSGlobalDefineScript.STARRNAK_TYPE)PlayerPrefs.GetInt(type.ToString()+"Rank"+j.ToString(), (int)CSGlobalDefineScript.STARRNAK_TYPE.RANK_MAX);
 				m_ThemeSceneSaveData[i].m_BestScore[j] = PlayerPrefs.GetInt(type.ToString()+"Score"+j.ToString(), 0);
 				m_ThemeSceneSaveData[i].m_BestTime[j] = PlayerPrefs.GetFloat(type.ToString()+"Time"+j.ToString(), 0.0f);
@@ -1073,7 +1073,7 @@ public class CSSaveDataScript : MonoBehaviour {
 		//scene
 		for(int i = 0; i < (int)CSGlobalDefineScript.SCENE_TYPE.SCENE_MAX; i++) {
 			m_ThemeSceneSaveData[i].m_IsBuy = false;
-			for(int j = 0; j < 4; j++) {
+			for(int j = 0; j < (int)CSGlobalDefineScript.SCENE_LEVEL_TYPE.MAX; j++) {
 				m_ThemeSceneSaveData[i].m_LevelUnLock[j] = false;
 				m_ThemeSceneSaveData[i].m_BestRank[j] = CSGlobalDefineScript.STARRNAK_TYPE.RANK_MAX;
 				m_ThemeSceneSaveData[i].m_BestScore[j] = 0;
@@ -1126,7 +1126,7 @@ public class CSSaveDataScript : MonoBehaviour {
 	}
 	
 	public static void LoadTutorial() {
-		int _tutorial = PlayerPrefs.GetInt("Tutorial", (int)0);
+		int _tutorial = PlayerPrefs.GetInt("Tutorial", 0);
 		if(_tutorial == 1) {
 			m_IsTutorialOver = true;
 		}
