@@ -661,7 +661,6 @@ public class CSMissionScript : MonoBehaviour
 
 	void UpdateMissionStartUp(MISSION_CLASS mc, MissionData[] missionList, char[] missionStatus)
 	{
-		int cls = (int)mc;
 		int idx = 0;
 		foreach( MissionData data in missionList )
 		{
@@ -690,13 +689,12 @@ public class CSMissionScript : MonoBehaviour
 		{
 			if( (m_missionIndex[cls] != -1) && !m_missionFinish[cls] )
 			{
-				MissionData[] list = missionList;
-				if( (list != null) && (m_missionIndex[cls] < list.Length) )
+				if( (missionList != null) && (m_missionIndex[cls] < missionList.Length) )
 				{
 					switch(m_missionPhase[cls])
 					{
 						case 0:
-							if( CheckMissionStart(list[m_missionIndex[cls]].m_startCondition) )
+							if( CheckMissionStart(missionList[m_missionIndex[cls]].m_startCondition) )
 							{
 								m_missionPhase[cls] = 1;
 								missionStatus[m_missionIndex[cls]] = '1';
@@ -704,7 +702,7 @@ public class CSMissionScript : MonoBehaviour
 							break;
 
 						case 1:
-							if( CheckMissionFinish(isAfterGameplay, mc, list[m_missionIndex[cls]].m_finishCondition, m_missionRecord[cls]) )
+							if( CheckMissionFinish(isAfterGameplay, mc, missionList[m_missionIndex[cls]].m_finishCondition, m_missionRecord[cls]) )
 							{
 								m_missionFinish[cls] = true;
 								m_missionPhase[cls] = 2;
@@ -795,7 +793,7 @@ public class CSMissionScript : MonoBehaviour
 		return true;
 	}
 
-	bool CheckMissionFinish(bool isAfterGameplay, MISSION_CLASS mc, MissionFinishCondition cond, MissionFinishCondition cond2 = null)
+	bool CheckMissionFinish(bool isAfterGameplay, MISSION_CLASS mc, MissionFinishCondition cond, MissionFinishCondition record = null)
 	{
 		if( IsOnlyCheckStage(cond) )
 		{
@@ -956,84 +954,84 @@ public class CSMissionScript : MonoBehaviour
 			}
 
 		}
-		if( cond2 != null )
+		if( record != null )
 		{
 			if( cond.m_getCoinCount > 0 )
 			{
-				if( cond.m_getCoinCount > cond2.m_getCoinCount )
+				if( cond.m_getCoinCount > record.m_getCoinCount )
 				{
 					return false;
 				}
 			}
 			if( cond.m_spendCoins > 0 )
 			{
-				if( cond.m_spendCoins > cond2.m_spendCoins )
+				if( cond.m_spendCoins > record.m_spendCoins )
 				{
 					return false;
 				}
 			}
 			if( cond.m_spendChildhoodCoins > 0 )
 			{
-				if( cond.m_spendChildhoodCoins > cond2.m_spendChildhoodCoins )
+				if( cond.m_spendChildhoodCoins > record.m_spendChildhoodCoins )
 				{
 					return false;
 				}
 			}
 			if( cond.m_getGreatPhotoCount > 0 )
 			{
-				if( cond.m_getGreatPhotoCount > (cond2.m_getGreatPhotoCount + cond2.m_getExcellentPhotoCount) )
+				if( cond.m_getGreatPhotoCount > (record.m_getGreatPhotoCount + record.m_getExcellentPhotoCount) )
 				{
 					return false;
 				}
 			}
 			if( cond.m_getExcellentPhotoCount > 0 )
 			{
-				if( cond.m_getExcellentPhotoCount > cond2.m_getExcellentPhotoCount )
+				if( cond.m_getExcellentPhotoCount > record.m_getExcellentPhotoCount )
 				{
 					return false;
 				}
 			}
 			if( cond.m_2StarCount > 0 )
 			{
-				if( cond.m_2StarCount > (cond2.m_2StarCount + cond2.m_3StarCount) )
+				if( cond.m_2StarCount > (record.m_2StarCount + record.m_3StarCount) )
 				{
 					return false;
 				}
 			}
 			if( cond.m_3StarCount > 0 )
 			{
-				if( cond.m_3StarCount > cond2.m_3StarCount )
+				if( cond.m_3StarCount > record.m_3StarCount )
 				{
 					return false;
 				}
 			}
 			if( cond.m_getScore > 0 )
 			{
-				if( cond.m_getScore > cond2.m_getScore )
+				if( cond.m_getScore > record.m_getScore )
 				{
 					return false;
 				}
 			}
 			if( cond.m_buyItemType != MISSION_REWARD_ITEM.NONE )
 			{
-				if( cond.m_buyItemType != cond2.m_buyItemType
-				 || cond.m_buyItemCount > cond2.m_buyItemCount )
+				if( cond.m_buyItemType != record.m_buyItemType
+				 || cond.m_buyItemCount > record.m_buyItemCount )
 				{
 					return false;
 				}
 			}
 			if( cond.m_buySwimringType != MISSION_REWARD_SWIMRING.NONE )
 			{
-				if( cond.m_buySwimringType != cond2.m_buySwimringType
-				 || cond.m_buySwimringCount > cond2.m_buySwimringCount )
+				if( cond.m_buySwimringType != record.m_buySwimringType
+				 || cond.m_buySwimringCount > record.m_buySwimringCount )
 				{
 					return false;
 				}
 			}
 			if( cond.m_buyBikiniType != MISSION_REWARD_BIKINI.NONE )
 			{
-				if( cond.m_buyBikiniType != cond2.m_buyBikiniType
-				 || cond.m_buyBikiniCount > cond2.m_buyBikiniCount )
+				if( cond.m_buyBikiniType != record.m_buyBikiniType
+				 || cond.m_buyBikiniCount > record.m_buyBikiniCount )
 				{
 					return false;
 				}
@@ -1343,13 +1341,13 @@ public class CSMissionScript : MonoBehaviour
 
 		ResetMissionRecord();
 		
-		string dailyMissionStatusStr = PlayerPrefs.GetString("CompletedDailyMission");
+		string missionStatusStr = PlayerPrefs.GetString("CompletedDailyMission");
 		int i = 0;
-		if( !string.IsNullOrEmpty(dailyMissionStatusStr) )
+		if( !string.IsNullOrEmpty(missionStatusStr) )
 		{
-			for(; i<dailyMissionStatusStr.Length && i<m_dailyMissionStatus.Length; ++i)
+			for(; i<missionStatusStr.Length && i<m_dailyMissionStatus.Length; ++i)
 			{
-				m_dailyMissionStatus[i] = dailyMissionStatusStr[i];
+				m_dailyMissionStatus[i] = missionStatusStr[i];
 			}
 		}
 		for(; i<m_dailyMissionStatus.Length; ++i)
@@ -1357,13 +1355,13 @@ public class CSMissionScript : MonoBehaviour
 			m_dailyMissionStatus[i] = '0';
 		}
 
-		dailyMissionStatusStr = PlayerPrefs.GetString("CompletedTutorialMission");
+		missionStatusStr = PlayerPrefs.GetString("CompletedTutorialMission");
 		i = 0;
-		if( !string.IsNullOrEmpty(dailyMissionStatusStr) )
+		if( !string.IsNullOrEmpty(missionStatusStr) )
 		{
-			for(; i<dailyMissionStatusStr.Length && i<m_tutorialMissionStatus.Length; ++i)
+			for(; i<missionStatusStr.Length && i<m_tutorialMissionStatus.Length; ++i)
 			{
-				m_tutorialMissionStatus[i] = dailyMissionStatusStr[i];
+				m_tutorialMissionStatus[i] = missionStatusStr[i];
 			}
 		}
 		for(; i<m_tutorialMissionStatus.Length; ++i)
@@ -1371,13 +1369,13 @@ public class CSMissionScript : MonoBehaviour
 			m_tutorialMissionStatus[i] = '0';
 		}
 
-		dailyMissionStatusStr = PlayerPrefs.GetString("CompletedChallengeMission");
+		missionStatusStr = PlayerPrefs.GetString("CompletedChallengeMission");
 		i = 0;
-		if( !string.IsNullOrEmpty(dailyMissionStatusStr) )
+		if( !string.IsNullOrEmpty(missionStatusStr) )
 		{
-			for(; i<dailyMissionStatusStr.Length && i<m_challengeMissionStatus.Length; ++i)
+			for(; i<missionStatusStr.Length && i<m_challengeMissionStatus.Length; ++i)
 			{
-				m_challengeMissionStatus[i] = dailyMissionStatusStr[i];
+				m_challengeMissionStatus[i] = missionStatusStr[i];
 			}
 		}
 		for(; i<m_challengeMissionStatus.Length; ++i)
