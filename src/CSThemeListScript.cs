@@ -40,7 +40,7 @@ public class CSThemeListScript : MonoBehaviour {
 						return;
 					}
 					clone.transform.parent=transform;
-					clone.transform.localPosition=(Vector3)((float)count*m_Offset)+init;
+					clone.transform.localPosition=count*m_Offset+init;
 					clone.transform.localScale=Vector3.one;
 					clone.SendMessage("Initial",sceneData);
 				}

@@ -344,11 +344,11 @@ public class CSDataBaseScript : MonoBehaviour {
             Data.m_RefereeDescCHT = CSStringTableManagerScript.GetString(Data.m_RefereeDescCHT);
 
 
-            foreach (CSRefereeAppreciate Albumdata in Data.m_RefereeAppreciateArray)
+            foreach (CSRefereeAppreciate appreciate in Data.m_RefereeAppreciateArray)
             {
-                for (int i = 0; i < Albumdata.m_AppreciateDesc.Length; ++i)
+                for (int i = 0; i < appreciate.m_AppreciateDesc.Length; ++i)
                 {
-                    Albumdata.m_AppreciateDesc[i] = CSStringTableManagerScript.GetString(Albumdata.m_AppreciateDesc[i]);
+                    appreciate.m_AppreciateDesc[i] = CSStringTableManagerScript.GetString(appreciate.m_AppreciateDesc[i]);
                 }
             }
 
@@ -395,10 +395,10 @@ public class CSDataBaseScript : MonoBehaviour {
             if (Data.m_SceneType == CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL)
                 continue;
 
-            foreach (CSDataBaseScript.CSSceneLevelData RefereeData in Data.m_LevelDataArray)
+            foreach (CSDataBaseScript.CSSceneLevelData levelData in Data.m_LevelDataArray)
             {
                 int val = UnityEngine.Random.Range(0, 4);
-                RefereeData.m_RefereeType = (CSGlobalDefineScript.REFEREE_TYPE)(val);
+                levelData.m_RefereeType = (CSGlobalDefineScript.REFEREE_TYPE)(val);
 
             }
 
@@ -416,10 +416,10 @@ public class CSDataBaseScript : MonoBehaviour {
                     continue;
                 if (Data.m_SceneType == CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL)
                     continue;
-                foreach (CSDataBaseScript.CSSceneLevelData RefereeData in Data.m_LevelDataArray)
+                foreach (CSDataBaseScript.CSSceneLevelData levelData in Data.m_LevelDataArray)
                 {
                     int val = UnityEngine.Random.Range(0, 4);
-                    RefereeData.m_RefereeType = (CSGlobalDefineScript.REFEREE_TYPE)(val);
+                    levelData.m_RefereeType = (CSGlobalDefineScript.REFEREE_TYPE)(val);
 
                 }
 
@@ -435,8 +435,7 @@ public class CSDataBaseScript : MonoBehaviour {
     }
     public float GetAppreciate(CSGlobalDefineScript.REFEREE_TYPE referee, CSGlobalDefineScript.ATTRIBUTE_TYPE att, int attvalue)
     {
-        float retvalue = 0;
-        return retvalue;
+        return 0;
     }
 
     public CSDataBaseScript.CSRefereeData GetRefereeData(CSGlobalDefineScript.REFEREE_TYPE type)

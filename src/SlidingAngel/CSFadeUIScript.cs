@@ -59,14 +59,14 @@ public class CSFadeUIScript : MonoBehaviour {
 
     protected void FadeOut(System.Action act, float time)
     {
-        TweenAlpha ta = base.gameObject.AddComponent<TweenAlpha>();
+        TweenAlpha ta = gameObject.AddComponent<TweenAlpha>();
         ta.method = UITweener.Method.EaseInOut;
         ta.style = UITweener.Style.Once;
         ta.ignoreTimeScale = true;
         ta.delay = 0;
         ta.duration = time;
         ta.steeperCurves = true;
-        ta.eventReceiver = base.gameObject;
+        ta.eventReceiver = gameObject;
         ta.callWhenFinished = "FadeOutFinish";
         ta.from = 1;
         ta.to = 0;
@@ -83,14 +83,14 @@ public class CSFadeUIScript : MonoBehaviour {
     {
         s_MaskButton.isEnabled = true;
         s_ThisGO.SetActiveRecursively(true);
-        TweenAlpha ta = base.gameObject.AddComponent<TweenAlpha>();
+        TweenAlpha ta = gameObject.AddComponent<TweenAlpha>();
         ta.method = UITweener.Method.EaseInOut;
         ta.style = UITweener.Style.Once;
         ta.ignoreTimeScale = true;
         ta.delay = 0;
         ta.duration = time;
         ta.steeperCurves = true;
-        ta.eventReceiver = base.gameObject;
+        ta.eventReceiver = gameObject;
         ta.callWhenFinished = "FadeInFinish";
         ta.from = 0;
         ta.to = 1;
