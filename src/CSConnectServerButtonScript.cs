@@ -43,7 +43,7 @@ public class CSConnectServerButtonScript : MonoBehaviour
         {
             m_ConnectServerControlScript.ChangeModule();
         }
-        CSAudioManager.PlaySound(0);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
 	}
 
     private void FacebookLoginCompleted(CSFacebookEventHandler.FB_METHOD currentWork)

@@ -9,13 +9,12 @@ public class CSItemStoreSelectScript : MonoBehaviour
 
 	void OnClick()
 	{
-		// 沒有管控中心 作提早退回
-		CSItemStoreItemScript itemStoreItemScript = m_ItemStoreItemScript;
-		if (itemStoreItemScript == null)
+		// 沒有商品 作提早退回
+		if (m_ItemStoreItemScript == null)
 			return;
 
 		// 沒有物件資料 作提早退回
-		CSDataBaseScript.CSItemStoreData itemData = CSDataBaseScript.GetInstance().GetItemStoreData(itemStoreItemScript.m_ItemType);
+		CSDataBaseScript.CSItemStoreData itemData = CSDataBaseScript.GetInstance().GetItemStoreData(m_ItemStoreItemScript.m_ItemType);
 		if (itemData == null)
 			return;
 
@@ -28,10 +27,10 @@ public class CSItemStoreSelectScript : MonoBehaviour
 			CSMissionScript.Instance.CountSpendChildhoodCoinsRecord(itemData.m_CHCoinCount);
 
 		// 每三種商品為同一種道具 新手包則每種道具各得其數量
-		int itemIndex = (int)itemStoreItemScript.m_ItemType / 3;
+		int itemIndex = (int)m_ItemStoreItemScript.m_ItemType / 3;
 		for (int i = 0; i < (int)CSGlobalDefineScript.ITEM_TYPE.ITEM_MAX; i++)
 		{
-			if (i != itemIndex && itemStoreItemScript.m_ItemType != CSGlobalDefineScript.ITEMSTORE_TYPE.NEWPLAYER_PACK)
+			if (i != itemIndex && m_ItemStoreItemScript.m_ItemType != CSGlobalDefineScript.ITEMSTORE_TYPE.NEWPLAYER_PACK)
 				continue;
 
 			CSSaveDataScript.m_ItemSaveArray[i].m_Count += itemData.m_ItemCount;
@@ -54,6 +53,6 @@ public class CSItemStoreSelectScript : MonoBehaviour
 			CSSaveDataScript.m_TutorialStep = CSSaveDataScript.TUTORIALSTEP_TYPE.PLAY_LV2;
 			CSTutorialStepScript.ChangeStep(true);
 		}
-		CSAudioManager.PlaySound(0);
+		CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
 	}
 }

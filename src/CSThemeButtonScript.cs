@@ -9,6 +9,6 @@ public class CSThemeButtonScript : MonoBehaviour {
 	private void OnClick()
 	{
 		m_Root.SendMessage("ChangeLevel",m_Type,SendMessageOptions.DontRequireReceiver);
-        CSAudioManager.PlaySound(0);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
 	}
 }

@@ -36,6 +36,6 @@ public class CSThemeBuyButtonScript : MonoBehaviour {
 		CSMissionScript.Instance.UpdateMission(false);
 		
 		m_ThemeGroup.SendMessage("Initial",sceneData,SendMessageOptions.DontRequireReceiver);
-        CSAudioManager.PlaySound(0);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
     }
 }

@@ -109,6 +109,6 @@ public class CSThemeGroupScript : MonoBehaviour {
 			CSSaveDataScript.m_TutorialStep = CSSaveDataScript.TUTORIALSTEP_TYPE.TUTORIAL_LV2;
 			CSTutorialStepScript.ChangeStep(true);
 		}
-        CSAudioManager.PlaySound(0);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
     }
 }
