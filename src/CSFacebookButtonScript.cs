@@ -34,7 +34,7 @@ public class CSFacebookButtonScript : MonoBehaviour
 			CSFacebookEventHandler.Instance.OnLoginCompleted -= FacebookLoginCompleted;
 			CSFacebookEventHandler.Instance.OnLoginCompleted += FacebookLoginCompleted;
 			
-			CSFacebookEventHandler.Instance.m_workQueue = new int[] { 4, 0, 1 }; // login , friend score , me picture
+			CSFacebookEventHandler.Instance.m_workQueue = new int[] { (int)CSFacebookEventHandler.FB_METHOD.FB_LOGIN2, (int)CSFacebookEventHandler.FB_METHOD.FB_GETFRIENDSCORE, (int)CSFacebookEventHandler.FB_METHOD.FB_GETUID }; // login , friend score , me picture
 			Debug.Log("facebook run work queue.");
 			CSFacebookEventHandler.Instance.RunWorkQueue();
 		}
@@ -49,7 +49,7 @@ public class CSFacebookButtonScript : MonoBehaviour
 				CSPanelControllerScript.HideSubPanel();
 			}
 			
-			CSAudioManager.PlaySound(4);
+			CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.PANEL_CLOSE);
 		}
 		
 	}

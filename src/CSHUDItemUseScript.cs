@@ -85,7 +85,7 @@ public class CSHUDItemUseScript : MonoBehaviour
 			m_ItemCount.text = CSSaveDataScript.m_ItemSaveArray[(int)m_ItemType].m_Count.ToString();
 			
 			CSSaveDataScript.SaveItem();
-			CSAudioManager.PlaySound(5);
+			CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.ITEM_USE);
 			
 			int tmpItemCount = CSSaveDataScript.m_ItemSaveArray[(int)m_ItemType].m_Count;  
 			
@@ -106,7 +106,7 @@ public class CSHUDItemUseScript : MonoBehaviour
 		}
 		else
 		{
-			CSAudioManager.PlaySound(4);
+			CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.PANEL_CLOSE);
 		}
 	}
 	

@@ -91,12 +91,12 @@ public class CSObstacleScript : MonoBehaviour
 			MeshFilter render = skin.GetComponentInChildren< MeshFilter >();
 			if( render )
 			{
-				render.gameObject.layer = 12;
+				render.gameObject.layer = (int)CSGlobalDefineScript.GAMELAYER_TYPE.ITEMCOIILDE_LAYER;
 				subCollider = render.gameObject.AddComponent< CSObstacleSubColliderScript >();
 			}
 			else // otherwise skin gonna be collider
 			{
-				skin.layer = 12;
+				skin.layer = (int)CSGlobalDefineScript.GAMELAYER_TYPE.ITEMCOIILDE_LAYER;
 				subCollider = skin.AddComponent< CSObstacleSubColliderScript >();
 			}
 			subCollider.m_parent = this;
@@ -148,11 +148,11 @@ public class CSObstacleScript : MonoBehaviour
 	{	
 		switch( other.gameObject.layer )
 		{
-			case 17:
+			case (int)CSGlobalDefineScript.GAMELAYER_TYPE.MAGNETCOLLIDE_LAYER:
 				HandleMagnetCollision( other, source );
 				break;
 
-			case 10:
+			case (int)CSGlobalDefineScript.GAMELAYER_TYPE.PLAYERCOLLIDE_LAYER:
 				HandlePlayerCollision( other, source );
 				break;
 		}

@@ -52,7 +52,7 @@ public class CSObstacleSpawnScript : MonoBehaviour
 			
 			// find surface normal		
 			RaycastHit hit;
-			if( Physics.Raycast( transform.position + Vector3.up, -Vector3.up, out hit, 5.0f, ( 1 << 16 ) ) )
+			if( Physics.Raycast( transform.position + Vector3.up, -Vector3.up, out hit, 5.0f, ( 1 << (int)CSGlobalDefineScript.GAMELAYER_TYPE.WATERSLIDECOLLIDE_LAYER ) ) )
 			{
 				gameObstacle.transform.rotation = Quaternion.LookRotation( transform.forward, hit.normal );
 			}

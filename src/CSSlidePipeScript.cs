@@ -60,7 +60,7 @@ public class CSSlidePipeScript : MonoBehaviour {
 		m_nextLink = null;
 		m_nextRightLink = null;
 
-		gameObject.layer = 16;
+		gameObject.layer = (int)CSGlobalDefineScript.GAMELAYER_TYPE.WATERSLIDECOLLIDE_LAYER;
 
 		if( GetComponentInChildren< MeshCollider >() == null )
 		{
@@ -68,7 +68,7 @@ public class CSSlidePipeScript : MonoBehaviour {
 			if( meshFilter )
 			{
 				meshFilter.gameObject.AddComponent< MeshCollider >();
-				meshFilter.gameObject.layer = 16;
+				meshFilter.gameObject.layer = (int)CSGlobalDefineScript.GAMELAYER_TYPE.WATERSLIDECOLLIDE_LAYER;
 			}
 		}
 		

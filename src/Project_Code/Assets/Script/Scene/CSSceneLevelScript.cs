@@ -127,6 +127,6 @@ public class CSSceneLevelScript : MonoBehaviour
 		
 		sceneMenu.SendMessage("FadeIn");
 		
-		CSAudioManager.PlaySound(0);
+		CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
 	}
 }

@@ -27,7 +27,7 @@ public class CSShopPanelButtonScript : MonoBehaviour
 			if(m_IvokeObjet)m_IvokeObjet.SendMessage("Switch", "IAP", SendMessageOptions.DontRequireReceiver);				
 		}
 		
-		CSAudioManager.PlaySound(0);
+		CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
 		
 		GameObject buttonClickEffect = CSEffectManagerScript.PlaySprite(0, transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_2D);
 		
