@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 public class CSAccessoryButtonScript : MonoBehaviour
 {
@@ -99,7 +98,7 @@ public class CSAccessoryButtonScript : MonoBehaviour
     void FinishFadeOut()
     {
         CSModuleSystemInterface.Instance.ChangeModule((int)m_ChangeModule);
-        CSFadeUIScript.DestoryFadeInAction(new Action(FinishFadeOut));
+        CSFadeUIScript.DestoryFadeInAction(FinishFadeOut);
         CSFadeUIScript.CallFadeOut(null, 0.5f);
     }
 }

@@ -19,7 +19,7 @@ public class CSBikiniStoreControlScript : MonoBehaviour
     
     void FadeOut()
     {
-        CSFunctionScript.LocalMoveTo(this.transform, new Vector3(-1500.0f, 0.0f, 0.0f), 0.5f, EaseType.EaseInBack, new Holoville.HOTween.Core.TweenDelegate.TweenCallback(FadeOutFinish), 0.0f);
+        CSFunctionScript.LocalMoveTo(this.transform, new Vector3(-1500.0f, 0.0f, 0.0f), 0.5f, EaseType.EaseInBack, FadeOutFinish, 0.0f);
     }
     
     void FadeOutFinish()

@@ -151,7 +151,7 @@ public class CSBikiniStoreItemScript : MonoBehaviour
                     {
                         m_Referee.transform.parent.gameObject.SetActiveRecursively(true);
                         m_Referee.spriteName = refereedata.m_RefereePhotoName;
-						(m_Referee.transform).localScale = new Vector3(m_Referee.GetAtlasSprite().inner.width, m_Referee.GetAtlasSprite().inner.height, 0.0f);
+						m_Referee.transform.localScale = new Vector3(m_Referee.GetAtlasSprite().inner.width, m_Referee.GetAtlasSprite().inner.height, 0.0f);
 
                     }
                 }
@@ -201,9 +201,9 @@ public class CSBikiniStoreItemScript : MonoBehaviour
                     if( bikini.m_BuyType == CSGlobalDefineScript.ITEMBUY_TYPE.RENTBUYBYCOIN_TYPE )
                     {
                         m_BuyCoinIcon.spriteName = "UICOIN";
-						(m_BuyCoinIcon.transform).localScale = new Vector3(m_BuyCoinIcon.GetAtlasSprite().inner.width, m_BuyCoinIcon.GetAtlasSprite().inner.height, 0.0f);
+						m_BuyCoinIcon.transform.localScale = new Vector3(m_BuyCoinIcon.GetAtlasSprite().inner.width, m_BuyCoinIcon.GetAtlasSprite().inner.height, 0.0f);
                         m_BuyCoinFrame.spriteName = "UICOIN_Line";
-						(m_BuyCoinFrame.transform).localScale = new Vector3(m_BuyCoinFrame.GetAtlasSprite().inner.width, m_BuyCoinFrame.GetAtlasSprite().inner.height, 0.0f);
+						m_BuyCoinFrame.transform.localScale = new Vector3(m_BuyCoinFrame.GetAtlasSprite().inner.width, m_BuyCoinFrame.GetAtlasSprite().inner.height, 0.0f);
                     }
                     m_RentButton.gameObject.SetActiveRecursively(true);
                     m_BuyButton.gameObject.SetActiveRecursively(true);
@@ -227,9 +227,9 @@ public class CSBikiniStoreItemScript : MonoBehaviour
                 m_RentGroup.SetActiveRecursively(false);
                 m_RentButton.gameObject.SetActiveRecursively(false);
 				m_BuyCoinIcon.spriteName = "UICOIN";
-				(m_BuyCoinIcon.transform).localScale = new Vector3(m_BuyCoinIcon.GetAtlasSprite().inner.width, m_BuyCoinIcon.GetAtlasSprite().inner.height, 0.0f);
+				m_BuyCoinIcon.transform.localScale = new Vector3(m_BuyCoinIcon.GetAtlasSprite().inner.width, m_BuyCoinIcon.GetAtlasSprite().inner.height, 0.0f);
 				m_BuyCoinFrame.spriteName = "UICOIN_Line";
-				(m_BuyCoinFrame.transform).localScale = new Vector3(m_BuyCoinFrame.GetAtlasSprite().inner.width, m_BuyCoinFrame.GetAtlasSprite().inner.height, 0.0f);
+				m_BuyCoinFrame.transform.localScale = new Vector3(m_BuyCoinFrame.GetAtlasSprite().inner.width, m_BuyCoinFrame.GetAtlasSprite().inner.height, 0.0f);
 				if( CSSaveDataScript.m_BikiniSaveArray[(int)m_BikiniType].m_Count == -1 )
                 {
                     m_BuyButton.gameObject.SetActiveRecursively(false);
@@ -302,7 +302,7 @@ public class CSBikiniStoreItemScript : MonoBehaviour
                 HOTween.Kill(m_Try);
                 m_Try.gameObject.SetActiveRecursively(false);
             }
-            CSFunctionScript.LocalScaleTo(m_SelectIcon.transform, Vector3.one * 0.3f, 0.5f, EaseType.EaseOutQuad, new Holoville.HOTween.Core.TweenDelegate.TweenCallback(SelectFadeOutFinish), 0.0f);
+            CSFunctionScript.LocalScaleTo(m_SelectIcon.transform, Vector3.one * 0.3f, 0.5f, EaseType.EaseOutQuad, SelectFadeOutFinish, 0.0f);
         }
     }
     

@@ -18,8 +18,7 @@ public class CSGameLogoBGControlScript : MonoBehaviour
 
 	private void Start()
 	{
-		bool b = Application.systemLanguage == SystemLanguage.Chinese;
-		if(!b)
+		if(Application.systemLanguage != SystemLanguage.Chinese)
 		{
 			m_JalvirenLogo.gameObject.SetActiveRecursively(false);	
 		}

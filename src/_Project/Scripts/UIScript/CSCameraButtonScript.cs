@@ -75,7 +75,7 @@ public class CSCameraButtonScript : MonoBehaviour
         if (m_Plane[m_CurrentIndex] != null)
         {
             NGUITools.SetActive(m_Plane[m_CurrentIndex].gameObject, false);
-            m_Plane[m_CurrentIndex].mainTexture = (Texture)_texture;
+            m_Plane[m_CurrentIndex].mainTexture = _texture;
             m_Plane[m_CurrentIndex].MarkAsChanged();
             NGUITools.SetActive(m_Plane[m_CurrentIndex].gameObject, true);
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Holoville.HOTween;
-using Holoville.HOTween.Core;
 
 public class CSCaptrueAppreciatScript : MonoBehaviour 
 {
@@ -20,7 +19,7 @@ public class CSCaptrueAppreciatScript : MonoBehaviour
     {
         this.m_Appreciat.transform.localPosition = this.m_AppreciatPosition;
 
-        CSFunctionScript.FontColorTo(this.m_Appreciat, new Color(m_Appreciat.color.r, m_Appreciat.color.g, m_Appreciat.color.b, 1), new Color(m_Appreciat.effectColor.r, m_Appreciat.effectColor.g, m_Appreciat.effectColor.b, 1), 0.75f, EaseType.EaseOutQuad, new TweenDelegate.TweenCallback(FadeInFinish), 0.0f);
+        CSFunctionScript.FontColorTo(this.m_Appreciat, new Color(m_Appreciat.color.r, m_Appreciat.color.g, m_Appreciat.color.b, 1), new Color(m_Appreciat.effectColor.r, m_Appreciat.effectColor.g, m_Appreciat.effectColor.b, 1), 0.75f, EaseType.EaseOutQuad, FadeInFinish, 0.0f);
         CSFunctionScript.LocalMoveTo(this.m_Appreciat.transform, this.m_AppreciatPosition + new Vector3(0, 50, 0), 2.5f, EaseType.EaseOutQuad, null, 0.0f);
     }
 
