@@ -55,8 +55,8 @@ public class CSSceneItemScript : MonoBehaviour
 				scale.enabled = true;
 				UIButtonOffset offset = m_SceneSelectButton[i].GetComponent<UIButtonOffset>();
 				offset.enabled = true;
-				CSSelectSceneButton test = m_SceneSelectButton[i].GetComponent<CSSelectSceneButton>();
-				test.enabled = true;
+				CSSelectSceneButton selectButton = m_SceneSelectButton[i].GetComponent<CSSelectSceneButton>();
+				selectButton.enabled = true;
 								
 			}
 			else
@@ -70,8 +70,8 @@ public class CSSceneItemScript : MonoBehaviour
 				scale.enabled = false;
 				UIButtonOffset offset = m_SceneSelectButton[i].GetComponent<UIButtonOffset>();
 				offset.enabled = false;
-				CSSelectSceneButton test = m_SceneSelectButton[i].GetComponent<CSSelectSceneButton>();
-				test.enabled = false;
+				CSSelectSceneButton selectButton = m_SceneSelectButton[i].GetComponent<CSSelectSceneButton>();
+				selectButton.enabled = false;
 			}
 		}
 	}

@@ -51,8 +51,8 @@ public class CSSceneItemScript2 : MonoBehaviour
 				scale.enabled = true;
 				UIButtonOffset offset = m_SceneSelectButton[i].GetComponent<UIButtonOffset>();
 				offset.enabled = true;
-				CSSelectSceneButton2 test = m_SceneSelectButton[i].GetComponent<CSSelectSceneButton2>();
-				test.enabled = true;
+				CSSelectSceneButton2 selectButton = m_SceneSelectButton[i].GetComponent<CSSelectSceneButton2>();
+				selectButton.enabled = true;
 								
 			}
 			else
@@ -66,8 +66,8 @@ public class CSSceneItemScript2 : MonoBehaviour
 				scale.enabled = false;
 				UIButtonOffset offset = m_SceneSelectButton[i].GetComponent<UIButtonOffset>();
 				offset.enabled = false;
-				CSSelectSceneButton2 test = m_SceneSelectButton[i].GetComponent<CSSelectSceneButton2>();
-				test.enabled = false;
+				CSSelectSceneButton2 selectButton = m_SceneSelectButton[i].GetComponent<CSSelectSceneButton2>();
+				selectButton.enabled = false;
 			}
 		}
 	}

@@ -70,8 +70,8 @@ public class CSSceneLevelScript : MonoBehaviour
 			m_LockIcon.SetActiveRecursively(false);
 			m_BuyButton.SetActiveRecursively(false);
 			
-			CSGlobalDefineScript.STARRNAK_TYPE type1 = CSSaveDataScript.m_ThemeSceneSaveData[(int)type].m_BestRank[level - 1];
-			if(type1 == CSGlobalDefineScript.STARRNAK_TYPE.RANK_MAX)
+			CSGlobalDefineScript.STARRNAK_TYPE bestRank = CSSaveDataScript.m_ThemeSceneSaveData[(int)type].m_BestRank[level - 1];
+			if(bestRank == CSGlobalDefineScript.STARRNAK_TYPE.RANK_MAX)
 			{
 				m_Rank.SetActiveRecursively(false);
 				m_RankText.SetActiveRecursively(false);				
