@@ -16,6 +16,6 @@ public class CSCouponButton : MonoBehaviour
     {
 		Debug.Log("coupon click");
         CSEtcerateEventHandler.Instance.showWebPage(CSSaveDataScript.m_CouponUrl);
-        CSAudioManager.PlaySound(0);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
     }
 }

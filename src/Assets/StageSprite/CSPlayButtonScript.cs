@@ -43,7 +43,7 @@ public class CSPlayButtonScript : MonoBehaviour
         script.PreMenu = m_MenuRoot;
 
         m_StageMenuInstance.SendMessage("FadeIn");
-        CSAudioManager.PlaySound(0);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
 
         if (CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST)
         {

@@ -148,6 +148,6 @@ public class CSCollectBikiniPhotoButtonScript : MonoBehaviour
         //送出預覽訊息
         string path = CSPhotoAlbumDataScript.GetImagePath(m_Angel, m_Bikini, m_Index);
         _Preview.SendMessage("PreviewPhoto", path, SendMessageOptions.RequireReceiver);
-        CSAudioManager.PlaySound(0);
+        CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
     }
 }

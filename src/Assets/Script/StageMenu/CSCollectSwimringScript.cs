@@ -57,7 +57,7 @@ public class CSCollectSwimringScript : MonoBehaviour
 
             _PreviewObj.SendMessage("PreviewSwimring", m_Type, SendMessageOptions.RequireReceiver);
 
-            CSAudioManager.PlaySound(0);
+            CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
         }
     }
 }
