@@ -14,7 +14,7 @@ public class CSLevelSceneSwitchScript : MonoBehaviour {
 	public void SwitchPhoto(string name,Color color){
 		m_PhotoName = name;
 		m_Color = color;
-		CSFunctionScript.ColorTo(m_Sprite,new Color(m_Sprite.color.r,m_Sprite.color.g,m_Sprite.color.b,0),0.5f,EaseType.EaseOutQuad,new Holoville.HOTween.Core.TweenDelegate.TweenCallback(Finish),0);
+		CSFunctionScript.ColorTo(m_Sprite,new Color(m_Sprite.color.r,m_Sprite.color.g,m_Sprite.color.b,0),0.5f,EaseType.EaseOutQuad,Finish,0);
 	}
 
 	void Finish(){

@@ -65,7 +65,7 @@ public class CSRefereeButtonScript : MonoBehaviour {
 	private void Disable(){
 		
 		HOTween.Kill(m_RefereeHead);
-		CSFunctionScript.ColorTo(m_RefereeHead,new Color(1,1,1,0),0.75f,EaseType.EaseOutSine,new Holoville.HOTween.Core.TweenDelegate.TweenCallback(FadeOutFinish),0,false);
+		CSFunctionScript.ColorTo(m_RefereeHead,new Color(1,1,1,0),0.75f,EaseType.EaseOutSine,FadeOutFinish,0,false);
 		
 		HOTween.Kill(m_RefereeRing);
 		CSFunctionScript.ColorTo(m_RefereeRing,new Color(m_RefereeRing.color.r,m_RefereeRing.color.g,m_RefereeRing.color.b,0),0.75f,EaseType.EaseOutSine,null,0,false);

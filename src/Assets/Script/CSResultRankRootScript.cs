@@ -1,6 +1,5 @@
 using UnityEngine;
 using Holoville.HOTween;
-using Holoville.HOTween.Core;
 
 public class CSResultRankRootScript : MonoBehaviour {
 	public GameObject[] m_RankOrder;
@@ -12,7 +11,7 @@ public class CSResultRankRootScript : MonoBehaviour {
 		for(int i=0;i<m_RankOrder.Length;i++){
 			if(i>=playerrank-1){
 				if(i == m_RankOrder.Length - 1){
-					CSFunctionScript.LocalMoveTo(m_RankOrder[i].transform,new Vector3(500,m_RankOrder[i].transform.localPosition.y,-1),0.5f,EaseType.EaseOutSine,new TweenDelegate.TweenCallback(ReOrder2),0);
+					CSFunctionScript.LocalMoveTo(m_RankOrder[i].transform,new Vector3(500,m_RankOrder[i].transform.localPosition.y,-1),0.5f,EaseType.EaseOutSine,ReOrder2,0);
 				}else{
 					CSFunctionScript.LocalMoveTo(m_RankOrder[i].transform,new Vector3(m_RankOrder[i].transform.localPosition.x,m_RankOrder[i].transform.localPosition.y-80,-1),0.5f,EaseType.EaseOutSine,null,0.5f);
 				}
