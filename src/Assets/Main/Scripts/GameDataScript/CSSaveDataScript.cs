@@ -1171,19 +1171,19 @@ public class CSSaveDataScript : MonoBehaviour {
 	public static void SaveCollect() {
 		for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.AMGEL_MAX; i++) {
 			for(int j = 0; j < (int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_MAX; j++) {
-				CSGlobalDefineScript.ANGEL_TYPE type1 = (CSGlobalDefineScript.ANGEL_TYPE) i;
-				CSGlobalDefineScript.BIKINI_TYPE type2 = (CSGlobalDefineScript.BIKINI_TYPE) j;
+				CSGlobalDefineScript.ANGEL_TYPE angelType = (CSGlobalDefineScript.ANGEL_TYPE) i;
+				CSGlobalDefineScript.BIKINI_TYPE bikiniType = (CSGlobalDefineScript.BIKINI_TYPE) j;
 				if(m_CollectBikiniRewardArray[i,j].m_GoldRewardGet) {
-					PlayerPrefs.SetInt(type1.ToString()+type2.ToString()+"CollectGoldReward", 1);
+					PlayerPrefs.SetInt(angelType.ToString()+bikiniType.ToString()+"CollectGoldReward", 1);
 				}
 				else {
-					PlayerPrefs.SetInt(type1.ToString()+type2.ToString()+"CollectGoldReward", 0);
+					PlayerPrefs.SetInt(angelType.ToString()+bikiniType.ToString()+"CollectGoldReward", 0);
 				}
 				if(m_CollectBikiniRewardArray[i,j].m_SilverRewardGet) {
-					PlayerPrefs.SetInt(type1.ToString()+type2.ToString()+"CollectSilverReward", 1);
+					PlayerPrefs.SetInt(angelType.ToString()+bikiniType.ToString()+"CollectSilverReward", 1);
 				}
 				else {
-					PlayerPrefs.SetInt(type1.ToString()+type2.ToString()+"CollectSilverReward", 0);
+					PlayerPrefs.SetInt(angelType.ToString()+bikiniType.ToString()+"CollectSilverReward", 0);
 				}
 			}
 		}
@@ -1192,16 +1192,16 @@ public class CSSaveDataScript : MonoBehaviour {
 	public static void LoadCollect() {
 		for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.AMGEL_MAX; i++) {
 			for(int j = 0; j < (int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_MAX; j++) {
-				CSGlobalDefineScript.ANGEL_TYPE type1 = (CSGlobalDefineScript.ANGEL_TYPE) i;
-				CSGlobalDefineScript.BIKINI_TYPE type2 = (CSGlobalDefineScript.BIKINI_TYPE) j;
-				int _value = PlayerPrefs.GetInt(type1.ToString()+type2.ToString()+"CollectGoldReward", 0);
+				CSGlobalDefineScript.ANGEL_TYPE angelType = (CSGlobalDefineScript.ANGEL_TYPE) i;
+				CSGlobalDefineScript.BIKINI_TYPE bikiniType = (CSGlobalDefineScript.BIKINI_TYPE) j;
+				int _value = PlayerPrefs.GetInt(angelType.ToString()+bikiniType.ToString()+"CollectGoldReward", 0);
 				if(_value == 1) {
 					m_CollectBikiniRewardArray[i,j].m_GoldRewardGet = true;
 				}
 				else {
 					m_CollectBikiniRewardArray[i,j].m_GoldRewardGet = false;
 				}
-				_value = PlayerPrefs.GetInt(type1.ToString()+type2.ToString()+"CollectSilverReward", 0);
+				_value = PlayerPrefs.GetInt(angelType.ToString()+bikiniType.ToString()+"CollectSilverReward", 0);
 				if(_value == 1) {
 					m_CollectBikiniRewardArray[i,j].m_SilverRewardGet = true;
 				}
