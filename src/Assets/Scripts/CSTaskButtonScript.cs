@@ -39,8 +39,7 @@ public class CSTaskButtonScript : MonoBehaviour
 
             CSMissionScript.Instance.ObtainMissionReward(MissionInfo);
 
-            CSTaskContentManagerScript mission = CSTaskContentManagerScript.m_Instance;
-            mission.Refresh();
+            CSTaskContentManagerScript.m_Instance.Refresh();
 
             GameObject MainMenu = GameObject.FindGameObjectWithTag("MainMenu");
             if (MainMenu != null)

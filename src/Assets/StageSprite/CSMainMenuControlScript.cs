@@ -156,16 +156,13 @@ public class CSMainMenuControlScript : MonoBehaviour
 
     public void MainButtonFadeIn()
     {
-        CSResetPositionScript reset_pos_script;
         Vector3 temp;
 
         // Play Button Pos
-        reset_pos_script = m_PlayButton.GetComponent<CSResetPositionScript>();
         temp = new Vector3(m_ButtonX, m_PlayButton.transform.localPosition.y, 0.0f);
 		m_PlayButton.transform.LocalMoveTo(temp, m_BlendingTime, EaseType.EaseInOutCirc, null, 0.0f);
 
         // Coupon Button Pos
-        reset_pos_script = m_CouponButton.GetComponent<CSResetPositionScript>();
         temp = new Vector3(m_ButtonX, m_CouponButton.transform.localPosition.y, 0.0f);
         m_CouponButton.transform.LocalMoveTo(temp, m_BlendingTime, EaseType.EaseInOutCirc, null, 0.25f);
 
@@ -173,7 +170,6 @@ public class CSMainMenuControlScript : MonoBehaviour
         m_CouponNotification.SetActiveRecursively(CSSaveDataScript.m_newCoupon);
 
         // Collect Button Pos
-        reset_pos_script = m_CollectButton.GetComponent<CSResetPositionScript>();
         temp = new Vector3(m_ButtonX, m_CollectButton.transform.localPosition.y, 0.0f);
 		m_CollectButton.transform.LocalMoveTo(temp, m_BlendingTime, EaseType.EaseInOutCirc, FadeFinish, 0.5f);
 

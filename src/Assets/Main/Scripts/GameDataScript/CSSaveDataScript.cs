@@ -855,7 +855,6 @@ public class CSSaveDataScript : MonoBehaviour {
 		if(CSSocketClient.Instance.Connected()) {
 			Hashtable cmdData = new Hashtable();
 			for(int i = 0; i < (int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_MAX; i++) {
-				CSGlobalDefineScript.BIKINI_TYPE type = (CSGlobalDefineScript.BIKINI_TYPE) i;
 				cmdData.Add(string.Format("cl{0:00}", i+1), m_BikiniSaveArray[i].m_Count);
 			}
 			string jsonstr = MiniJSON.jsonEncode(cmdData);
@@ -886,7 +885,6 @@ public class CSSaveDataScript : MonoBehaviour {
 		if(CSSocketClient.Instance.Connected()) {
 			Hashtable cmdData = new Hashtable();
 			for(int i = 0; i < (int)CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_MAX; i++) {
-				CSGlobalDefineScript.SWIMRING_TYPE type = (CSGlobalDefineScript.SWIMRING_TYPE) i;
 				cmdData.Add(string.Format("sr{0:00}", i+1), m_SwimringSaveArray[i].m_Count);
 			}
 			string jsonstr = MiniJSON.jsonEncode(cmdData);
@@ -912,7 +910,6 @@ public class CSSaveDataScript : MonoBehaviour {
 		if(CSSocketClient.Instance.Connected()) {
 			Hashtable cmdData = new Hashtable();
 			for(int i = 0; i < (int)CSGlobalDefineScript.ANGEL_TYPE.AMGEL_MAX; i++) {
-				CSGlobalDefineScript.ANGEL_TYPE type = (CSGlobalDefineScript.ANGEL_TYPE) i;
 				cmdData.Add(string.Format("ro{0:00}", i+1), m_AngelSaveArray[i].m_Count);
 			}
 			string jsonstr = MiniJSON.jsonEncode(cmdData);
