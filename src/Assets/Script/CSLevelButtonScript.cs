@@ -23,17 +23,17 @@ public class CSLevelButtonScript : MonoBehaviour {
 	private void SelectLevel(){
 		CSDataBaseScript.CSSceneData data = CSDataBaseScript.GetInstance().GetSceneData(m_SceneType);
 		CSSelectScript.SelectReferee = data.m_LevelDataArray[m_Level - 1].m_RefereeType;
-		GameObject characterMenuPrefab = (GameObject)Instantiate(m_CharacterSelectMenu, Vector3.zero, Quaternion.identity);
+		GameObject characterMenu = (GameObject)Instantiate(m_CharacterSelectMenu, Vector3.zero, Quaternion.identity);
 		GameObject stageMenu = GameObject.FindGameObjectWithTag("StageMenu");
 		
-		characterMenuPrefab.transform.parent = stageMenu.transform.parent;
-		characterMenuPrefab.transform.localPosition = new Vector3(0,1500,30);
-		characterMenuPrefab.transform.localScale = Vector3.one;
-		CSCharacterSelectMenuControlScript characterMenuScript = characterMenuPrefab.GetComponent<CSCharacterSelectMenuControlScript>();
+		characterMenu.transform.parent = stageMenu.transform.parent;
+		characterMenu.transform.localPosition = new Vector3(0,1500,30);
+		characterMenu.transform.localScale = Vector3.one;
+		CSCharacterSelectMenuControlScript characterMenuScript = characterMenu.GetComponent<CSCharacterSelectMenuControlScript>();
 		
 		characterMenuScript.PreMenu = stageMenu;
 		
-		characterMenuPrefab.SendMessage("FadeIn");
+		characterMenu.SendMessage("FadeIn");
 		CSPanelControllerScript.HideSubPanel();
 		CSAudioManager.PlaySound((int)CSAudioManager.SOUNDFX_TYPE.SELECT);
 	}
@@ -64,17 +64,17 @@ public class CSLevelButtonScript : MonoBehaviour {
 			
 			CSDataBaseScript.CSSceneData data = CSDataBaseScript.GetInstance().GetSceneData(m_SceneType);
 			CSSelectScript.SelectReferee = data.m_LevelDataArray[m_Level - 1].m_RefereeType;
-			GameObject characterMenuPrefab = (GameObject)Instantiate(m_CharacterSelectMenu, Vector3.zero, Quaternion.identity);
+			GameObject characterMenu = (GameObject)Instantiate(m_CharacterSelectMenu, Vector3.zero, Quaternion.identity);
 			GameObject stageMenu = GameObject.FindGameObjectWithTag("StageMenu");
 			
-			characterMenuPrefab.transform.parent = stageMenu.transform.parent;
-			characterMenuPrefab.transform.localPosition = new Vector3(0,1500,30);
-			characterMenuPrefab.transform.localScale = Vector3.one;
-			CSCharacterSelectMenuControlScript characterMenuScript = characterMenuPrefab.GetComponent<CSCharacterSelectMenuControlScript>();
+			characterMenu.transform.parent = stageMenu.transform.parent;
+			characterMenu.transform.localPosition = new Vector3(0,1500,30);
+			characterMenu.transform.localScale = Vector3.one;
+			CSCharacterSelectMenuControlScript characterMenuScript = characterMenu.GetComponent<CSCharacterSelectMenuControlScript>();
 			
 			characterMenuScript.PreMenu = stageMenu;
 			
-			characterMenuPrefab.SendMessage("FadeIn");
+			characterMenu.SendMessage("FadeIn");
 			CSPanelControllerScript.HideSubPanel();
 			CSAudioManager.PlaySound((int)CSAudioManager.SOUNDFX_TYPE.SELECT);
 		}	

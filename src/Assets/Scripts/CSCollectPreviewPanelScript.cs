@@ -30,11 +30,11 @@ public class CSCollectPreviewPanelScript : MonoBehaviour
     /// <summary>
     /// 写真のプレビュー表示処理関数
     /// </summary>
-    /// <param name="texture">写真のファイル</param>
-    private void PreviewPhoto(string texture)
+    /// <param name="path">写真のファイル</param>
+    private void PreviewPhoto(string path)
     {
         // ファイルから読み込みしてテクスチャを生成する
-        byte[] image = File.ReadAllBytes(texture);
+        byte[] image = File.ReadAllBytes(path);
         Texture2D tex = new Texture2D(120, 100, TextureFormat.RGBA32, true);
         tex.filterMode = FilterMode.Trilinear;
         tex.anisoLevel = 2;

@@ -91,8 +91,8 @@ public class CSLoginRewardControlScript : MonoBehaviour
     {
         m_ItemPanel.BlendingToOne("alpha", 0.5f, EaseType.EaseOutQuart, Reward, 0f);
 
-        m_ItemPanel.transform.localPosition = new Vector3((float)CSSaveDataScript.m_RewardIndex * -330.0f, 0, -1.0f);
-        m_ItemPanel.clipRange = new Vector4((float)CSSaveDataScript.m_RewardIndex * 330.0f, m_ItemPanel.clipRange.y, m_ItemPanel.clipRange.z, m_ItemPanel.clipRange.w);
+        m_ItemPanel.transform.localPosition = new Vector3(CSSaveDataScript.m_RewardIndex * -330.0f, 0, -1.0f);
+        m_ItemPanel.clipRange = new Vector4(CSSaveDataScript.m_RewardIndex * 330.0f, m_ItemPanel.clipRange.y, m_ItemPanel.clipRange.z, m_ItemPanel.clipRange.w);
     }
 
     void Reward()

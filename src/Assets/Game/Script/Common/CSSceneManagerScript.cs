@@ -305,8 +305,8 @@ public class CSSceneManagerScript : MonoBehaviour {
 		if (m_CurrentTotalCoin <= 0) {
 			return 0.0f;
 		}
-		float currentCoinRate = (float)coins;
-		currentCoinRate /= (float)m_CurrentTotalCoin * m_CoinFactor;
+		float currentCoinRate = coins;
+		currentCoinRate /= m_CurrentTotalCoin * m_CoinFactor;
 		currentCoinRate = Mathf.Clamp01(currentCoinRate);
 		return currentCoinRate;
 	}
