@@ -36,30 +36,30 @@ public class CSItemOverControlScript : MonoBehaviour {
     #region public static functions
     public static ITEMOVER_TYPE IsItemOver()
     {
-        bool isBikiniOver = false;
-        bool isSimringOver = false;
+        bool hasBikini = false;
+        bool hasSwimring = false;
 
         if (CSSaveDataScript.m_BikiniSaveArray[(int)CSSelectScript.m_SelectBikini.m_BikiniType].m_Count != 0)
         {
-            isBikiniOver = true;
+            hasBikini = true;
         }
 
         if (CSSaveDataScript.m_SwimringSaveArray[(int)CSSelectScript.m_SelectSwimring.m_SwimringType].m_Count != 0)
         {
-            isSimringOver = true;
+            hasSwimring = true;
         }
 
-        if (isBikiniOver && isSimringOver)
+        if (hasBikini && hasSwimring)
         { 
             return ITEMOVER_TYPE.ITEMBOTHHAVE;
         }
 
-        if (!isBikiniOver && !isSimringOver)
+        if (!hasBikini && !hasSwimring)
         {
             return ITEMOVER_TYPE.ITEMBOTHOVER;
         }
 
-        if (isBikiniOver && !isSimringOver)
+        if (hasBikini && !hasSwimring)
         {
             return ITEMOVER_TYPE.ITEMSWIMRINGOVER;
         }
@@ -172,7 +172,7 @@ public class CSItemOverControlScript : MonoBehaviour {
             string message = null;
             if (bikini != null && swimring != null)
             {
-                string tmp = CSStringTableManagerScript.GetString((int)CSStringTableManagerScript.STRING_ID.BIKINI_AND_SWIMRING_OVER_MESSAGE);
+                string tmp = CSStringTableManagerScript.GetString(CSStringTableManagerScript.STRING_ID.BIKINI_AND_SWIMRING_OVER_MESSAGE);
                 if (tmp != null)
                 {
                     message = string.Format(tmp, bikini.m_BikiniNameCHT, swimring.m_SwimringNameCHT);
@@ -180,7 +180,7 @@ public class CSItemOverControlScript : MonoBehaviour {
             }
             else if (bikini != null)
             {
-                string tmp = CSStringTableManagerScript.GetString((int)CSStringTableManagerScript.STRING_ID.BIKINI_OVER_MESSAGE);
+                string tmp = CSStringTableManagerScript.GetString(CSStringTableManagerScript.STRING_ID.BIKINI_OVER_MESSAGE);
                 if (tmp != null)
                 {
                     message = string.Format(tmp, bikini.m_BikiniNameCHT);
@@ -188,7 +188,7 @@ public class CSItemOverControlScript : MonoBehaviour {
             }
             else if (swimring != null)
             {
-                string tmp = CSStringTableManagerScript.GetString((int)CSStringTableManagerScript.STRING_ID.BIKINI_OVER_MESSAGE);
+                string tmp = CSStringTableManagerScript.GetString(CSStringTableManagerScript.STRING_ID.BIKINI_OVER_MESSAGE);
                 if (tmp != null)
                 {
                     message = string.Format(tmp, swimring.m_SwimringNameCHT);

@@ -73,7 +73,7 @@ public class CSItemOverPlayButtonScript : MonoBehaviour
             string message = null;
             if (bikini != null && swimring != null)
             {
-                string tmp = CSStringTableManagerScript.GetString((int)CSStringTableManagerScript.STRING_ID.BIKINI_SWIMRING_MESSAGE);
+                string tmp = CSStringTableManagerScript.GetString(CSStringTableManagerScript.STRING_ID.BIKINI_SWIMRING_MESSAGE);
                 if (tmp != null)
                 {
                     message = string.Format(tmp, bikini.m_BikiniNameCHT, swimring.m_SwimringNameCHT);
@@ -81,7 +81,7 @@ public class CSItemOverPlayButtonScript : MonoBehaviour
             }
             else if (bikini != null)
             {
-                string tmp = CSStringTableManagerScript.GetString((int)CSStringTableManagerScript.STRING_ID.BIKINI_MESSAGE);
+                string tmp = CSStringTableManagerScript.GetString(CSStringTableManagerScript.STRING_ID.BIKINI_MESSAGE);
                 if (tmp != null)
                 {
                     message = string.Format(tmp, bikini.m_BikiniNameCHT);
@@ -89,7 +89,7 @@ public class CSItemOverPlayButtonScript : MonoBehaviour
             }
             else if (swimring != null)
             {
-                string tmp = CSStringTableManagerScript.GetString((int)CSStringTableManagerScript.STRING_ID.BIKINI_MESSAGE);
+                string tmp = CSStringTableManagerScript.GetString(CSStringTableManagerScript.STRING_ID.BIKINI_MESSAGE);
                 if (tmp != null)
                 {
                     message = string.Format(tmp, swimring.m_SwimringNameCHT);
