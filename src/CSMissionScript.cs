@@ -1578,9 +1578,9 @@ public class CSMissionScript : MonoBehaviour
 		if( m_dailyMissionList.Length == 0 )
 			return -1;
 
-		int i1 = m_missionIndex[0];
-		int i2 = m_missionIndex[1];
-		int i3 = m_missionIndex[2];
+		int i1 = m_missionIndex[(int)MISSION_CLASS.DIALY];
+		int i2 = m_missionIndex[(int)MISSION_CLASS.DIALY_2];
+		int i3 = m_missionIndex[(int)MISSION_CLASS.DIALY_3];
 		int group1 = i1 != -1 ? m_dailyMissionList[i1].m_group : 0;
 		int group2 = i2 != -1 ? m_dailyMissionList[i2].m_group : 0;
 		int group3 = i3 != -1 ? m_dailyMissionList[i3].m_group : 0;

@@ -277,7 +277,7 @@ public class CSObstacleScript : MonoBehaviour
 		CSAudioManager.PlaySound( CSGlobalDefineScript.SOUND.COIN_SOUND, transform.position );
 		GameObject effect = CSEffectManagerScript.PlayEffect( (int)CSGlobalDefineScript.EFFECT_TYPE.GETCOIN, other.transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D );
 		Destroy( effect, 1.0f );
-		Destroy( transform.gameObject );
+		Destroy( gameObject );
 	}
 
 	void OnMagnet( Collider other )

@@ -26,8 +26,8 @@ public class CSOtherPanelButtonScript : MonoBehaviour
     }
     
     CSAudioManager.PlaySound(CSAudioManager.LIST_GLOBAL.BUTTON_CLICK);
-    GameObject cloud1 = CSEffectManagerScript.PlaySprite((int)CSGlobalDefineScript.HTSPRITE_EFFECT.UIBUTTONCLICK,transform,CSEffectManagerScript.CAMERA_TYPE.CAMERA_2D);
-    HTSpriteSheet sheet = cloud1.GetComponent<HTSpriteSheet>();
+    GameObject buttonClickEffect = CSEffectManagerScript.PlaySprite((int)CSGlobalDefineScript.HTSPRITE_EFFECT.UIBUTTONCLICK,transform,CSEffectManagerScript.CAMERA_TYPE.CAMERA_2D);
+    HTSpriteSheet sheet = buttonClickEffect.GetComponent<HTSpriteSheet>();
     if(sheet)
     {
       sheet.sizeStart = CSGlobalDefineScript.m_UIButtonClickEffectSize;

@@ -224,7 +224,7 @@ public class CSResultPanelControlScript : MonoBehaviour {
 		// 得到照片屬性吻合加成
 		if(m_RefereeData.m_Prefer == CSSelectScript.m_SelectPhotoAttribute)
 		{
-			tempPhotoCoin = (int)((float)tempPhotoCoin * 1.5f);
+			tempPhotoCoin = (int)(tempPhotoCoin * 1.5f);
 		}
 
 		// 照片得分加成

@@ -114,18 +114,18 @@ public class CSSceneLevelScript : MonoBehaviour
 				
 		CSDataBaseScript.CSSceneData sceneData = CSDataBaseScript.GetInstance().GetSceneData(m_SceneType);
 				
-		GameObject sceneMenu = Instantiate(m_CharacterSelectMenu, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject characterSelectMenu = Instantiate(m_CharacterSelectMenu, Vector3.zero, Quaternion.identity) as GameObject;
 		
 		GameObject preMenu = GameObject.FindGameObjectWithTag("StageMenu");
 		
-		sceneMenu.transform.parent = preMenu.transform.parent;
-		sceneMenu.transform.localPosition = new Vector3(0, 1500, 30);
-		sceneMenu.transform.localScale = Vector3.one;
+		characterSelectMenu.transform.parent = preMenu.transform.parent;
+		characterSelectMenu.transform.localPosition = new Vector3(0, 1500, 30);
+		characterSelectMenu.transform.localScale = Vector3.one;
 		
-		CSCharacterSelectMenuControlScript script = sceneMenu.GetComponent<CSCharacterSelectMenuControlScript>();
+		CSCharacterSelectMenuControlScript script = characterSelectMenu.GetComponent<CSCharacterSelectMenuControlScript>();
 		script.PreMenu = preMenu;
 		
-		sceneMenu.SendMessage("FadeIn");
+		characterSelectMenu.SendMessage("FadeIn");
 		
 		CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
 	}

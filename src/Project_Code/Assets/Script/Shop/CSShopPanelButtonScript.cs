@@ -29,7 +29,7 @@ public class CSShopPanelButtonScript : MonoBehaviour
 		
 		CSAudioManager.PlaySound((int)CSGlobalDefineScript.SOUND.BUTTON_CLICK);
 		
-		GameObject buttonClickEffect = CSEffectManagerScript.PlaySprite(0, transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_2D);
+		GameObject buttonClickEffect = CSEffectManagerScript.PlaySprite((int)CSGlobalDefineScript.HTSPRITE_EFFECT.UIBUTTONCLICK, transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_2D);
 		
 		HTSpriteSheet sheet = buttonClickEffect.GetComponent<HTSpriteSheet>();
 		if(sheet)

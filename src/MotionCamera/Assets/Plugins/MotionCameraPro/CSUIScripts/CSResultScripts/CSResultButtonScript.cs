@@ -239,13 +239,13 @@ public class CSResultButtonScript : MonoBehaviour
         }
     }
 
-    void ShowNotification(string name)
+    void ShowNotification(string message)
     {
         GameObject temp = Instantiate(m_Notification, Vector3.zero, Quaternion.identity) as GameObject;
         temp.transform.parent = m_Root.transform.parent;
         temp.transform.localPosition = new Vector3(0, 0, -5);
         temp.transform.localScale = Vector3.one;
-        temp.SendMessage("Show", name, SendMessageOptions.DontRequireReceiver);
+        temp.SendMessage("Show", message, SendMessageOptions.DontRequireReceiver);
     }
 	
 	bool CheckNeedConnect()
