@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class CSFacebookEventHandler : MonoBehaviour
 {
-	//work ids of m_workQueue (CSFacebookButtonScript: {4, 0, 1} = login, friend score, me picture)
+	//work ids of m_workQueue (CSFacebookButtonScript queues FB_LOGIN2, FB_GETFRIENDSCORE, FB_GETUID: login, friend score, me picture)
 	public enum FB_METHOD
 	{
 		FB_GETFRIENDSCORE = 0,
