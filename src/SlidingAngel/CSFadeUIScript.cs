@@ -134,6 +134,9 @@ public class CSFadeUIScript : MonoBehaviour {
         {
             Destroy(ta);
         }
+        // a second fade-out still on the object, left when it is switched off, would end the next fade-in
+        foreach (TweenAlpha fade in GetComponents<TweenAlpha>())
+            Destroy(fade);
 
         if (m_FadeOutDelegate != null)
         {

@@ -46,8 +46,11 @@ public class PhotoTests : GameTest
 
 	static CSFollowCameraScript FollowCamera => Camera.mainCamera.GetComponent<CSFollowCameraScript>();
 
-	[Fact]
-	public void TheTutorialRunShowsHowToTakePicturesThenFliesToTheStageForThePhotoStep()
+	// OK tapped once the fade is over, or as soon as the hint shows: the three shots open the choose-photo panel all the same.
+	[Theory]
+	[InlineData(3f)]
+	[InlineData(0f)]
+	public void TheTutorialRunShowsHowToTakePicturesThenFliesToTheStageForThePhotoStep(float readHint)
 	{
 		StartToMainMenu();
 		CSSaveDataScript.m_TutorialStep = CSSaveDataScript.TUTORIALSTEP_TYPE.TUTORIAL_LV1_RUN;
@@ -55,7 +58,7 @@ public class PhotoTests : GameTest
 		CSSelectScript.m_SelectScene.m_SceneLevel = 1;
 		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.GAMEPLAY_MODULE);
 		for (int i = 0; i < 1500 && Play.Find("TakePictureOK") == null; i++) EngineHost.RunFrame();
-		EngineHost.Run(2);
+		EngineHost.Run(readHint);
 		Assert.Null(CSPanelControllerScript.GetPanel(CSGlobalDefineScript.PANEL_TYPE.CAPTURE_PANEL));
 
 		Click("TakePictureOK");
@@ -63,6 +66,10 @@ public class PhotoTests : GameTest
 		Assert.Null(Play.Find("TakePictureTutorialPanel(Clone)"));
 		Assert.Equal(CSSaveDataScript.TUTORIALSTEP_TYPE.SELECT_PHOTO, CSSaveDataScript.m_TutorialStep);
 		Assert.Equal((int)CSGlobalDefineScript.GAMEMODULE_TYPE.SCREENSHOT_MODULE, CSModuleSystemInterface.Instance.CurrentModuleIndex());
+
+		for (int i = 0; i < 3; i++) { ShootExcellent(); EngineHost.Run(2); }
+		EngineHost.Run(2);
+		Assert.NotNull(Play.Find("Pick1"));
 	}
 
 	[Fact]
